@@ -1,0 +1,4 @@
+/// <summary>
+/// Called with the answer of a confirmation.
+/// </summary>
+public delegate void ConfirmDelegate(bool wasConfirmed);

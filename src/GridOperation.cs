@@ -1,0 +1,11 @@
+/// <summary>
+/// Grid operation.
+/// </summary>
+public enum GridOperation {
+	/// <summary>
+	/// SelectProp is the default value.
+	/// </summary>
+	SelectProp,
+	Goto,
+	PlaceProp
+};
