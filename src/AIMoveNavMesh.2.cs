@@ -8,7 +8,7 @@ using System.Linq;
 /// Steps the enemy along a point list in FixedUpdate, only while its dynamic flag is on and the
 /// player is moving.
 /// </summary>
-public class AIMoveNavMesh : MonoBehaviour
+public partial class AIMoveNavMesh : MonoBehaviour
 {
     List<Vector3> movingPath;
     public float mSpeed;
@@ -23,16 +23,6 @@ public class AIMoveNavMesh : MonoBehaviour
     public float multiplespeed;
 
 
-
-    void Start ()
-	{
-		
-		movingPath = new List<Vector3>();
-        dynamicscript = transform.GetComponent<DynamicObject>();
-        transform.GetComponent<Animator>().speed = 1 * multiplespeed;
-        gameplay= GamePlay.instance;
-
-    }
 
     public void StartMoving(List<Vector3> movingPath)
     {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class AIMoveNavMesh : MonoBehaviour {
+public partial class AIMoveNavMesh : MonoBehaviour {
 
 	CharacterController controller;
 	public static AIMoveNavMesh instance;
@@ -46,40 +46,17 @@ public class AIMoveNavMesh : MonoBehaviour {
 		player = GameObject.FindGameObjectWithTag("PlayerHorse");
 		playerInfo = PlayerInfo.instance;
 		_gamePlay = GamePlay.instance;
+		movingPath = new List<Vector3>();
+		dynamicscript = transform.GetComponent<DynamicObject>();
+		transform.GetComponent<Animator>().speed = 1 * multiplespeed;
+		gameplay = GamePlay.instance;
 	}
 	
-	public void StartMoving(List<Vector3> path)  
-	{	
-		// An empty path clears the queue but leaves IsMoving as it was.
-		if (path.Count == 0){
-			targetScriptNavMesh.queuedmovements.Clear();
-			enquedElements = 0;
-			return;
-		}
-		
-		
-		// The first waypoint is the start position and is removed from the caller's list before
-		// queuing.
-		IsMoving = true ;
-		
-		//remove initial position	
-		path.RemoveAt(0);
-
-		this.path = path;	
-
-		// The queue is cleared first so the new route replaces the old one instead of being
-		// appended.
-		if (targetScriptNavMesh.queuedmovements.Count > 0)
-			targetScriptNavMesh.queuedmovements.Clear();
-		targetScriptNavMesh.EnqueuePath(path);
-		enquedElements = targetScriptNavMesh.queuedmovements.Count;
-
-	}
-
 	public void StopPlayer()
 	{
 		targetScriptNavMesh.queuedmovements.Clear();
 		IsMoving = false;
+		startMove = false;
 		numberOfMoves = 0;
 	}
 

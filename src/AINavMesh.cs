@@ -37,6 +37,7 @@ public class AINavMesh : MonoBehaviour
     public EnemyAlertState enemyAlertState;
     public EnemyIdleState enemyIdleState;
     public int aggroRadius;
+    public Queue<Vector3> queuedmovements = new Queue<Vector3>();
 
     void Start()
     {

@@ -1873,9 +1873,9 @@ public class BattleHUD : MonoBehaviour {
 			CombatItem invitem = CombatInventory.Instance.inventory[0];
 			
 			bool isTrap = false;
-			// In this classification a potion counts as a trap. Traps and potions can be used only
+			// In this classification a barricade counts as a trap. Traps and barricades can be used only
 			// during preparation, and cannonballs in either phase.
-			if (invitem.ItemType == InventoryItemType.Potion ||
+			if (invitem.ItemType == InventoryItemType.Barricade ||
 			    invitem.ItemType == InventoryItemType.NetTrap ||
 			    invitem.ItemType == InventoryItemType.CaltropTrap ||
 			    invitem.ItemType == InventoryItemType.SpikeTrap)
@@ -1891,7 +1891,7 @@ public class BattleHUD : MonoBehaviour {
 			
 			bool isConsumableOrTrap = isTrap || isConsumable;
 			
-			// In preparation, only traps, potions and cannonballs are usable. In combat, only
+			// In preparation, only traps, barricades and cannonballs are usable. In combat, only
 			// non-traps are usable, and only on the player's turn while nothing is executing.
 			// Everything else is drawn greyed.
 			if (CombatPreparationManager.Instance.InPreparationPhase && isConsumableOrTrap && !CombatItemManager.Instance.ShouldItemBeGrayedOut(invitem))
@@ -1907,7 +1907,7 @@ public class BattleHUD : MonoBehaviour {
 					GUI.DrawTexture(new Rect(dockItemSlot0, dockItemsY, textureItemActivated.width, textureItemActivated.height), textureItemActivated);
 				}
 			}
-			else if (!CombatPreparationManager.Instance.InPreparationPhase && !isTrap && !CombatItemManager.Instance.ShouldItemBeGrayedOut(invitem) && CombatManager.Instance.CurrentTurn == TurnActor.Player && !CombatManager.Instance.isExecuting)
+			else if (!CombatPreparationManager.Instance.InPreparationPhase && !isTrap && !CombatItemManager.Instance.ShouldItemBeGrayedOut(invitem) && CombatManager.Instance.CurrentTurn == Turn.Player && !CombatManager.Instance.isExecuting)
 			{			
 				if (DrawButtonItem(invitem.item.Item.iconNormal, invitem.item.Item.iconHover, dockItemSlot0, dockItemsY, "Equipped Item 1", invitem.item.stackSize, invitem.item.Item.tooltipkey, dockItemsTacticsState, mouseOffsetX, mouseOffsetY) && !this.showInfo)
 				{
@@ -1929,7 +1929,7 @@ public class BattleHUD : MonoBehaviour {
 			CombatItem invitem = CombatInventory.Instance.inventory[1];
 			
 			bool isTrap = false;
-			if (invitem.ItemType == InventoryItemType.Potion ||
+			if (invitem.ItemType == InventoryItemType.Barricade ||
 			    invitem.ItemType == InventoryItemType.NetTrap ||
 			    invitem.ItemType == InventoryItemType.CaltropTrap ||
 			    invitem.ItemType == InventoryItemType.SpikeTrap)
@@ -1956,7 +1956,7 @@ public class BattleHUD : MonoBehaviour {
 					GUI.DrawTexture(new Rect(dockItemSlot1, dockItemsY, textureItemActivated.width, textureItemActivated.height), textureItemActivated);
 				}
 			}
-			else if (!CombatPreparationManager.Instance.InPreparationPhase && !isTrap && !CombatItemManager.Instance.ShouldItemBeGrayedOut(invitem) && CombatManager.Instance.CurrentTurn == TurnActor.Player && !CombatManager.Instance.isExecuting)
+			else if (!CombatPreparationManager.Instance.InPreparationPhase && !isTrap && !CombatItemManager.Instance.ShouldItemBeGrayedOut(invitem) && CombatManager.Instance.CurrentTurn == Turn.Player && !CombatManager.Instance.isExecuting)
 			{			
 				if (DrawButtonItem(invitem.item.Item.iconNormal, invitem.item.Item.iconHover, dockItemSlot1, dockItemsY, "Equipped Item 2", invitem.item.stackSize, invitem.item.Item.tooltipkey, dockItemsTacticsState, mouseOffsetX, mouseOffsetY) && !this.showInfo)
 				{
@@ -1977,7 +1977,7 @@ public class BattleHUD : MonoBehaviour {
 		{
 			CombatItem invitem = CombatInventory.Instance.inventory[2];
 			bool isTrap = false;
-			if (invitem.ItemType == InventoryItemType.Potion ||
+			if (invitem.ItemType == InventoryItemType.Barricade ||
 			    invitem.ItemType == InventoryItemType.NetTrap ||
 			    invitem.ItemType == InventoryItemType.CaltropTrap ||
 			    invitem.ItemType == InventoryItemType.SpikeTrap)
@@ -2004,7 +2004,7 @@ public class BattleHUD : MonoBehaviour {
 					GUI.DrawTexture(new Rect(dockItemSlot2, dockItemsY, textureItemActivated.width, textureItemActivated.height), textureItemActivated);
 				}
 			}
-			else if (!CombatPreparationManager.Instance.InPreparationPhase && !isTrap && !CombatItemManager.Instance.ShouldItemBeGrayedOut(invitem) && CombatManager.Instance.CurrentTurn == TurnActor.Player && !CombatManager.Instance.isExecuting)
+			else if (!CombatPreparationManager.Instance.InPreparationPhase && !isTrap && !CombatItemManager.Instance.ShouldItemBeGrayedOut(invitem) && CombatManager.Instance.CurrentTurn == Turn.Player && !CombatManager.Instance.isExecuting)
 			{			   
 				if (DrawButtonItem(invitem.item.Item.iconNormal, invitem.item.Item.iconHover, dockItemSlot2, dockItemsY, "Equipped Item 3", invitem.item.stackSize, invitem.item.Item.tooltipkey, dockItemsTacticsState, mouseOffsetX, mouseOffsetY) && !this.showInfo)
 				{

@@ -1532,7 +1532,7 @@ public class BattleHUDMulti : BattleHUD
             GUIStyle style2 = GUIStyleLibrary.Instance.headline24SerifStyle;
             GUIContent battleover = new GUIContent(_languageHandler.ShowTranslation("Preparation Phase", LanguagesSupported.en, false));
         }
-        else if (CombatManager.Instance.victoryCondition == VictoryCondition.Lastman)
+        else if (CombatManager.Instance.victoryCondition == VictoryCondition.Elimination)
         {
             GUIContent systemmsg;
             Color colormsg = GUIStyleLibrary.Instance.TextColorBlue;
@@ -1695,7 +1695,7 @@ public class BattleHUDMulti : BattleHUD
                 bool placeable = false;
                 // Traps can only be used during preparation. Cannonballs can be used both during
                 // preparation and in combat. Any other item can only be used outside preparation.
-                if (item.ItemType == InventoryItemType.BearTrap || item.ItemType == InventoryItemType.NetTrap || item.ItemType == InventoryItemType.CaltropTrap || item.ItemType == InventoryItemType.SpikeTrap)
+                if (item.ItemType == InventoryItemType.Barricade || item.ItemType == InventoryItemType.NetTrap || item.ItemType == InventoryItemType.CaltropTrap || item.ItemType == InventoryItemType.SpikeTrap)
                 {
                     placeable = true;
                 }
@@ -1742,7 +1742,7 @@ public class BattleHUDMulti : BattleHUD
             {
                 CombatItem item = CombatInventory.Instance.inventory[1];
                 bool placeable = false;
-                if (item.ItemType == InventoryItemType.BearTrap || item.ItemType == InventoryItemType.NetTrap || item.ItemType == InventoryItemType.CaltropTrap || item.ItemType == InventoryItemType.SpikeTrap)
+                if (item.ItemType == InventoryItemType.Barricade || item.ItemType == InventoryItemType.NetTrap || item.ItemType == InventoryItemType.CaltropTrap || item.ItemType == InventoryItemType.SpikeTrap)
                 {
                     placeable = true;
                 }
@@ -1786,7 +1786,7 @@ public class BattleHUDMulti : BattleHUD
             {
                 CombatItem item = CombatInventory.Instance.inventory[2];
                 bool placeable = false;
-                if (item.ItemType == InventoryItemType.BearTrap || item.ItemType == InventoryItemType.NetTrap || item.ItemType == InventoryItemType.CaltropTrap || item.ItemType == InventoryItemType.SpikeTrap)
+                if (item.ItemType == InventoryItemType.Barricade || item.ItemType == InventoryItemType.NetTrap || item.ItemType == InventoryItemType.CaltropTrap || item.ItemType == InventoryItemType.SpikeTrap)
                 {
                     placeable = true;
                 }
@@ -1979,7 +1979,7 @@ public class BattleHUDMulti : BattleHUD
             {
                 CombatItem item = CombatInventory.Instance.inventory[0];
                 bool placeable = false;
-                if (item.ItemType == InventoryItemType.BearTrap || item.ItemType == InventoryItemType.NetTrap || item.ItemType == InventoryItemType.CaltropTrap || item.ItemType == InventoryItemType.SpikeTrap)
+                if (item.ItemType == InventoryItemType.Barricade || item.ItemType == InventoryItemType.NetTrap || item.ItemType == InventoryItemType.CaltropTrap || item.ItemType == InventoryItemType.SpikeTrap)
                 {
                     placeable = true;
                 }
@@ -2023,7 +2023,7 @@ public class BattleHUDMulti : BattleHUD
             {
                 CombatItem item = CombatInventory.Instance.inventory[1];
                 bool placeable = false;
-                if (item.ItemType == InventoryItemType.BearTrap || item.ItemType == InventoryItemType.NetTrap || item.ItemType == InventoryItemType.CaltropTrap || item.ItemType == InventoryItemType.SpikeTrap)
+                if (item.ItemType == InventoryItemType.Barricade || item.ItemType == InventoryItemType.NetTrap || item.ItemType == InventoryItemType.CaltropTrap || item.ItemType == InventoryItemType.SpikeTrap)
                 {
                     placeable = true;
                 }
@@ -2067,7 +2067,7 @@ public class BattleHUDMulti : BattleHUD
             {
                 CombatItem item = CombatInventory.Instance.inventory[2];
                 bool placeable = false;
-                if (item.ItemType == InventoryItemType.BearTrap || item.ItemType == InventoryItemType.NetTrap || item.ItemType == InventoryItemType.CaltropTrap || item.ItemType == InventoryItemType.SpikeTrap)
+                if (item.ItemType == InventoryItemType.Barricade || item.ItemType == InventoryItemType.NetTrap || item.ItemType == InventoryItemType.CaltropTrap || item.ItemType == InventoryItemType.SpikeTrap)
                 {
                     placeable = true;
                 }

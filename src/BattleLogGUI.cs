@@ -256,10 +256,10 @@ public class BattleLogGUI : DialogGUI
                     Color ResetColor = GUI.color;
                     // Life is clamped into an alpha between 0 and 1. A value of 1 or more is fully
                     // opaque and 0 or less is invisible, so older messages fade out as Life drops.
-                    GUI.color = new Color(ResetColor.r, ResetColor.g, ResetColor.b, Mathf.Clamp(this.listPlayerMessages[i].Life, 0f, 1f));
+                    GUI.color = new Color(ResetColor.r, ResetColor.g, ResetColor.b, Mathf.Clamp((float)this.listPlayerMessages[i].Life, 0f, 1f));
 					GUI.DrawTexture(new Rect(mlistpos, startingY, PlayerMessage.Instance.bulletPoint.width, PlayerMessage.Instance.bulletPoint.height), PlayerMessage.Instance.bulletPoint);
 					
-	                 GUI.color = new Color(this.listPlayerMessages[i].Color.r, this.listPlayerMessages[i].Color.g, this.listPlayerMessages[i].Color.b, Mathf.Clamp(this.listPlayerMessages[i].Life, 0f, 1f));
+	                 GUI.color = new Color(this.listPlayerMessages[i].Color.r, this.listPlayerMessages[i].Color.g, this.listPlayerMessages[i].Color.b, Mathf.Clamp((float)this.listPlayerMessages[i].Life, 0f, 1f));
                      var textmaxheight = 0;
                      var text = ParseText(this.listPlayerMessages[i].Text, PlayerMessage.Instance.messageStyle, PlayerMessage.Instance.bulletPoint.width +
                                                       PlayerMessage.Instance.messageMarginLeft, boxWidth - (marginleft5 * 4), out textmaxheight);

@@ -131,7 +131,7 @@ public class BeginGameManager : MonoBehaviour
 		// Shipwreck start: up to three distinct followers at the party are split off as absent.
 		if(GamePlay.instance.CurrentCampaign == "Yucatan") {			Debug.LogError("Loading Yucatan");
 			List<int> followerlist = new List<int>();
-			foreach(Follower f in PlayerInfo.instance.followerList) {				if(f.followerState == FollowerState.AtParty) {					followerlist.Add(PlayerInfo.instance.followerList.IndexOf(f));
+			foreach(Follower f in PlayerInfo.instance.followerList) {				if(f.followerState == FollowerState.Normal) {					followerlist.Add(PlayerInfo.instance.followerList.IndexOf(f));
 				}
 			}
 			List<int> followers = new List<int>();

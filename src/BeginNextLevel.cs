@@ -449,7 +449,7 @@ public class BeginNextLevel : MonoBehaviour
 			List<int> foundidx = new List<int>();
 			foreach(Follower f in PlayerInfo.instance.followerList)
 			{
-				if(f.followerState==FollowerState.Player)
+				if(f.followerState==FollowerState.Normal)
 					foundidx.Add(PlayerInfo.instance.followerList.IndexOf(f));
 				if(f.CurrentAction!=Actions.None)
 					f.CurrentAction=Actions.None;
@@ -490,7 +490,7 @@ public class BeginNextLevel : MonoBehaviour
 			{
 				// abusent holds positions within foundidx, but they are used here directly as
 				// indices into followerList. They name the intended followers only while the
-				// Player-state followers sit first in the list, in order.
+				// Normal-state followers sit first in the list, in order.
 				Follower f = PlayerInfo.instance.followerList[abusent[i]];
 				f.followerState=FollowerState.Absent;
 				// Add throws if a "Shipwrecked" key is already present, for example when this
@@ -507,7 +507,7 @@ public class BeginNextLevel : MonoBehaviour
 			foreach(Follower f in PlayerInfo.instance.followerList)
 			{
 				// Heal the remaining party
-				if(f.followerState==FollowerState.Player)	
+				if(f.followerState==FollowerState.Normal)	
 				{	
 					// Only followers still in the party are healed. The shipwrecked followers,
 					// already marked absent above, keep their injuries.
@@ -517,7 +517,7 @@ public class BeginNextLevel : MonoBehaviour
 
 				
 				// Return the equipment of the party and of fallen followers to the stock
- 		        if(f.followerState==FollowerState.Player || f.followerState==FollowerState.Dead)
+ 		        if(f.followerState==FollowerState.Normal || f.followerState==FollowerState.Dead)
 				{
 					if(f.EquipmentArmour>0)
 					{

@@ -55,7 +55,7 @@ public class CameraFollowTarget : MonoBehaviour {
 			target = GameObject.FindGameObjectWithTag("Player");
 		}
 		
-		if (allowRotation && GamePlay.instance.CurrentGameState == GamePlay.GameState.WorldMap) {
+		if (allowRotation && GamePlay.instance.CurrentGameState == GamePlay.GameState.PlayMode) {
 			if (cInput.GetKey("Rotate Left")) {
 				// Rotate about the world Y axis by multiplying on the left, which keeps the
 				// camera's pitch.
@@ -71,7 +71,7 @@ public class CameraFollowTarget : MonoBehaviour {
 		if (followtarget) {
 		
 			// cancel follow target
-			if (GamePlay.instance.CurrentGameState == GamePlay.GameState.WorldMap) {
+			if (GamePlay.instance.CurrentGameState == GamePlay.GameState.PlayMode) {
 				if (cInput.GetKey("Pan Forward") || cInput.GetKey("Pan Left") || cInput.GetKey("Pan Back") || cInput.GetKey("Pan Right")){
 					// Start panning from the current camera position so dropping out of follow
 					// causes no jump.
@@ -96,7 +96,7 @@ public class CameraFollowTarget : MonoBehaviour {
 				CantSeeUnit = true;
 			}
 			
-			if (GamePlay.instance.CurrentGameState == GamePlay.GameState.WorldMap) {
+			if (GamePlay.instance.CurrentGameState == GamePlay.GameState.PlayMode) {
 				// change distance to the scroll wheel
 				float s = Input.GetAxis("Mouse ScrollWheel");
 				DistanceToTarget -= s*100;
@@ -126,7 +126,7 @@ public class CameraFollowTarget : MonoBehaviour {
 			}
 			this.transform.position = this.transform.position + MovementDirection * CameraMoveSpeed * Time.deltaTime;
 		}else {
-			if (GamePlay.instance.CurrentGameState == GamePlay.GameState.WorldMap) {
+			if (GamePlay.instance.CurrentGameState == GamePlay.GameState.PlayMode) {
 				// Clamp first so a camera leaving follow mode outside the pan bounds is brought
 				// back inside them.
 				this.transform.position = new Vector3(Mathf.Clamp(this.transform.position.x,PanXMinimum,PanXMaximum),Mathf.Clamp(this.transform.position.y,PanYMinimum,PanYMaximum),Mathf.Clamp(this.transform.position.z,PanZMinimum,PanZMaximum));

@@ -118,7 +118,7 @@ public class CampingResultsManager {
 								// and match the name prefix are affected.
 								foreach(Follower follower in PlayerInfo.instance.followerList)
 								{
-									if(follower.GetFullName().StartsWith("Esteban") && follower.followerState == FollowerState.Alive)
+									if(follower.GetFullName().StartsWith("Esteban") && follower.followerState == FollowerState.Normal)
 									{
 										PlayerInfo.instance.RemoveFollower(follower);
 									}
@@ -257,7 +257,7 @@ public class CampingResultsManager {
 		int counter = 0;
 		foreach(Follower follower in _playerInfo.followerList)
 		{
-			if(follower.followerState == FollowerState.Alive && follower.followerMorale < -_playerInfo.skillLeadership)
+			if(follower.followerState == FollowerState.Normal && follower.followerMorale < -_playerInfo.skillLeadership)
 			{
 				counter++;
 			}
@@ -321,7 +321,7 @@ public class CampingResultsManager {
 							case InventionTypes.Tent:
 								foreach(Follower f in _playerInfo.followerList)
 								{
-									if(f.followerState == FollowerState.Alive)
+									if(f.followerState == FollowerState.Normal)
 									{
 										f.followerMorale += 1;
 									}
@@ -389,7 +389,7 @@ public class CampingResultsManager {
 							case InventionTypes.Tent:
 								foreach(Follower f in _playerInfo.followerList)
 								{
-									if(f.followerState == FollowerState.Alive)
+									if(f.followerState == FollowerState.Normal)
 									{
 										f.followerMorale += 2;
 									}
@@ -442,7 +442,7 @@ public class CampingResultsManager {
 							case InventionTypes.Tent:
 								foreach(Follower f in _playerInfo.followerList)
 								{
-									if(f.followerState == FollowerState.Alive)
+									if(f.followerState == FollowerState.Normal)
 									{
 										f.followerMorale += 3;
 									}
@@ -1130,7 +1130,7 @@ public class CampingResultsManager {
 						List<Follower> workableFollowers = new List<Follower>();
 						foreach (Follower fol in _playerInfo.followerList)
 						{
-							if (fol.followerState == FollowerState.Alive && fol.injuryLevel == 0)
+							if (fol.followerState == FollowerState.Normal && fol.injuryLevel == 0)
 							{
 								workableFollowers.Add(fol); 
 							}

@@ -2292,9 +2292,9 @@ public class CampingSystemGUI : DialogGUI
 		
 		foreach (Follower follower in listofFollowers)
 		{
-			// Only followers in the Unassigned state eat or go hungry here. Followers in any other
+			// Only followers in the Normal state eat or go hungry here. Followers in any other
 			// state keep their morale unchanged tonight.
-			if (follower.followerState != FollowerState.Unassigned)
+			if (follower.followerState != FollowerState.Normal)
 			{
 				continue;
 			}
@@ -2785,9 +2785,9 @@ public class CampingSystemGUI : DialogGUI
 				}
 			}
 			
-			// base_condition stays true only if no follower is both uninjured and Unassigned. In
+			// base_condition stays true only if no follower is both uninjured and Normal. In
 			// that case movesLeft is set to 0.
-			if (follower.injuryLevel == 0 && follower.followerState == FollowerState.Unassigned)
+			if (follower.injuryLevel == 0 && follower.followerState == FollowerState.Normal)
 			{
 				base_condition = false;	
 			}	
@@ -2901,7 +2901,7 @@ public class CampingSystemGUI : DialogGUI
 		// returns from the loop.
 		foreach (Follower follower in listofFollowers)
 		{
-			if (follower.injuryLevel == 0 && follower.followerState == FollowerState.Unassigned)
+			if (follower.injuryLevel == 0 && follower.followerState == FollowerState.Normal)
 			{
 				base_condition = false;
 				break;
@@ -3168,7 +3168,7 @@ public class CampingSystemGUI : DialogGUI
 			// GetDoctorForTreatment above.
 			if (follower.followerType == FollowerType.Doctor)
 			{
-				if (follower.injuryLevel == 0 && follower.followerState == FollowerState.Unassigned)
+				if (follower.injuryLevel == 0 && follower.followerState == FollowerState.Normal)
 				{
 					if (!this.doctors.Contains(follower))
 					{
@@ -3369,9 +3369,9 @@ public class CampingSystemGUI : DialogGUI
 		foreach (Follower follower in this._playerInfo.followerList)
 		{			
 			// Followers with a doctor, or already treated this night (treatedPatients), are
-			// skipped. Only untreated, Unassigned followers can worsen. TreatPatients must
+			// skipped. Only untreated, Normal followers can worsen. TreatPatients must
 			// therefore fill treatedPatients before this runs.
-			if (follower.followerState != FollowerState.Unassigned || follower.DoctorAssigned != null
+			if (follower.followerState != FollowerState.Normal || follower.DoctorAssigned != null
 				|| this.treatedPatients.Contains(follower))
 			{
 				continue;
@@ -3979,11 +3979,11 @@ public class CampingSystemGUI : DialogGUI
 				
 		foreach(Follower d in partySelectionList)
 		{	    
-			// Both Doctor and Shaman followers can treat, but only when uninjured and Unassigned.
+			// Both Doctor and Shaman followers can treat, but only when uninjured and Normal.
 			// An unfit one with a patient loses that patient here.
 			if(d.followerType == FollowerType.Doctor || d.followerType == FollowerType.Shaman)
 			{
-				if(d.injuryLevel == 0 && d.followerState == FollowerState.Unassigned)
+				if(d.injuryLevel == 0 && d.followerState == FollowerState.Normal)
 				{
 					availabledoctor.Add(d);
 				}

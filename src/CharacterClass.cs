@@ -20,5 +20,6 @@ public enum CharacterClass
 	/// <summary>
 	/// Civilian acts as the empty class.
 	/// </summary>
-	Civilian    //Null
+	Civilian,    //Null
+	Assassin
 }

@@ -14,7 +14,7 @@ public class CharacterNames
 
     /// <summary>
     /// Builds "First Family" from one random first name and one random family name, joined by a
-    /// single space. Only FollowerGender.female picks from the female list; every other gender
+    /// single space. Only FollowerGender.Female picks from the female list; every other gender
     /// value, including any added later, falls through to the male list.
     /// </summary>
     public string CreateNameSpanish(FollowerGender gender)
@@ -37,7 +37,7 @@ public class CharacterNames
 
         int index;
         string strFirst;
-        if (gender == FollowerGender.female)
+        if (gender == FollowerGender.Female)
         {
             // Random.Range with int arguments excludes the upper bound, so Count can be passed
             // directly and the index stays between 0 and Count - 1. If a list held 100 names, the
@@ -79,7 +79,7 @@ public class CharacterNames
     }
 
     /// <summary>
-    /// Returns a single name with no family name. Any gender other than FollowerGender.female gets
+    /// Returns a single name with no family name. Any gender other than FollowerGender.Female gets
     /// the male list.
     /// </summary>
     public string CreateNameAztec(FollowerGender gender)
@@ -95,7 +95,7 @@ public class CharacterNames
         int index;
         // Some names appear in both the male and female lists, so the result alone does not show
         // which gender was asked for.
-        if (gender == FollowerGender.female)
+        if (gender == FollowerGender.Female)
         {
             index = Random.Range(0, listNamesAztecFemale.Count);
             return(listNamesAztecFemale[index]);
@@ -124,7 +124,7 @@ public class CharacterNames
         int index;
         // A name such as "Idowu" is in both lists, so the gender cannot be worked out from the
         // returned name.
-        if (gender == FollowerGender.female)
+        if (gender == FollowerGender.Female)
         {
             index = Random.Range(0, listNamesAfricanFemale.Count);
             return(listNamesAfricanFemale[index]);

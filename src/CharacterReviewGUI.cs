@@ -296,7 +296,7 @@ public class CharacterReviewGUI : DialogGUI
 
 		Rect portraitRect = new Rect(marginleft5, 2 * margintop5 + (int)headline28.CalcSize(content).y + trimBottomLeft.height, maleportrait.width, maleportrait.height);
 
-		if (_playerInfo.gender == PlayerInfo.Gender.male)
+		if (_playerInfo.gender == PlayerInfo.playerGender.Male)
 		{
 			GUI.DrawTexture(portraitRect, maleportrait);
 		}

@@ -82,7 +82,7 @@ public class ClickedDestiny : MonoBehaviour {
 
 		//Keydown "space"
 		if(Input.GetKeyDown(KeyCode.Space) 
-		   && gamePlay.CurrentGameState == GamePlay.GameState.PLAYING 
+		   && gamePlay.CurrentGameState == GamePlay.GameState.PlayMode 
 		   && GameObject.Find("SceneTransitionManager").GetComponent<TutorialController>().ShowingTutorial() == false)
 		{
 		
@@ -211,7 +211,7 @@ public class ClickedDestiny : MonoBehaviour {
 		    MouseManager.instance.currentCursorImage == MouseManager.instance.horseCursorTravellingImage)
 		{
 			if (Input.GetMouseButtonDown (0) 
-			    && gamePlay.CurrentGameState == GamePlay.GameState.PLAYING 
+			    && gamePlay.CurrentGameState == GamePlay.GameState.PlayMode 
 			    && GameObject.Find("SceneTransitionManager").GetComponent<TutorialController>().ShowingTutorial() == false)
 			{
 				//The player cannot be clicked where the tutorial boxes are

@@ -8,7 +8,8 @@ using UnityEngine;
 public enum Turn
 {
 	Player,
-	Enemy
+	Enemy,
+	None
 }
 
 public enum VictoryCondition

@@ -2165,7 +2165,7 @@ public class CombatAIManager : MonoBehaviour {
     /// </summary>
     public void AnalyzeBattlefield() {
         // Counts the ranged units, but the result changes nothing in the shown code.
-        if (CombatManager.Instance.victoryCondition == VictoryCondition.AllDie) {
+        if (CombatManager.Instance.victoryCondition == VictoryCondition.Elimination) {
             float totalranged = 0;
             float totalunits = 0;
             foreach (soStrategyCharacter unit in pendingunits) {

@@ -166,7 +166,7 @@ public class CombatGUIManagerMulti : CombatGUIManager
             }
 
             // The cursor is set every GUI call, including when image and hotspot have not changed.
-            Cursor.SetCursor(currentCursorImage, cursorSpot, CursorMode.Auto);
+            Cursor.SetCursor((Texture2D)currentCursorImage, cursorSpot, CursorMode.Auto);
 
             // Hovering a portrait in the battle HUD blocks all three tooltip branches below; only
             // the final else runs, which clears the cache and draws an empty tooltip.
@@ -810,7 +810,7 @@ public class CombatGUIManagerMulti : CombatGUIManager
                     break;
             }
 
-            Cursor.SetCursor(currentCursorImage, cursorSpot, CursorMode.Auto);
+            Cursor.SetCursor((Texture2D)currentCursorImage, cursorSpot, CursorMode.Auto);
 
             bool shouldDrawTooltip = BattleHUD.Instance.HoveringOverPortrait;
 

@@ -1545,7 +1545,7 @@ public class CombatGridManager : MonoBehaviour {
         }
 
 
-        if (CombatManager.Instance.CurrentTurn == CombatManager.CombatTurn.Preparation)
+        if (CombatManager.Instance.CurrentTurn == Turn.Player)
         {
             ClearDrawnHexes();
 
@@ -1636,7 +1636,7 @@ public class CombatGridManager : MonoBehaviour {
                         }
 
 
-                        if (CombatItemManager.Instance.CurrentItem.ItemType == InventoryItemType.Default
+                        if (CombatItemManager.Instance.CurrentItem.ItemType == InventoryItemType.Barricade
 							|| CombatItemManager.Instance.CurrentItem.ItemType == InventoryItemType.SpikeTrap
 							|| CombatItemManager.Instance.CurrentItem.ItemType == InventoryItemType.NetTrap
 							|| CombatItemManager.Instance.CurrentItem.ItemType == InventoryItemType.CaltropTrap)

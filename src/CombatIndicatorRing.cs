@@ -36,7 +36,7 @@ public class CombatIndicatorRing : MonoBehaviour {
             renderer.enabled = true;
         }
         
-        if (!CombatManager.Instance.isExecuting && CombatManager.Instance.CurrentTurn == CombatManager.Turns.PlayerTurn
+        if (!CombatManager.Instance.isExecuting && CombatManager.Instance.CurrentTurn == Turn.Player
             && character.isAlive())//Could do isMyTurn(), but inverted I think this is more readable
         {
             // fading is the ring's alpha, clamped to 0..1, rising only while the player can act

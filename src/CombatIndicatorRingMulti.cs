@@ -60,7 +60,7 @@ public class CombatIndicatorRingMulti : CombatIndicatorRing {
 			// Outside the acting side's machine the ring fades out. NPC units and the Enemy turn
 			// show only on the client; friendly units and the Friendly turn show only on the
 			// server.
-			if ((character.isNPC && !Network.isClient) || (!character.isNPC && !Network.isServer) || (CombatManagerMulti.Instance.CurrentTurn == Turn.Enemy && !Network.isClient) || (CombatManagerMulti.Instance.CurrentTurn == Turn.Friendly && !Network.isServer)){
+			if ((character.isNPC && !Network.isClient) || (!character.isNPC && !Network.isServer) || (CombatManagerMulti.Instance.CurrentTurn == Turn.Enemy && !Network.isClient) || (CombatManagerMulti.Instance.CurrentTurn == Turn.Player && !Network.isServer)){
 				fading -= Time.deltaTime*fadingOutSpeed;
 				if (fading < 0){
 					fading = 0;
@@ -69,7 +69,7 @@ public class CombatIndicatorRingMulti : CombatIndicatorRing {
 			else {
 				// Even on the right machine, the ring fades in only between executions, during a
 				// Friendly or Enemy turn, and for a living unit.
-				if (!CombatManager.Instance.isExecuting && (CombatManager.Instance.CurrentTurn == Turn.Friendly || CombatManager.Instance.CurrentTurn == Turn.Enemy) && character.isAlive ()){
+				if (!CombatManager.Instance.isExecuting && (CombatManager.Instance.CurrentTurn == Turn.Player || CombatManager.Instance.CurrentTurn == Turn.Enemy) && character.isAlive ()){
 					fading += Time.deltaTime*fadingInSpeed;
 					if (fading > 1){
 						fading = 1;

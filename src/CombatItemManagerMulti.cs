@@ -42,7 +42,7 @@ public class CombatItemManagerMulti : CombatItemManager {
 			
 			// Only allow trap type items to be selected during the prepartion phase
 			bool isTrapType = false;
-			if (item.ItemType == InventoryItemType.Firetrap || item.ItemType == InventoryItemType.NetTrap || item.ItemType == InventoryItemType.CaltropTrap || item.ItemType == InventoryItemType.SpikeTrap)
+			if (item.ItemType == InventoryItemType.Barricade || item.ItemType == InventoryItemType.NetTrap || item.ItemType == InventoryItemType.CaltropTrap || item.ItemType == InventoryItemType.SpikeTrap)
 				isTrapType = true;
 			
 			// Only allow cannonball to be selected during the preparation phase

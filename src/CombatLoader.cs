@@ -521,7 +521,7 @@ public class CombatLoader : MonoBehaviour {
 					bool maleFemale = true;
 					// The flag is true for anything not Male, so it is passed on as the
 					// female-model choice.
-					if(fl.followerGender == Gender.Male) maleFemale = false;
+					if(fl.followerGender == FollowerGender.Male) maleFemale = false;
 					
 					Rank rankTemp = ConvertFollowerRank(fl.followerRank);
 					
@@ -605,7 +605,7 @@ public class CombatLoader : MonoBehaviour {
 				
 				bool isMale = true;
 				// As with followers, true means not Male and selects the female model.
-				if(listEnemies[i].gender == Gender.Male) isMale = false;
+				if(listEnemies[i].gender == FollowerGender.Male) isMale = false;
 
 				GameObject character1 = GamePlayBMode.INSTANCE.InstantiateTroopFromType(statLoaderTemp.followerType,isMale,statLoaderTemp.equipDefense,enemySwitchInfoTemp.name,listEnemies[i].faction,0,false,0,0);
 				character1.GetComponent<soStrategyCharacter>().Init();

@@ -336,7 +336,7 @@ public class CombatLoaderMulti : CombatLoader
 				Point pointTarget = listPlayerPoints[i];
 				bool isMale = true;
 				
-				if (f.followerGender == Gender.F)
+				if (f.followerGender == FollowerGender.Female)
 				{
 					isMale = false;
 				}
@@ -396,7 +396,7 @@ public class CombatLoaderMulti : CombatLoader
 				
 				bool isMale = true;
 				
-				if (f.followerGender == Gender.F)
+				if (f.followerGender == FollowerGender.Female)
 				{
 					isMale = false;
 				}
@@ -462,7 +462,7 @@ public class CombatLoaderMulti : CombatLoader
 					Point pointTarget = listPlayerPoints[i];
 					bool isMale = true;
 					
-					if (f.followerGender == Gender.F)
+					if (f.followerGender == FollowerGender.Female)
 					{
 						isMale = false;
 					}
@@ -524,7 +524,7 @@ public class CombatLoaderMulti : CombatLoader
 					
 					bool isMale = true;
 					
-					if (f.followerGender == Gender.F)
+					if (f.followerGender == FollowerGender.Female)
 					{
 						isMale = false;
 					}

@@ -1403,7 +1403,7 @@ public class CombatManager : MonoBehaviour
                     if (enemyChar.currentTile.tile.ContainsEscapeZone)
                     {
                         escapedChars.Add(enemyChar);
-                        if (enemyChar.gender == Gender.male)
+                        if (enemyChar.gender == CombatGender.Male)
                         {
                             PlayerMessage.Instance.ShowMessage(enemyChar.characterName + this._languageHandler.ShowTranslation(" is escaping, stop him!", LanguagesSupported.en));
                         }

@@ -140,8 +140,8 @@ public class CombatPreparationManager : MonoBehaviour {
 							selectedCharacter.currentTile = swapTile;
 
 							//dust
-							CombatSpawnManager.Instance.SpawnParticleSystem(ParticleSpawnType.PlacementDust, selectedCharacter.transform.position, Quaternion.identity);
-							CombatSpawnManager.Instance.SpawnParticleSystem(ParticleSpawnType.PlacementDust, swapchar.transform.position, Quaternion.identity);
+							CombatSpawnManager.Instance.SpawnParticleSystem(ParticleSpawnType.PlacementDust, selectedCharacter.transform.position, Quaternion.identity, null);
+							CombatSpawnManager.Instance.SpawnParticleSystem(ParticleSpawnType.PlacementDust, swapchar.transform.position, Quaternion.identity, null);
 
 
 
@@ -197,7 +197,7 @@ public class CombatPreparationManager : MonoBehaviour {
 					selectedCharacter.transform.LookAt(new Vector3(closestenemycheck.transform.position.x, selectedCharacter.transform.position.y, closestenemycheck.transform.position.z));
 
 					//alert idle animation
-					CombatSpawnManager.Instance.SpawnParticleSystem(ParticleSpawnType.PlacementDust, selectedCharacter.transform.position, Quaternion.identity);
+					CombatSpawnManager.Instance.SpawnParticleSystem(ParticleSpawnType.PlacementDust, selectedCharacter.transform.position, Quaternion.identity, null);
 					CombatAudioManager.Instance.PlaySoundOneShot("Footstep" + (selectedCharacter.GetSoundArmourType()), selectedCharacter.transform);
 					
 					//remove current violet tile

@@ -119,7 +119,7 @@ public class CombatStepManager : MonoBehaviour {
 					phases.Enqueue(sp);
 					abortevent = true;
 				}
-				if(trap.belongsToNPC != currentevent.mainchar.isNPC && trap.traptype == TrapType.Caltrops)
+				if(trap.belongsToNPC != currentevent.mainchar.isNPC && trap.traptype == TrapType.Caltrop)
 				{
 					sp = new StepPhase("Caltrop Trap",currentevent.mainchar,null,null,currentevent.endhex);
 					phases.Enqueue(sp);
@@ -244,7 +244,7 @@ public class CombatStepManager : MonoBehaviour {
 					phases.Enqueue(sp);
 					abortevent = true;
 				}
-				if(trap.belongsToNPC != currentevent.mainchar.isNPC && trap.traptype == TrapType.Caltrops)
+				if(trap.belongsToNPC != currentevent.mainchar.isNPC && trap.traptype == TrapType.Caltrop)
 				{
 					sp = new StepPhase("Caltrop Trap",currentevent.mainchar,null,null,currentevent.endhex);
 					phases.Enqueue(sp);
@@ -526,7 +526,7 @@ public class CombatStepManager : MonoBehaviour {
 					sp = new StepPhase("Net Trap",currentevent.mainchar,null,null,behindchartile);
 					phases.Enqueue(sp);
 				}
-				if(trap.belongsToNPC != currentevent.mainchar.isNPC && trap.traptype == TrapType.Caltrops)
+				if(trap.belongsToNPC != currentevent.mainchar.isNPC && trap.traptype == TrapType.Caltrop)
 				{
 					sp = new StepPhase("Caltrop Trap",currentevent.mainchar,null,null,behindchartile);
 					phases.Enqueue(sp);
@@ -675,7 +675,7 @@ public class CombatStepManager : MonoBehaviour {
 					sp = new StepPhase("Net Trap",currentevent.mainchar,null,null,behindlogchartile);
 					phases.Enqueue(sp);
 				}
-				if(trap.belongsToNPC != currentevent.mainchar.isNPC && trap.traptype == TrapType.Caltrops)
+				if(trap.belongsToNPC != currentevent.mainchar.isNPC && trap.traptype == TrapType.Caltrop)
 				{
 					sp = new StepPhase("Caltrop Trap",currentevent.mainchar,null,null,behindlogchartile);
 					phases.Enqueue(sp);
@@ -769,7 +769,7 @@ public class CombatStepManager : MonoBehaviour {
 					phases.Enqueue(sp);
 					Debug.LogError("Queued nettrap");
 				}
-				if(trap.belongsToNPC != currentevent.targetchar.isNPC && trap.traptype == TrapType.Caltrops)
+				if(trap.belongsToNPC != currentevent.targetchar.isNPC && trap.traptype == TrapType.Caltrop)
 				{
 					sp = new StepPhase("Caltrop Trap",currentevent.targetchar,null,null,rightbehindchartile);
 					phases.Enqueue(sp);
@@ -907,7 +907,7 @@ public class CombatStepManager : MonoBehaviour {
 					sp = new StepPhase("Net Trap",currentevent.mainchar,null,null,currentevent.mainchar.currentTile);
 					phases.Enqueue(sp);
 				}
-				if(trap.belongsToNPC != currentevent.mainchar.isNPC && trap.traptype == TrapType.Caltrops)
+				if(trap.belongsToNPC != currentevent.mainchar.isNPC && trap.traptype == TrapType.Caltrop)
 				{
 					sp = new StepPhase("Caltrop Trap",currentevent.mainchar,null,null,currentevent.mainchar.currentTile);
 					phases.Enqueue(sp);
@@ -999,7 +999,7 @@ public class CombatStepManager : MonoBehaviour {
 				if(!(currentevent.mainchar.GetComponent<soBarricade>() != null || currentevent.mainchar.GetComponent<soCannon>() != null))
 				{
 					if((CombatManager.Instance.CurrentTurn == Turn.Enemy && currentevent.mainchar.isNPC) || 
-					(CombatManager.Instance.CurrentTurn == Turn.Ally && !currentevent.mainchar.isNPC))
+					(CombatManager.Instance.CurrentTurn == Turn.Player && !currentevent.mainchar.isNPC))
 					{
 						sp = new StepPhase("Fire Impact Start",currentevent.mainchar,null,null,null);
 						phases.Enqueue(sp);

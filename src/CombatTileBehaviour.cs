@@ -281,7 +281,7 @@ public class CombatTileBehaviour : MonoBehaviour
 	{
         // Hover and clicks are ignored while a GUI overlay has taken input, and also before the
         // grid manager exists.
-        if(GamePlayBMode.INSTANCE.CurrentGUIState != GamePlayBMode.GUIState.Normal)
+        if(GamePlayBMode.INSTANCE.CurrentGUIState != GamePlayBMode.MenuState.None)
 			return;
 		
 		if(CombatGridManager.instance == null)
@@ -863,7 +863,7 @@ public class CombatTileBehaviour : MonoBehaviour
 	public virtual void MouseExit()
 	{
         // The hover panel is closed only during the player's turn.
-        if ((int)CombatManager.Instance.CurrentTurn == (int)CombatManager.TurnPhase.Player)
+        if ((int)CombatManager.Instance.CurrentTurn == (int)Turn.Player)
 		    CombatGUIManager.Instance.ExitHover();
 	}
 	

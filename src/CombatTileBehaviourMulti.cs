@@ -20,7 +20,7 @@ public class CombatTileBehaviourMulti : CombatTileBehaviour {
 
             // Any open GUI state swallows tile input so that clicks meant for menus do not reach
             // the map.
-            if (GamePlayBMode.INSTANCE.CurrentGUIState != GamePlayGUIStateType.NONE)
+            if (GamePlayBMode.INSTANCE.CurrentGUIState != GamePlayBMode.MenuState.None)
                 return;
 
             if (CombatGridManager.instance == null)
@@ -653,7 +653,7 @@ public class CombatTileBehaviourMulti : CombatTileBehaviour {
         {
             // Networked branch: the hover, editor and GUI gating are the same as in Hotseat. Only
             // the side check in Play differs.
-            if (GamePlayBMode.INSTANCE.CurrentGUIState != GamePlayGUIStateType.NONE)
+            if (GamePlayBMode.INSTANCE.CurrentGUIState != GamePlayBMode.MenuState.None)
                 return;
 
             if (CombatGridManager.instance == null)
@@ -1122,7 +1122,7 @@ public class CombatTileBehaviourMulti : CombatTileBehaviour {
                         // a client plays Enemy. On a peer that is neither server nor client
                         // (Network not running), both conditions hold for either turn, so every
                         // click returns here.
-                        if ((cm.CurrentTurn == Turn.Enemy && !Network.isClient) || (cm.CurrentTurn == Turn.Hero && !Network.isServer))
+                        if ((cm.CurrentTurn == Turn.Enemy && !Network.isClient) || (cm.CurrentTurn == Turn.Player && !Network.isServer))
                             return;
 
                         if (cm.isExecuting)

@@ -34,7 +34,7 @@ public class CombatWeaponVisibility : MonoBehaviour {
 			} else {
 				frameHide = false;	
 			}
-		} else if( ss.Currentphase == "Throwing Knife" && ((CombatManager.Instance.CurrentTurn == Turn.Player1 && !ss.isNPC) ||
+		} else if( ss.Currentphase == "Throwing Knife" && ((CombatManager.Instance.CurrentTurn == Turn.Player && !ss.isNPC) ||
 												(CombatManager.Instance.CurrentTurn == Turn.Enemy && ss.isNPC))) {
 			//hide sword-type weapons when the character is throwing knives, else show the weapon
 			float fElapsed = Time.time - ss.PhaseStartTime;

@@ -902,9 +902,9 @@ public class Console {
 					if (follower.followerGivenName.ToLower() == words[1].ToLower())
                     {
 						
-						// Any state other than Present is accepted here, so both absent and dead
+						// Any state other than Normal is accepted here, so both absent and dead
 						// followers are brought back.
-						if (follower.followerState != FollowerState.Present) 
+						if (follower.followerState != FollowerState.Normal) 
 						{
 							PlayerInfo.instance.ReturnFollower(follower);
 							return true;

@@ -59,7 +59,7 @@ public class ContextualtaskTrigger : MonoBehaviour {
 
             foreach (Follower follower in playerinfo.followerList)
             {
-                if (follower.followerState == FollowerState.Companion)
+                if (follower.followerState == FollowerState.Normal)
                 {
                     if (follower.contextualTaskAssigned == contextualAction)
                     {

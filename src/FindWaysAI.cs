@@ -39,10 +39,3 @@ class PriorityQueue<P, V>
         get { return !list.Any(); }
     }
 }
-
-public interface IHasNeighbours<N>
-{
-    IEnumerable<N> Neighbours { get; }
-
-    IEnumerable<N> NeighboursEvent { get; }
-}

@@ -361,7 +361,7 @@ public class FollowerInfoBattleGUI : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Ability ethnicity None accepts anyone; Tribal and Unknown accept each other; Spanish accepts
+	/// Ability ethnicity None accepts anyone; Tribal and None accept each other; Spanish accepts
 	/// only Spanish; any other value rejects.
 	/// </summary>
 	private bool IsPrerequisiteEthnicityAccepted(Ethnicity follEthnicity, Ethnicity abilityEthnicity)
@@ -369,8 +369,8 @@ public class FollowerInfoBattleGUI : MonoBehaviour
 		if(abilityEthnicity==Ethnicity.None){
 			return true;
 		}
-		else if(abilityEthnicity==Ethnicity.Tribal||abilityEthnicity==Ethnicity.Unknown){
-			if(follEthnicity==Ethnicity.Tribal||follEthnicity==Ethnicity.Unknown)
+		else if(abilityEthnicity==Ethnicity.Tribal||abilityEthnicity==Ethnicity.None){
+			if(follEthnicity==Ethnicity.Tribal||follEthnicity==Ethnicity.None)
 				return true;
 		}
 		else if(abilityEthnicity==Ethnicity.Spanish){
@@ -509,7 +509,7 @@ public class FollowerInfoBattleGUI : MonoBehaviour
 		
 		switch(type) {
 		case FollowerType.Soldier:
-			if(rank == FollowerRank.Lidder)
+			if(rank == FollowerRank.Recruit)
 				return  "Flawless Defence";
 			else if(rank == FollowerRank.ManAtArms)
 				return "Stun";
@@ -517,7 +517,7 @@ public class FollowerInfoBattleGUI : MonoBehaviour
 				return "Guard";
 			break;
 		case FollowerType.Hunter:
-			if(rank == FollowerRank.Lidder)
+			if(rank == FollowerRank.Recruit)
 				return  "Quick Shot";
 			else if(rank == FollowerRank.ManAtArms)
 				return  "Rebuke";
@@ -525,7 +525,7 @@ public class FollowerInfoBattleGUI : MonoBehaviour
 				return  "Aimed Shot";
 			break;
 		case FollowerType.Scout:
-			if(rank == FollowerRank.Lidder)
+			if(rank == FollowerRank.Recruit)
 				return  "Feint";
 			else if(rank == FollowerRank.ManAtArms)
 				return  "Sneak";
@@ -533,7 +533,7 @@ public class FollowerInfoBattleGUI : MonoBehaviour
 				return  "Throwing Knife";	
 			break;
 		case FollowerType.Doctor:
-			if(rank == FollowerRank.Lidder)
+			if(rank == FollowerRank.Recruit)
 				return  "Restore";
 			else if(rank == FollowerRank.ManAtArms)
 				return "Cure";
@@ -541,7 +541,7 @@ public class FollowerInfoBattleGUI : MonoBehaviour
 				return "Revive";
 			break;
 		case FollowerType.Scholar:
-			if(rank == FollowerRank.Lidder)
+			if(rank == FollowerRank.Recruit)
 				return  "Logistics";
 			else if(rank == FollowerRank.ManAtArms)
 				return  "Coordinate Attack";
@@ -549,7 +549,7 @@ public class FollowerInfoBattleGUI : MonoBehaviour
 				return  "Distraction";
 			break;
 		case FollowerType.Champion:
-			if(rank == FollowerRank.Lidder)
+			if(rank == FollowerRank.Recruit)
 				return  "Stun";
 			else if(rank == FollowerRank.ManAtArms)
 				return  "Charge";
@@ -557,7 +557,7 @@ public class FollowerInfoBattleGUI : MonoBehaviour
 				return "Swipe";
 			break;
 		case FollowerType.Warrior:
-			if(rank == FollowerRank.Lidder)
+			if(rank == FollowerRank.Recruit)
 				return  "Sneak";
 			else if(rank == FollowerRank.ManAtArms)
 				return  "Taunt";
@@ -565,7 +565,7 @@ public class FollowerInfoBattleGUI : MonoBehaviour
 				return  "Anticipate Opening";
 			break;
 		case FollowerType.Trapper:
-			if(rank == FollowerRank.Lidder)
+			if(rank == FollowerRank.Recruit)
 				return  "Quick Shot";
 			else if(rank == FollowerRank.ManAtArms)
 				return  "Poison Sting";
@@ -573,7 +573,7 @@ public class FollowerInfoBattleGUI : MonoBehaviour
 				return  "Hailstorm";
 			break;
 		case FollowerType.Shaman:
-			if(rank == FollowerRank.Lidder)
+			if(rank == FollowerRank.Recruit)
 				return  "Restore";
 			else if(rank == FollowerRank.ManAtArms)
 				return  "Curse";
@@ -581,7 +581,7 @@ public class FollowerInfoBattleGUI : MonoBehaviour
 				return "Terrify";
 			break;
 		case FollowerType.Amazon:
-			if(rank == FollowerRank.Lidder)
+			if(rank == FollowerRank.Recruit)
 				return  "Acrobatic Strike";
 			else if(rank == FollowerRank.ManAtArms)
 				return  "Poison Sting";
@@ -614,7 +614,7 @@ public class FollowerInfoBattleGUI : MonoBehaviour
 		// Lieutenant and Sergeant keep the texture set above.
 		switch(type) {
 		case FollowerType.Soldier:
-			if(rank == FollowerRank.Lidder)
+			if(rank == FollowerRank.Recruit)
 			{
 				textname="AbilityFlawlessDefence";
 				texture = GUIStyleLibrary.Instance.AbilityFlawlessDefence;
@@ -631,7 +631,7 @@ public class FollowerInfoBattleGUI : MonoBehaviour
 			}
 			break;
 		case FollowerType.Hunter:
-			if(rank == FollowerRank.Lidder)
+			if(rank == FollowerRank.Recruit)
 			{
 				textname="AbilityRebuke";
 				texture = GUIStyleLibrary.Instance.AbilityRebuke;
@@ -648,7 +648,7 @@ public class FollowerInfoBattleGUI : MonoBehaviour
 			}
 			break;
 		case FollowerType.Scout:
-			if(rank == FollowerRank.Lidder)
+			if(rank == FollowerRank.Recruit)
 			{
 				textname="AbilityFeint";
 				texture = GUIStyleLibrary.Instance.AbilityFeint;
@@ -665,7 +665,7 @@ public class FollowerInfoBattleGUI : MonoBehaviour
 			}
 			break;
 		case FollowerType.Doctor:
-			if(rank == FollowerRank.Lidder)
+			if(rank == FollowerRank.Recruit)
 			{
 				textname="AbilityRestore";
 				texture = GUIStyleLibrary.Instance.AbilityRestore;
@@ -682,7 +682,7 @@ public class FollowerInfoBattleGUI : MonoBehaviour
 			}
 			break;
 		case FollowerType.Scholar:
-			if(rank == FollowerRank.Lidder)
+			if(rank == FollowerRank.Recruit)
 			{
 				textname="AbilityLogistics";
 				texture = GUIStyleLibrary.Instance.AbilityLogistics;
@@ -699,7 +699,7 @@ public class FollowerInfoBattleGUI : MonoBehaviour
 			}
 			break;
 		case FollowerType.Champion:
-			if(rank == FollowerRank.Lidder)
+			if(rank == FollowerRank.Recruit)
 			{
 				textname="AbilityStun";
 				texture = GUIStyleLibrary.Instance.AbilityStun;
@@ -716,7 +716,7 @@ public class FollowerInfoBattleGUI : MonoBehaviour
 			}
 			break;
 		case FollowerType.Warrior:
-			if(rank == FollowerRank.Lidder)
+			if(rank == FollowerRank.Recruit)
 			{
 				textname="AbilitySneak";
 				texture = GUIStyleLibrary.Instance.AbilitySneak;
@@ -733,7 +733,7 @@ public class FollowerInfoBattleGUI : MonoBehaviour
 			}
 			break;
 		case FollowerType.Trapper:
-			if(rank == FollowerRank.Lidder)
+			if(rank == FollowerRank.Recruit)
 			{
 				textname="AbilityQuickShot";
 				texture = GUIStyleLibrary.Instance.AbilityQuickShot;
@@ -750,7 +750,7 @@ public class FollowerInfoBattleGUI : MonoBehaviour
 			}
 			break;
 		case FollowerType.Shaman:
-			if(rank == FollowerRank.Lidder)
+			if(rank == FollowerRank.Recruit)
 			{
 				textname="AbilityRestore";
 				texture = GUIStyleLibrary.Instance.AbilityRestore;
@@ -767,7 +767,7 @@ public class FollowerInfoBattleGUI : MonoBehaviour
 			}
 			break;
 		case FollowerType.Amazon:
-			if(rank == FollowerRank.Lidder)
+			if(rank == FollowerRank.Recruit)
 			{
 				textname="AbilityAcrobaticStrike";
 				texture = GUIStyleLibrary.Instance.AbilityAcrobaticStrike;

@@ -513,7 +513,7 @@ public class FollowerManagementGUI : DialogGUI {
         totalMorale = totalAverageMorale = 0;
         int amountOfCharacters = 0;
         foreach (Follower followerLoop in _playerInfo.followerList) {
-            if (followerLoop.followerState == FollowerState.Available) {
+            if (followerLoop.followerState == FollowerState.Normal) {
                 amountOfCharacters++;
                 totalMorale += followerLoop.followerMorale;
             }
@@ -601,7 +601,7 @@ public class FollowerManagementGUI : DialogGUI {
         if (lastSelectedFollower != null) {
             Texture selectedFolIconTexture;
             // Unavailable followers use the greyed portrait.
-            if (lastSelectedFollower.followerState == FollowerState.Available) {
+            if (lastSelectedFollower.followerState == FollowerState.Normal) {
                 selectedFolIconTexture = lastSelectedFollower.followerTextureSmall;
             } else {
                 selectedFolIconTexture = lastSelectedFollower.followerTextureSmallGreyed;
@@ -616,7 +616,7 @@ public class FollowerManagementGUI : DialogGUI {
             int baseOffsetFollowerSelected = selectedFolIconTexture.width + _playerInfoLeftOffset;
             // A trailing " -" joins the name to the red ABSENT or DECEASED suffix drawn right
             // after it.
-            GUIContent nameLabel = new GUIContent(lastSelectedFollower.followerGivenName + " " + lastSelectedFollower.followerFamilyName + (lastSelectedFollower.followerState != FollowerState.Available ? " -" : string.Empty));
+            GUIContent nameLabel = new GUIContent(lastSelectedFollower.followerGivenName + " " + lastSelectedFollower.followerFamilyName + (lastSelectedFollower.followerState != FollowerState.Normal ? " -" : string.Empty));
             GUI.Label(new Rect(baseOffsetFollowerSelected, offsetYPropertiesLabel, headlineStyle.CalcSize(nameLabel).x, headlineStyle.CalcSize(nameLabel).y), nameLabel, headlineStyle);
 
             if (lastSelectedFollower.followerState == FollowerState.Absent || lastSelectedFollower.followerState == FollowerState.Dead) {
@@ -1091,7 +1091,7 @@ public class FollowerManagementGUI : DialogGUI {
                     // Adding is disabled when the slot is at max, the shared pool is empty or the
                     // follower is unavailable. The click handler below repeats the max and pool
                     // checks.
-                    if ((lastSelectedFollower.EquipmentMelee == lastSelectedFollower.MaxEquipmentMelee) || (_playerInfo.resourceEquipment == 0) || (lastSelectedFollower.followerState != FollowerState.Available)) {
+                    if ((lastSelectedFollower.EquipmentMelee == lastSelectedFollower.MaxEquipmentMelee) || (_playerInfo.resourceEquipment == 0) || (lastSelectedFollower.followerState != FollowerState.Normal)) {
                         GUI.Button(
                             new Rect(rightPageWidth - marginleft5 - rightPageLeftOffset - (buttonArrowPlusStyle.normal.background.width),
                             tempoffsetOfYPositionLeftSide + rankIconRealHeigh / 2 - equipmentIconEmpty.height / 2 + equipmentIconEmpty.height / 2 - buttonArrowPlusStyle.normal.background.height -2,
@@ -1116,7 +1116,7 @@ public class FollowerManagementGUI : DialogGUI {
                             }
                     // Removing is disabled at 0 or when the follower is unavailable. Each removal
                     // returns a point to the pool.
-                    if (lastSelectedFollower.EquipmentMelee == 0 || (lastSelectedFollower.followerState != FollowerState.Available)) {
+                    if (lastSelectedFollower.EquipmentMelee == 0 || (lastSelectedFollower.followerState != FollowerState.Normal)) {
                         GUI.Button(
                             new Rect(rightPageWidth - marginleft5 - rightPageLeftOffset - (buttonArrowPlusStyle.normal.background.width),
                             tempoffsetOfYPositionLeftSide + rankIconRealHeigh / 2 - equipmentIconEmpty.height / 2 + equipmentIconEmpty.height / 2 + 2,
@@ -1262,7 +1262,7 @@ public class FollowerManagementGUI : DialogGUI {
                         meleeCounterStart += widthdistribution;
                     }
                     backupmeleelastcox = meleeCounterStart;
-                    if ((lastSelectedFollower.EquipmentRanged == lastSelectedFollower.MaxEquipmentRanged) || (_playerInfo.resourceEquipment == 0) || (lastSelectedFollower.followerState != FollowerState.Available)) {
+                    if ((lastSelectedFollower.EquipmentRanged == lastSelectedFollower.MaxEquipmentRanged) || (_playerInfo.resourceEquipment == 0) || (lastSelectedFollower.followerState != FollowerState.Normal)) {
                         GUI.Button(
                             new Rect(rightPageWidth - marginleft5 - rightPageLeftOffset - (buttonArrowPlusStyle.normal.background.width),
                             tempoffsetOfYPositionLeftSide + rankIconRealHeigh / 2 - equipmentIconEmpty.height / 2 + equipmentIconEmpty.height / 2 - buttonArrowPlusStyle.normal.background.height - 2,
@@ -1283,7 +1283,7 @@ public class FollowerManagementGUI : DialogGUI {
                         lastSelectedFollower.EquipmentRanged++;
                         _playerInfo.resourceEquipment -= 1;
                     }
-                    if (lastSelectedFollower.EquipmentRanged == 0 || (lastSelectedFollower.followerState != FollowerState.Available)) {
+                    if (lastSelectedFollower.EquipmentRanged == 0 || (lastSelectedFollower.followerState != FollowerState.Normal)) {
                         GUI.Button(
                             new Rect(rightPageWidth - marginleft5 - rightPageLeftOffset - (buttonArrowPlusStyle.normal.background.width),
                             tempoffsetOfYPositionLeftSide + rankIconRealHeigh / 2 - equipmentIconEmpty.height / 2 + equipmentIconEmpty.height / 2 + 2,
@@ -1410,7 +1410,7 @@ public class FollowerManagementGUI : DialogGUI {
                     }
 
                     backupmeleelastcox = meleeCounterStart;
-                    if ((lastSelectedFollower.EquipmentArmour == lastSelectedFollower.MaxEquipmentArmour) || (_playerInfo.resourceEquipment == 0) || (lastSelectedFollower.followerState != FollowerState.Available)) {
+                    if ((lastSelectedFollower.EquipmentArmour == lastSelectedFollower.MaxEquipmentArmour) || (_playerInfo.resourceEquipment == 0) || (lastSelectedFollower.followerState != FollowerState.Normal)) {
                         GUI.Button(
                             new Rect(rightPageWidth - marginleft5 - rightPageLeftOffset - (buttonArrowPlusStyle.normal.background.width),
                             backupheight + rankIconRealHeigh / 2 - equipmentIconEmpty.height / 2 + equipmentIconEmpty.height / 2 - buttonArrowPlusStyle.normal.background.height - 2,
@@ -1431,7 +1431,7 @@ public class FollowerManagementGUI : DialogGUI {
                         lastSelectedFollower.EquipmentArmour++;
                         _playerInfo.resourceEquipment -= 1;
                     }
-                    if (lastSelectedFollower.EquipmentArmour == 0 || (lastSelectedFollower.followerState != FollowerState.Available)) {
+                    if (lastSelectedFollower.EquipmentArmour == 0 || (lastSelectedFollower.followerState != FollowerState.Normal)) {
                         GUI.Button(
                             new Rect(rightPageWidth - marginleft5 - rightPageLeftOffset - (buttonArrowPlusStyle.normal.background.width),
                             backupheight + rankIconRealHeigh / 2 - equipmentIconEmpty.height / 2 + equipmentIconEmpty.height / 2 + 2,
@@ -1598,7 +1598,7 @@ public class FollowerManagementGUI : DialogGUI {
                     // A promotion needs enough experience and an available follower. The next
                     // rank's icon then becomes a transparent button that carries the promote
                     // tooltip.
-                    if ((_playerInfo.experienceAvailable >= curcost) && (lastSelectedFollower.followerState == FollowerState.Available)) {
+                    if ((_playerInfo.experienceAvailable >= curcost) && (lastSelectedFollower.followerState == FollowerState.Normal)) {
                         if (lastSelectedFollower.followerRank == FollowerRank.Recruit) {
                             if (new Rect(manatarmsrank.x, manatarmsrank.y, iconAbilityWidth, iconAbilityHeight).Contains(Event.current.mousePosition) &&
                                 mode == FollowerManagementMode.Normal) {
@@ -1718,7 +1718,7 @@ public class FollowerManagementGUI : DialogGUI {
                         nextPointital += positonStrings - 12 * marginleft5;
                         // An unavailable follower sees a greyed, inert button, but only while an
                         // upgrade would otherwise be possible.
-                        if ((lastSelectedFollower.followerState != FollowerState.Available) && skillabilities[i] != maxSkillPoints && lastSelectedFollower.AvailableSkillPoints > 0) {
+                        if ((lastSelectedFollower.followerState != FollowerState.Normal) && skillabilities[i] != maxSkillPoints && lastSelectedFollower.AvailableSkillPoints > 0) {
                             GUI.Button(new Rect(nextPointital, initialOffsetSkills + textLargeStyle.CalcSize(new GUIContent(skillsLabels[i])).y / 2 - guiStyleLibrary.buttonSkillUpgradeGray.normal.background.height / 2, guiStyleLibrary.buttonSkillUpgradeGray.normal.background.width, guiStyleLibrary.buttonSkillUpgradeGray.normal.background.height), string.Empty, guiStyleLibrary.buttonSkillUpgradeGray);
                         } else if (skillabilities[i] != maxSkillPoints && lastSelectedFollower.AvailableSkillPoints != 0) {
                             if (GUI.Button(new Rect(nextPointital, initialOffsetSkills + textLargeStyle.CalcSize(new GUIContent(skillsLabels[i])).y / 2 - guiStyleLibrary.buttonSkillUpgrade.normal.background.height / 2, guiStyleLibrary.buttonSkillUpgrade.normal.background.width, guiStyleLibrary.buttonSkillUpgrade.normal.background.height), string.Empty, guiStyleLibrary.buttonSkillUpgrade)) {
@@ -1990,7 +1990,7 @@ public class FollowerManagementGUI : DialogGUI {
                 portraitButtonStyleNoHover.hover.background = null;
             }
 
-            if (follower.followerState == FollowerState.Available) {
+            if (follower.followerState == FollowerState.Normal) {
                 GUI.DrawTexture(new Rect(offsetXPosition, offsetYPosition, follower.followerTextureTiny.width, follower.followerTextureTiny.height), follower.followerTextureTiny);
             } else {
                 GUI.DrawTexture(new Rect(offsetXPosition, offsetYPosition, follower.followerTextureTinyGreyed.width, follower.followerTextureTinyGreyed.height), follower.followerTextureTinyGreyed);
@@ -2132,7 +2132,7 @@ public class FollowerManagementGUI : DialogGUI {
             }
 
             //promotion available indicator
-            if (_playerInfo.experienceAvailable >= promotionCost && follower.followerState == FollowerState.Available && follower.followerRank != FollowerRank.Lieutenant) {
+            if (_playerInfo.experienceAvailable >= promotionCost && follower.followerState == FollowerState.Normal && follower.followerRank != FollowerRank.Lieutenant) {
                 if (follower.followerRank != FollowerRank.Sergeant || _playerInfo.GetNumberFollowersRanks()[4] <= 0) {
                     if (follower.followerRank != FollowerRank.Veteran || _playerInfo.GetNumberFollowersRanks()[3] <= 1) {
                         GUI.DrawTexture(new Rect(offsetXPosition + portraitWidth - promotionArrow.width, offsetYPosition, promotionArrow.width, promotionArrow.height), promotionArrow);
@@ -2159,7 +2159,7 @@ public class FollowerManagementGUI : DialogGUI {
         }
 
         foreach (Follower traitLoop in PlayerInfo.instance.followerList) {
-            if (traitLoop.followerState != FollowerState.Available) {
+            if (traitLoop.followerState != FollowerState.Normal) {
                 continue;
             }
 
@@ -2203,7 +2203,7 @@ public class FollowerManagementGUI : DialogGUI {
         // for Sergeant or Lieutenant promotions and 1 otherwise.
         if (follower.followerTraits.Contains(FollowerTraits.Lovesick)) {
             foreach (Follower traitLoop in PlayerInfo.instance.followerList) {
-                if (traitLoop.followerState != FollowerState.Available) {
+                if (traitLoop.followerState != FollowerState.Normal) {
                     continue;
                 }
                 if (traitLoop.followerTraits.Contains(FollowerTraits.Lovesick)) {
@@ -2222,7 +2222,7 @@ public class FollowerManagementGUI : DialogGUI {
         // 2 for Sergeant or Lieutenant and 1 otherwise.
         if (follower.followerTraits.Contains(FollowerTraits.Rivalrous)) {
             foreach (Follower traitLoop in PlayerInfo.instance.followerList) {
-                if (traitLoop.followerState != FollowerState.Available) {
+                if (traitLoop.followerState != FollowerState.Normal) {
                     continue;
                 }
 

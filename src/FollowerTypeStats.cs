@@ -110,7 +110,7 @@ public class FollowerTypeStats
 
 		}
 		
-		else if (type == FollowerType.Lad)
+		else if (type == FollowerType.Doctor)
 		{
 			meleeAccuracy = 10;
 			rangedAccuracy = 30;

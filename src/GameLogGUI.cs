@@ -798,14 +798,14 @@ public class GameLogGUI : DialogGUI
                         Color oldColor = GUI.color;
                         // Message alpha comes from Life clamped to 0..1, so a message fades as its
                         // Life drops below 1 and is fully clear at 0 or below.
-                        GUI.color = new Color(oldColor.r, oldColor.g, oldColor.b, Mathf.Clamp(this.listPlayerMessages[lpmIndex].Life, 0f, 1f));                        
+                        GUI.color = new Color(oldColor.r, oldColor.g, oldColor.b, Mathf.Clamp((float)this.listPlayerMessages[lpmIndex].Life, 0f, 1f));                        
                         GUI.DrawTexture(new Rect(xPos, offsetY, PlayerMessage.Instance.bulletPoint.width, PlayerMessage.Instance.bulletPoint.height), PlayerMessage.Instance.bulletPoint);
 
                         GUI.color = new Color(
                             this.listPlayerMessages[lpmIndex].Color.r,
                             this.listPlayerMessages[lpmIndex].Color.g,
                             this.listPlayerMessages[lpmIndex].Color.b,
-                            Mathf.Clamp(this.listPlayerMessages[lpmIndex].Life, 0f, 1f));
+                            Mathf.Clamp((float)this.listPlayerMessages[lpmIndex].Life, 0f, 1f));
 
                         int lineheight = 0;
                         string final = ParseText(listPlayerMessages[lpmIndex].Text,
@@ -1211,7 +1211,7 @@ public class GameLogGUI : DialogGUI
     /// <returns>The string for display.</returns>
     /// <param name="str">String.</param>
     /// <param name="displaytype">Displaytype.</param>
-    private List<WordChunk> PrepareStringForDisplay(string str, GameLogGUI.DisplayType displaytype)
+    private List<WordChunk> PrepareStringForDisplay(string str, DisplayType displaytype)
     {
         // if specific rules ran for particular item the catgory would be set to smth other than 0 here
         // I need to set this in 2 spots - after that item ends and setting to standard - and when there's an uncommon case

@@ -51,7 +51,8 @@ public class GamePlay : MonoBehaviour
         Move,
         IsOnEvent,
         IsOnRandomTravelEvent,
-        None
+        None,
+        IsOnCombat
     }
 
     [Serializable]
@@ -760,7 +761,7 @@ public class GamePlay : MonoBehaviour
                 string portrait = "SoldierFemaleTiny";
                 int gender = (int)FollowerGender.Female;
                 int type = (int)FollowerType.Soldier;
-                int rank = (int)Ethnicity.Hidalgo;
+                int rank = (int)Ethnicity.Spanish;
                 List<FollowerTraits> disposition = new List<FollowerTraits>();
                 disposition.Add(FollowerTraits.Aggressive);
                 disposition.Add(FollowerTraits.Courageous);
@@ -774,7 +775,7 @@ public class GamePlay : MonoBehaviour
                 string portrait = "SoldierFemaleTiny";
                 int gender = (int)FollowerGender.Female;
                 int type = (int)FollowerType.Soldier;
-                int rank = (int)Ethnicity.Hidalgo;
+                int rank = (int)Ethnicity.Spanish;
                 List<FollowerTraits> disposition = new List<FollowerTraits>();
                 disposition.Add(FollowerTraits.Racist);
                 disposition.Add(FollowerTraits.Greedy);
@@ -788,7 +789,7 @@ public class GamePlay : MonoBehaviour
                 string portrait = "SoldierFemaleTiny";
                 int gender = (int)FollowerGender.Female;
                 int type = (int)FollowerType.Soldier;
-                int rank = (int)Ethnicity.Hidalgo;
+                int rank = (int)Ethnicity.Spanish;
                 List<FollowerTraits> disposition = new List<FollowerTraits>();
                 disposition.Add(FollowerTraits.Peaceful);
                 disposition.Add(FollowerTraits.Altruistic);
@@ -802,7 +803,7 @@ public class GamePlay : MonoBehaviour
                 string portrait = "SoldierFemaleTiny";
                 int gender = (int)FollowerGender.Female;
                 int type = (int)FollowerType.Soldier;
-                int rank = (int)Ethnicity.Hidalgo;
+                int rank = (int)Ethnicity.Spanish;
                 List<FollowerTraits> disposition = new List<FollowerTraits>();
                 disposition.Add(FollowerTraits.Openminded);
                 disposition.Add(FollowerTraits.Greedy);
@@ -816,7 +817,7 @@ public class GamePlay : MonoBehaviour
                 string portrait = "SpanishSoldierFemale";
                 int gender = (int)FollowerGender.Female;
                 int type = (int)FollowerType.Soldier;
-                int rank = (int)Ethnicity.Hidalgo;
+                int rank = (int)Ethnicity.Spanish;
                 List<FollowerTraits> disposition = new List<FollowerTraits>();
                 disposition.Add(FollowerTraits.Peaceful);
                 disposition.Add(FollowerTraits.Courageous);
@@ -830,7 +831,7 @@ public class GamePlay : MonoBehaviour
                 string portrait = "SoldierMaleTiny";
                 int gender = (int)FollowerGender.Male;
                 int type = (int)FollowerType.Soldier;
-                int rank = (int)Ethnicity.Hidalgo;
+                int rank = (int)Ethnicity.Spanish;
                 List<FollowerTraits> disposition = new List<FollowerTraits>();
                 disposition.Add(FollowerTraits.Aggressive);
                 disposition.Add(FollowerTraits.Altruistic);
@@ -844,7 +845,7 @@ public class GamePlay : MonoBehaviour
                 string portrait = "SoldierMaleTiny";
                 int gender = (int)FollowerGender.Male;
                 int type = (int)FollowerType.Soldier;
-                int rank = (int)Ethnicity.Hidalgo;
+                int rank = (int)Ethnicity.Spanish;
                 List<FollowerTraits> disposition = new List<FollowerTraits>();
                 disposition.Add(FollowerTraits.Racist);
                 disposition.Add(FollowerTraits.Narcissistic);
@@ -858,7 +859,7 @@ public class GamePlay : MonoBehaviour
                 string portrait = "SoldierMaleTiny";
                 int gender = (int)FollowerGender.Male;
                 int type = (int)FollowerType.Soldier;
-                int rank = (int)Ethnicity.Hidalgo;
+                int rank = (int)Ethnicity.Spanish;
                 List<FollowerTraits> disposition = new List<FollowerTraits>();
                 disposition.Add(FollowerTraits.Openminded);
                 disposition.Add(FollowerTraits.Courageous);
@@ -872,7 +873,7 @@ public class GamePlay : MonoBehaviour
                 string portrait = "SpanishSoldierMale";
                 int gender = (int)FollowerGender.Male;
                 int type = (int)FollowerType.Soldier;
-                int rank = (int)Ethnicity.Hidalgo;
+                int rank = (int)Ethnicity.Spanish;
                 List<FollowerTraits> disposition = new List<FollowerTraits>();
                 disposition.Add(FollowerTraits.Aggressive);
                 disposition.Add(FollowerTraits.Racist);
@@ -886,7 +887,7 @@ public class GamePlay : MonoBehaviour
                 string portrait = "SoldierMaleTiny";
                 int gender = (int)FollowerGender.Male;
                 int type = (int)FollowerType.Soldier;
-                int rank = (int)Ethnicity.Hidalgo;
+                int rank = (int)Ethnicity.Spanish;
                 List<FollowerTraits> disposition = new List<FollowerTraits>();
                 disposition.Add(FollowerTraits.Peaceful);
                 disposition.Add(FollowerTraits.Greedy);
@@ -912,7 +913,7 @@ public class GamePlay : MonoBehaviour
                     string portrait = "DoctorFemaleTiny";
                     int gender = (int)FollowerGender.Female;
                     int type = (int)FollowerType.Doctor;
-                    int rank = (int)Ethnicity.Hidalgo;
+                    int rank = (int)Ethnicity.Spanish;
                     List<FollowerTraits> disposition = new List<FollowerTraits>();
                     disposition.Add(FollowerTraits.Openminded);
                     disposition.Add(FollowerTraits.Altruistic);
@@ -926,7 +927,7 @@ public class GamePlay : MonoBehaviour
                     string portrait = "DoctorFemaleTiny";
                     int gender = (int)FollowerGender.Female;
                     int type = (int)FollowerType.Doctor;
-                    int rank = (int)Ethnicity.Hidalgo;
+                    int rank = (int)Ethnicity.Spanish;
                     List<FollowerTraits> disposition = new List<FollowerTraits>();
                     disposition.Add(FollowerTraits.Racist);
                     disposition.Add(FollowerTraits.Cautious);
@@ -940,7 +941,7 @@ public class GamePlay : MonoBehaviour
                     string portrait = "DoctorMaleTiny";
                     int gender = (int)FollowerGender.Male;
                     int type = (int)FollowerType.Doctor;
-                    int rank = (int)Ethnicity.Hidalgo;
+                    int rank = (int)Ethnicity.Spanish;
                     List<FollowerTraits> disposition = new List<FollowerTraits>();
                     disposition.Add(FollowerTraits.Peaceful);
                     disposition.Add(FollowerTraits.Altruistic);
@@ -954,7 +955,7 @@ public class GamePlay : MonoBehaviour
                     string portrait = "DoctorMaleTiny";
                     int gender = (int)FollowerGender.Male;
                     int type = (int)FollowerType.Doctor;
-                    int rank = (int)Ethnicity.Hidalgo;
+                    int rank = (int)Ethnicity.Spanish;
                     List<FollowerTraits> disposition = new List<FollowerTraits>();
                     disposition.Add(FollowerTraits.Aggressive);
                     disposition.Add(FollowerTraits.Proud);
@@ -980,7 +981,7 @@ public class GamePlay : MonoBehaviour
                     string portrait = "ScholarFemaleTiny";
                     int gender = (int)FollowerGender.Female;
                     int type = (int)FollowerType.Scholar;
-                    int rank = (int)Ethnicity.Hidalgo;
+                    int rank = (int)Ethnicity.Spanish;
                     List<FollowerTraits> disposition = new List<FollowerTraits>();
                     disposition.Add(FollowerTraits.Racist);
                     disposition.Add(FollowerTraits.Altruistic);
@@ -994,7 +995,7 @@ public class GamePlay : MonoBehaviour
                     string portrait = "ScholarFemaleTiny";
                     int gender = (int)FollowerGender.Female;
                     int type = (int)FollowerType.Scholar;
-                    int rank = (int)Ethnicity.Hidalgo;
+                    int rank = (int)Ethnicity.Spanish;
                     List<FollowerTraits> disposition = new List<FollowerTraits>();
                     disposition.Add(FollowerTraits.Peaceful);
                     disposition.Add(FollowerTraits.Openminded);
@@ -1008,7 +1009,7 @@ public class GamePlay : MonoBehaviour
                     string portrait = "ScholarMaleTiny";
                     int gender = (int)FollowerGender.Male;
                     int type = (int)FollowerType.Scholar;
-                    int rank = (int)Ethnicity.Hidalgo;
+                    int rank = (int)Ethnicity.Spanish;
                     List<FollowerTraits> disposition = new List<FollowerTraits>();
                     disposition.Add(FollowerTraits.Aggressive);
                     disposition.Add(FollowerTraits.Greedy);
@@ -1022,7 +1023,7 @@ public class GamePlay : MonoBehaviour
                     string portrait = "ScholarMaleTiny";
                     int gender = (int)FollowerGender.Male;
                     int type = (int)FollowerType.Scholar;
-                    int rank = (int)Ethnicity.Hidalgo;
+                    int rank = (int)Ethnicity.Spanish;
                     List<FollowerTraits> disposition = new List<FollowerTraits>();
                     disposition.Add(FollowerTraits.Openminded);
                     disposition.Add(FollowerTraits.Greedy);
@@ -1047,7 +1048,7 @@ public class GamePlay : MonoBehaviour
                     string portrait = "HunterFemaleTiny";
                     int gender = (int)FollowerGender.Female;
                     int type = (int)FollowerType.Hunter;
-                    int rank = (int)Ethnicity.Hidalgo;
+                    int rank = (int)Ethnicity.Spanish;
                     List<FollowerTraits> disposition = new List<FollowerTraits>();
                     disposition.Add(FollowerTraits.Peaceful);
                     disposition.Add(FollowerTraits.Altruistic);
@@ -1061,7 +1062,7 @@ public class GamePlay : MonoBehaviour
                     string portrait = "HunterFemaleTiny";
                     int gender = (int)FollowerGender.Female;
                     int type = (int)FollowerType.Hunter;
-                    int rank = (int)Ethnicity.Hidalgo;
+                    int rank = (int)Ethnicity.Spanish;
                     List<FollowerTraits> disposition = new List<FollowerTraits>();
                     disposition.Add(FollowerTraits.Aggressive);
                     disposition.Add(FollowerTraits.Openminded);
@@ -1075,7 +1076,7 @@ public class GamePlay : MonoBehaviour
                     string portrait = "HunterFemaleTiny";
                     int gender = (int)FollowerGender.Female;
                     int type = (int)FollowerType.Hunter;
-                    int rank = (int)Ethnicity.Hidalgo;
+                    int rank = (int)Ethnicity.Spanish;
                     List<FollowerTraits> disposition = new List<FollowerTraits>();
                     disposition.Add(FollowerTraits.Peaceful);
                     disposition.Add(FollowerTraits.Racist);
@@ -1089,7 +1090,7 @@ public class GamePlay : MonoBehaviour
                     string portrait = "HunterMaleTiny";
                     int gender = (int)FollowerGender.Male;
                     int type = (int)FollowerType.Hunter;
-                    int rank = (int)Ethnicity.Hidalgo;
+                    int rank = (int)Ethnicity.Spanish;
                     List<FollowerTraits> disposition = new List<FollowerTraits>();
                     disposition.Add(FollowerTraits.Courageous);
                     disposition.Add(FollowerTraits.Proud);
@@ -1103,7 +1104,7 @@ public class GamePlay : MonoBehaviour
                     string portrait = "HunterMaleTiny";
                     int gender = (int)FollowerGender.Male;
                     int type = (int)FollowerType.Hunter;
-                    int rank = (int)Ethnicity.Hidalgo;
+                    int rank = (int)Ethnicity.Spanish;
                     List<FollowerTraits> disposition = new List<FollowerTraits>();
                     disposition.Add(FollowerTraits.Racist);
                     disposition.Add(FollowerTraits.Narcissistic);
@@ -1117,7 +1118,7 @@ public class GamePlay : MonoBehaviour
                     string portrait = "HunterMaleTiny";
                     int gender = (int)FollowerGender.Male;
                     int type = (int)FollowerType.Hunter;
-                    int rank = (int)Ethnicity.Hidalgo;
+                    int rank = (int)Ethnicity.Spanish;
                     List<FollowerTraits> disposition = new List<FollowerTraits>();
                     disposition.Add(FollowerTraits.Cautious);
                     disposition.Add(FollowerTraits.Proud);
@@ -1143,7 +1144,7 @@ public class GamePlay : MonoBehaviour
                     string portrait = "SpanishScoutFemale";
                     int gender = (int)FollowerGender.Female;
                     int type = (int)FollowerType.Scout;
-                    int rank = (int)Ethnicity.Hidalgo;
+                    int rank = (int)Ethnicity.Spanish;
                     List<FollowerTraits> disposition = new List<FollowerTraits>();
                     disposition.Add(FollowerTraits.Aggressive);
                     disposition.Add(FollowerTraits.Openminded);
@@ -1157,7 +1158,7 @@ public class GamePlay : MonoBehaviour
                     string portrait = "ScoutFemaleTiny";
                     int gender = (int)FollowerGender.Female;
                     int type = (int)FollowerType.Scout;
-                    int rank = (int)Ethnicity.Hidalgo;
+                    int rank = (int)Ethnicity.Spanish;
                     List<FollowerTraits> disposition = new List<FollowerTraits>();
                     disposition.Add(FollowerTraits.Aggressive);
                     disposition.Add(FollowerTraits.Greedy);
@@ -1171,7 +1172,7 @@ public class GamePlay : MonoBehaviour
                     string portrait = "ScoutFemaleTiny";
                     int gender = (int)FollowerGender.Female;
                     int type = (int)FollowerType.Scout;
-                    int rank = (int)Ethnicity.Hidalgo;
+                    int rank = (int)Ethnicity.Spanish;
                     List<FollowerTraits> disposition = new List<FollowerTraits>();
                     disposition.Add(FollowerTraits.Openminded);
                     disposition.Add(FollowerTraits.Cautious);
@@ -1185,7 +1186,7 @@ public class GamePlay : MonoBehaviour
                     string portrait = "ScoutMaleTiny";
                     int gender = (int)FollowerGender.Male;
                     int type = (int)FollowerType.Scout;
-                    int rank = (int)Ethnicity.Hidalgo;
+                    int rank = (int)Ethnicity.Spanish;
                     List<FollowerTraits> disposition = new List<FollowerTraits>();
                     disposition.Add(FollowerTraits.Peaceful);
                     disposition.Add(FollowerTraits.Altruistic);
@@ -1199,7 +1200,7 @@ public class GamePlay : MonoBehaviour
                     string portrait = "SpanishScoutMale";
                     int gender = (int)FollowerGender.Male;
                     int type = (int)FollowerType.Scout;
-                    int rank = (int)Ethnicity.Hidalgo;
+                    int rank = (int)Ethnicity.Spanish;
                     List<FollowerTraits> disposition = new List<FollowerTraits>();
                     disposition.Add(FollowerTraits.Peaceful);
                     disposition.Add(FollowerTraits.Cautious);
@@ -1213,7 +1214,7 @@ public class GamePlay : MonoBehaviour
                     string portrait = "ScoutMaleTiny";
                     int gender = (int)FollowerGender.Male;
                     int type = (int)FollowerType.Scout;
-                    int rank = (int)Ethnicity.Hidalgo;
+                    int rank = (int)Ethnicity.Spanish;
                     List<FollowerTraits> disposition = new List<FollowerTraits>();
                     disposition.Add(FollowerTraits.Aggressive);
                     disposition.Add(FollowerTraits.Racist);
@@ -1323,9 +1324,9 @@ public class GamePlay : MonoBehaviour
         // ends at 1.2.
         foreach (InventionTypes i in Enum.GetValues(typeof(InventionTypes)))
         {
-            // Equip has no tier effects and is skipped. Every other enum value must have an entry
+            // None has no tier effects and is skipped. Every other enum value must have an entry
             // in CampingInventionsInfo, or the indexer throws.
-            if (i == InventionTypes.Equip)
+            if (i == InventionTypes.None)
             {
                 continue;
             }

@@ -397,7 +397,7 @@ public class GamePlayBMode : MonoBehaviour {
 		combatmodelstring += GetColorFromFaction(faction).ToString();
 		
 		GameObject instantiatedCombatTroop = null;
-		if( CombatLoader.combatMode == CombatMode.SinglePlayer ) {
+		if( CombatLoader.combatMode == CombatMode.Solo ) {
 			// Spawned far below the map so it is not visible before the model is attached and it
 			// is positioned.
 			instantiatedCombatTroop = (GameObject)GameObject.Instantiate(combatCharacter,new Vector3(0f, -10000f, 0f),Quaternion.identity);

@@ -202,7 +202,7 @@ public class InfoGUI : DialogGUI {
 		GUI.BeginGroup(grouprect);
 		
 		GUI.DrawTexture(new Rect(marginleft5, margintop5, maleportrait.width, maleportrait.height), 
-				_playerInfo.gender == FollowerGenderType.MALE ? maleportrait : femaleportrait);
+				_playerInfo.gender == PlayerInfo.playerGender.Male ? maleportrait : femaleportrait);
 		GUI.DrawTexture(new Rect(marginleft5, margintop5, maleportrait.width, maleportrait.height), frameStyle.normal.background);
 		
 		int playerInfoLeftOffset = maleportrait.width + _playerInfoRightOffset;
@@ -743,9 +743,9 @@ public class InfoGUI : DialogGUI {
 			
 			goalTop = goalTop + (int)headlineStyle.CalcSize(gtitle).y;
 			
-			// Only goals that are Available or Updated show their body text. Finished goals show
+			// Only goals that are Started or Updated show their body text. Finished goals show
 			// just the title and status.
-			if(goalManager.listGoals[i].GoalStatus == GoalStatus.Available || goalManager.listGoals[i].GoalStatus == GoalStatus.Updated){
+			if(goalManager.listGoals[i].GoalStatus == GoalStatus.Started || goalManager.listGoals[i].GoalStatus == GoalStatus.Updated){
 				
 				goalTop = goalTop + offsetGoalText;
 				

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
 /// Jungle is zero, so an unset WorldArea is Jungle.
@@ -19,4 +20,30 @@ public enum WorldAreaDifficulties
 	Low,
 	Medium,
 	High
+}
+
+/// <summary>The world map: its fog-of-war texture and the places the player has uncovered.</summary>
+public class MapManager : MonoBehaviour
+{
+	public static MapManager instance;
+
+	public Texture2D textureDetailed;
+	public List<Point> ListVisibleCave = new List<Point>();
+	public List<Point> ListVisibleEvents = new List<Point>();
+	public List<Point> ListVisibleEventsActiveQuest = new List<Point>();
+	public List<Point> ListVisiblePOIs = new List<Point>();
+	public List<Point> ListVisibleRuin = new List<Point>();
+	public List<Point> ListVisibleTowns = new List<Point>();
+	public List<Point> ListVisibleVillage = new List<Point>();
+	public List<Point> ListVisibleNativeSettlement = new List<Point>();
+	public List<Point> ListVisibleMountainPass = new List<Point>();
+
+	void Awake()
+	{
+		instance = this;
+	}
+
+	public void ResetMapAlpha()
+	{
+	}
 }

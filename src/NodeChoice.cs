@@ -160,7 +160,7 @@ public class NodeChoice
         //player
         if (OptionsMenu.Instance.CurrentLanguage == LanguagesSupported.en)
         {
-            if (globalPlayerInfo.gender == FollowerGender.Male)
+            if (globalPlayerInfo.gender == PlayerInfo.playerGender.Male)
             {
                 playerSheHe = "he"; playerHerHim = "him"; playerHerHis = "his"; femalelordTitle = "Señor"; femaleLadyTitle = "Señor"; playerManWoman = "man"; playerBoyGirl = "boy"; playerSonDaughter = "son";
             }
@@ -171,7 +171,7 @@ public class NodeChoice
         }
         else if (OptionsMenu.Instance.CurrentLanguage == LanguagesSupported.es)
         {
-            if (globalPlayerInfo.gender == FollowerGender.Male)
+            if (globalPlayerInfo.gender == PlayerInfo.playerGender.Male)
             {
                 playerSheHe = "él"; playerHerHim = "el"; playerHerHis = "su"; femalelordTitle = "Señor"; femaleLadyTitle = "Señor"; playerManWoman = "hombre"; playerBoyGirl = "niño"; playerSonDaughter = "hijo";
             }
@@ -298,7 +298,7 @@ public class NodeChoice
 							
 							// For P[...] tags, the player's gender picks between the masculine and
 							// feminine text.
-							if (PlayerInfo.instance.gender == FollowerGender.Male) {
+							if (PlayerInfo.instance.gender == PlayerInfo.playerGender.Male) {
 								parsedchoiceParsedText += " " + preWordSpecial + wordToAffect + s.Substring (endBracketIndex + 1) + " ";
 							} else {
 								parsedchoiceParsedText += " " + preWordSpecial + femenineWordSpecial + s.Substring (endBracketIndex + 1) + " ";
@@ -341,7 +341,7 @@ public class NodeChoice
 					string wordMasculine = s.Substring (startWordPlus + 2, (indexFemenineStart - startWordPlus - 2));
 					string wordFemenine = s.Substring(indexFemenineStart + 1, indexEndWordPlus - indexFemenineStart - 1);
 
-					if (PlayerInfo.instance.gender == FollowerGender.Male) {
+					if (PlayerInfo.instance.gender == PlayerInfo.playerGender.Male) {
 						parsedchoiceParsedText += preWordPlus + wordMasculine + residualWords + " ";
 					} else {
 						parsedchoiceParsedText += preWordPlus + wordFemenine + residualWords + " ";

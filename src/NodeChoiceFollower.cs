@@ -15,7 +15,7 @@ public class NodeChoiceFollower
     protected List<Follower> selectableFollowers = new List<Follower>();
 
     /// <summary>
-    /// Returns display label to type name. Only followers in the Playing state are listed.
+    /// Returns display label to type name. Only followers in the Normal state are listed.
     /// FollowerType.None means any type. numberRequired is not read.
     /// </summary>
     public Dictionary<string,string> EventChoiceFollower(bool IncludeInjuredFollowers, FollowerType type, int numberRequired)
@@ -29,7 +29,7 @@ public class NodeChoiceFollower
         {
             foreach (Follower follower in globalPlayerInfo.followerList)
             {
-                if (follower.followerState != FollowerStates.Playing) { continue; }
+                if (follower.followerState != FollowerState.Normal) { continue; }
                 if (type == FollowerType.None)
                 {
                     selectableFollowers.Add(follower);
@@ -54,7 +54,7 @@ public class NodeChoiceFollower
         {
             foreach (Follower follower in globalPlayerInfo.followerList)
             {
-                if (follower.followerState != FollowerStates.Playing) { continue; }
+                if (follower.followerState != FollowerState.Normal) { continue; }
                 if (type == FollowerType.None)
                 {
                     if (follower.injuryLevel == 0)

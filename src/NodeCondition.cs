@@ -1429,7 +1429,7 @@ public class NodeCondition {
 						return true;
 				}
 				
-				if(typeRank==FollowerType.Healer || typeRank==FollowerType.Shaman)
+				if(typeRank==FollowerType.Doctor || typeRank==FollowerType.Shaman)
 				{
 					if(parsed[2]=="Doctor")
 						
@@ -1487,7 +1487,7 @@ public class NodeCondition {
 								return true;
 						}
 						
-						if(typeRank==FollowerType.Healer || typeRank==FollowerType.Shaman)
+						if(typeRank==FollowerType.Doctor || typeRank==FollowerType.Shaman)
 						{
 							if(parsed[3]=="Doctor")
 								

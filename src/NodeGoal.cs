@@ -482,7 +482,7 @@ public class NodeGoal {
 										tempgoalDescription = tempgoalDescription + " " + prefixDenotation + femenineWordSpecial + suffix + " ";
 									}
 									masculino = false;
-								}else if(PlayerInfo.instance.gender == AdventureIntroScreen.Gender.Male){
+								}else if(PlayerInfo.instance.gender == PlayerInfo.playerGender.Male){
 									tempgoalDescription = tempgoalDescription + " " + prefixDenotation + masculineWordSpecial + s.Substring(end+1) + " ";
 								}else{
 									tempgoalDescription = tempgoalDescription + " " + prefixDenotation + femenineWordSpecial + s.Substring(end+1) + " ";	
@@ -521,7 +521,7 @@ public class NodeGoal {
 							string suffix = s.Substring (end + 1);
 							string prefix = s.Substring(start + 2, slash - start - 2);
 							string prefix2 = s.Substring(slash + 1, end - slash - 1);
-							if(PlayerInfo.instance.gender == AdventureIntroScreen.Gender.Male){
+							if(PlayerInfo.instance.gender == PlayerInfo.playerGender.Male){
 								tempgoalDescription = tempgoalDescription +  text + prefix + suffix + " ";
 							}else{
 								tempgoalDescription = tempgoalDescription +  text + prefix2 + suffix + " ";
@@ -683,7 +683,7 @@ public class NodeGoal {
 										tempgoalDescription = tempgoalDescription + " " + prefixDenotation + femenineWordSpecial + suffix + " ";
 									}
 									masculino = false;
-								}else if(PlayerInfo.instance.gender == AdventureIntroScreen.Gender.Male){
+								}else if(PlayerInfo.instance.gender == PlayerInfo.playerGender.Male){
 									tempgoalDescription = tempgoalDescription + " " + prefixDenotation + masculineWordSpecial + s.Substring(end+1) + " ";
 								}else{
 									tempgoalDescription = tempgoalDescription + " " + prefixDenotation + femenineWordSpecial + s.Substring(end+1) + " ";	
@@ -718,7 +718,7 @@ public class NodeGoal {
 							string suffix = s.Substring (end + 1);
 							string prefix = s.Substring(start + 2, slash - start - 2);
 							string prefix2 = s.Substring(slash + 1, end - slash - 1);
-							if(PlayerInfo.instance.gender == AdventureIntroScreen.Gender.Male){
+							if(PlayerInfo.instance.gender == PlayerInfo.playerGender.Male){
 								tempgoalDescription = tempgoalDescription +  text + prefix + suffix + " ";
 							}else{
 								tempgoalDescription = tempgoalDescription +  text + prefix2 + suffix + " ";

@@ -90,7 +90,7 @@ public class NodeRandomFollower
 				foreach(Follower follower in tempEthnicityFollowerList){
 					
 					//Check that follower is available for this event
-					if(follower.followerState != FollowerStates.Normal)
+					if(follower.followerState != FollowerState.Normal)
 						continue;
 					
 					// Only followers available under the injury rule count towards the highest
@@ -164,7 +164,7 @@ public class NodeRandomFollower
 				foreach(Follower follower in tempEthnicityFollowerList){
 					
 					//Check that follower is available for this event
-					if(follower.followerState != FollowerStates.Normal)
+					if(follower.followerState != FollowerState.Normal)
 						continue;
 					
 					if(follower.injuryLevel > 0 && (injury == "Uninjured" || injury == string.Empty) )
@@ -364,7 +364,7 @@ public class NodeRandomFollower
 				continue;
 			}
 			
-			if(follower.followerState == FollowerStates.Normal && 
+			if(follower.followerState == FollowerState.Normal && 
 				(follower.injuryLevel < 1 && doesNeedUninjured || follower.injuryLevel > 0 && doesNeedInjured) ){
 					tempFollowerList.Add(follower);
 			}
@@ -380,7 +380,7 @@ public class NodeRandomFollower
 					continue;
 				}	
 				
-				if(follower.followerState == FollowerStates.Normal && 
+				if(follower.followerState == FollowerState.Normal && 
 					(follower.injuryLevel == 0 && doesNeedUninjured || follower.injuryLevel > 0 && doesNeedInjured) ){
 						tempFollowerList.Add(follower);
 				}
@@ -397,7 +397,7 @@ public class NodeRandomFollower
 					continue;
 				}	
 				
-				if(follower.followerState == FollowerStates.Normal){
+				if(follower.followerState == FollowerState.Normal){
 						tempFollowerList.Add(follower);
 				}
 				

@@ -218,7 +218,7 @@ public class NodeText {
 		// Player pronouns reuse the same variables. Every follower replacement above is already
 		// done, so overwriting the values here is harmless.
 		if (op.CurrentLanguage == LanguagesSupported.en) {
-			if (playerInfo.gender == Gender.Male) {
+			if (playerInfo.gender == PlayerInfo.playerGender.Male) {
 				pHe = "he";
 				pHim = "him";
 				pHis = "his";
@@ -238,7 +238,7 @@ public class NodeText {
 				fSonDaughter = "daughter";
 			}
 		} else if (op.CurrentLanguage == LanguagesSupported.es) {
-			if (playerInfo.gender == Gender.Male) {
+			if (playerInfo.gender == PlayerInfo.playerGender.Male) {
 				pHe = "él";
 				pHim = "el";
 				pHis = "su";
@@ -399,7 +399,7 @@ public class NodeText {
 								}
 
 								wordForFollowers = false;
-							}else if (PlayerInfo.instance.gender == Gender.Male ){
+							}else if (PlayerInfo.instance.gender == PlayerInfo.playerGender.Male ){
 								newWord = newWord + " " + preWord + masculineWordSpecial + s.Substring(end2+1) + " ";
 							}else{
 								newWord = newWord + " " + preWord + femenineWordSpecial + s.Substring(end2+1) + " ";
@@ -455,7 +455,7 @@ public class NodeText {
 						string femenineWord = s.Substring (end1 + 1, (end2 - end1 - 1));
 						
 						
-						if (PlayerInfo.instance.gender == Gender.Male) {
+						if (PlayerInfo.instance.gender == PlayerInfo.playerGender.Male) {
 							newWord = newWord + preString +  masculineWord + restOfString + " ";
 						} else {
 							newWord = newWord + preString +  femenineWord  + restOfString  + " ";

@@ -40,7 +40,7 @@ public class NodeTrigger
 		if (nodeDescription == "RemoveEvent") { return true; }
 		if (nodeDescription == "EndIntro") { generator.endIntro = true; }
 		if (nodeDescription == "EndGame") { }
-		// Only followers in the Default state are killed. Followers already in another state are
+		// Only followers in the Normal state are killed. Followers already in another state are
 		// left alone.
 		if (nodeDescription == "GameOver")
 		{
@@ -49,7 +49,7 @@ public class NodeTrigger
 			// collecting its targets into a separate list first.
 			foreach (Follower follower in playerInfo.followerList)
 			{
-				if (follower.followerState == FollowerState.Default)
+				if (follower.followerState == FollowerState.Normal)
 				{
 					playerInfo.KillFollower(follower);
 				}
@@ -200,7 +200,7 @@ public class NodeTrigger
             playerInfo.HealEveryone();
         }
         // Picks one random woman and one random man from eligible followers and adds them to
-        // SelectedFollowers, woman first. Eligible means Default state, uninjured, not already
+        // SelectedFollowers, woman first. Eligible means Normal state, uninjured, not already
         // selected, and Spanish. Followers named Esteban or Isabela are skipped, as are Rivalrous
         // followers.
         if (nodeDescription == "GetLovers")
@@ -210,7 +210,7 @@ public class NodeTrigger
 
             foreach (Follower follower in playerInfo.followerList)
             {
-                if (follower.followerState == FollowerState.Default
+                if (follower.followerState == FollowerState.Normal
                     && follower.injuryLevel == 0
                     && !eventManager.SelectedFollowers.Contains(follower)
                     && follower.followerEthnicity == Ethnicity.Spanish)
@@ -226,7 +226,7 @@ public class NodeTrigger
                     }
 
                     // Anyone whose gender is not Male goes into the female list.
-                    if (follower.followerGender == Gender.Male)
+                    if (follower.followerGender == FollowerGender.Male)
                     {
                         listMales.Add(follower);
                     }
@@ -461,10 +461,10 @@ public class NodeTrigger
                     }
                     if (_passive.prerequisiteEthnicity != Ethnicity.None)
                     {
-                        // Yanacona and Tribal followers may only take ethnicity-restricted
+                        // Aztec and Tribal followers may only take ethnicity-restricted
                         // passives marked Tribal. Spanish followers may only take those marked
                         // Spanish. For any other ethnicity the requirement is not checked.
-                        if ((follower.followerEthnicity == Ethnicity.Yanacona || follower.followerEthnicity == Ethnicity.Tribal) && _passive.prerequisiteEthnicity != Ethnicity.Tribal)
+                        if ((follower.followerEthnicity == Ethnicity.Aztec || follower.followerEthnicity == Ethnicity.Tribal) && _passive.prerequisiteEthnicity != Ethnicity.Tribal)
                         {
                             continue;
                         }
@@ -1295,7 +1295,7 @@ public class NodeTrigger
                 Follower pickMe = null;
                 // The start value lies below any expected morale, so the first eligible follower
                 // always becomes the pick. Ties keep the earlier follower. Only uninjured
-                // followers in the Default state are considered.
+                // followers in the Normal state are considered.
                 int currentMorale = -1000;
                 foreach (Follower follower in playerInfo.followerList)
                 {
@@ -1305,7 +1305,7 @@ public class NodeTrigger
                     }
                     else
                     {
-						if (follower.followerState == FollowerState.Default
+						if (follower.followerState == FollowerState.Normal
 													&& follower.followerMorale > currentMorale
 													&& follower.injuryLevel == 0)
                             {
@@ -1330,7 +1330,7 @@ public class NodeTrigger
                     }
                     else
                     {
-                        if (follower.followerState == FollowerState.Default
+                        if (follower.followerState == FollowerState.Normal
                                                     && follower.followerMorale < currentMorale)
                         {
                             pickMe = follower;

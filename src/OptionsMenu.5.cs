@@ -1,19 +1,7 @@
 using UnityEngine;
  
-public class OptionsMenu : DialogGUI
+public partial class OptionsMenu : DialogGUI
 {
-  public static OptionsMenu Instance { get; set; }
-  
-  private int dropdownWidth; 
-  private string tooltiptext = "";
-  
-  private float musicVolumeSV = 0f;
-  private float soundeffectsSV = 0f;
-  private float musicVolume = 0f;
-  private float soundEffectVolume = 0f;
-  private float ambientvolumeSV = 0f;
-  private float ambientVolume = 0f;
-
   /// <summary>
   /// Draws the three volume rows. Each has a translated heading, a 0 to 1 slider and a percentage
   /// readout, and sets the hover tooltip. It is called inside OnGUI-style drawing, since it reads

@@ -149,7 +149,7 @@ public class PlayerMessage : DialogGUI
         {
             if (GameObject.FindGameObjectWithTag("CombatManager") == null)
             {
-                if (GamePlay.instance.CurrentGameState == GamePlay.GameState.Play)
+                if (GamePlay.instance.CurrentGameState == GamePlay.GameState.PlayMode)
                 {
                     // The button rectangle is the size of the hover background, anchored at the
                     // bottom left corner.
@@ -225,7 +225,7 @@ public class PlayerMessage : DialogGUI
             }
             else
             {
-                if (GamePlayBMode.INSTANCE.CurrentGUIState == GamePlayBMode.MenuState.NONE)
+                if (GamePlayBMode.INSTANCE.CurrentGUIState == GamePlayBMode.MenuState.None)
                 {
                     // In combat the button is placed relative to the battle HUD dock and is half
                     // the background height plus marginleft5 tall.
@@ -284,7 +284,7 @@ public class PlayerMessage : DialogGUI
             {
                 // Outside combat a title is drawn only while the game is in Play. Update also
                 // stops aging it outside Play, so it waits rather than expiring unseen.
-                if (listTitles.Count > 0 && GamePlay.instance.CurrentGameState == GamePlay.GameState.Play)
+                if (listTitles.Count > 0 && GamePlay.instance.CurrentGameState == GamePlay.GameState.PlayMode)
                 {
                     // Only the head of the queue is shown. Later titles appear one at a time as
                     // each one is removed.
@@ -508,7 +508,7 @@ public class PlayerMessage : DialogGUI
             // below.
             if (GameObject.FindGameObjectWithTag("CombatManager") == null)
             {
-                if (GamePlay.instance.CurrentGameState == GamePlay.GameState.Play)
+                if (GamePlay.instance.CurrentGameState == GamePlay.GameState.PlayMode)
                 {
                     if (listTitles[0].Life > 0)
                     {

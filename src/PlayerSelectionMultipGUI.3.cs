@@ -393,7 +393,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 
         foreach (Weapon weapon in weaponsManager.GetWeaponList())
         {
-            if (weapon.category == AttFailType.Deadly)
+            if (weapon.category == WeaponCategory.Melee)
             {
                 switch (lastSelectedFollowerPlayer2.type)
                 {
@@ -443,7 +443,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
         {
             foreach (Weapon weapon in weaponsManager.GetWeaponList())
             {
-                if (weapon.category == AttFailType.Deadly)
+                if (weapon.category == WeaponCategory.Melee)
                 {
                     switch (lastSelectedFollowerPlayer1.type)
                     {
@@ -482,7 +482,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
         {
             foreach (Weapon weapon in weaponsManager.GetWeaponList())
             {
-                if (weapon.category == AttFailType.Deadly)
+                if (weapon.category == WeaponCategory.Melee)
                 {
                     switch (lastSelectedFollowerPlayer2.type)
                     {
@@ -536,7 +536,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 
         foreach (Weapon weapon in weaponsManager.GetWeaponList())
         {
-            if (weapon.category == AttFailType.Deadly)
+            if (weapon.category == WeaponCategory.Melee)
             {
                 switch (follower.type)
                 {
@@ -585,7 +585,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 
         foreach (Weapon weapon in weaponsManager.GetWeaponList())
         {
-            if (weapon.category == AttFailType.Deadly)
+            if (weapon.category == WeaponCategory.Melee)
             {
                 switch (follower.type)
                 {
@@ -634,7 +634,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 
         foreach (Weapon weapon in weaponsManager.GetWeaponList())
         {
-            if (weapon.category == AttFailType.Deadly)
+            if (weapon.category == WeaponCategory.Melee)
             {
                 switch (follower.type)
                 {
@@ -682,7 +682,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 
         foreach (Weapon weapon in weaponsManager.GetWeaponList())
         {
-            if (weapon.category == AttFailType.Deadly)
+            if (weapon.category == WeaponCategory.Melee)
             {
                 switch (follower.type)
                 {
@@ -786,7 +786,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 
         foreach (Weapon weapon in weaponsManager.GetWeaponList())
         {
-            if (weapon.category == AttFailType.Deadly)
+            if (weapon.category == WeaponCategory.Melee)
             {
                 switch (follower.type)
                 {
@@ -834,7 +834,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 
         foreach (Weapon weapon in weaponsManager.GetWeaponList())
         {
-            if (weapon.category == AttFailType.Deadly)
+            if (weapon.category == WeaponCategory.Melee)
             {
                 switch (follower.type)
                 {

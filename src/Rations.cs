@@ -1,5 +1,4 @@
 using UnityEngine;
-using DialogGUI;
 
 /// <summary>
 /// Draws the rations page of the camp screen for the selected follower and handles manual,

@@ -2369,7 +2369,7 @@ public class SaveAndLoadManager : MonoBehaviour {
 							
 					TutorialSetID setID=tutorialController.ConvertStringToSet(pair.Key);
 							
-					if(setID!=TutorialSetID.None){
+					if(setID!=TutorialSetID.Invalid){
 						tempstore.Add(new SaveableTutorialSet(setID,pair.Value));
 					}
 				}

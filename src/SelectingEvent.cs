@@ -36,7 +36,7 @@ public class SelectingEvent : MonoBehaviour
 	void OnMouseEnter()
 	{	
 		// Hovering is ignored outside normal gameplay state.
-		if(gamePlay.CurrentGameState != GamePlay.GameState.Game)
+		if(gamePlay.CurrentGameState != GamePlay.GameState.PlayMode)
 		{
 			return;
 		}

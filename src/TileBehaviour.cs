@@ -439,7 +439,7 @@ public class TileBehaviour : MonoBehaviour {
         if (GM == null) GM = ItemsNHshoesGenerator.instance;
         if (GPlay == null) GPlay = GamePlay.instance;
 
-        if (GPlay.CurrentGameState != GamePlay.GameState.Normal) return;
+        if (GPlay.CurrentGameState != GamePlay.GameState.PlayMode) return;
 
         GM.selectedTile = tile;
         GM.selectedTileBehaviour = this;
@@ -472,7 +472,7 @@ public class TileBehaviour : MonoBehaviour {
         if (GM == null) GM = ItemsNHshoesGenerator.instance;
         if (GPlay == null) GPlay = GamePlay.instance;
 
-        if (GPlay.CurrentGameState != GamePlay.GameState.Normal) return;
+        if (GPlay.CurrentGameState != GamePlay.GameState.PlayMode) return;
 		
 		// Deselct current tile
 		GM.selectedTile = null; 
@@ -515,7 +515,7 @@ public class TileBehaviour : MonoBehaviour {
         if (GM == null) GM = ItemsNHshoesGenerator.instance;
         if (GPlay == null) GPlay = GamePlay.instance;
         
-        if (GPlay.CurrentGameState != GamePlay.GameState.Normal) return;
+        if (GPlay.CurrentGameState != GamePlay.GameState.PlayMode) return;
         
         if(tile != null && ItemsNHshoesGenerator.instance.originTileTB != null)
         {

@@ -67,7 +67,7 @@ public class Treatment
 		// If the current selection is missing or no longer alive, the first follower is selected
 		// instead. With an empty list the selection stays as it was.
 		if (campingSystemGUI.listofFollowers.Count > 0){
-			if (campingSystemGUI.lastSelectedFollower == null || campingSystemGUI.lastSelectedFollower.followerState!=FollowerState.Alive)
+			if (campingSystemGUI.lastSelectedFollower == null || campingSystemGUI.lastSelectedFollower.followerState!=FollowerState.Normal)
 			{
 				campingSystemGUI.lastSelectedFollower = campingSystemGUI.listofFollowers[0];
 			}
@@ -657,7 +657,7 @@ public class Treatment
 		{
 			foreach (Injury injury in injuriesManager.Injuries)
 			{
-				if(lastSelectedFollower.followerState!=FollowerState.Alive || lastSelectedFollower.injuryLevel>5)
+				if(lastSelectedFollower.followerState!=FollowerState.Normal || lastSelectedFollower.injuryLevel>5)
 					return "-";
 				if (injury.Name.ToLower() == lastSelectedFollower.injuryType.ToLower())
 				{
@@ -812,7 +812,7 @@ public class Treatment
 		float cost = 0;
 		int intPart = 0;
 		if(lastSelectedFollower.injuryLevel==0 || lastSelectedFollower.injuryLevel>5
-			|| lastSelectedFollower.followerState!=FollowerState.Alive){
+			|| lastSelectedFollower.followerState!=FollowerState.Normal){
 			return "0";
 		}
 		foreach (Injury injury in injuriesManager.Injuries)

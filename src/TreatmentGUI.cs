@@ -192,7 +192,7 @@ public class TreatmentGUI : DialogGUI
             // so an empty patient list with no earlier selection throws.
             if( ( (lastSelectedPatient == null)) ||
                (lastSelectedPatient.injuryLevel ==0) ||
-               (lastSelectedPatient.followerState != FollowerState.Alive)) 
+               (lastSelectedPatient.followerState != FollowerState.Normal)) 
             {
                 lastSelectedPatient = listofPatients[0];
             }
@@ -413,7 +413,7 @@ public class TreatmentGUI : DialogGUI
         actualPlayer = new Follower(_playerInfo.playerNameGiven,
                                         _playerInfo.playerNameFamily,
                                         "maleportraittiny",
-                                        _playerInfo.gender == PlayerInfo.playerGender.MALE ? FollowerGender.Male : FollowerGender.Female,
+                                        _playerInfo.gender == PlayerInfo.playerGender.Male ? FollowerGender.Male : FollowerGender.Female,
                                         FollowerType.Player,
                                         Ethnicity.Spanish,
                                         items,
@@ -826,7 +826,7 @@ public class TreatmentGUI : DialogGUI
         {
             // Dead or otherwise non-alive patients are skipped, so they never roll again and are
             // never killed twice.
-            if ((patient.followerState != FollowerState.Alive))
+            if ((patient.followerState != FollowerState.Normal))
                 continue;
             
             foreach (var sickness in injuriesManager.Injuries)
@@ -963,7 +963,7 @@ public class TreatmentGUI : DialogGUI
         float totalCost = 0f;
         int minCost = 0;
         
-        if (lastSelectedFollower.injuryLevel == 0 || lastSelectedFollower.followerState != FollowerState.Alive) 
+        if (lastSelectedFollower.injuryLevel == 0 || lastSelectedFollower.followerState != FollowerState.Normal) 
         {
             return "0";
         }
@@ -1047,7 +1047,7 @@ public class TreatmentGUI : DialogGUI
             if (lastSelectedFollower.injuryLevel > 0)
             {
                 foreach(Injury sickness in injuriesManager.Injuries){
-                    if (lastSelectedFollower.followerState != FollowerState.Alive)
+                    if (lastSelectedFollower.followerState != FollowerState.Normal)
                     {
                         return "-";
                     }
@@ -1463,7 +1463,7 @@ public class TreatmentGUI : DialogGUI
         {
             // Only doctors who are uninjured and alive can treat. Injured doctors appear among the
             // patients instead.
-            if(follower.followerType == FollowerType.Doctor && follower.injuryLevel == 0 && follower.followerState == FollowerState.Alive)
+            if(follower.followerType == FollowerType.Doctor && follower.injuryLevel == 0 && follower.followerState == FollowerState.Normal)
             {
                 doctors.Add(follower);
             }

@@ -875,7 +875,7 @@ public class TutorialController : MonoBehaviour
             {
                 Debug.Log("No tutorial showed");
             }
-            else if (!isCombat && (GamePlay.instance.CurrentGameState != GamePlay.GameState.Default || GamePlay.instance.IsMapOn == true))
+            else if (!isCombat && (GamePlay.instance.CurrentGameState != GamePlay.GameState.PlayMode || GamePlay.instance.IsMapOn == true))
             {
                 Debug.Log("No tutorial showed on map");
             }

@@ -113,7 +113,7 @@ public class TutorialMiddleDrawer : MonoBehaviour {
 		// loads its image fresh.
 		if (tutorialController.CurrentMiddleSet == null ||
 		    tutorialController.CurrentMiddleSlide == null ||
-		    tutorialController.CurrentMiddleSet.setID == TutorialSetsEnum.NONE) {
+		    tutorialController.CurrentMiddleSet.setID == TutorialSetID.Invalid) {
 			cachedImageName = string.Empty;
 			return;
 		}

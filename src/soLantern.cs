@@ -90,7 +90,7 @@ public class soLantern : MonoBehaviour {
 					if(!ctb.FireVisitor)
 					{
 						//create fire visitor
-						CombatSpawnManager.Instance.SpawnItem(ItemSpawnType.Fire, ctb.GetCenterTerrainPosition(), Quaternion.LookRotation(Vector3.up), 6);
+						CombatSpawnManager.Instance.SpawnItem(ItemSpawnType.Fire, ctb.GetCenterTerrainPosition(), Quaternion.LookRotation(Vector3.up), 6, false);
 					}
 					else
 					{

@@ -20,10 +20,10 @@ public partial class soStrategyCharacter : GameProp {
 		target.AddStatusEffect(new CombatStatusEffect("Logistics",1,this,0));
 		
 		int boostamount = 0;
-		// Move bonus by caster rank: Levy and Man-at-Arms give 2, Veteran gives 4, any other rank
+		// Move bonus by caster rank: Recruit and Man-at-Arms give 2, Veteran gives 4, any other rank
 		// gives 6. A target under Sneak, Spot Traps or Crippled gets half. Both the cap and the
 		// remaining moves rise, so the bonus is usable this turn.
-		if (rank == Rank.Levy || rank == Rank.ManAtArms) {
+		if (rank == Rank.Recruit || rank == Rank.ManAtArms) {
 			if (target.GetStatusEffects("Sneak").Count > 0 || target.GetStatusEffects("Spot Traps").Count > 0 || target.GetStatusEffects("Crippled").Count > 0) {
 				//incapped or crippled
 				boostamount = 1;
@@ -924,7 +924,7 @@ public partial class soStrategyCharacter : GameProp {
 		int returnvalue = 0;
 		
 		if (skillname == "Restore") {
-			if (rank == Rank.Levy) {
+			if (rank == Rank.Recruit) {
 				if (edgecase == -1) {
 					returnvalue = 20;
 				}
@@ -959,7 +959,7 @@ public partial class soStrategyCharacter : GameProp {
 			}
 		}
 		else if (skillname == "Revive") {
-			if (rank == Rank.Levy) {
+			if (rank == Rank.Recruit) {
 				if (edgecase == -1) {
 					returnvalue = 10;
 				}

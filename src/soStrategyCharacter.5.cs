@@ -1163,12 +1163,12 @@ public partial class soStrategyCharacter : GameProp {
 		//Remove all occurrences of Fire before applying new statuses
 		RemoveStatusEffects("Burning");
 		
-		// The duration is 6 when the unit's own side is acting (enemy turn for an NPC, start turn
+		// The duration is 6 when the unit's own side is acting (enemy turn for an NPC, player turn
 		// for a player unit), and 5 otherwise. FireImpactStart uses the opposite values.
-		if ((CombatManager.Instance.CurrentTurn == Turn.Enemy && isNPC) || (CombatManager.Instance.CurrentTurn == Turn.Start && !isNPC)) {
-			AddStatusEffect(new CombatStatusEffect("Burning", 6, this));
+		if ((CombatManager.Instance.CurrentTurn == Turn.Enemy && isNPC) || (CombatManager.Instance.CurrentTurn == Turn.Player && !isNPC)) {
+			AddStatusEffect(new CombatStatusEffect("Burning", 6, this, 0));
 		} else {
-			AddStatusEffect(new CombatStatusEffect("Burning", 5, this));
+			AddStatusEffect(new CombatStatusEffect("Burning", 5, this, 0));
 		}
 		
 		//if we're incapped, play the incapped beginning animation
@@ -1223,11 +1223,11 @@ public partial class soStrategyCharacter : GameProp {
 		//Remove all occurrences of Fire before applying new statuses
 		RemoveStatusEffects("Burning");
 		
-		if ((CombatManager.Instance.CurrentTurn == Turn.Enemy && isNPC) || (CombatManager.Instance.CurrentTurn == Turn.Start && !isNPC)) {
+		if ((CombatManager.Instance.CurrentTurn == Turn.Enemy && isNPC) || (CombatManager.Instance.CurrentTurn == Turn.Player && !isNPC)) {
 			//Use respective turns
-			AddStatusEffect(new CombatStatusEffect("Burning", 5, this));
+			AddStatusEffect(new CombatStatusEffect("Burning", 5, this, 0));
 		} else {
-			AddStatusEffect(new CombatStatusEffect("Burning", 6, this));
+			AddStatusEffect(new CombatStatusEffect("Burning", 6, this, 0));
 		}
 		
 		//if we're incapped, play the incapped beginning animation

@@ -579,13 +579,13 @@ public partial class soStrategyCharacter : GameProp {
 				this.wasIncapInCombat = true;
 
 				//Crystal of Mictlan - Swap states, clear, and then return to incap state
-				if(base.GetStatusEffects("Crystal of Mictlan").Count > 0)
+				if(this.GetStatusEffects("Crystal of Mictlan").Count > 0)
 				{
 					// The team swap happens before ClearAllStatusEffects, while the Crystal effect
 					// can still be seen, and the effect is removed directly afterwards.
 					CombatManager.Instance.SwapUnitTeam(this,false);
 					this.isNPC=true;
-					base.RemoveStatusEffects("Crystal of Mictlan");
+					this.RemoveStatusEffects("Crystal of Mictlan");
 				}
 
 				//break engaged state when incapacitated
@@ -882,7 +882,7 @@ public partial class soStrategyCharacter : GameProp {
 		//if Target used their Bronze Shield that should also be displayed in the message
 		if (target.isShieldBlocking)
 		{
-			if(target.gender == CharacterGender.Male)
+			if(target.gender == CombatGender.Male)
 			{
 				PlayerMessage.Instance.ShowMessage(target.characterName + _languageHandler.ShowTranslation("uses his shield to partially block the incoming attack!", LanguagesSupported.en, false));
 			}
@@ -1033,12 +1033,12 @@ public partial class soStrategyCharacter : GameProp {
 		}
 		
 		// The block sound follows this character's own melee weapon. Weapon types other than
-		// Maquahuitl and Toledo play no sound when blocking.
+		// Maquahuitl and Sword play no sound when blocking.
 		if(isShieldBlocking && phasemanagerreference!=null)
 		{
 			if(meleeWeapon.type == WeaponType.Maquahuitl)
 				CombatAudioManager.Instance.PlaySoundOneShot("BlockWood", this.gameObject.transform);
-			else if(meleeWeapon.type == WeaponType.Toledo)
+			else if(meleeWeapon.type == WeaponType.Sword)
 				CombatAudioManager.Instance.PlaySoundOneShot("BlockMetal", this.gameObject.transform);
 		}
 		else

@@ -237,12 +237,12 @@ public partial class soStrategyCharacter : GameProp {
 
 	public virtual bool ShieldBlockRoll() {
 		if (inRangedMode) return false;
-		if (meleeWeapon.type != WeaponType.Maquahuitl && meleeWeapon.type != WeaponType.Macuahuitl) return false;
+		if (meleeWeapon.type != WeaponType.Maquahuitl) return false;
 		
 		if (GetStatusEffects("Stun").Count > 0) return false;
 		
 		if (UnityEngine.Random.Range(1,101) <= 25) {
-			// The chance is 25 in 100, only in melee with either macuahuitl type and while not
+			// The chance is 25 in 100, only in melee with a macuahuitl and while not
 			// stunned.
 			return true;
 		}
@@ -489,7 +489,7 @@ public partial class soStrategyCharacter : GameProp {
 			return false;
 		}else if (!isNPC) {
 			return false;
-		} else if (CombatLoader.combatMode != CombatLoader.CombatMode.OpenBattle) {
+		} else if (CombatLoader.combatMode != CombatMode.OpenBattle) {
 			return false;
 		}
 		return true;

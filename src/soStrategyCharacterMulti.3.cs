@@ -66,7 +66,7 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
                         phasesubactor.isBeingFlanked = true;
                     }
                     Debug.Log("CHARACTER BEING FLANKED: " + wasflanked);
-                    amounttoinflict = phasesubactor.CalculateMeleeDamage(meleeDamage, meleeAccuracy, this, wasflanked, "Melee Attack");
+                    amounttoinflict = phasesubactor.CalculateMeleeDamage(meleeDamage, meleeAccuracy, this, wasflanked, "Melee Attack", 0);
                     bool criticalrolled = CriticalRoll(phasesubactor);
                     if (criticalrolled)
                     {
@@ -205,7 +205,7 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
                     phasesubactor.HittingTarget = hittingtarget;
                     if (hittingtarget)
                     {
-                        amounttoinflict = phasesubactor.CalculateRangedDamage(rangedDamage, rangedAccuracy, this, false, "Ranged Attack");
+                        amounttoinflict = phasesubactor.CalculateRangedDamage(rangedDamage, rangedAccuracy, this, false, "Ranged Attack", 0);
                         bool criticalrolled = CriticalRoll(phasesubactor);
                         if (criticalrolled)
                         {
@@ -322,7 +322,7 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
                     {
                         phasesubactor.isBeingFlanked = true;
                     }
-                    amounttoinflict = phasesubactor.CalculateMeleeDamage(meleeDamage, meleeAccuracy, this, wasflanked, "Rebuke");
+                    amounttoinflict = phasesubactor.CalculateMeleeDamage(meleeDamage, meleeAccuracy, this, wasflanked, "Rebuke", 0);
                     bool criticalrolled = CriticalRoll(phasesubactor);
                     if (criticalrolled)
                     {
@@ -476,7 +476,7 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
                     phasesubactor.HittingTarget = hittingtarget;
                     if (hittingtarget)
                     {
-                        amounttoinflict = phasesubactor.CalculateRangedDamage(rangedDamage, rangedAccuracy, this, false, "Aimed Shot");
+                        amounttoinflict = phasesubactor.CalculateRangedDamage(rangedDamage, rangedAccuracy, this, false, "Aimed Shot", 0);
                         bool criticalrolled = CriticalRoll(phasesubactor);
                         if (criticalrolled)
                         {
@@ -584,7 +584,7 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
                 }
                 // The Quick Shot effect is added to the shooter before the hit roll, so it is
                 // present while the shot is resolved.
-                AddStatusEffect(new CombatStatusEffect("Quick Shot", 1, null));
+                AddStatusEffect(new CombatStatusEffect("Quick Shot", 1, null, 0));
                 hittingtarget = CheckForHit(st, "Quick Shot");
                 st.HittingTarget = hittingtarget;
                 currentanimation = "Attack" + AnimationSuffix();
@@ -611,7 +611,7 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
                     phasesubactor.HittingTarget = hittingtarget;
                     if (hittingtarget)
                     {
-                        amounttoinflict = phasesubactor.CalculateRangedDamage(rangedDamage, rangedAccuracy, this, false, "Quick Shot");
+                        amounttoinflict = phasesubactor.CalculateRangedDamage(rangedDamage, rangedAccuracy, this, false, "Quick Shot", 0);
                         bool criticalrolled = CriticalRoll(phasesubactor);
                         if (criticalrolled)
                         {
@@ -810,7 +810,7 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
                     phasesubactor.HittingTarget = hittingtarget;
                     if (hittingtarget)
                     {
-                        amounttoinflict = phasesubactor.CalculateRangedDamage(rangedDamage, rangedAccuracy, this, false, "Poison Sting");
+                        amounttoinflict = phasesubactor.CalculateRangedDamage(rangedDamage, rangedAccuracy, this, false, "Poison Sting", 0);
                         bool criticalrolled = CriticalRoll(phasesubactor);
                         if (criticalrolled)
                         {

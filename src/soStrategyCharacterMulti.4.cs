@@ -7,7 +7,7 @@ using System.Collections.Generic;
 /// behaviour. A networked client runs neither branch, so its state changes only when the server's
 /// client RPCs reach it.
 /// </summary>
-public class soStrategyCharacterMulti : soStrategyCharacter {
+public partial class soStrategyCharacterMulti : soStrategyCharacter {
 
     /// <summary>
     /// The main call, with main true, is made on the attacker. For each sub-actor it rolls damage,

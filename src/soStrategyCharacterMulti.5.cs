@@ -150,12 +150,12 @@ public partial class soStrategyCharacterMulti: soStrategyCharacter {
 			phasestarttime = Time.time;
 			SubscribeReference(target);
 			
-			// The move bonus depends on the caster's rank. ManAtArms or Footman grant 2, Veteran
+			// The move bonus depends on the caster's rank. ManAtArms or Recruit grant 2, Veteran
 			// grants 4, and any other rank grants 6. The bonus is halved to 1, 2 or 3 when the
 			// target already has Sneak, Spot Traps or Crippled.
 			target.AddStatusEffect(new CombatStatusEffect("Logistics", 1,this,0));
 			int addmoves = 0;
-			if(this.rank==Rank.ManAtArms||this.rank==Rank.Footman) {
+			if(this.rank==Rank.ManAtArms||this.rank==Rank.Recruit) {
 				// Both maxMoves and movesRemaining are raised so the extra distance can be used
 				// this turn and is not clamped by the cap.
 				if(target.GetStatusEffects("Sneak").Count > 0||target.GetStatusEffects("Spot Traps").Count > 0||target.GetStatusEffects("Crippled").Count > 0) {

@@ -8,9 +8,7 @@ using System.Linq.Expressions;
 /// them to the others by RPC; Hotseat defers to the base rules. On a networked client these
 /// overrides do nothing, so client state changes only through the *Client RPC handlers.
 /// </summary>
-public class soStrategyCharacterMulti : soStrategyCharacter {
-
-    public bool clientCharacterWasIncapped;
+public partial class soStrategyCharacterMulti : soStrategyCharacter {
 	
 	public override void PoisonUpdate()
 	{

@@ -1,0 +1,4 @@
+/// <summary>Namespace of the multiplayer screens, opened by PlayerSelectionMultipGUI.</summary>
+namespace Multiplayer
+{
+}
