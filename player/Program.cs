@@ -84,10 +84,11 @@ static class Program
 
 	static void Key(string name)
 	{
-		KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
-		InputState.PressKey(key);
+		// "LeftAlt+Return" holds the keys together, as a chord.
+		KeyCode[] keys = Array.ConvertAll(name.Split('+'), k => (KeyCode)Enum.Parse(typeof(KeyCode), k, true));
+		foreach (KeyCode key in keys) InputState.PressKey(key);
 		Frames(1);
-		InputState.ReleaseKey(key);
+		foreach (KeyCode key in keys) InputState.ReleaseKey(key);
 		Frames(2);
 	}
 

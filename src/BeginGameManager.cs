@@ -219,7 +219,9 @@ public class BeginGameManager : MonoBehaviour
 	{
 		if (beginning)
 		{
-			GamePlay.instance.SwitchGUIState(GamePlay.MenuState.None, 0, false);
+			// The title's menus stay closed until the load starts; after that the title's GamePlay is gone.
+			if (!begun)
+				GamePlay.instance.SwitchGUIState(GamePlay.MenuState.None, 0, false);
 			// The first frame steps fadeProgress off zero, and later frames carry on the same way.
 			if (fadeProgress == 0)
 			{
