@@ -75,7 +75,9 @@ static class Program
 
 	static void ClickAt(float x, float y)
 	{
+		// The pointer rests over the point for a frame before the press, as a hand moves the mouse there first.
 		InputState.SetMousePosition(x, y);
+		Frames(1);
 		InputState.PressMouse(0);
 		Frames(1);
 		InputState.ReleaseMouse(0);

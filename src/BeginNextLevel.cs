@@ -577,11 +577,15 @@ public class BeginNextLevel : MonoBehaviour
         
         Debug.Log("BeginGameManager: UNPACKED!");
 
-        // In the transition scene, the unpack also closes the loading video's intro movie.
+        // In the transition scene, the unpack also closes the loading video's intro movie and plays the Yucatan
+        // intro; when it ends, the fade packs the party again and loads Yucatan.
         if (Application.loadedLevelName == "TransitionYucatan")
         {
 			if(GameObject.FindGameObjectWithTag("LoadingVideo")!=null)
 				GameObject.FindGameObjectWithTag("LoadingVideo").GetComponent<LoadingVideo>().EndIntroMovie();
+			ResetOptions();
+			nextScene = "Yucatan";
+			ShowIntroMovie();
         }
     }
 

@@ -190,6 +190,28 @@ public class DialogGUI : MonoBehaviour
 		descriptionTexts.Add(text);
 	}
 	
+	// The buttons under the text; a click sets selectedchoice to its index.
+	public void SetChoices(List<string> texts)
+	{
+		choices = texts;
+		selectedchoice = -1;
+	}
+	
+	// A new page: the text goes, the image stays.
+	public void ClearText()
+	{
+		descriptionTexts.Clear();
+	}
+	
+	// A new event: the window starts empty.
+	public void ClearEvent()
+	{
+		descriptionTexts.Clear();
+		resourceDeltas.Clear();
+		SetChoices(new List<string>());
+		SwitchDialogGUIMode(DialogGUIMode.NormalDialog);
+	}
+	
 	public void SwitchDialogGUIMode(DialogGUIMode mode)
 	{
 		dialogGUIMode = mode;
@@ -241,12 +263,12 @@ public class DialogGUI : MonoBehaviour
 		foreach (string text in descriptionTexts)
 		{
 			string parsed = ParseText(text, descripstyle, marginleft5, width - marginleft5, out textHeight);
-			GUI.Label(new Rect(marginleft5, y, width - 2 * marginleft5, textHeight), parsed, descripstyle);
+			GUI.Label(new Rect(marginleft5, y, width - 2 * marginleft5, textHeight), parsed.TrimEnd(), descripstyle);
 			y += textHeight + textmarginbot;
 		}
 		foreach (KeyValuePair<Resource, int> delta in resourceDeltas)
 		{
-			string line = (delta.Value > 0 ? "+" : string.Empty) + delta.Value + " " + delta.Key;
+			string line = (delta.Value > 0 ? "+" : string.Empty) + delta.Value + " " + LanguageHandler.Instance.ShowTranslation(delta.Key.ToString(), LanguagesSupported.en);
 			GUI.Label(new Rect(marginleft5, y, width - 2 * marginleft5, descripstyle.CalcSize(new GUIContent(line)).y), line, descripstyle);
 			y += (int)descripstyle.CalcSize(new GUIContent(line)).y;
 		}
@@ -254,7 +276,7 @@ public class DialogGUI : MonoBehaviour
 		for (int i = 0; i < choices.Count; i++)
 		{
 			string parsed = ParseText(choices[i], choicestyle, marginleft5, width - marginleft5, out textHeight);
-			if (GUI.Button(new Rect(marginleft5, y, width - 2 * marginleft5, textHeight), parsed, i == selectedchoice ? choicestyleselected : choicestyle))
+			if (GUI.Button(new Rect(marginleft5, y, width - 2 * marginleft5, textHeight), parsed.TrimEnd(), i == selectedchoice ? choicestyleselected : choicestyle))
 			{
 				selectedchoice = i;
 			}

@@ -57,9 +57,10 @@ public class MainScreenHUD : MonoBehaviour
 		{
 			return;
 		}
-		if (cInput.GetKeyDown("Open Console"))
+		// The key opens the box; while it is open the same key (Backspace) edits the line, and Return closes it.
+		if (!ConsoleOpen && cInput.GetKeyDown("Open Console"))
 		{
-			ConsoleOpen = !ConsoleOpen;
+			ConsoleOpen = true;
 			consoleText = string.Empty;
 		}
 		if (ConsoleOpen)

@@ -43,7 +43,14 @@ public class MapManager : MonoBehaviour
 		instance = this;
 	}
 
+	// A new game starts with the whole fog of war back in place: every pixel's alpha is full again.
 	public void ResetMapAlpha()
 	{
+		Color[] pixels = textureDetailed.GetPixels();
+		for (int i = 0; i < pixels.Length; i++)
+		{
+			pixels[i].a = 1f;
+		}
+		textureDetailed.SetPixels(pixels);
 	}
 }

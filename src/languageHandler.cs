@@ -92,7 +92,7 @@ public class LanguageHandler : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Loads the bundled XML by name suffix after the dash (en or es), then builds dictionaries
+	/// Loads the bundled XML by name suffix after the dash (en, es or de), then builds dictionaries
 	/// keyed by element name. Any other suffix is ignored.
 	/// </summary>
 	public void LoadLanguage()
@@ -126,6 +126,10 @@ public class LanguageHandler : MonoBehaviour
 					xmlGUILanguageES.LoadXml(tAsset.text);
 					xr.Close();
 					strRead.Close();
+				}else if(tAsset.name.Substring(dashLocation+1) =="de")
+				{
+					xmlGUILanguageDE = new XmlDocument();
+					xmlGUILanguageDE.LoadXml(tAsset.text);
 				}
 			}
 		}
@@ -164,7 +168,6 @@ public class LanguageHandler : MonoBehaviour
 			// xml file managment using document
 			//uiLabels
 			GUITranslatedDict = new Dictionary<string, string>();
-			// The de document is only set through its property; it is not loaded here.
 			foreach(XmlNode node in xmlGUILanguageDE.DocumentElement.ChildNodes)
 			{
 				if (! GUITranslatedDict.ContainsKey(node.Name))

@@ -1,0 +1,206 @@
+using System.Reflection;
+using UnityEngine;
+
+// The party screens from the map's HUD (party, promotion, inventory, camp, treatment) through the player's loop,
+// and the rules under them (trade prices and refusal, camp results) in-process on the Hispaniola level.
+public class PartyTests
+{
+	// Types one console line (Backspace opens the console box, Return runs it).
+	static void Console(Walk walk, string line) => walk.Do("key Backspace;wait 2;type " + line + ";key Return;wait 2");
+
+	static Walk.Control Hud(Walk walk, string button) => Walk.Find(walk.Screen(), button);
+
+	static bool Shows(List<Walk.Control> screen, string text) => screen.Any(c => c.Text.Contains(text));
+
+	static void ClickAt(Walk walk, Walk.Control c, float dx = -1, float dy = -1) =>
+		walk.Do("click " + (c.X + (dx < 0 ? c.W / 2 : dx)) + " " + (c.Y + (dy < 0 ? c.H / 2 : dy)) + ";wait 2");
+
+	[Fact]
+	public void PartyTestsPromotionNeedsExperience()
+	{
+		using var walk = new Walk();
+		walk.ToMap();
+		walk.Click("Party");
+		walk.Click("Skills");
+		List<Walk.Control> screen = walk.Screen();
+		Assert.True(Shows(screen, "Available Experience: 0"));
+		Assert.DoesNotContain(screen, c => c.Text == "buttonPromoteStyle");
+		Walk.Control close = Walk.Find(screen, "Close");
+		walk.Do("click " + close.Index + ";wait 2");
+		Console(walk, "givexp 500");
+		walk.Click("Party");
+		walk.Click("Skills");
+		walk.Click("buttonPromoteStyle");
+		// The only passive open to a Spanish soldier; its selector lies left of its name.
+		Walk.Control halberd = Walk.Find(walk.Screen(), "AbilityPassive_WEAPONHALBERD", "Label");
+		walk.Do("click " + (halberd.X + 9) + " " + (halberd.Y + 2) + ";wait 2");
+		walk.Click("Accept");
+		screen = walk.Screen();
+		Assert.True(Shows(screen, " has been promoted to ManAtArms"));
+		Assert.True(Shows(screen, "Available Experience: 400"));
+		Assert.True(Shows(screen, "Available Skillpoints: 3"));
+		Assert.Contains(screen, c => c.Text == "RankLargeManAtArmsOn");
+	}
+
+	[Fact]
+	public void PartyTestsEquipItemStaysEquipped()
+	{
+		using var walk = new Walk();
+		walk.ToMap();
+		Console(walk, "giveitem Torch 2");
+		walk.Click("Inventory");
+		List<Walk.Control> screen = walk.Screen();
+		Walk.Control stored = Walk.Find(screen, "Stored Items", "Label");
+		Assert.True(Walk.Find(screen, "ItemTorch").Y > stored.Y);
+		walk.Click("ItemTorch");
+		walk.Click("Close");
+		walk.Click("Inventory");
+		screen = walk.Screen();
+		Walk.Control equipped = Walk.Find(screen, "Equipped Items", "Label");
+		Walk.Control torch = Walk.Find(screen, "ItemTorch");
+		Assert.True(torch.Y > equipped.Y && torch.Y < Walk.Find(screen, "Stored Items", "Label").Y);
+	}
+
+	[Fact]
+	public void PartyTestsCampWithHunterEndsTheDay()
+	{
+		using var walk = new Walk();
+		walk.ToMap();
+		walk.Click("Make Camp");
+		List<Walk.Control> screen = walk.Screen();
+		Assert.True(Shows(screen, "Monday, May 13, 1518"));
+		// The first follower is selected; clicking the Hunting task gives it to him.
+		ClickAt(walk, screen.Last(c => c.Text == "Hunting" && c.X > 960));
+		Walk.Control camp = Walk.Find(screen, "Camp");
+		walk.Do("click " + camp.Index + ";wait 3");
+		// Nobody has food: the camp asks first.
+		screen = walk.Screen();
+		Assert.True(Shows(screen, "Not everyone has food"));
+		walk.Do("click " + screen.Last(c => c.Text == "Camp").Index + ";wait 60");
+		screen = walk.Screen();
+		Assert.True(Shows(screen, "Your hunting party returns"));
+		Assert.True(Shows(screen, "2 followers have gone hungry and have lost morale"));
+		Assert.True(Shows(screen, "Tuesday, May 14, 1518"));
+	}
+
+	[Fact]
+	public void PartyTestsTreatmentTabHeals()
+	{
+		using var walk = new Walk();
+		foreach (string name in walk.ToMap())
+		{
+			Console(walk, "smite " + name.Split(' ')[0]);
+		}
+		Console(walk, "givemedicine 10");
+		walk.Click("Make Camp");
+		walk.Click("Treatment");
+		walk.Click("Assign");
+		List<Walk.Control> screen = walk.Screen();
+		Assert.True(Shows(screen, "Total cost to treat: "));
+		Assert.True(Shows(screen, "Medicine available: 10"));
+		walk.Do("click " + Walk.Find(screen, "Camp").Index + ";wait 3");
+		walk.Click("Camp");
+		walk.Do("wait 60");
+		screen = walk.Screen();
+		Assert.True(Shows(screen, " has recovered completely from his injuries") || Shows(screen, " has recovered completely from her injuries")
+			|| Shows(screen, "s condition has improved"));
+	}
+
+	// ---- Rules, in-process on the Hispaniola level as the player builds it ----
+
+	static bool built;
+
+	static void Map()
+	{
+		if (!built)
+		{
+			Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory("party-").FullName);
+			Engine.BuildLevel = (Action<string>)Delegate.CreateDelegate(typeof(Action<string>),
+				Assembly.Load("player").GetType("Scenes").GetMethod("Build", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic));
+			Engine.LoadFirstLevel("Hispaniola");
+			built = true;
+		}
+		else
+		{
+			Application.LoadLevel("Hispaniola");
+		}
+		Frames(30);
+	}
+
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			Engine.Frame();
+		}
+	}
+
+	static IMGUI.Control Control(string text, int nth = 0) => IMGUI.LastRepaint.Where(c => c.Text == text).ElementAt(nth);
+
+	static void Press(IMGUI.Control c, int frames = 1)
+	{
+		InputState.SetMousePosition(c.Rect.center.x, c.Rect.center.y);
+		InputState.PressMouse(0);
+		Frames(frames);
+		InputState.ReleaseMouse(0);
+		Frames(2);
+	}
+
+	[Fact]
+	public void PartyTestsTradeAtTheVillageMarket()
+	{
+		Map();
+		PlayerInfo player = PlayerInfo.instance;
+		int[] market = GamePlay.instance.CurrentMarketValues["CoastalVillage"];
+		Assert.Equal(new[] { 5, 50, 20, 5 }, market);
+		GamePlay.instance.CurrentMarketTag = "CoastalVillage";
+		GamePlay.instance.SwitchGUIState(GamePlay.MenuState.Trade);
+		Frames(2);
+		// No valuables: one ration on order, and the trade is refused.
+		Press(Control("+", 1));
+		Press(Control("Trade"));
+		Assert.Equal(0, player.resourceRations);
+		Assert.Equal(20, market[2]);
+		// With valuables the same order goes through at the market's price, and the village's stock changes.
+		player.resourceValuables = 100;
+		Frames(2);
+		File.WriteAllLines("/tmp/party/trade.txt", IMGUI.LastRepaint.Select((c, i) => i + ": " + c.Kind + " \"" + c.Text + "\" " + c.Rect.x + "," + c.Rect.y));
+		int cost = int.Parse(IMGUI.LastRepaint[IMGUI.LastRepaint.FindIndex(c => c.Text == "Cost:") + 1].Text);
+		Assert.True(cost > 0);
+		Press(Control("Trade"));
+		Assert.True(player.resourceRations > 0);
+		Assert.Equal(100 - cost, player.resourceValuables);
+		Assert.Equal(20 - player.resourceRations, market[2]);
+		Assert.Equal(50 + cost, market[1]);
+		Assert.Contains("CoastalVillage", GamePlay.instance.tradingvillageVisited);
+	}
+
+	// One camp with a hunter and a guard from the same seed: the same results both times; the day passes.
+	[Fact]
+	public void PartyTestsCampResultsFollowTheSeed()
+	{
+		string Camp()
+		{
+			Map();
+			PlayerInfo player = PlayerInfo.instance;
+			player.AddFollower("Diego", "Alvarez", "", FollowerGender.Male, FollowerType.Hunter, Ethnicity.Spanish, new List<FollowerTraits>(),
+				new List<string>(), 0, "", 30, 0, "", "");
+			player.AddFollower("Marta", "Vidal", "", FollowerGender.Female, FollowerType.Soldier, Ethnicity.Spanish, new List<FollowerTraits>(),
+				new List<string>(), 0, "", 30, 0, "", "");
+			player.resourceRations = 10;
+			player.followerList[0].taskAssigned = Task.Hunting;
+			player.followerList[0].CurrentAction = Actions.Tasks;
+			player.followerList[1].taskAssigned = Task.Guarding;
+			player.followerList[1].CurrentAction = Actions.Tasks;
+			int day = player.DaysPassed;
+			UnityEngine.Random.seed = 7;
+			GamePlay.instance.SwitchGUIState(GamePlay.MenuState.CampingManager);
+			Frames(2);
+			Press(Control("Camp"));
+			Frames(300);
+			Assert.Equal(day + 1, player.DaysPassed);
+			return player.resourceRations + "/" + player.materialMeat + "/" + string.Join(",", player.followerList.Select(f => f.followerMorale + ":" + f.injuryLevel));
+		}
+		Assert.Equal(Camp(), Camp());
+	}
+}
