@@ -1,5 +1,5 @@
-// The battle levels and EmptyScene: the objects of a Battle scene that the combat code looks up (names, tags,
-// components, prefabs and inspector values).
+// The battle levels: the objects of a Battle scene that the combat code looks up (names, tags, components, prefabs
+// and inspector values). EmptyScene holds no objects of its own: the SceneTransitionManager brings the parked map back.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -15,10 +15,14 @@ static partial class Scenes
 		{
 			BattleObjects(battles[level][0], battles[level][1]);
 		}
-		// TEMPORARY: F12 on the map starts the road battle until the event runner calls ChangeToCombat.
+		// Two highwaymen guard the path ten steps north of where the party lands (a Dynamic object, so their event can make
+		// them disappear); the party touching them starts their level event, which leads into the road battle.
 		if (level == "Hispaniola")
 		{
-			Obj("BattleStarterTemp", null, typeof(BattleStarterTemp));
+			GameObject highwaymen = Obj("Highwaymen", "Dynamic", typeof(AIMoveNavMesh), "multiplespeed", 1f, typeof(AINavMesh),
+				"enemyIdleState", AINavMesh.EnemyIdleState.Guarding, typeof(DynamicObject), "dynamicEnabled", true, typeof(Animator), typeof(MeshRenderer));
+			highwaymen.transform.position = MapStart + new Vector3(0f, 0f, 10f);
+			Under(highwaymen, Obj("Contact", null, typeof(EventEnemy), "eventTag", "Highwaymen", typeof(SphereCollider), "isTrigger", true, "radius", 1.5f));
 		}
 	}
 

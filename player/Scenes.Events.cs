@@ -20,7 +20,8 @@ static partial class Scenes
 			{
 				movies.Add(new MoviePackageLight { movieTextureName = id.ToString(), endMovieID = id, language = LanguagesSupported.en, volume = 1f });
 			}
-			Obj("MoviePlayer", null, typeof(MoviePlayer), "movieSets", movies, typeof(GUITexture));
+			// The movie screen starts empty: each movie is put on it in turn.
+			Obj("MoviePlayer", null, typeof(MoviePlayer), "movieSets", movies, typeof(GUITexture)).guiTexture.texture = null;
 			Obj("Camera", "MainCamera", typeof(Camera), typeof(AudioSource));
 			Obj("EndMusicPlayer", null, typeof(AudioSource));
 		}

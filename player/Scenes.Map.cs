@@ -19,12 +19,44 @@ static partial class Scenes
 			water.transform.position = MapStart + new Vector3(-12, 0, 6);
 			Under(water, Obj("Reach", null, typeof(CollectItem), typeof(CapsuleCollider), "isTrigger", true, "radius", 2f));
 			// A cairn of the first chart group: the marker, the stones (clicked) and their reach.
-			GameObject cairn = Obj("CairnCoast1", "POIMarker", typeof(MarkerInfo), "uniqueID", "CairnCoast1", typeof(ParticleSystem));
-			cairn.transform.position = MapStart + new Vector3(6, 0, -12);
+			GameObject cairn = Obj("CairnCoast1", "POIMarker", typeof(MarkerInfo), "uniqueID", "CairnCoast1", "visible", true, typeof(MeshRenderer),
+				typeof(ParticleSystem));
+			cairn.transform.position = MapStart + new Vector3(-20, 0, -4);
 			GameObject stones = Under(cairn, Obj("Stones", null, typeof(SelectingItem), "type", SelectingItem.ItemType.Cairn,
 				typeof(BoxCollider), typeof(MeshRenderer), typeof(Animation)));
 			Under(stones, Obj("Reach", null, typeof(CollectCairn), "group", "Coast", "count", 3, typeof(CapsuleCollider), "isTrigger", true, "radius", 2f));
 		}
+		if (level == "Yucatan")
+		{
+			// Yucatan streams its terrain tiles near the party: a 4x4 grid with the one map tile in it.
+			GameObject[] tiles = new GameObject[16];
+			tiles[5] = GameObject.Find("Terrain");
+			Obj("TerrainLoader", null, typeof(TerrainLoader), "terrains", new List<GameObject>(tiles), "terrainSize", 2048);
+		}
+		if (level == "TransitionYucatan")
+		{
+			TransitionLevel();
+		}
+	}
+
+	// Between the campaigns: the holders BeginNextLevel unpacks the party into and packs it from again, and the
+	// Yucatan intro's screen and camera. GamePlay only holds values here (its Start sets up a map).
+	static void TransitionLevel()
+	{
+		Obj("DialogGUI", null, typeof(DialogGUI));
+		Obj("GUICampingSystem", null, typeof(CampingSystemGUI), "enabled", false);
+		Obj("GamePlay", null, typeof(GamePlay), "enabled", false);
+		Obj("GUIDrawer", null, typeof(GUIDrawer));
+		Obj("TooltipSystem", null, typeof(TooltipSystem));
+		StyleLibrary();
+		OptionsMenuObject();
+		Obj("PlayerInfo", null, typeof(PlayerInfo));
+		EventParser("Yucatan");
+		Obj("WorldManager", null, typeof(EventManager));
+		Obj("IntroMovieGUI", null, typeof(GUITexture), "enabled", false, typeof(IntroMovieGUI));
+		Obj("IntroCamera", null);
+		Obj("Camera", "MainCamera", typeof(Camera), typeof(AudioSource), typeof(SSAOEffect));
+		Obj("HUD", "HUD", typeof(AudioSource));
 	}
 
 	// The generator of the map's pickups and of the horseshoe trail, with a few pickups of each kind near the start.

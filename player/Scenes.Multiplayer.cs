@@ -32,7 +32,21 @@ static partial class Scenes
 			{
 				parser.UnwalkableAndItemsXMLFile = Text(loader.battlePath + level.Substring("Battle".Length));
 			}
-			GameObject manager = MultiPrefab("CombatManagerMulti", GameObject.Find("CombatManager"));
+			// The grid reads the battle XML through the manager's parser, so in a multiplayer battle the grid goes with
+			// the manager: the multiplayer manager brings its own grid of multiplayer hexes.
+			GameObject levelManager = GameObject.Find("CombatManager");
+			if (PlayerPrefs.GetString("PlayMode") != CombatMode.Solo.ToString())
+			{
+				GameObject.Find("CombatGrid").transform.parent = levelManager.transform;
+			}
+			GameObject manager = MultiPrefab("CombatManagerMulti", levelManager);
+			Transform multiGrid = manager.transform.FindChild("CombatGrid");
+			if (multiGrid != null)
+			{
+				CombatGridManager gridManager = multiGrid.GetComponent<CombatGridManager>();
+				gridManager.eventInfoParserCombat = manager.GetComponentInChildren<EventInfoParserCombat>();
+				gridManager.Hex = MultiPrefab("Hex", gridManager.Hex);
+			}
 			manager.GetComponent<CombatManagerMulti>().confirmGUI = Prefab("PopupMultiMessage", null, typeof(PopupMultiMessage),
 				"textureConfirmBackground", Blank("textureConfirmBackground", 480, 160));
 			manager.GetComponent<CombatResultManagerMulti>().evaluationGUI = Prefab("EvaluationGUIMulti", null, typeof(EvaluationGUIMulti));
@@ -43,13 +57,6 @@ static partial class Scenes
 			{
 				GameObject.Find("BattleLogGUI").transform.parent = battleHUD.transform;
 				GameObject.Find("GameMenu").transform.parent = battleHUD.transform;
-				// The multiplayer grid and its hexes.
-				GameObject grid = GameObject.Find("CombatGrid");
-				grid.SetActive(false);
-				GameObject multiGrid = (GameObject)UnityEngine.Object.Instantiate(MultiPrefab("CombatGrid", grid));
-				multiGrid.name = "CombatGrid";
-				CombatGridManager gridManager = multiGrid.GetComponent<CombatGridManager>();
-				gridManager.Hex = MultiPrefab("Hex", gridManager.Hex);
 			}
 			GameObject hud = MultiPrefab("BattleHUDMulti", battleHUD);
 			if (hud.transform.FindChild("BattleLogGUI") == null)

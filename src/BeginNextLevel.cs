@@ -542,10 +542,10 @@ public class BeginNextLevel : MonoBehaviour
 			PlayerInfo.instance.materialHerbs=0;
 			PlayerInfo.instance.materialMeat =0;
 			
-			// The ini file is loaded before saving, so the saved file has isYucatanUnlocked set to
+			// The ini file is loaded before the flag is set, so the saved file has isYucatanUnlocked set to
 			// true.
-			OptionsMenu.Instance.isYucatanUnlocked=true;
 			OptionsMenu.Instance.LoadingINIConfigFile();
+			OptionsMenu.Instance.isYucatanUnlocked=true;
 			OptionsMenu.Instance.SaveINIConfigFile();
 			
 			// Fix for blue prints

@@ -63,7 +63,7 @@ public class CombatGUIManagerMulti : CombatGUIManager
             else if (combatMan.Currentunit != null && CharacterIsHoveredOver())
             {
                 //Show the cursor for the kind of attack that is going to be used
-                soStrategyCharacter hoverUnit = ((soStrategyProp)currenthoverprop).GetComponent<soStrategyCharacter>();
+                soStrategyCharacter hoverUnit = currenthoverprop.GetComponent<soStrategyCharacter>();
 
                 // Attack cursors appear only when the hovered unit is on the other side (its isNPC
                 // value differs from the current unit's). Hovering an ally always gives the
@@ -717,7 +717,7 @@ public class CombatGUIManagerMulti : CombatGUIManager
             else if (combatMan.Currentunit != null && CharacterIsHoveredOver())
             {
                 //Show the cursor for the kind of attack that is going to be used
-                soStrategyCharacter hoverUnit = ((soStrategyProp)currenthoverprop).GetComponent<soStrategyCharacter>();
+                soStrategyCharacter hoverUnit = currenthoverprop.GetComponent<soStrategyCharacter>();
 
                 if (hoverUnit.isNPC != combatMan.Currentunit.isNPC)
                 {

@@ -367,7 +367,7 @@ public class SaveMenu : MonoBehaviour
                     {
                         if (save.filename == newSaveName)
                         {
-                            newSaveInfo.filename = newSaveName;
+                            selectedSave.filename = newSaveName;
                             Debug.LogError(newSaveInfo.filename);
                             awaitingConfirmation = true;
                             GameObject confirmGUIInstance = (GameObject)Instantiate(confirmGUI);

@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 
 // Single-player combat: from the map into the road battle, deploy, move, end the turn, the AI's turn, the results
@@ -12,20 +13,26 @@ public class CombatTests
 	{
 		using var walk = new Walk();
 		walk.ToMap();
-		// J26: the battle starts from the map and loads the battle level with the party and the grid's enemies.
-		walk.Do("key F12;wait 20");
+		// J26: the party walks onto the highwaymen ten steps north of its landing place; their event opens, and fighting
+		// them loads the battle level with the party and the event's enemies.
+		walk.Do("world 1000 0 1010;wait 5;world 1000 0 1010;wait 150");
+		Walk.Find(walk.Screen(), "Two highwaymen step onto the path with drawn swords and demand everything the party carries.", "Label");
+		walk.Click("Fight them.");
+		walk.Do("wait 20");
 		string output = walk.Run("level;screen");
 		Assert.Contains("BattleRoadAmbush", output);
 		List<Walk.Control> screen = Walk.Parse(output);
 		Walk.Find(screen, "Preparation Phase", "Label");
 		Walk.Find(screen, "Eliminate all enemies", "Label");
-		// J28: end the deployment and select the first unit. A move out of its reach (the far row) is refused; after
-		// selecting it again, a move to the free tile (5,-7.5) two rows ahead is made.
-		walk.Do("key Space;wait 10;key F1;wait 5;world 6 0.55 0;wait 60;key F1;wait 5;world 5 0.55 -7.5;wait 60");
+		// J28: end the deployment and select the first unit (the camera turns to it). A move to the grid's blocked hex
+		// (4,4) at (8,-6) is refused; a move to the free tile (5,-7.5) two rows ahead is made, one step at a time.
+		walk.Do("key Space;wait 10;key F1;wait 60;world 8 0.55 -6;wait 60;world 5 0.55 -7.5;wait 60");
 		screen = walk.Screen();
 		Walk.Find(screen, "2 enemies remaining", "Label");
 		string log = Log();
-		Assert.DoesNotContain("Arrived at tile (6.0", log);
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(log, "Request to execute move Move"));
+		Assert.DoesNotContain("Arrived at tile (8.0", log);
+		Assert.Contains("Arrived at tile (4.0, 0.5, -9.0)", log);
 		Assert.Contains("Arrived at tile (5.0, 0.5, -7.5)", log);
 		// End the turn: the AI plans and plays its turn (its choices are logged as errors), then the player's turn
 		// comes back.
@@ -39,10 +46,14 @@ public class CombatTests
 		walk.Do("wait 200");
 		screen = walk.Screen();
 		Walk.Find(screen, "Defeat", "Label");
-		walk.Click("Continue");
+		// Dice differ from run to run (and the results list with them), so Continue is clicked at its place.
+		Walk.Control next = Walk.Find(screen, "Continue");
+		walk.Do("click " + (next.X + next.W / 2) + " " + (next.Y + next.H / 2));
 		output = walk.Run("wait 150;level;screen");
 		Assert.Contains("EmptyScene", output);
 		Walk.Find(Walk.Parse(output), "Party");
+		// The highwaymen went with their event: the party stands where they were and nothing starts again.
+		Assert.DoesNotContain("Fight them.", output);
 	}
 
 	[Fact]
@@ -69,5 +80,114 @@ public class CombatTests
 		StatLoader veteran = new StatLoader(FollowerType.Soldier, 1, 0, 4, Rank.Veteran, 6);
 		Assert.Equal(recruit.defence + veteran.rankdefence - recruit.rankdefence, veteran.defence);
 		Assert.Equal(recruit.meleeAccuracy * (1f + (veteran.rankdefence - recruit.rankdefence) / 100f), veteran.meleeAccuracy, 3);
+	}
+
+	// ---- Rules, in-process on the road battle as the player builds it, opened on its own (the combat test mode: six
+	// fixed units a side on the grid's start points) ----
+
+	static CombatManager Battle()
+	{
+		if (Engine.BuildLevel == null)
+		{
+			Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory("combat-").FullName);
+			Engine.BuildLevel = (Action<string>)Delegate.CreateDelegate(typeof(Action<string>),
+				Assembly.Load("player").GetType("Scenes").GetMethod("Build", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic));
+			Engine.LoadFirstLevel("BattleRoadAmbush");
+		}
+		else
+		{
+			// A map loaded by another test leaves its SceneTransitionManager behind; without it the battle is the test one.
+			UnityEngine.Object.Destroy(GameObject.Find("SceneTransitionManager"));
+			Application.LoadLevel("BattleRoadAmbush");
+			Engine.Frame();
+		}
+		EventInfoParserCombat.Instance.options = EventInfoParserCombat.Options.Play;
+		EventInfoParserCombat.Instance.UnwalkableAndItemsXMLFile = (TextAsset)Resources.Load("_GridInformation/Battle/RoadAmbush");
+		for (int i = 0; i < 60; i++)
+		{
+			Engine.Frame();
+		}
+		return CombatManager.Instance;
+	}
+
+	// The hex at a grid XML position (column, row).
+	static CombatTileBehaviour Tile(int column, int row) =>
+		CombatGridManager.instance.alltiles.Find(t => t.tile.LocationMatrix.x == column && t.tile.LocationMatrix.y == row);
+
+	[Fact]
+	public void CombatTestsHitDamageAndTorch()
+	{
+		CombatManager battle = Battle();
+		soStrategyCharacter near = battle.friendlyunits[2], far = battle.friendlyunits[5], enemy = battle.enemyunits[0];
+		// Accuracy falls with distance: the shooter two hexes farther has the lower chance, both within 5..95.
+		float chance = near.GetChanceToHit(enemy, ""), farChance = far.GetChanceToHit(enemy, "");
+		Assert.True(chance > farChance && farChance >= 5f && chance <= 95f);
+		// A hit is a roll of 0..100 under the chance: the same seed gives the same roll.
+		int hits = 0;
+		for (int seed = 0; seed < 40; seed++)
+		{
+			UnityEngine.Random.seed = seed;
+			bool expected = UnityEngine.Random.Range(0f, 100f) < chance;
+			UnityEngine.Random.seed = seed;
+			Assert.Equal(expected, near.CheckForHit(enemy, ""));
+			hits += expected ? 1 : 0;
+		}
+		Assert.InRange(hits, 1, 39);
+		// Melee damage: (damage + accuracy) times a roll of 0.9..1.1, less the target's defence in percent; flanking takes
+		// 15 off the defence.
+		UnityEngine.Random.seed = 42;
+		float roll = 1f + UnityEngine.Random.Range(-0.10f, 0.10f);
+		UnityEngine.Random.seed = 42;
+		int damage = enemy.CalculateMeleeDamage(far.meleeDamage, far.meleeAccuracy, far, false, "", 0);
+		Assert.Equal(Mathf.RoundToInt(roll * (far.meleeDamage + far.meleeAccuracy) * (100f - enemy.defence) / 100f), damage);
+		int flanked = enemy.CalculateMeleeDamage(far.meleeDamage, far.meleeAccuracy, far, true, "", 1);
+		Assert.Equal(Mathf.RoundToInt(1.1f * (far.meleeDamage + far.meleeAccuracy) * (115f - enemy.defence) / 100f), flanked);
+		// At night the far shot loses more; a torch thrown next to the target lights it and gives the day's chance back.
+		GameObject.Find("CombatGridInfo").GetComponent<CombatGridInfo>().isNight = true;
+		Assert.True(far.GetChanceToHit(enemy, "") < farChance);
+		GameObject torch = (GameObject)UnityEngine.Object.Instantiate(GameObject.Find("CombatManager").GetComponent<CombatItemManager>().torch);
+		torch.GetComponent<soTorch>().Torch(enemy.currentTile, enemy.transform.position);
+		Assert.Equal(farChance, far.GetChanceToHit(enemy, ""));
+	}
+
+	[Fact]
+	public void CombatTestsMovesVictoryAndAITarget()
+	{
+		CombatManager battle = Battle();
+		CombatGridManager grid = CombatGridManager.instance;
+		// The grid's blocked hexes (4,4) and (5,4) are out of every move range and path, though they are on the map.
+		CombatTileBehaviour start = Tile(4, 6), blocked = Tile(4, 4);
+		Assert.False(blocked.tile.Iswalkable);
+		grid.GetHexesWithinDistance(start, 3, 3, out List<CombatTileBehaviour> reach, out List<CombatTileBehaviour> _);
+		grid.GetRawHexesWithinDistance(start, 3, 3, out List<CombatTileBehaviour> raw, out List<CombatTileBehaviour> _);
+		Assert.DoesNotContain(blocked, reach);
+		Assert.Contains(blocked, raw);
+		Assert.All(reach, t => Assert.InRange(grid.GetHexDistanceBetweenTiles(start, t), 0, 3));
+		List<CombatTileBehaviour> path = grid.GetPath(Tile(3, 4), Tile(6, 4));
+		Assert.DoesNotContain(blocked, path);
+		Assert.DoesNotContain(Tile(5, 4), path);
+		Assert.True(path.Count > grid.GetHexDistanceBetweenTiles(Tile(3, 4), Tile(6, 4)));
+		// The AI shoots at the weakest of two targets at the same distance.
+		CombatAIManager ai = GameObject.Find("CombatAIManager").GetComponent<CombatAIManager>();
+		ai.aiDifficultyLevels.ForEach(level => level.rangedFocus = 100f);
+		soStrategyCharacter a = battle.friendlyunits[2], b = battle.friendlyunits[3];
+		List<soStrategyCharacter> both = new List<soStrategyCharacter> { a, b };
+		b.focus = 40f;
+		Assert.Same(b, ai.GetRangedPriorityList(battle.enemyunits[0].currentTile, both)[0]);
+		b.focus = 100f;
+		a.focus = 40f;
+		Assert.Same(a, ai.GetRangedPriorityList(battle.enemyunits[0].currentTile, both)[0]);
+		// Elimination: the fight goes on while both sides stand; when every enemy is down the player wins.
+		battle.victoryCondition = VictoryCondition.Elimination;
+		Assert.False(battle.CheckForGoal());
+		battle.enemyunits.ForEach(u => u.focus = 0f);
+		Assert.True(battle.CheckForGoal());
+		Assert.True(battle.PlayerWon);
+		// When both sides drop at once, the player loses.
+		battle = Battle();
+		battle.enemyunits.ForEach(u => u.focus = 0f);
+		battle.friendlyunits.ForEach(u => u.focus = 0f);
+		Assert.True(battle.CheckForGoal());
+		Assert.False(battle.PlayerWon);
 	}
 }

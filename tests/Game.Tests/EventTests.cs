@@ -1,28 +1,48 @@
+using System.Reflection;
+using System.Xml;
+using UnityEngine;
+
 // Events through the player's loop: the party walks onto the fishermen's hut on the Hispaniola map, reads its
-// pages, picks choices and sees the result in the window and in the game log.
+// pages, picks choices and sees the results on the HUD, in the objectives, the codex and the game log; the
+// endings and the battle start from random events. The rules under them (conditions, probability, the node and
+// trigger kinds) run in-process on the Hispaniola level.
 public class EventTests
 {
+	static string Console(string line) => "key Backspace;type " + line + ";key Return;wait 5";
+
 	[Fact]
 	public void EventTestsWalkOntoHutPickChoice()
 	{
 		using var walk = new Walk();
 		walk.ToMap();
-		walk.Do("key Backspace;type playevent FishermensHut;key Return;wait 5");
-		string output = walk.Run("screen");
-		File.WriteAllText(Path.Combine(Path.GetTempPath(), "eventtests-hut.txt"), walk.Commands + "\n" + output);
-		List<Walk.Control> screen = Walk.Parse(output);
+		// The hut stands ten units from the start; the second click on it sends the party there.
+		walk.Do("world 992 0 994;wait 5;world 992 0 994;wait 200");
+		List<Walk.Control> screen = walk.Screen();
 		Walk.Find(screen, "The Fishermen's Hut", "Label");
 		walk.Click("Continue");
 		screen = walk.Screen();
 		Walk.Find(screen, "Help them mend the nets.");
 		Assert.DoesNotContain(screen, c => c.Text == "Ask your friends for a boat.");
 		walk.Click("Help them mend the nets.");
+		Walk.Find(walk.Screen(), "+10 Rations", "Label");
 		walk.Click("Continue");
 		screen = walk.Screen();
-		Walk.Find(screen, "Paco Marin", null);
-		walk.Do("key L");
+		Walk.Find(screen, "Paco Marin", "Label");
+		Assert.Equal("10", screen[screen.FindIndex(c => c.Text == "rationsIcon") - 1].Text);
+		walk.Click("Objectives");
 		screen = walk.Screen();
-		Walk.Find(screen, "The Fishermen's Hut", null);
+		Walk.Find(screen, "Sail to Yucatan -  ", "Label");
+		Walk.Find(screen, "Started", "Label");
+		string codices = Directory.GetFiles(walk.Home, "Codices.ini", SearchOption.AllDirectories).Single();
+		Assert.Contains("Codex=Hispaniola", File.ReadAllText(codices));
+		walk.Click("Close");
+		// The game log lists the event; its entry opens under the day it happened.
+		walk.Do("key L;wait 3");
+		walk.Click("The Fishermen's Hut", "Label");
+		screen = walk.Screen();
+		int day = screen.FindIndex(c => c.Text == "Day");
+		Assert.Equal("1", screen[day + 1].Text);
+		Walk.Find(screen, "storm.", "Label");
 	}
 
 	[Fact]
@@ -30,13 +50,220 @@ public class EventTests
 	{
 		using var walk = new Walk();
 		walk.ToMap();
-		walk.Do("key Backspace;type playevent FishermensHut;key Return;wait 5");
+		walk.Do(Console("playevent FishermensHut"));
 		walk.Click("Continue");
 		walk.Click("[Diplomacy: Very Hard] Ask the elder to guide you inland.");
 		Walk.Find(walk.Screen(), "The elder shakes his head and turns back to his nets.", "Label");
 		walk.Click("Continue");
-		walk.Do("key Backspace;type playrandom StrangeTracks;key Return;wait 5");
+		walk.Do(Console("playrandom StrangeTracks"));
 		List<Walk.Control> screen = walk.Screen();
 		Walk.Find(screen, "Follow the tracks.");
+	}
+
+	// J21 and J22's start: the demo's end, the voyage home and a lost party each play their movies in the EndGame
+	// level and come back to the title screen; the ambush starts the battle, whose log opens with L.
+	[Fact]
+	public void EventTestsEndingsAndBattle()
+	{
+		using var walk = new Walk();
+		walk.ToMap();
+		string start = walk.Commands;
+		foreach (string[] ending in new[] { new[] { "DemoEnd", "Farewell." }, new[] { "ShipHome", "Sail home." }, new[] { "YellowFever", "Continue" } })
+		{
+			walk.Commands = start;
+			walk.Do(Console("playrandom " + ending[0]));
+			walk.Click(ending[1]);
+			string output = walk.Run("wait 3;level;wait 200;level;screen");
+			Assert.Contains("EndGame\nTitleScreen\n", output.Replace("\r", ""));
+			Walk.Find(Walk.Parse(output), "New Game");
+		}
+		walk.Commands = start;
+		walk.Do(Console("playrandom RoadAmbush"));
+		walk.Click("Fight them.");
+		string battle = walk.Run("wait 40;level;key L;wait 5;screen");
+		Assert.Contains("BattleRoadAmbush", battle);
+		Walk.Find(Walk.Parse(battle), "Player Messages", "Label");
+	}
+
+	// ---- Rules, in-process on the Hispaniola level as the player builds it ----
+
+	static void Map()
+	{
+		if (Engine.BuildLevel == null)
+		{
+			Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory("events-").FullName);
+			Engine.BuildLevel = (Action<string>)Delegate.CreateDelegate(typeof(Action<string>),
+				Assembly.Load("player").GetType("Scenes").GetMethod("Build", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic));
+			Engine.LoadFirstLevel("Hispaniola");
+		}
+		else
+		{
+			Application.LoadLevel("Hispaniola");
+		}
+		Frames(30);
+	}
+
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			Engine.Frame();
+		}
+	}
+
+	const string Header = "<Tag>RuleTest</Tag><Name>Rule Test</Name><X></X><Y></Y><Food></Food><Icon></Icon><Preplaced>false</Preplaced>"
+		+ "<IsLogicEvent>true</IsLogicEvent><MaxEq></MaxEq><MaxVal></MaxVal><MaxRat></MaxRat><MaxMed></MaxMed>";
+
+	static DialogGUI Dialog => GameObject.Find("DialogGUI").GetComponent<DialogGUI>();
+
+	// Starts an event made of these script nodes, as a map event starts one.
+	static void Play(string script, string tag = "RuleTest")
+	{
+		XmlDocument doc = new XmlDocument();
+		doc.LoadXml("<Events><Event tag=\"Event: RuleTest\">" + Header + script + "</Event></Events>");
+		GamePlay.instance.ActivateDialogueGUI("Rule Test");
+		EventManager.instance.SetEventProperties("Rule Test", tag, new int[4], doc.DocumentElement.FirstChild);
+		EventManager.instance.StartEvent();
+		Frames(2);
+	}
+
+	// Picks the button with this text; "Continue" to the end closes the event.
+	static void Pick(string text)
+	{
+		int index = Dialog.choices.IndexOf(text);
+		Assert.True(index >= 0, "no choice \"" + text + "\": " + string.Join(" | ", Dialog.choices));
+		Dialog.selectedchoice = index;
+		Frames(2);
+	}
+
+	static void Finish()
+	{
+		while (EventManager.instance.IsStartedEvent)
+		{
+			Pick("Continue");
+		}
+	}
+
+	static string Page(string text) => "<Page><Text>" + text + "</Text></Page>";
+
+	[Fact]
+	public void EventTestsRulesConditionsAndProbability()
+	{
+		Map();
+		string script = "<Condition><Check>int RuleVar &gt; 0</Check><True>" + Page("Yes") + "</True><False>" + Page("No") + "</False></Condition>"
+			+ "<Choice><ChoiceText>Choice: Shown.</ChoiceText><SetInteger><Variable>RuleVar</Variable><Value>1</Value></SetInteger></Choice>"
+			+ "<Choice><ChoiceText>Choice: Hidden.</ChoiceText><ShowIf>int RuleVar &gt; 0</ShowIf></Choice>";
+		Play(script);
+		Assert.Equal(new[] { "No" }, Dialog.descriptionTexts.Select(t => t.Trim()));
+		Assert.Equal(new[] { "Shown." }, Dialog.choices.Select(t => t.Trim()));
+		Pick(Dialog.choices[0]);
+		Finish();
+		Assert.Equal(1, GamePlay.instance.FunctionDict["RuleVar"]);
+		Play(script);
+		Assert.Equal(new[] { "Yes" }, Dialog.descriptionTexts.Select(t => t.Trim()));
+		Assert.Equal(2, Dialog.choices.Count);
+		Pick(Dialog.choices[1]);
+		Finish();
+
+		// A probability node draws from UnityEngine.Random: the same seed takes the same branch, 0 and 100 are sure.
+		string Draw(int chance, int seed)
+		{
+			UnityEngine.Random.seed = seed;
+			Play("<Probability><Chance>" + chance + "</Chance><True>" + Page("Hit") + "</True><False>" + Page("Miss") + "</False></Probability>");
+			string result = Dialog.descriptionTexts.Single().Trim();
+			Finish();
+			return result;
+		}
+		Assert.Equal("Miss", Draw(0, 3));
+		Assert.Equal("Hit", Draw(100, 3));
+		List<string> first = Enumerable.Range(1, 8).Select(s => Draw(50, s)).ToList();
+		Assert.Equal(first, Enumerable.Range(1, 8).Select(s => Draw(50, s)).ToList());
+		Assert.Contains("Hit", first);
+		Assert.Contains("Miss", first);
+	}
+
+	[Fact]
+	public void EventTestsRulesNodeAndTriggerKinds()
+	{
+		Map();
+		PlayerInfo player = PlayerInfo.instance;
+		int rations = player.resourceRations, followers = player.GetFollowersNonDeadOrAbsent().Count;
+		Play("<PlayerChange><Tactics></Tactics><Healing></Healing><Language></Language><Leadership></Leadership><Hunting></Hunting><Rations>7</Rations></PlayerChange>"
+			+ "<Trigger>GiveItem Barricade 2</Trigger>"
+			+ "<FollowerAdd><GivenName>Ana</GivenName><FamilyName>Ruiz</FamilyName><Portrait>DoctorFemale</Portrait><Gender>Female</Gender><Type>Doctor</Type>"
+			+ "<Ethnicity>Spanish</Ethnicity><Trait1></Trait1><Trait2></Trait2><Trait3></Trait3><ProficencyMelee>Dagger/Knives</ProficencyMelee>"
+			+ "<ProficencyRange>None</ProficencyRange><Age>30</Age><Bio>A doctor.</Bio><InjuryLevel></InjuryLevel><InjuryType></InjuryType><Morale>1</Morale></FollowerAdd>"
+			+ "<Morale><Delta>Increase Medium</Delta><Name>Ana</Name><Trait></Trait><Gender></Gender><Ethnicity></Ethnicity><Rank></Rank><SavedSlot></SavedSlot><Everyone></Everyone></Morale>"
+			+ "<Goal><Title>Rule Goal</Title><Description>A goal.</Description><State>Started</State><Location></Location><DeadLine></DeadLine></Goal>"
+			+ "<Trigger>CodexUnlock Hispaniola</Trigger>");
+		Finish();
+		Assert.Equal(rations + 7, player.resourceRations);
+		Assert.Contains(player.itemsInventoryList, s => s.Item.type == InventoryItemType.Barricade && s.stackSize == 2);
+		Follower ana = player.followerList.Single(f => f.followerGivenName == "Ana");
+		Assert.Equal(followers + 1, player.GetFollowersNonDeadOrAbsent().Count);
+		Assert.Equal(3, ana.followerMorale);
+		Assert.Contains(GameObject.Find("WorldManager").GetComponent<GoalManager>().listGoals, g => g.GoalTitle == "Rule Goal");
+		Assert.Contains("Hispaniola", EventInfoParser.instance.GetCodexXML().Keys);
+
+		// A follower picked in the event leaves with RemoveFollower 1.
+		Play("<ChoiceFollower><Type></Type><IncludeInjured>true</IncludeInjured></ChoiceFollower><Trigger>RemoveFollower 1</Trigger>");
+		Pick(Dialog.choices.First(c => c.StartsWith("Ana Ruiz")));
+		Finish();
+		Assert.Equal(FollowerState.Absent, ana.followerState);
+
+		// Trading opens the market of the event (the coastal village has one).
+		Play("<Trading></Trading>", "CoastalVillage");
+		Assert.Equal("CoastalVillage", GamePlay.instance.CurrentMarketTag);
+		Assert.Equal(GamePlay.MenuState.Trade, GamePlay.instance.CurrentGUIState);
+		GamePlay.instance.SwitchGUIState(GamePlay.MenuState.None);
+		Finish();
+
+		// RemoveEvent takes the hut off the map once the event closes.
+		EventInfo hut = GameObject.Find("FishermensHut").GetComponent<EventInfo>();
+		Assert.True(hut.active);
+		XmlNode hutEvent = EventInfoParser.instance.EventsList.Cast<XmlNode>().Single(n => n.Attributes["tag"].InnerText == "Event: FishermensHut");
+		EventManager.instance.SetEventProperties("The Fishermen's Hut", "FishermensHut", new int[4], hutEvent);
+		EventManager.instance.StartEvent();
+		Frames(2);
+		Pick("Continue");
+		Pick("Leave them in peace.");
+		Assert.True(hut.active);
+		Finish();
+		Play("<Trigger>RemoveEvent FishermensHut</Trigger>");
+		Finish();
+		Assert.False(hut.active);
+
+		// TravelTo Yucatan hands the party to BeginNextLevel for the transition level.
+		string campaign = GamePlay.instance.CurrentCampaign;
+		Play("<Trigger>TravelTo Yucatan</Trigger>");
+		BeginNextLevel next = GameObject.Find("BeginNextLevel").GetComponent<BeginNextLevel>();
+		Assert.Equal("TransitionYucatan", typeof(BeginNextLevel).GetField("nextScene", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(next));
+		Assert.Equal("Yucatan", GamePlay.instance.CurrentCampaign);
+		UnityEngine.Object.Destroy(next.gameObject);
+		GamePlay.instance.CurrentCampaign = campaign;
+		Finish();
+	}
+
+	// A travel event is drawn from its category when the camp sets it, waits for the party to move, and opens at the
+	// step CharacterMoveNavMesh counts to.
+	[Fact]
+	public void EventTestsRulesTravelEventOnTheRoad()
+	{
+		Map();
+		EventManager events = EventManager.instance;
+		events.SetEventProperties("Travel Event", "TRAVELEVENTS", new int[4], EventInfoParser.instance.EventsListRandoms);
+		events.StartEvent();
+		Assert.Equal("StrangeTracks", events.ActualTravelEvent["Tag"].InnerText);
+		Assert.False(events.IsStartedEvent);
+		GamePlay.instance.randomTravelEventAt = 2;
+		GameObject horse = GameObject.FindGameObjectWithTag("PlayerHorse");
+		Vector3 at = horse.transform.position;
+		horse.GetComponent<CharacterMoveNavMesh>().StartMoving(Enumerable.Range(0, 5).Select(i => at + new Vector3(i, 0f, 0f)).ToList());
+		Frames(200);
+		Assert.True(events.IsStartedEvent);
+		Assert.Equal("Strange Tracks", Dialog.EventTitle);
+		Assert.Null(events.ActualTravelEvent);
+		Pick("Keep to the road.");
+		Finish();
 	}
 }

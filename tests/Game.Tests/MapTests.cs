@@ -53,9 +53,82 @@ public class MapTests
 		using var walk = new Walk();
 		walk.ToMap();
 		List<Walk.Control> map = walk.Screen();
+		string onMap = walk.Commands;
 		walk.Do("click " + Walk.Find(map, "Objectives").Index + ";wait 3");
 		List<Walk.Control> info = walk.Screen();
 		Assert.DoesNotContain(info, c => c.Text == "Make Camp");
 		Assert.Contains(info, c => c.Kind == "Button");
+		// Party, Inventory, Make Camp and Log each open their panel and close with its Close button; then the game menu.
+		walk.Commands = onMap;
+		string Open(string button) => "click " + Walk.Find(map, button).Index + ";wait 5;screen";
+		var screens = Screens(walk.Run(Open("Party") + ";click 1540 912;wait 5;" + Open("Inventory") + ";click 1540 930;wait 5;" + Open("Make Camp")
+			+ ";click 1540 930;wait 5;" + Open("Log") + ";click 1540 930;wait 5;click " + Walk.Find(map, "buttonGameMenuStyle").Index + ";wait 5;screen"));
+		Assert.Equal(5, screens.Count);
+		Walk.Find(screens[0], "Skills");
+		Walk.Find(screens[1], "Craftable", "Label");
+		Walk.Find(screens[2], "Camp");
+		Walk.Find(screens[3], "Event Log", "Label");
+		Walk.Find(screens[4], "Resume Game");
+		Assert.All(screens.Take(4), s => Assert.DoesNotContain(s, c => c.Text == "Make Camp"));
+	}
+
+	static int Moves(List<Walk.Control> screen) => int.Parse(TopBar(screen)[0]);
+
+	// Walking onto a pickup takes it (the amount shows over the party) and onto a cairn starts a goal that the
+	// objectives list; Space holds the moving party where it is and sets it off again.
+	[Fact]
+	public void MapTestsPickupsCairnGoalAndPause()
+	{
+		using var walk = new Walk();
+		walk.ToMap();
+		string Go(float x, float z, int frames) => "world " + x + " 0 " + z + ";wait 5;world " + x + " 0 " + z + ";wait " + frames + ";screen";
+		var screens = Screens(walk.Run("screen;" + Go(992, 1010, 40) + ";" + Go(988, 1006, 40) + ";" + Go(980, 996, 60) + ";click 1832 908;wait 5;screen"));
+		Assert.Equal(5, screens.Count);
+		Assert.Contains(screens[1], c => System.Text.RegularExpressions.Regex.IsMatch(c.Text, "^\\+[2-9] Herbs$"));
+		Assert.Contains(screens[2], c => System.Text.RegularExpressions.Regex.IsMatch(c.Text, "^\\+\\d+ WaterHole$"));
+		Assert.True(Moves(screens[2]) > Moves(screens[1]));
+		Walk.Find(screens[3], "Goal Started: \"Chart the Coast\"", "Label");
+		Walk.Find(screens[4], "Chart the Coast -  ", "Label");
+		Walk.Find(screens[4], "Discovered 1 out of 3 cairns ", "Label");
+
+		using var hunt = new Walk();
+		hunt.ToMap();
+		screens = Screens(hunt.Run(Go(1012, 994, 60) + ";" + Go(1012, 1060, 10) + ";key Space;wait 2;screen;wait 40;screen;key Space;wait 10;screen"));
+		Assert.Contains(screens[0], c => System.Text.RegularExpressions.Regex.IsMatch(c.Text, "^\\+\\d+ Hunting$"));
+		Assert.Equal(Moves(screens[2]), Moves(screens[3]));
+		Assert.True(Moves(screens[4]) < Moves(screens[3]));
+	}
+
+	// The side dock's set opens in the middle and closes; opening the camp adds the camp's tasks set to the dock.
+	[Fact]
+	public void MapTestsTutorialsShowAndClose()
+	{
+		using var walk = new Walk();
+		walk.ToMap();
+		var screens = Screens(walk.Run("click " + Walk.Find(walk.Screen(), "Getting Started").Index + ";wait 5;screen;click 1312 865;wait 5;screen;click 1832 956;wait 5;screen"));
+		Walk.Find(screens[0], "Moving on the map", "Label");
+		Walk.Find(screens[0], "CLOSE");
+		Assert.DoesNotContain(screens[1], c => c.Text == "CLOSE" || c.Text == "Moving on the map");
+		Walk.Find(screens[2], "Camp: Tasks");
+	}
+
+	// An event's TravelTo Yucatan packs the party, passes the transition (its intro skipped with Escape) and lands
+	// in Yucatan with the same leader, the shipwreck's goal, and Yucatan unlocked for the campaign screen.
+	[Fact]
+	public void MapTestsTravelToYucatan()
+	{
+		using var walk = new Walk();
+		walk.ToMap();
+		string Console(string line) => "key Backspace;wait 2;type " + line + ";key Return;wait 5";
+		walk.Do("wait 150;" + Console("addfollower Lucia") + ";" + Console("addfollower Paco") + ";" + Console("playevent SailToYucatan"));
+		walk.Click("Set sail for Yucatan.");
+		string output = walk.Run("wait 300;level;key Escape;wait 400;level;screen");
+		string[] lines = output.Replace("\r", "").Split('\n');
+		Assert.Contains("TransitionYucatan", lines);
+		Assert.Contains("Yucatan", lines);
+		List<Walk.Control> yucatan = Walk.Parse(output);
+		Walk.Find(yucatan, "Rodrigo Vela", "Label");
+		Assert.Contains(yucatan, c => c.Text == "Goal Started: \"Search and Rescue\"");
+		Assert.Contains("MexicoCampaignAvailable=True", File.ReadAllText(Path.Combine(walk.Home, "Expeditions-Conquistador", "config.ini")));
 	}
 }

@@ -115,7 +115,7 @@ public class MultiplayerTests
 		walk.Click("Start");
 		walk.Do("wait 5");
 		walk.Do("click " + OnPage(walk.Screen(), 1, "SoldierIconType"));
-		walk.Do("click " + OnPage(walk.Screen(), 2, "HunterIconType"));
+		walk.Do("click " + OnPage(walk.Screen(), 2, "SoldierIconType"));
 		walk.Do("click " + OnPage(walk.Screen(), 1, "toggleOffStyle") + ";wait 2");
 		walk.Do("click " + OnPage(walk.Screen(), 2, "toggleOffStyle") + ";wait 300");
 		return walk;
@@ -133,5 +133,36 @@ public class MultiplayerTests
 		Assert.Equal("Player twos Turn", Turn(walk));
 		walk.Do("key Space;wait 100");
 		Assert.Equal("Player ones Turn", Turn(walk));
+	}
+
+	// The battle log lines (Debug output of the player run that just ended).
+	static string Log() => File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Player.log"));
+
+	[Fact]
+	public void MultiplayerTests_HotseatBattlePlayedToTheEnd()
+	{
+		using Walk walk = ToBattle();
+		// Player 1 (start row 7) moves one hex, takes the ranged weapon and shoots player 2 (start row 1); the battle
+		// log tells the shot (a hit or a miss, as rolled).
+		walk.Do("key F1;wait 5;world 2 0.55 -9;wait 5;world 2 0.55 -9;wait 60;key R;wait 10;world 3 0.55 -1.5;wait 5;world 3 0.55 -1.5;wait 100");
+		List<Walk.Control> screen = walk.Screen();
+		Assert.Contains("Arrived at tile (2.0, 0.5, -9.0)", Log());
+		string shot = screen.First(c => c.Text.Contains(" uses Ranged Attack, which ")).Text;
+		// Player 2 moves one hex, then attacks player 1 (walking up to strike with the sword): the log's new line tells it.
+		walk.Do("key Space;wait 100;key F1;wait 5;world 2 0.55 -3;wait 5;world 2 0.55 -3;wait 60;world 2 0.55 -9;wait 5;world 2 0.55 -9;wait 100");
+		screen = walk.Screen();
+		Assert.Contains("Reached destination (2.0, 0.0, -3.0)", Log());
+		Assert.Contains(screen, c => c.Text.Contains(" Attack, which ") && c.Text != shot);
+		// Player 1 only ends its turns; player 2 attacks (hits are rolled) until player 1's unit falls.
+		for (int i = 0; i < 12; i++)
+		{
+			walk.Do("key Space;wait 100;key Space;wait 100;key F1;wait 5;world 2 0.55 -9;wait 5;world 2 0.55 -9;wait 150");
+		}
+		Walk.Find(walk.Screen(), "Player two Wins!", "Label");
+		walk.Click("Continue");
+		walk.Do("wait 200");
+		string output = walk.Run("level;screen");
+		Assert.Contains("TitleScreen", output);
+		Walk.Find(Walk.Parse(output), "Multiplayer");
 	}
 }

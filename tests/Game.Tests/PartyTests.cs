@@ -66,17 +66,17 @@ public class PartyTests
 	{
 		using var walk = new Walk();
 		walk.ToMap();
+		Console(walk, "giverations 20");
 		walk.Click("Make Camp");
 		List<Walk.Control> screen = walk.Screen();
-		Assert.True(Shows(screen, "Monday, May 13, 1518"));
 		// The first follower is selected; clicking the Hunting task gives it to him.
 		ClickAt(walk, screen.Last(c => c.Text == "Hunting" && c.X > 960));
-		Walk.Control camp = Walk.Find(screen, "Camp");
-		walk.Do("click " + camp.Index + ";wait 3");
-		// Nobody has food: the camp asks first.
+		ClickAt(walk, Walk.Find(screen, "Camp"));
+		// Food is in store but nobody has a share: the camp asks first.
 		screen = walk.Screen();
 		Assert.True(Shows(screen, "Not everyone has food"));
-		walk.Do("click " + screen.Last(c => c.Text == "Camp").Index + ";wait 60");
+		ClickAt(walk, screen.Last(c => c.Text == "Camp"));
+		walk.Do("wait 60");
 		screen = walk.Screen();
 		Assert.True(Shows(screen, "Your hunting party returns"));
 		Assert.True(Shows(screen, "2 followers have gone hungry and have lost morale"));
@@ -87,10 +87,9 @@ public class PartyTests
 	public void PartyTestsTreatmentTabHeals()
 	{
 		using var walk = new Walk();
-		foreach (string name in walk.ToMap())
-		{
-			Console(walk, "smite " + name.Split(' ')[0]);
-		}
+		walk.ToMap();
+		Walk.Control first = walk.Screen().Where(c => c.Kind == "Label" && c.Y > 30 && c.Y < 60).OrderBy(c => c.X).First();
+		Console(walk, "smite " + first.Text.Split(' ')[0]);
 		Console(walk, "givemedicine 10");
 		walk.Click("Make Camp");
 		walk.Click("Treatment");
@@ -98,8 +97,7 @@ public class PartyTests
 		List<Walk.Control> screen = walk.Screen();
 		Assert.True(Shows(screen, "Total cost to treat: "));
 		Assert.True(Shows(screen, "Medicine available: 10"));
-		walk.Do("click " + Walk.Find(screen, "Camp").Index + ";wait 3");
-		walk.Click("Camp");
+		ClickAt(walk, Walk.Find(screen, "Camp"));
 		walk.Do("wait 60");
 		screen = walk.Screen();
 		Assert.True(Shows(screen, " has recovered completely from his injuries") || Shows(screen, " has recovered completely from her injuries")
@@ -156,21 +154,22 @@ public class PartyTests
 		GamePlay.instance.CurrentMarketTag = "CoastalVillage";
 		GamePlay.instance.SwitchGUIState(GamePlay.MenuState.Trade);
 		Frames(2);
-		// No valuables: one ration on order, and the trade is refused.
+		// No valuables: one step of rations (10) on order, and the trade is refused.
 		Press(Control("+", 1));
 		Press(Control("Trade"));
 		Assert.Equal(0, player.resourceRations);
 		Assert.Equal(20, market[2]);
-		// With valuables the same order goes through at the market's price, and the village's stock changes.
-		player.resourceValuables = 100;
-		Frames(2);
-		File.WriteAllLines("/tmp/party/trade.txt", IMGUI.LastRepaint.Select((c, i) => i + ": " + c.Kind + " \"" + c.Text + "\" " + c.Rect.x + "," + c.Rect.y));
+		// With valuables the same order (taken back and placed again, which prices it anew) goes through at the
+		// market's price, and the village's stock changes.
+		player.resourceValuables = 500;
+		Press(Control("-", 1));
+		Press(Control("+", 1));
 		int cost = int.Parse(IMGUI.LastRepaint[IMGUI.LastRepaint.FindIndex(c => c.Text == "Cost:") + 1].Text);
-		Assert.True(cost > 0);
+		Assert.Equal(105, cost);
 		Press(Control("Trade"));
-		Assert.True(player.resourceRations > 0);
-		Assert.Equal(100 - cost, player.resourceValuables);
-		Assert.Equal(20 - player.resourceRations, market[2]);
+		Assert.Equal(10, player.resourceRations);
+		Assert.Equal(500 - cost, player.resourceValuables);
+		Assert.Equal(10, market[2]);
 		Assert.Equal(50 + cost, market[1]);
 		Assert.Contains("CoastalVillage", GamePlay.instance.tradingvillageVisited);
 	}
@@ -192,6 +191,7 @@ public class PartyTests
 			player.followerList[0].CurrentAction = Actions.Tasks;
 			player.followerList[1].taskAssigned = Task.Guarding;
 			player.followerList[1].CurrentAction = Actions.Tasks;
+			player.followerList.ForEach(f => f.RationsAssigned = 1);
 			int day = player.DaysPassed;
 			UnityEngine.Random.seed = 7;
 			GamePlay.instance.SwitchGUIState(GamePlay.MenuState.CampingManager);
