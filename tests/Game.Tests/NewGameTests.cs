@@ -1,61 +1,10 @@
-using System.Text.RegularExpressions;
-
 // New Game -> campaign -> character creation -> follower selection -> character review, driven through
 // the player's own loop. Controls are found by their text in the `screen` output.
 public class NewGameTests
 {
-	record Control(int Index, string Kind, string Text);
+	static Walk.Control Find(List<Walk.Control> screen, string text, string kind = null) => Walk.Find(screen, text, kind);
 
-	// Walks the screens: each step replays the commands so far in a fresh start with a fresh game folder
-	// (so the first-run language screen comes up every time) and reads the last screen.
-	sealed class Walk : IDisposable
-	{
-		string commands = "wait 300";
-
-		public List<Control> Screen()
-		{
-			string output;
-			using (var run = new PlayerRun())
-			{
-				output = run.Run(commands + ";screen");
-			}
-			var controls = new List<Control>();
-			foreach (string line in output.Split('\n'))
-			{
-				Match m = Regex.Match(line, "^(\\d+): (\\w+) \"(.*)\" \\(");
-				if (!m.Success)
-				{
-					continue;
-				}
-				int index = int.Parse(m.Groups[1].Value);
-				if (index == 0)
-				{
-					controls.Clear();
-				}
-				controls.Add(new Control(index, m.Groups[2].Value, m.Groups[3].Value));
-			}
-			return controls;
-		}
-
-		public void Do(string command) => commands += ";" + command;
-
-		public void Click(int index) => Do("click " + index);
-
-		public void Click(string text, string kind = "Button") => Click(Find(Screen(), text, kind).Index);
-
-		public void Dispose()
-		{
-		}
-	}
-
-	static Control Find(List<Control> screen, string text, string kind = null)
-	{
-		Control c = screen.FirstOrDefault(x => x.Text == text && (kind == null || x.Kind == kind));
-		Assert.True(c != null, "no control \"" + text + "\" on the screen: " + string.Join(" | ", screen.Select(x => x.Text)));
-		return c;
-	}
-
-	static bool Has(List<Control> screen, string text) => screen.Any(x => x.Text == text);
+	static bool Has(List<Walk.Control> screen, string text) => screen.Any(x => x.Text == text);
 
 	// Title (English) -> New Game -> Hispaniola selected by default -> Begin.
 	static Walk ToCharacterCreation()
@@ -70,22 +19,22 @@ public class NewGameTests
 	}
 
 	// The value label of skill row `row` follows its "+" button.
-	static int SkillValue(List<Control> screen, int row)
+	static int SkillValue(List<Walk.Control> screen, int row)
 	{
-		Control plus = screen.Where(x => x.Text == "IncreaseButtonStyle").ElementAt(row);
+		Walk.Control plus = screen.Where(x => x.Text == "IncreaseButtonStyle").ElementAt(row);
 		return int.Parse(screen[plus.Index + 1].Text);
 	}
 
-	static int PointsLeft(List<Control> screen) => int.Parse(screen[Find(screen, "Points Left").Index + 1].Text);
+	static int PointsLeft(List<Walk.Control> screen) => int.Parse(screen[Find(screen, "Points Left").Index + 1].Text);
 
 	// Spends the 8 points of the pool: two on each of the first four skills.
 	static void SpendAllPoints(Walk w)
 	{
-		List<Control> screen = w.Screen();
-		foreach (Control plus in screen.Where(x => x.Text == "IncreaseButtonStyle").Take(4))
+		List<Walk.Control> screen = w.Screen();
+		foreach (Walk.Control plus in screen.Where(x => x.Text == "IncreaseButtonStyle").Take(4))
 		{
-			w.Click(plus.Index);
-			w.Click(plus.Index);
+			w.Do("click " + plus.Index);
+			w.Do("click " + plus.Index);
 		}
 	}
 
@@ -97,9 +46,9 @@ public class NewGameTests
 		Assert.Equal(0, PointsLeft(w.Screen()));
 
 		// Empty the given name: focus the field and delete every character.
-		List<Control> screen = w.Screen();
-		Control given = screen.First(x => x.Kind == "TextField");
-		w.Click(given.Index);
+		List<Walk.Control> screen = w.Screen();
+		Walk.Control given = screen.First(x => x.Kind == "TextField");
+		w.Do("click " + given.Index);
 		for (int i = 0; i < given.Text.Length + 2; i++)
 		{
 			w.Do("key Backspace");
@@ -114,7 +63,7 @@ public class NewGameTests
 		Assert.True(Has(screen, "Character Creation"), "Next went on with an empty name");
 		Assert.False(Has(screen, "Select Followers"));
 
-		w.Click(screen.First(x => x.Kind == "TextField").Index);
+		w.Do("click " + screen.First(x => x.Kind == "TextField").Index);
 		w.Do("type Rodrigo");
 		screen = w.Screen();
 		Assert.Equal("Rodrigo", screen.First(x => x.Kind == "TextField").Text);
@@ -128,7 +77,7 @@ public class NewGameTests
 	public void NewGame_CharacterCreation_SkillPointsStayWithinTheirLimits()
 	{
 		using Walk w = ToCharacterCreation();
-		List<Control> screen = w.Screen();
+		List<Walk.Control> screen = w.Screen();
 		Assert.Equal(8, PointsLeft(screen));
 		Assert.Equal(3, SkillValue(screen, 0));
 
@@ -138,30 +87,30 @@ public class NewGameTests
 		Assert.True(Has(w.Screen(), "Character Creation"));
 
 		// A skill does not go below 1; each point taken out returns to the pool.
-		Control tacticsMinus = screen.Where(x => x.Text == "DecreaseButtonStyle").ElementAt(0);
+		Walk.Control tacticsMinus = screen.Where(x => x.Text == "DecreaseButtonStyle").ElementAt(0);
 		for (int i = 0; i < 5; i++)
 		{
-			w.Click(tacticsMinus.Index);
+			w.Do("click " + tacticsMinus.Index);
 		}
 		screen = w.Screen();
 		Assert.Equal(1, SkillValue(screen, 0));
 		Assert.Equal(10, PointsLeft(screen));
 
 		// A skill does not go above 10.
-		Control diplomacyPlus = screen.Where(x => x.Text == "IncreaseButtonStyle").ElementAt(1);
+		Walk.Control diplomacyPlus = screen.Where(x => x.Text == "IncreaseButtonStyle").ElementAt(1);
 		for (int i = 0; i < 12; i++)
 		{
-			w.Click(diplomacyPlus.Index);
+			w.Do("click " + diplomacyPlus.Index);
 		}
 		screen = w.Screen();
 		Assert.Equal(10, SkillValue(screen, 1));
 		Assert.Equal(3, PointsLeft(screen));
 
 		// Nothing is raised once the pool is empty.
-		Control healingPlus = screen.Where(x => x.Text == "IncreaseButtonStyle").ElementAt(2);
+		Walk.Control healingPlus = screen.Where(x => x.Text == "IncreaseButtonStyle").ElementAt(2);
 		for (int i = 0; i < 5; i++)
 		{
-			w.Click(healingPlus.Index);
+			w.Do("click " + healingPlus.Index);
 		}
 		screen = w.Screen();
 		Assert.Equal(6, SkillValue(screen, 2));
@@ -179,7 +128,7 @@ public class NewGameTests
 		SpendAllPoints(w);
 		w.Click("Next");
 		w.Do("wait 3");
-		List<Control> screen = w.Screen();
+		List<Walk.Control> screen = w.Screen();
 		Assert.True(Has(screen, "Select Followers"));
 		Find(screen, "Followers: 0 / 10");
 
@@ -191,20 +140,20 @@ public class NewGameTests
 		// The candidates are the buttons between the title and Back; the type icon is drawn just before each.
 		screen = w.Screen();
 		int backIndex = Find(screen, "Back").Index;
-		List<Control> candidates = screen.Where(x => x.Kind == "Button" && x.Index < backIndex).ToList();
+		List<Walk.Control> candidates = screen.Where(x => x.Kind == "Button" && x.Index < backIndex).ToList();
 		Assert.True(candidates.Count >= 3);
-		Control first = candidates[0];
-		Control second = candidates.First(x => screen[x.Index - 1].Text != screen[first.Index - 1].Text);
-		Control other = candidates.First(x => x != first && x != second);
+		Walk.Control first = candidates[0];
+		Walk.Control second = candidates.First(x => screen[x.Index - 1].Text != screen[first.Index - 1].Text);
+		Walk.Control other = candidates.First(x => x != first && x != second);
 		string firstType = screen[first.Index - 1].Text.Replace("Icon", "");
 		string secondType = screen[second.Index - 1].Text.Replace("Icon", "");
 
-		w.Click(first.Index);
-		w.Click(second.Index);
+		w.Do("click " + first.Index);
+		w.Do("click " + second.Index);
 		// Picking and unpicking a third leaves the party as it was.
-		w.Click(other.Index);
+		w.Do("click " + other.Index);
 		Find(w.Screen(), "Followers: 3 / 10");
-		w.Click(other.Index);
+		w.Do("click " + other.Index);
 		screen = w.Screen();
 		Find(screen, "Followers: 2 / 10");
 		Assert.Equal(2, screen.Count(x => x.Text == "toggleOnStyle"));

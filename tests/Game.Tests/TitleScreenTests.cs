@@ -1,35 +1,12 @@
-using System.Globalization;
-using System.Text.RegularExpressions;
-
 // The title screen through the player: boot, first-run language, title menu, campaign selection,
 // options, codex, credits, and the config.ini rule.
 public class TitleScreenTests
 {
-	record Control(int Index, string Kind, string Text, float X, float Y, float W, float H);
-
-	static readonly Regex Line = new(@"^(\d+): (\w+) ""(.*)"" \((-?\d+),(-?\d+),(-?\d+),(-?\d+)\)$");
-
-	// The controls of the last `screen` listing in the output.
-	static List<Control> Controls(string output)
-	{
-		string[] lines = output.Split('\n').Select(l => l.TrimEnd('\r')).ToArray();
-		int start = Array.FindLastIndex(lines, l => l.StartsWith("0: "));
-		var list = new List<Control>();
-		for (int i = Math.Max(start, 0); i < lines.Length; i++)
-		{
-			Match m = Line.Match(lines[i]);
-			if (m.Success)
-			{
-				float F(int g) => float.Parse(m.Groups[g].Value, CultureInfo.InvariantCulture);
-				list.Add(new Control(int.Parse(m.Groups[1].Value), m.Groups[2].Value, m.Groups[3].Value, F(4), F(5), F(6), F(7)));
-			}
-		}
-		return list;
-	}
+	static List<Walk.Control> Controls(string output) => Walk.Parse(output);
 
 	static int Index(string output, string text)
 	{
-		Control c = Controls(output).FirstOrDefault(c => c.Text == text);
+		Walk.Control c = Controls(output).FirstOrDefault(c => c.Text == text);
 		Assert.True(c != null, "no control \"" + text + "\" in:\n" + output);
 		return c.Index;
 	}
@@ -114,7 +91,7 @@ public class TitleScreenTests
 	public void TitleScreen_J36_VersionLabelBottomRight()
 	{
 		using var p = English();
-		Control label = Controls(p.Run("wait 300;screen")).Single(c => c.Text.StartsWith("version "));
+		Walk.Control label = Controls(p.Run("wait 300;screen")).Single(c => c.Text.StartsWith("version "));
 		Assert.Equal("Label", label.Kind);
 		Assert.True(label.X > 960 && label.Y > 540);
 	}
@@ -184,7 +161,7 @@ public class TitleScreenTests
 	{
 		using var p = English();
 		File.AppendAllText(Path.Combine(p.Home, "Expeditions-Conquistador", "Codices.ini"), "Codex=Hispaniola\n");
-		List<Control> list = Controls(new Steps(p).Click("Codex").Screen());
+		List<Walk.Control> list = Controls(new Steps(p).Click("Codex").Screen());
 		int entry = list.First(c => c.Text == "About the Codex").Index;
 		Assert.Equal("toggleOffStyle", list[entry - 1].Text);
 		Assert.Contains(list, c => c.Text == "Hispaniola");
