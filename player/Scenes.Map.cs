@@ -1,5 +1,5 @@
 // The world map's own objects: the pickup generator with its prefabs and spots, water holes, cairns, the
-// collection message, and the Yucatan transition level.
+// collection message, Yucatan's terrain streaming, and the Yucatan transition level.
 using System.Collections.Generic;
 using UnityEngine;
 

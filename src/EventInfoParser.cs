@@ -70,12 +70,14 @@ public class EventInfoParser : MonoBehaviour {
 		xmldocLevelOriginalES = new XmlDocument ();
 		xmldocLevelOriginalES.LoadXml (LevelEventsXMLFile_Es.text);
 		xmldocLevelOriginalDE = new XmlDocument ();
+		xmldocLevelOriginalDE.LoadXml (LevelEventsXMLFile_DE.text);
 
 		xmldocRandomOriginalEN = new XmlDocument ();
 		xmldocRandomOriginalEN.LoadXml (RandomEventsXMLFile.text);
 		xmldocRandomOriginalES = new XmlDocument ();
 		xmldocRandomOriginalES.LoadXml (RandomEventsXMLFile_Es.text);
 		xmldocRandomOriginalDE = new XmlDocument ();
+		xmldocRandomOriginalDE.LoadXml (RandomEventsXMLFile_DE.text);
 		
 		xmldocCodex = new XmlDocument();
 		xmldocCodex.LoadXml(CodexXML_en.text);

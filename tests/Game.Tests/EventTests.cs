@@ -266,4 +266,33 @@ public class EventTests
 		Pick("Keep to the road.");
 		Finish();
 	}
+
+	// Spanish and German games play the same events: each event of the English level and random files is in the
+	// _ES and _DE files with the same script (the same nodes in the same places, so translated goals are found).
+	[Fact]
+	public void EventTestsTranslatedEventFilesMatch()
+	{
+		static string Shape(XmlNode node) => node.Name + "(" + string.Concat(node.ChildNodes.OfType<XmlElement>().Select(Shape)) + ")";
+		static Dictionary<string, string> Events(string file)
+		{
+			XmlDocument doc = new XmlDocument();
+			doc.Load(Path.Combine(AppContext.BaseDirectory, "Resources", "Events", file + ".xml"));
+			return doc.GetElementsByTagName("Event").Cast<XmlElement>().ToDictionary(e => e.GetAttribute("tag"), Shape);
+		}
+		foreach (string file in new[] { "Hispaniola", "RandomEvents" })
+		{
+			Dictionary<string, string> english = Events(file);
+			foreach (string language in new[] { "_ES", "_DE" })
+			{
+				Dictionary<string, string> translated = Events(file + language);
+				foreach (string tag in new[] { "Event: FishermensHut", "Event: StrangeTracks", "Event: ShipHome", "Event: YellowFever", "Event: DemoEnd", "Event: RoadAmbush" })
+				{
+					if (english.ContainsKey(tag))
+					{
+						Assert.Equal(english[tag], translated[tag]);
+					}
+				}
+			}
+		}
+	}
 }

@@ -1,3 +1,6 @@
+using System.Reflection;
+using UnityEngine;
+
 // The world map through the player's loop: moving the party with two clicks, picking up an item on the way, the
 // HUD's buttons. Each test reaches the Hispaniola map as a new user would (Walk.ToMap) and reads the top bar.
 public class MapTests
@@ -60,9 +63,15 @@ public class MapTests
 		Assert.Contains(info, c => c.Kind == "Button");
 		// Party, Inventory, Make Camp and Log each open their panel and close with its Close button; then the game menu.
 		walk.Commands = onMap;
-		string Open(string button) => "click " + Walk.Find(map, button).Index + ";wait 5;screen";
+		// By place: a tutorial set added to the side dock moves the controls' numbers.
+		string At(string button)
+		{
+			Walk.Control c = Walk.Find(map, button);
+			return "click " + (c.X + c.W / 2) + " " + (c.Y + c.H / 2);
+		}
+		string Open(string button) => At(button) + ";wait 5;screen";
 		var screens = Screens(walk.Run(Open("Party") + ";click 1540 912;wait 5;" + Open("Inventory") + ";click 1540 930;wait 5;" + Open("Make Camp")
-			+ ";click 1540 930;wait 5;" + Open("Log") + ";click 1540 930;wait 5;click " + Walk.Find(map, "buttonGameMenuStyle").Index + ";wait 5;screen"));
+			+ ";click 1540 930;wait 5;" + Open("Log") + ";click 1540 930;wait 5;" + At("buttonGameMenuStyle") + ";wait 5;screen"));
 		Assert.Equal(5, screens.Count);
 		Walk.Find(screens[0], "Skills");
 		Walk.Find(screens[1], "Craftable", "Label");
@@ -130,5 +139,83 @@ public class MapTests
 		Walk.Find(yucatan, "Rodrigo Vela", "Label");
 		Assert.Contains(yucatan, c => c.Text == "Goal Started: \"Search and Rescue\"");
 		Assert.Contains("MexicoCampaignAvailable=True", File.ReadAllText(Path.Combine(walk.Home, "Expeditions-Conquistador", "config.ini")));
+	}
+
+	// ---- Rules, in-process on the Hispaniola level as the player builds it ----
+
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			Engine.Frame();
+		}
+	}
+
+	static void Map()
+	{
+		if (Engine.BuildLevel == null)
+		{
+			Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory("map-").FullName);
+			Engine.BuildLevel = (Action<string>)Delegate.CreateDelegate(typeof(Action<string>),
+				Assembly.Load("player").GetType("Scenes").GetMethod("Build", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic));
+			Engine.LoadFirstLevel("Hispaniola");
+		}
+		else
+		{
+			Application.LoadLevel("Hispaniola");
+		}
+		Frames(150);
+	}
+
+	// Each route point reached costs a move, none in a town's free-move area; the route ends when the moves do and
+	// the camp button lights up. A water hole reached fills the day's moves again. A goal's update replaces it, a
+	// completed goal stays completed.
+	[Fact]
+	public void MapTestsRulesMovesWaterHoleAndGoals()
+	{
+		Map();
+		GameObject horse = GameObject.FindGameObjectWithTag("PlayerHorse");
+		PlayerNavMesh walker = horse.GetComponent<PlayerNavMesh>();
+		Vector3 start = horse.transform.position;
+		List<Vector3> Route(int n) => Enumerable.Range(1, n).Select(i => start + new Vector3(0, 0, i)).ToList();
+		PlayerInfo.instance.movesLeft = 3;
+		walker.EnqueuePath(Route(5));
+		Frames(30);
+		Assert.Equal(0, PlayerInfo.instance.movesLeft);
+		Assert.Empty(walker.queuedmovements);
+		Assert.Equal(start + new Vector3(0, 0, 3), horse.transform.position);
+		Assert.True(MainScreenHUD.instance.HighlightButtonCamping);
+		horse.transform.position = start;
+		PlayerInfo.instance.movesLeft = 3;
+		walker.IsInFreeMoveArea = true;
+		walker.EnqueuePath(Route(5));
+		Frames(30);
+		Assert.Equal(3, PlayerInfo.instance.movesLeft);
+		Assert.Equal(start + new Vector3(0, 0, 5), horse.transform.position);
+		walker.IsInFreeMoveArea = false;
+
+		// The water hole: 20 + scouting + extra movement is the day's most; the refill gives one more than it shows.
+		Transform water = GameObject.FindGameObjectWithTag("WaterHole").transform;
+		PlayerInfo.instance.movesLeft = 5;
+		int most = 20 + PlayerInfo.instance.statScouting + PlayerInfo.instance.ExtraMovement;
+		GamePlay.instance.lastSelectedItemGO = water;
+		GamePlay.instance.IsplayerTowardsItem = true;
+		horse.transform.position = water.position;
+		Frames(3);
+		Assert.Equal(most + 1, PlayerInfo.instance.movesLeft);
+		Assert.Equal("+" + (most - 5), CollectMessage.instance.message);
+
+		GoalManager goals = GameObject.Find("WorldManager").GetComponent<GoalManager>();
+		void Update(string text, GoalStatus status) => goals.UpdateGoal("Rule goal", "Rule goal", "Rule goal", "Rule goal", text, text, text, text, status);
+		Update("First", GoalStatus.Started);
+		Update("Second", GoalStatus.Updated);
+		Goal goal = goals.listGoals.Single(g => g.GoalTitle == "Rule goal");
+		Assert.Equal("Second", goal.GoalText);
+		Assert.Equal(GoalStatus.Updated, goal.GoalStatus);
+		Update("Done", GoalStatus.Completed);
+		Update("Again", GoalStatus.Updated);
+		goal = goals.listGoals.Single(g => g.GoalTitle == "Rule goal");
+		Assert.Equal(GoalStatus.Completed, goal.GoalStatus);
+		Assert.Equal("Done", goal.GoalText);
 	}
 }

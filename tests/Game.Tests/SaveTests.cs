@@ -102,4 +102,24 @@ public class SaveTests
 		Assert.Contains("nomap.sav is corrupt", output);
 		Assert.Contains("old.sav is corrupt", output);
 	}
+
+	[Fact]
+	public void SaveTests_IronManHasOneAutosaveAndNoManualSave()
+	{
+		using var walk = new Walk();
+		walk.ToMap();
+		// The Iron Man toggle of the campaign screen, clicked before its Begin (the third click of the walk).
+		int begin = Regex.Matches(walk.Commands, ";click ")[2].Index;
+		string commands = walk.Commands.Insert(begin, ";click 1613 462");
+		using var run = new PlayerRun();
+		string output = run.Run(commands + ";key Escape;wait 3;" + PauseSave + ";wait 3;screen;" + PauseResume + ";" + MakeCamp + ";wait 20;" + Camp
+			+ ";wait 150;key Escape;wait 3;click 960 696;" + ConfirmYes);
+		List<string> menu = Screens(output)[^1];
+		Assert.Contains("Resume Game", menu);
+		Assert.DoesNotContain("Back", menu);
+		List<string> files = Files(run.Home);
+		Assert.Equal(3, files.Count);
+		Assert.All(files, f => Assert.StartsWith("Iron Man ", f));
+		Assert.Contains("application quit", output);
+	}
 }
