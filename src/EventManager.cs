@@ -277,6 +277,8 @@ public class EventManager : MonoBehaviour
 		}
 		pending.Clear();
 		EndEvent();
+		transition.CombatIDTag = Child(node, "CombatID");
+		GamePlay.instance.SwitchPlayerActionState(GamePlay.PlayerActionState.IsOnCombat);
 		transition.ChangeToCombat(Child(node, "CombatID"), Child(node, "Victory"), Child(node, "AIFirst") == "true", Child(node, "Scene"), fighters, Child(node, "Unprepared") == "true");
 	}
 
@@ -398,6 +400,20 @@ public class EventManager : MonoBehaviour
 
 	void Update()
 	{
+		// Back on the map after a battle: the fallen leave the party, the medicine left and the injuries count, and the
+		// battle's data is cleared for the next one.
+		if (GamePlay.instance.PlayerAction == GamePlay.PlayerActionState.IsOnCombat && Application.loadedLevelName == "EmptyScene")
+		{
+			SceneTransitionManager transition = GameObject.Find("SceneTransitionManager").GetComponent<SceneTransitionManager>();
+			if (transition.CombatFinished)
+			{
+				transition.deadFollowers.ForEach(PlayerInfo.instance.KillFollower);
+				PlayerInfo.instance.resourceMedicine = transition.medicine;
+				PlayerInfo.instance.UpdatePlayerStats();
+				GamePlay.instance.SwitchPlayerActionState(GamePlay.PlayerActionState.None);
+				transition.ClearCombatData();
+			}
+		}
 		if (!IsStartedEvent || dialogGUI == null || dialogGUI.selectedchoice < 0)
 		{
 			return;

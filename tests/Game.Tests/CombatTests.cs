@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 
 // Single-player combat: from the map into the road battle, deploy, move, end the turn, the AI's turn, the results
@@ -87,26 +86,10 @@ public class CombatTests
 
 	static CombatManager Battle()
 	{
-		if (Engine.BuildLevel == null)
-		{
-			Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory("combat-").FullName);
-			Engine.BuildLevel = (Action<string>)Delegate.CreateDelegate(typeof(Action<string>),
-				Assembly.Load("player").GetType("Scenes").GetMethod("Build", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic));
-			Engine.LoadFirstLevel("BattleRoadAmbush");
-		}
-		else
-		{
-			// A map loaded by another test leaves its SceneTransitionManager behind; without it the battle is the test one.
-			UnityEngine.Object.Destroy(GameObject.Find("SceneTransitionManager"));
-			Application.LoadLevel("BattleRoadAmbush");
-			Engine.Frame();
-		}
+		InGame.Load("BattleRoadAmbush", 0);
 		EventInfoParserCombat.Instance.options = EventInfoParserCombat.Options.Play;
 		EventInfoParserCombat.Instance.UnwalkableAndItemsXMLFile = (TextAsset)Resources.Load("_GridInformation/Battle/RoadAmbush");
-		for (int i = 0; i < 60; i++)
-		{
-			Engine.Frame();
-		}
+		InGame.Frames(60);
 		return CombatManager.Instance;
 	}
 
@@ -189,5 +172,40 @@ public class CombatTests
 		battle.friendlyunits.ForEach(u => u.focus = 0f);
 		Assert.True(battle.CheckForGoal());
 		Assert.False(battle.PlayerWon);
+	}
+
+	// The map takes the battle's result when it is back: a fallen follower is dead in the party, the battle's lists are
+	// emptied for the next one and the party may move again.
+	[Fact]
+	public void CombatTestsResultReachesTheParty()
+	{
+		InGame.Load("Hispaniola", 150);
+		PlayerInfo party = PlayerInfo.instance;
+		party.AddFollower("Ana", "Ruiz", "", FollowerGender.Female, FollowerType.Soldier, Ethnicity.Spanish, new List<FollowerTraits>(),
+			new List<string>(), 0, "", 30, 5, "", "");
+		Follower fallen = party.followerList[0];
+		System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+		doc.LoadXml("<Event><Tag>Duel</Tag><Name>Duel</Name><Combat><CombatID>DaggersOnly</CombatID><Victory>eliminate enemies</Victory>"
+			+ "<AIFirst>false</AIFirst><Scene>BattleRoadAmbush</Scene><Enemy><Name>Highwayman</Name><Type>Warrior</Type><Rank>Recruit</Rank>"
+			+ "<Gender>Male</Gender><Faction>Bandits</Faction><Melee>Sword</Melee><Ranged>None</Ranged></Enemy></Combat></Event>");
+		GamePlay.instance.ActivateDialogueGUI("Duel");
+		EventManager.instance.SetEventProperties("Duel", "Duel", new int[4], doc.DocumentElement);
+		EventManager.instance.StartEvent();
+		InGame.Frames(60);
+		SceneTransitionManager transition = GameObject.Find("SceneTransitionManager").GetComponent<SceneTransitionManager>();
+		Assert.Equal("BattleRoadAmbush", Application.loadedLevelName);
+		Assert.Equal("DaggersOnly", transition.CombatIDTag);
+		Assert.Equal(GamePlay.PlayerActionState.IsOnCombat, GamePlay.instance.PlayerAction);
+		transition.deadFollowers.Add(fallen);
+		transition.LostCombat();
+		InGame.Frames(5);
+		Assert.Equal("EmptyScene", Application.loadedLevelName);
+		Assert.Equal(FollowerState.Dead, fallen.followerState);
+		Assert.DoesNotContain(fallen, party.GetFollowersNonDeadOrAbsent());
+		Assert.Empty(transition.deadFollowers);
+		Assert.Empty(transition.equipmentLostList);
+		Assert.Equal(string.Empty, transition.CombatIDTag);
+		Assert.False(transition.CombatFinished);
+		Assert.Equal(GamePlay.PlayerActionState.None, GamePlay.instance.PlayerAction);
 	}
 }

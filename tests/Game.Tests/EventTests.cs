@@ -87,29 +87,9 @@ public class EventTests
 
 	// ---- Rules, in-process on the Hispaniola level as the player builds it ----
 
-	static void Map()
-	{
-		if (Engine.BuildLevel == null)
-		{
-			Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory("events-").FullName);
-			Engine.BuildLevel = (Action<string>)Delegate.CreateDelegate(typeof(Action<string>),
-				Assembly.Load("player").GetType("Scenes").GetMethod("Build", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic));
-			Engine.LoadFirstLevel("Hispaniola");
-		}
-		else
-		{
-			Application.LoadLevel("Hispaniola");
-		}
-		Frames(30);
-	}
+	static void Map() => InGame.Load("Hispaniola", 150);
 
-	static void Frames(int n)
-	{
-		for (int i = 0; i < n; i++)
-		{
-			Engine.Frame();
-		}
-	}
+	static void Frames(int n) => InGame.Frames(n);
 
 	const string Header = "<Tag>RuleTest</Tag><Name>Rule Test</Name><X></X><Y></Y><Food></Food><Icon></Icon><Preplaced>false</Preplaced>"
 		+ "<IsLogicEvent>true</IsLogicEvent><MaxEq></MaxEq><MaxVal></MaxVal><MaxRat></MaxRat><MaxMed></MaxMed>";

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 
 // The world map through the player's loop: moving the party with two clicks, picking up an item on the way, the
@@ -143,29 +142,9 @@ public class MapTests
 
 	// ---- Rules, in-process on the Hispaniola level as the player builds it ----
 
-	static void Frames(int n)
-	{
-		for (int i = 0; i < n; i++)
-		{
-			Engine.Frame();
-		}
-	}
+	static void Frames(int n) => InGame.Frames(n);
 
-	static void Map()
-	{
-		if (Engine.BuildLevel == null)
-		{
-			Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory("map-").FullName);
-			Engine.BuildLevel = (Action<string>)Delegate.CreateDelegate(typeof(Action<string>),
-				Assembly.Load("player").GetType("Scenes").GetMethod("Build", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic));
-			Engine.LoadFirstLevel("Hispaniola");
-		}
-		else
-		{
-			Application.LoadLevel("Hispaniola");
-		}
-		Frames(150);
-	}
+	static void Map() => InGame.Load("Hispaniola", 150);
 
 	// Each route point reached costs a move, none in a town's free-move area; the route ends when the moves do and
 	// the camp button lights up. A water hole reached fills the day's moves again. A goal's update replaces it, a

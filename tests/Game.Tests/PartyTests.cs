@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 
 // The party screens from the map's HUD (party, promotion, inventory, camp, treatment) through the player's loop,
@@ -106,34 +105,11 @@ public class PartyTests
 
 	// ---- Rules, in-process on the Hispaniola level as the player builds it ----
 
-	static bool built;
+	static void Map() => InGame.Load("Hispaniola", 150);
 
-	static void Map()
-	{
-		if (!built)
-		{
-			Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory("party-").FullName);
-			Engine.BuildLevel = (Action<string>)Delegate.CreateDelegate(typeof(Action<string>),
-				Assembly.Load("player").GetType("Scenes").GetMethod("Build", BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic));
-			Engine.LoadFirstLevel("Hispaniola");
-			built = true;
-		}
-		else
-		{
-			Application.LoadLevel("Hispaniola");
-		}
-		Frames(30);
-	}
+	static void Frames(int n) => InGame.Frames(n);
 
-	static void Frames(int n)
-	{
-		for (int i = 0; i < n; i++)
-		{
-			Engine.Frame();
-		}
-	}
-
-	static IMGUI.Control Control(string text, int nth = 0) => IMGUI.LastRepaint.Where(c => c.Text == text).ElementAt(nth);
+	static IMGUI.Control Control(string text, int nth = 0) => IMGUI.LastRepaint.Where(c => c.Text == text).ElementAtOrDefault(nth) ?? throw new Exception(Application.loadedLevelName + ": " + string.Join("|", IMGUI.LastRepaint.Select(c => c.Text)));
 
 	static void Press(IMGUI.Control c, int frames = 1)
 	{
@@ -194,6 +170,10 @@ public class PartyTests
 			player.followerList.ForEach(f => f.RationsAssigned = 1);
 			int day = player.DaysPassed;
 			UnityEngine.Random.seed = 7;
+			GamePlay.instance.SwitchGUIState(GamePlay.MenuState.CampingManager);
+			Frames(2);
+			// The first camp shows its tutorial first; closing it goes back to the map.
+			Press(Control("CLOSE"));
 			GamePlay.instance.SwitchGUIState(GamePlay.MenuState.CampingManager);
 			Frames(2);
 			Press(Control("Camp"));
