@@ -472,10 +472,8 @@ public class BeginNextLevel : MonoBehaviour
 			int idx=0;
 			while(true)
 			{
-				// Range(int,int) excludes its upper bound, so indices 0..foundidx.Count-2 are
-				// drawn and the last entry is never picked. With fewer than four entries this loop
-				// cannot find three distinct values and never ends.
-				rand=UnityEngine.Random.Range(0, foundidx.Count-1);
+				// With fewer than three entries this loop cannot find three distinct values and never ends.
+				rand=UnityEngine.Random.Range(0, foundidx.Count);
 				if(abusent.Contains(rand)==false)
 				{
 					abusent.Add(rand);
@@ -488,10 +486,7 @@ public class BeginNextLevel : MonoBehaviour
 			// Mark 3 followers as absent to simulate the shipwreck
 			for(int i =0; i<abusent.Count; i++)
 			{
-				// abusent holds positions within foundidx, but they are used here directly as
-				// indices into followerList. They name the intended followers only while the
-				// Normal-state followers sit first in the list, in order.
-				Follower f = PlayerInfo.instance.followerList[abusent[i]];
+				Follower f = PlayerInfo.instance.followerList[foundidx[abusent[i]]];
 				f.followerState=FollowerState.Absent;
 				// Add throws if a "Shipwrecked" key is already present, for example when this
 				// branch runs a second time with the same follower dictionary.

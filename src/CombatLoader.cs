@@ -519,9 +519,7 @@ public class CombatLoader : MonoBehaviour {
 				
 					// MORE GENERIC CHARACTER GENERATION
 					bool maleFemale = true;
-					// The flag is true for anything not Male, so it is passed on as the
-					// female-model choice.
-					if(fl.followerGender == FollowerGender.Male) maleFemale = false;
+					if(fl.followerGender == FollowerGender.Female) maleFemale = false;
 					
 					Rank rankTemp = ConvertFollowerRank(fl.followerRank);
 					
@@ -604,8 +602,7 @@ public class CombatLoader : MonoBehaviour {
 				EnemySwitchInfo enemySwitchInfoTemp = listEnemies[i];
 				
 				bool isMale = true;
-				// As with followers, true means not Male and selects the female model.
-				if(listEnemies[i].gender == FollowerGender.Male) isMale = false;
+				if(listEnemies[i].gender == FollowerGender.Female) isMale = false;
 
 				GameObject character1 = GamePlayBMode.INSTANCE.InstantiateTroopFromType(statLoaderTemp.followerType,isMale,statLoaderTemp.equipDefense,enemySwitchInfoTemp.name,listEnemies[i].faction,0,false,0,0);
 				character1.GetComponent<soStrategyCharacter>().Init();

@@ -97,10 +97,9 @@ public class PartyTests
 		Assert.True(Shows(screen, "Total cost to treat: "));
 		Assert.True(Shows(screen, "Medicine available: 10"));
 		ClickAt(walk, Walk.Find(screen, "Camp"));
-		walk.Do("wait 60");
-		screen = walk.Screen();
-		Assert.True(Shows(screen, " has recovered completely from his injuries") || Shows(screen, " has recovered completely from her injuries")
-			|| Shows(screen, "s condition has improved"));
+		// The camp's messages follow one another: the treatment's shows among them.
+		string output = walk.Run(string.Concat(Enumerable.Repeat("wait 10;screen;", 12)));
+		Assert.True(output.Contains(" has recovered completely from h") || output.Contains("s condition has improved"));
 	}
 
 	// ---- Rules, in-process on the Hispaniola level as the player builds it ----
