@@ -1501,14 +1501,14 @@ public class CampingSystemGUI : DialogGUI
 			{
 				case "Name":
 					// The comparer sort runs only when sortList was raised by a sort control or by
-					// ReCalculateVariables. The flag is lowered right after the switch.
+					// ReCalculateVariables, and so does the reversal for the descending order. The flag is lowered right after the switch.
 					if (this.sortList)
 					{
 						NameComparer nc = new NameComparer();
 						this.listofFollowers.Sort(nc);
 					}
 					
-					if (this.changeSortOrder)
+					if (this.sortList && this.changeSortOrder)
 					{
 						this.listofFollowers.Reverse();
 					}
@@ -1521,7 +1521,7 @@ public class CampingSystemGUI : DialogGUI
 						this.listofFollowers.Sort(tc);
 					}
 					
-					if (this.changeSortOrder)
+					if (this.sortList && this.changeSortOrder)
 					{
 						this.listofFollowers.Reverse();
 					}
@@ -1533,7 +1533,7 @@ public class CampingSystemGUI : DialogGUI
 						this.listofFollowers.Sort(cc);	
 					}
 						
-					if (this.changeSortOrder)
+					if (this.sortList && this.changeSortOrder)
 					{
 						this.listofFollowers.Reverse();
 					}
@@ -1545,7 +1545,7 @@ public class CampingSystemGUI : DialogGUI
 						this.listofFollowers.Sort(rc);
 					}
 						
-					if (this.changeSortOrder)
+					if (this.sortList && this.changeSortOrder)
 					{
 						this.listofFollowers.Reverse();
 					}
@@ -1557,7 +1557,7 @@ public class CampingSystemGUI : DialogGUI
 						this.listofFollowers.Sort(rc);
 					}
 					
-					if (this.changeSortOrder)
+					if (this.sortList && this.changeSortOrder)
 					{
 						this.listofFollowers.Reverse();
 					}
