@@ -77,7 +77,7 @@ public class ConsoleTests
 		string Click(string text) => commands += ";click " + Walk.Find(Walk.Parse(run.Run(commands + ";screen")), text).Index + ";wait 3";
 		Click("buttonEnglish");
 		run.Run(commands);
-		string root = Path.Combine(run.Home, "Expeditions-Conquistador", "Override");
+		string root = Path.Combine(PlayerRun.GameFolder(run.Home), "Override");
 		Assert.True(File.Exists(Path.Combine(root, "README.txt")));
 		foreach (string folder in new[] { "English", "Spanish", "Deutsch" })
 		{

@@ -137,7 +137,7 @@ public class MapTests
 		List<Walk.Control> yucatan = Walk.Parse(output);
 		Walk.Find(yucatan, "Rodrigo Vela", "Label");
 		Assert.Contains(yucatan, c => c.Text == "Goal Started: \"Search and Rescue\"");
-		Assert.Contains("MexicoCampaignAvailable=True", File.ReadAllText(Path.Combine(walk.Home, "Expeditions-Conquistador", "config.ini")));
+		Assert.Contains("MexicoCampaignAvailable=True", File.ReadAllText(Path.Combine(PlayerRun.GameFolder(walk.Home), "config.ini")));
 	}
 
 	// ---- Rules, in-process on the Hispaniola level as the player builds it ----

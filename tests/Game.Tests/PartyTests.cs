@@ -102,6 +102,49 @@ public class PartyTests
 		Assert.True(output.Contains(" has recovered completely from h") || output.Contains("s condition has improved"));
 	}
 
+	// The camp's party list: the arrows pick the sort key, a click on the key's name turns the order round.
+	[Fact]
+	public void PartyTestsCampListSortsByName()
+	{
+		using var walk = new Walk();
+		walk.ToMap();
+		walk.Click("Make Camp");
+		List<Walk.Control> screen = walk.Screen();
+		// Type -> Rank -> Condition -> Name.
+		int right = Walk.Find(screen, "buttonArrowRightStyle").Index;
+		walk.Do(string.Concat(Enumerable.Repeat("click " + right + ";", 3)) + "wait 2");
+		List<string> Names(List<Walk.Control> s) => s.Where(c => c.Kind == "Label" && c.X > 360 && c.X < 380 && c.Text.Contains(' ') && c.Y > 180).OrderBy(c => c.Y).Select(c => c.Text).ToList();
+		screen = walk.Screen();
+		List<string> names = Names(screen);
+		Assert.Equal(2, names.Count);
+		Assert.Equal(names.OrderBy(n => n, StringComparer.CurrentCulture), names);
+		ClickAt(walk, Walk.Find(screen, "Name", "Label"));
+		screen = walk.Screen();
+		Assert.Contains(screen, c => c.Text == "arrowSortUp");
+		Assert.Equal(names.AsEnumerable().Reverse(), Names(screen));
+	}
+
+	// Ten rations bought at the Coastal Village market with valuables from the console.
+	[Fact]
+	public void PartyTestsBuyRationsAtTheVillage()
+	{
+		using var walk = new Walk();
+		walk.ToMap();
+		Console(walk, "givevaluables 200");
+		Console(walk, "playevent CoastalVillage");
+		walk.Do("wait 5");
+		// The market's rows: valuables, rations, medicine, equipment; each with a "+" that orders a step.
+		walk.Do("click " + walk.Screen().Where(c => c.Text == "+").ElementAt(1).Index + ";wait 2");
+		List<Walk.Control> screen = walk.Screen();
+		int cost = int.Parse(screen[Walk.Find(screen, "Cost:", "Label").Index + 1].Text);
+		Assert.True(cost > 0);
+		walk.Click("Trade");
+		screen = walk.Screen();
+		int Caravan(string resource) => int.Parse(screen[screen.First(c => c.Text == resource && c.X > 960).Index - 1].Text);
+		Assert.Equal(200 - cost, Caravan("Valuables"));
+		Assert.Equal(10, Caravan("Rations"));
+	}
+
 	// ---- Rules, in-process on the Hispaniola level as the player builds it ----
 
 	static void Map() => InGame.Load("Hispaniola", 150);

@@ -23,5 +23,8 @@ public sealed class PlayerRun : IDisposable
 		return output + err.Result;
 	}
 
+	// The folder the game keeps its files in under a home folder: the one holding the Override folder it makes at start.
+	public static string GameFolder(string home) => Directory.GetDirectories(home).First(d => Directory.Exists(Path.Combine(d, "Override")));
+
 	public void Dispose() => Directory.Delete(Home, true);
 }

@@ -11,7 +11,7 @@ public class SaveTests
 	const string Row0 = "click 947 349", Row1 = "click 947 413", ConfirmYes = "click 870 550";
 	const string MakeCamp = "click 1832 956", Camp = "click 1375 930";
 
-	static string Saves(string home) => Path.Combine(home, "Expeditions-Conquistador", "Saves");
+	static string Saves(string home) => Path.Combine(PlayerRun.GameFolder(home), "Saves");
 
 	static List<string> Files(string home) => Directory.GetFiles(Saves(home)).Select(Path.GetFileName).OrderBy(x => x, StringComparer.Ordinal).ToList();
 

@@ -25,7 +25,7 @@ public class TitleScreenTests
 		}
 	}
 
-	static string Config(PlayerRun p) => Path.Combine(p.Home, "Expeditions-Conquistador", "config.ini");
+	static string Config(PlayerRun p) => Path.Combine(PlayerRun.GameFolder(p.Home), "config.ini");
 
 	// First run: picks English on the language screen, so later runs start at the title menu.
 	static PlayerRun English()
@@ -164,7 +164,7 @@ public class TitleScreenTests
 	public void TitleScreen_J24_CodexEntryOpensAndIsMarkedRead()
 	{
 		using var p = English();
-		File.AppendAllText(Path.Combine(p.Home, "Expeditions-Conquistador", "Codices.ini"), "Codex=Hispaniola\n");
+		File.AppendAllText(Path.Combine(PlayerRun.GameFolder(p.Home), "Codices.ini"), "Codex=Hispaniola\n");
 		List<Walk.Control> list = Controls(new Steps(p).Click("Codex").Screen());
 		int entry = list.First(c => c.Text == "About the Codex").Index;
 		Assert.Equal("toggleOffStyle", list[entry - 1].Text);
