@@ -1017,7 +1017,6 @@ public class BattleHUD : MonoBehaviour {
 		DrawItemsAndTacticsGroup();
 
 		// == Start: Draw End Turn Retreat Group ==
-		if (cInput.GetKeyDown("End Turn")) Debug.Log("TMPDBG " + Event.current.type + " " + CombatManager.Instance.isExecuting + " " + CombatPreparationManager.Instance.InPreparationPhase);
 		GUI.BeginGroup(new Rect(Screen.width - dockEndTurnWidth, Screen.height - dockEndTurnHeight, dockEndTurn.width, dockEndTurn.height));
 		mouseOffsetX = Screen.width - dockEndTurnWidth;
 		mouseOffsetY = Screen.height - dockEndTurnHeight;

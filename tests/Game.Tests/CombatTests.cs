@@ -55,6 +55,33 @@ public class CombatTests
 		Assert.DoesNotContain("Fight them.", output);
 	}
 
+	// J28: a torch from the party's equipped items is thrown next to the unit, then the unit uses its first ability and
+	// swaps its weapon; the battle log shows the ability's message.
+	[Fact]
+	public void CombatTestsItemAbilityAndWeaponSwap()
+	{
+		using var walk = new Walk();
+		walk.ToMap();
+		walk.Do("key Backspace;wait 2;type giveitem Torch 2;key Return;wait 2");
+		walk.Click("Inventory");
+		walk.Click("ItemTorch");
+		walk.Click("Close");
+		walk.Do("world 1000 0 1010;wait 5;world 1000 0 1010;wait 150");
+		walk.Click("Fight them.");
+		// Item 1 (key 6) is the torch, thrown on the free hex two rows ahead; using it clears the selection, so the unit is
+		// selected again for ability 1 (key 1) and the weapon swap (R); L opens the battle log.
+		walk.Do("wait 20;key Space;wait 10;key F1;wait 60;key Alpha6;wait 5;world 5 0.55 -7.5;wait 100;key F1;wait 20;key Alpha1;wait 30;"
+			+ "key R;wait 60;key L;wait 5");
+		string output = walk.Run("screen");
+		string log = Log();
+		Assert.Contains("New Item: Torch", log);
+		Assert.Contains("Finished phase Torch", log);
+		Assert.Contains("Request to execute move Flawless Defence", log);
+		Assert.Contains("Finished phase Swap Weapon", log);
+		Assert.Contains(" uses Flawless Defence", output);
+		Walk.Find(Walk.Parse(output), "ItemTorchGreyed", "Texture");
+	}
+
 	[Fact]
 	public void CombatTestsGridVictoryAndStats()
 	{
