@@ -82,6 +82,32 @@ public class CombatTests
 		Walk.Find(Walk.Parse(output), "ItemTorchGreyed", "Texture");
 	}
 
+	// J28: a barricade and the cannon are placed in the preparation phase next to the party's start; the cannonball
+	// can be picked again only once the battle has begun, to fire the cannon.
+	[Fact]
+	public void CombatTestsPreparationBarricadeAndCannon()
+	{
+		using var walk = new Walk();
+		walk.ToMap();
+		walk.Do("key Backspace;wait 2;type giveitem Barricade 2;key Return;wait 2;key Backspace;wait 2;type giveitem Cannonball 2;key Return;wait 2");
+		walk.Click("Inventory");
+		walk.Click("ItemBarricade");
+		walk.Click("ItemCannonball");
+		walk.Click("Close");
+		walk.Do("world 1000 0 1010;wait 5;world 1000 0 1010;wait 150");
+		walk.Click("Fight them.");
+		// Item 1 (key 6) is the barricade and item 2 (key 7) the cannonball, which places the cannon on a free hex in
+		// the start area; a second press is greyed out (one cannon only). After the preparation it is usable again.
+		walk.Do("wait 20;key Alpha6;wait 5;world 3 0.55 -7.5;wait 20;key Alpha7;wait 5;world 7 0.55 -7.5;wait 20;key Alpha7;wait 5;"
+			+ "key Space;wait 10;key F1;wait 60;key Alpha7;wait 5");
+		walk.Run();
+		string log = Log();
+		Assert.Contains("Trap was placed", log);
+		Assert.Contains("Setting barricade's currentTile", log);
+		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "Trying to select Cannonball").Count);
+		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "New Item: Cannonball").Count);
+	}
+
 	[Fact]
 	public void CombatTestsGridVictoryAndStats()
 	{

@@ -45,14 +45,9 @@ public class NewGameTests
 		SpendAllPoints(w);
 		Assert.Equal(0, PointsLeft(w.Screen()));
 
-		// Empty the given name: focus the field and delete every character.
+		// Empty the given name: focus the field and delete every character (the random name differs at each start).
 		List<Walk.Control> screen = w.Screen();
-		Walk.Control given = screen.First(x => x.Kind == "TextField");
-		w.Do("click " + given.Index);
-		for (int i = 0; i < given.Text.Length + 2; i++)
-		{
-			w.Do("key Backspace");
-		}
+		w.Retype(screen.First(x => x.Kind == "TextField"), "");
 		screen = w.Screen();
 		// An empty field is listed by its style's name.
 		Assert.Contains(screen.First(x => x.Kind == "TextField").Text, new[] { string.Empty, "textbox" });
