@@ -35,7 +35,7 @@ public class CombatTests
 		Assert.Contains("Arrived at tile (5.0, 0.5, -7.5)", log);
 		// End the turn: the AI plans and plays its turn (its choices are logged as errors), then the player's turn
 		// comes back.
-		walk.Do("key Space;wait 300");
+		walk.Do("key Space;wait 600");
 		output = walk.Run("screen");
 		Walk.Find(Walk.Parse(output), "buttonEndTurnStyle");
 		Assert.Contains("Action FocusMelee was True", output);
@@ -106,6 +106,34 @@ public class CombatTests
 		Assert.Contains("Setting barricade's currentTile", log);
 		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "Trying to select Cannonball").Count);
 		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "New Item: Cannonball").Count);
+	}
+
+	// J28: the cannon placed in the preparation fires its cannonball at an enemy four hexes ahead in the first turn, after
+	// the banner is planted and the lantern thrown (items 3, 2 and 1: keys 8, 7 and 6).
+	[Fact]
+	public void CombatTestsCannonLanternAndBanner()
+	{
+		using var walk = new Walk();
+		walk.ToMap();
+		foreach (string item in new[] { "Cannonball", "Lantern", "GutierrezBanner" })
+		{
+			walk.Do("key Backspace;wait 2;type giveitem " + item + " 2;key Return;wait 2");
+		}
+		walk.Click("Inventory");
+		walk.Click("ItemCannonball");
+		walk.Click("ItemLantern");
+		walk.Click("ItemGutierrezBanner");
+		walk.Click("Close");
+		walk.Do("world 1000 0 1010;wait 5;world 1000 0 1010;wait 150");
+		walk.Click("Fight them.");
+		walk.Do("wait 20;key Alpha6;wait 5;world 3 0.55 -7.5;wait 20;key Space;wait 10;key F1;wait 60;key Alpha8;wait 5;world 7 0.55 -7.5;wait 100;"
+			+ "key Alpha7;wait 5;world 13 0.55 -7.5;wait 100;key Alpha6;wait 5;world 3 0.55 -1.5;wait 30");
+		string output = walk.Run("screen;wait 300");
+		Assert.Contains("The Cannon fires!", output);
+		string log = Log();
+		Assert.Contains("Finished phase Gutierrez Banner", log);
+		Assert.Contains("Finished phase Lantern", log);
+		Assert.Contains("Finished phase Cannon Blast", log);
 	}
 
 	[Fact]
