@@ -614,15 +614,15 @@ public class FollowerPromotionGUI : MonoBehaviour
 				followerManagementGUI.PromotionSheenManAtArms = true;
 				break;
 			case FollowerRank.Veteran:
-				PlayerMessage.Instance.ShowMessage(followerSelected.GetFullName() + _languageHandler.ShowTranslation(" has been promoted to", LanguagesSupported.en, false) + _languageHandler.ShowTranslation("Veteran", LanguagesSupported.en, false));
+				PlayerMessage.Instance.ShowMessage(followerSelected.GetFullName() + _languageHandler.ShowTranslation(" has been promoted to ", LanguagesSupported.en, false) + _languageHandler.ShowTranslation("Veteran", LanguagesSupported.en, false));
 				followerManagementGUI.PromotionSheenVeteran = true;
 				break;
 			case FollowerRank.Sergeant:
-				PlayerMessage.Instance.ShowMessage(followerSelected.GetFullName() + _languageHandler.ShowTranslation(" has been promoted to", LanguagesSupported.en, false) +  _languageHandler.ShowTranslation("Sergeant", LanguagesSupported.en, false));
+				PlayerMessage.Instance.ShowMessage(followerSelected.GetFullName() + _languageHandler.ShowTranslation(" has been promoted to ", LanguagesSupported.en, false) +  _languageHandler.ShowTranslation("Sergeant", LanguagesSupported.en, false));
 				followerManagementGUI.PromotionSheenSergeant = true;
 				break;
 			case FollowerRank.Lieutenant:
-				PlayerMessage.Instance.ShowMessage(followerSelected.GetFullName() + _languageHandler.ShowTranslation(" has been promoted to", LanguagesSupported.en, false) + _languageHandler.ShowTranslation("Lieutenant", LanguagesSupported.en, false));
+				PlayerMessage.Instance.ShowMessage(followerSelected.GetFullName() + _languageHandler.ShowTranslation(" has been promoted to ", LanguagesSupported.en, false) + _languageHandler.ShowTranslation("Lieutenant", LanguagesSupported.en, false));
 				followerManagementGUI.PromotionSheenLieutenant = true;
 				break;
 			}

@@ -108,11 +108,29 @@ namespace UnityEngine
 		public static void EndGroup() { IMGUI.Pop(); }
 
 		// The view's contents are placed at -scrollPosition - viewRect.position inside the clip of position.
+		// A view taller than its place gets a vertical scrollbar at its right edge: a click on its track above or below
+		// the thumb scrolls a page up or down.
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
 		{
 			Rect scr = IMGUI.ToScreen(position);
+			float maxY = Mathf.Max(0f, viewRect.height - position.height);
+			if (maxY > 0f)
+			{
+				Rect bar = new Rect(scr.xMax - 15f, scr.y, 15f, scr.height), vis = IMGUI.Visible(bar);
+				Event e = Event.current;
+				if (e.type == EventType.MouseDown && enabled && IMGUI.MouseIn(vis))
+				{
+					float thumbY = bar.y + bar.height * scrollPosition.y / viewRect.height;
+					scrollPosition.y += e.screenMouse.y < thumbY ? -position.height : position.height;
+					e.Use();
+				}
+				else if (e.type == EventType.Repaint)
+				{
+					IMGUI.Record("Scrollbar", Mathf.Clamp(scrollPosition.y, 0f, maxY).ToString("0", CultureInfo.InvariantCulture) + "/" + maxY.ToString("0", CultureInfo.InvariantCulture), vis);
+				}
+			}
 			scrollPosition.x = Mathf.Clamp(scrollPosition.x, 0f, Mathf.Max(0f, viewRect.width - position.width));
-			scrollPosition.y = Mathf.Clamp(scrollPosition.y, 0f, Mathf.Max(0f, viewRect.height - position.height));
+			scrollPosition.y = Mathf.Clamp(scrollPosition.y, 0f, maxY);
 			IMGUI.Push(scr, new Vector2(scr.x - scrollPosition.x - viewRect.x, scr.y - scrollPosition.y - viewRect.y));
 			return scrollPosition;
 		}

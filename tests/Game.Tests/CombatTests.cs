@@ -136,6 +136,42 @@ public class CombatTests
 		Assert.Contains("Finished phase Cannon Blast", log);
 	}
 
+	// J28: the soldier promoted to Sergeant (its passives picked from the list, scrolled to its end for the later two)
+	// throws a smoke bomb in the first turn; the highwaymen close in to melee, and the next turn he stuns the one in
+	// front of him (where the AI's approach ends on most runs: its moves are not seeded).
+	[Fact]
+	public void CombatTestsSergeantSmokeBombAndStun()
+	{
+		using var walk = new Walk();
+		walk.ToMap();
+		walk.Do("key Backspace;wait 2;type givexp 5000;key Return;wait 2");
+		walk.Click("Party");
+		walk.Click("Skills");
+		foreach (string passive in new[] { "WEAPONHALBERD", "SNEAKATTACK", "STRIDER" })
+		{
+			walk.Click("buttonPromoteStyle");
+			if (passive != "WEAPONHALBERD")
+			{
+				Walk.Control bar = walk.Screen().Last(c => c.Kind == "Scrollbar");
+				walk.Do(string.Concat(Enumerable.Repeat("click " + (bar.X + 7) + " " + (bar.Y + bar.H - 3) + ";wait 2;", 6)));
+			}
+			Walk.Control label = Walk.Find(walk.Screen(), "AbilityPassive_" + passive, "Label");
+			walk.Do("click " + (label.X + 9) + " " + (label.Y + 2) + ";wait 2");
+			walk.Click("Accept");
+		}
+		Assert.Contains(walk.Screen(), c => c.Text == "RankLargeSergeantOn");
+		walk.Click("Close");
+		walk.Do("world 1000 0 1010;wait 5;world 1000 0 1010;wait 150");
+		walk.Click("Fight them.");
+		// Ability 4 (key 4) is the Smoke Bomb, ability 2 the Stun.
+		walk.Do("wait 20;key Space;wait 10;key F1;wait 60;key Alpha4;wait 5;world 5 0.55 -7.5;wait 100;screen;key Space;wait 600;"
+			+ "key F1;wait 30;key Alpha2;wait 5;world 4 0.55 -9;wait 150");
+		string output = walk.Run("screen");
+		Assert.Contains(" uses Smoke Bomb.", output);
+		Assert.Contains(" uses Stun on Highwayman", output);
+		Assert.Contains("Finished phase Stun", Log());
+	}
+
 	[Fact]
 	public void CombatTestsGridVictoryAndStats()
 	{
