@@ -30,7 +30,7 @@ public class PartyTests
 		walk.Click("Party");
 		walk.Click("Skills");
 		walk.Click("buttonPromoteStyle");
-		// The only passive open to a Spanish soldier; its selector lies left of its name.
+		// A passive open to a Spanish soldier; its selector lies left of its name.
 		Walk.Control halberd = Walk.Find(walk.Screen(), "AbilityPassive_WEAPONHALBERD", "Label");
 		walk.Do("click " + (halberd.X + 9) + " " + (halberd.Y + 2) + ";wait 2");
 		walk.Click("Accept");
@@ -39,6 +39,14 @@ public class PartyTests
 		Assert.True(Shows(screen, "Available Experience: 400"));
 		Assert.True(Shows(screen, "Available Skillpoints: 3"));
 		Assert.Contains(screen, c => c.Text == "RankLargeManAtArmsOn");
+		// A skill point goes to the skill on the upgrade button's row, and only to it.
+		Walk.Control hunting = Walk.Find(screen, "Hunting", "Label");
+		string[] Skills(List<Walk.Control> s) => s.Where(c => c.X > hunting.X + 100 && c.Kind == "Label" && int.TryParse(c.Text, out _)).Select(c => c.Text).ToArray();
+		string[] before = Skills(screen);
+		walk.Do("click " + screen.First(c => c.Text == "buttonSkillUpgrade" && c.Y < hunting.Y + hunting.H / 2 && c.Y + c.H > hunting.Y + hunting.H / 2).Index + ";wait 2");
+		screen = walk.Screen();
+		Assert.True(Shows(screen, "Available Skillpoints: 2"));
+		Assert.Equal(before.Select((v, i) => i == 2 ? (int.Parse(v) + 1).ToString() : v), Skills(screen));
 	}
 
 	[Fact]
