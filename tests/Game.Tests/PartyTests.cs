@@ -97,13 +97,13 @@ public class PartyTests
 		walk.ToMap();
 		Walk.Control first = walk.Screen().Where(c => c.Kind == "Label" && c.Y > 30 && c.Y < 60).OrderBy(c => c.X).First();
 		Console(walk, "smite " + first.Text.Split(' ')[0]);
-		Console(walk, "givemedicine 10");
+		Console(walk, "givemedicine 50");
 		walk.Click("Make Camp");
 		walk.Click("Treatment");
 		walk.Click("Assign");
 		List<Walk.Control> screen = walk.Screen();
 		Assert.True(Shows(screen, "Total cost to treat: "));
-		Assert.True(Shows(screen, "Medicine available: 10"));
+		Assert.True(Shows(screen, "Medicine available: 50"));
 		ClickAt(walk, Walk.Find(screen, "Camp"));
 		// The camp's messages follow one another: the treatment's shows among them.
 		string output = walk.Run(string.Concat(Enumerable.Repeat("wait 10;screen;", 12)));
