@@ -114,23 +114,20 @@ namespace UnityEngine
 		{
 			Rect scr = IMGUI.ToScreen(position);
 			float maxY = Mathf.Max(0f, viewRect.height - position.height);
-			if (maxY > 0f)
+			Rect bar = IMGUI.Visible(new Rect(scr.xMax - 15f, scr.y, 15f, scr.height));
+			Event e = Event.current;
+			if (maxY > 0f && e.type == EventType.MouseDown && enabled && IMGUI.MouseIn(bar))
 			{
-				Rect bar = new Rect(scr.xMax - 15f, scr.y, 15f, scr.height), vis = IMGUI.Visible(bar);
-				Event e = Event.current;
-				if (e.type == EventType.MouseDown && enabled && IMGUI.MouseIn(vis))
-				{
-					float thumbY = bar.y + bar.height * scrollPosition.y / viewRect.height;
-					scrollPosition.y += e.screenMouse.y < thumbY ? -position.height : position.height;
-					e.Use();
-				}
-				else if (e.type == EventType.Repaint)
-				{
-					IMGUI.Record("Scrollbar", Mathf.Clamp(scrollPosition.y, 0f, maxY).ToString("0", CultureInfo.InvariantCulture) + "/" + maxY.ToString("0", CultureInfo.InvariantCulture), vis);
-				}
+				float thumbY = scr.y + scr.height * scrollPosition.y / viewRect.height;
+				scrollPosition.y += e.screenMouse.y < thumbY ? -position.height : position.height;
+				e.Use();
 			}
 			scrollPosition.x = Mathf.Clamp(scrollPosition.x, 0f, Mathf.Max(0f, viewRect.width - position.width));
 			scrollPosition.y = Mathf.Clamp(scrollPosition.y, 0f, maxY);
+			if (maxY > 0f && e.type == EventType.Repaint)
+			{
+				IMGUI.Record("Scrollbar", scrollPosition.y.ToString("0", CultureInfo.InvariantCulture) + "/" + maxY.ToString("0", CultureInfo.InvariantCulture), bar);
+			}
 			IMGUI.Push(scr, new Vector2(scr.x - scrollPosition.x - viewRect.x, scr.y - scrollPosition.y - viewRect.y));
 			return scrollPosition;
 		}
