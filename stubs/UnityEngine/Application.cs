@@ -133,7 +133,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Log lines go to Player.log beside the player; errors and exceptions also to stderr.</summary>
+	/// <summary>Log lines go to Player.log in the process's data folder; errors and exceptions also to stderr.</summary>
 	public static class Debug
 	{
 		static StreamWriter log;
@@ -141,7 +141,7 @@ namespace UnityEngine
 		static void Write(string kind, object message, bool error)
 		{
 			string text = kind + (message == null ? "Null" : message.ToString());
-			if (log == null) log = new StreamWriter(new FileStream(Path.Combine(AppContext.BaseDirectory, "Player.log"), FileMode.Create, FileAccess.Write, FileShare.ReadWrite)) { AutoFlush = true };
+			if (log == null) log = new StreamWriter(new FileStream(Path.Combine(Directory.CreateDirectory(Engine.DataFolder).FullName, "Player.log"), FileMode.Create, FileAccess.Write, FileShare.ReadWrite)) { AutoFlush = true };
 			log.WriteLine(text);
 			if (error) Console.Error.WriteLine(text);
 		}

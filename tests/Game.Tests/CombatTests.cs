@@ -4,9 +4,6 @@ using UnityEngine;
 // screen and back to the map; then the rules the battle rests on.
 public class CombatTests
 {
-	// The battle's log lines (Debug output of the player run that just ended).
-	static string Log() => File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Player.log"));
-
 	[Fact]
 	public void CombatTestsFromMapThroughBattleAndBack()
 	{
@@ -28,7 +25,7 @@ public class CombatTests
 		walk.Do("key Space;wait 10;key F1;wait 60;world 8 0.55 -6;wait 60;world 5 0.55 -7.5;wait 60");
 		screen = walk.Screen();
 		Walk.Find(screen, "2 enemies remaining", "Label");
-		string log = Log();
+		string log = walk.Log();
 		Assert.Single(System.Text.RegularExpressions.Regex.Matches(log, "Request to execute move Move"));
 		Assert.DoesNotContain("Arrived at tile (8.0", log);
 		Assert.Contains("Arrived at tile (4.0, 0.5, -9.0)", log);
@@ -73,7 +70,7 @@ public class CombatTests
 		walk.Do("wait 20;key Space;wait 10;key F1;wait 60;key Alpha6;wait 5;world 5 0.55 -7.5;wait 100;key F1;wait 20;key Alpha1;wait 30;"
 			+ "key R;wait 60;key L;wait 5");
 		string output = walk.Run("screen");
-		string log = Log();
+		string log = walk.Log();
 		Assert.Contains("New Item: Torch", log);
 		Assert.Contains("Finished phase Torch", log);
 		Assert.Contains("Request to execute move Flawless Defence", log);
@@ -101,7 +98,7 @@ public class CombatTests
 		walk.Do("wait 20;key Alpha6;wait 5;world 3 0.55 -7.5;wait 20;key Alpha7;wait 5;world 7 0.55 -7.5;wait 20;key Alpha7;wait 5;"
 			+ "key Space;wait 10;key F1;wait 60;key Alpha7;wait 5");
 		walk.Run();
-		string log = Log();
+		string log = walk.Log();
 		Assert.Contains("Trap was placed", log);
 		Assert.Contains("Setting barricade's currentTile", log);
 		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "Trying to select Cannonball").Count);
@@ -130,7 +127,7 @@ public class CombatTests
 			+ "key Alpha7;wait 5;world 13 0.55 -7.5;wait 100;key Alpha6;wait 5;world 3 0.55 -1.5;wait 30");
 		string output = walk.Run("screen;wait 300");
 		Assert.Contains("The Cannon fires!", output);
-		string log = Log();
+		string log = walk.Log();
 		Assert.Contains("Finished phase Gutierrez Banner", log);
 		Assert.Contains("Finished phase Lantern", log);
 		Assert.Contains("Finished phase Cannon Blast", log);
@@ -169,7 +166,7 @@ public class CombatTests
 		string output = walk.Run("screen");
 		Assert.Contains(" uses Smoke Bomb.", output);
 		Assert.Contains(" uses Stun on Highwayman", output);
-		Assert.Contains("Finished phase Stun", Log());
+		Assert.Contains("Finished phase Stun", walk.Log());
 	}
 
 	[Fact]

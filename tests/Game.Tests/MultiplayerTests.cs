@@ -135,9 +135,6 @@ public class MultiplayerTests
 		Assert.Equal("Player ones Turn", Turn(walk));
 	}
 
-	// The battle log lines (Debug output of the player run that just ended).
-	static string Log() => File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Player.log"));
-
 	[Fact]
 	public void MultiplayerTests_HotseatBattlePlayedToTheEnd()
 	{
@@ -146,12 +143,12 @@ public class MultiplayerTests
 		// log tells the shot (a hit or a miss, as rolled).
 		walk.Do("key F1;wait 5;world 2 0.55 -9;wait 5;world 2 0.55 -9;wait 60;key R;wait 10;world 3 0.55 -1.5;wait 5;world 3 0.55 -1.5;wait 100");
 		List<Walk.Control> screen = walk.Screen();
-		Assert.Contains("Arrived at tile (2.0, 0.5, -9.0)", Log());
+		Assert.Contains("Arrived at tile (2.0, 0.5, -9.0)", walk.Log());
 		string shot = screen.First(c => c.Text.Contains(" uses Ranged Attack, which ")).Text;
 		// Player 2 moves one hex, then attacks player 1 (walking up to strike with the sword): the log's new line tells it.
 		walk.Do("key Space;wait 100;key F1;wait 5;world 2 0.55 -3;wait 5;world 2 0.55 -3;wait 60;world 2 0.55 -9;wait 5;world 2 0.55 -9;wait 100");
 		screen = walk.Screen();
-		Assert.Contains("Reached destination (2.0, 0.0, -3.0)", Log());
+		Assert.Contains("Reached destination (2.0, 0.0, -3.0)", walk.Log());
 		Assert.Contains(screen, c => c.Text.Contains(" Attack, which ") && c.Text != shot);
 		// Player 1 only ends its turns; player 2 attacks (hits are rolled) until player 1's unit falls.
 		for (int i = 0; i < 12; i++)

@@ -20,6 +20,9 @@ public sealed class Walk : IDisposable
 		return last.Run(Commands + ";" + more);
 	}
 
+	// The engine's log (Player.log in the game's data folder) of the last run.
+	public string Log() => File.ReadAllText(Path.Combine(Home, "unity3d", "Player.log"));
+
 	public void Do(string more) => Commands += ";" + more;
 
 	public List<Control> Screen() => Parse(Run("screen"));
