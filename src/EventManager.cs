@@ -10,8 +10,9 @@ using System.Xml;
 /// ChoiceText, optional Icon, optional ShowIf (a condition) that hides the choice when false, then the branch's nodes),
 /// Condition (Check, True, False), Probability (Chance, True, False), ChoiceFollower (Type, IncludeInjured: the
 /// player picks a follower), RandomFollower (Type, Rank, Trait, Ethnicity, Injury), Trigger, Goal, Morale,
-/// FollowerAdd, FollowerChange, PlayerChange, SetInteger, Image, Sound, Trading, Combat (CombatID, Victory, AIFirst, Scene,
-/// Unprepared, and an Enemy each: Name, Type, Rank, Gender, Faction, Melee, Ranged, EquipMelee, EquipRanged, EquipDefense).
+/// FollowerAdd, FollowerChange, PlayerChange, SetInteger, Image, Sound, Trading (SellMult, SimpleTransfer), Combat (CombatID,
+/// Victory, AIFirst, Scene, Unprepared, and an Enemy each: Name, Type, Rank, Gender, Faction, Melee, Ranged, EquipMelee,
+/// EquipRanged, EquipDefense; then True, run back on the map after a victory, and False, after a defeat).
 /// A random event is drawn from the random events list by its Tag or by its Category (TRAVELEVENTS, ...).
 /// </summary>
 public class EventManager : MonoBehaviour
@@ -26,7 +27,11 @@ public class EventManager : MonoBehaviour
 	public bool IsStartedEvent;
 	public bool randomEvent;
 
-	public List<Follower> SelectedFollowers = new List<Follower>();
+	// The followers picked in the running event are the event window's list, which the party screen marks.
+	public List<Follower> SelectedFollowers
+	{
+		get { return GamePlay.instance.dialogGUI.ListSelectedFollowers; }
+	}
 	public Follower LastFollowerChosen;
 	public Dictionary<string, Follower> FollowerDictionary = new Dictionary<string, Follower>();
 	public XmlNode ActualTravelEvent;
@@ -53,6 +58,8 @@ public class EventManager : MonoBehaviour
 	bool removeEvent;
 	// The GameOver trigger ran: the party is lost and the game-over movie plays when the window closes.
 	bool gameOver;
+	// The Combat node whose battle is being fought: the event waits for the party back on the map.
+	XmlElement combatNode;
 	// The entry of this event in the game log.
 	XmlDocument logDocument;
 	XmlElement logEntry;
@@ -183,7 +190,7 @@ public class EventManager : MonoBehaviour
 				return;
 			}
 			RunNode((XmlElement)node);
-			if (!IsStartedEvent)
+			if (!IsStartedEvent || combatNode != null)
 			{
 				return;
 			}
@@ -250,8 +257,10 @@ public class EventManager : MonoBehaviour
 				break;
 			case "Trading":
 				// The market of this event opens; the event goes on when the trade window closes.
+				// SellMult is the price multiplier (empty: the trade's default); SimpleTransfer true makes it the storage.
 				GamePlay.instance.CurrentMarketTag = eventTag;
-				GamePlay.instance.SwitchGUIState(GamePlay.MenuState.Trade);
+				GamePlay.instance.SwitchGUIState(GamePlay.MenuState.Trade, Child(node, "SellMult") == string.Empty ? 0f
+					: float.Parse(Child(node, "SellMult"), System.Globalization.CultureInfo.InvariantCulture), Child(node, "SimpleTransfer") == "true");
 				break;
 			default:
 				Debug.LogError("Event node " + node.Name + " in " + Title + " not recognised - revise XML");
@@ -259,12 +268,12 @@ public class EventManager : MonoBehaviour
 		}
 	}
 
-	// A battle: the event closes, the enemies are handed to the SceneTransitionManager and its battle level loads.
+	// A battle: the event window hides, the enemies are handed to the SceneTransitionManager and its battle level loads.
 	// The followers picked in the event fight, or the whole party when none was picked.
 	void StartCombat(XmlElement node)
 	{
 		SceneTransitionManager transition = GameObject.Find("SceneTransitionManager").GetComponent<SceneTransitionManager>();
-		List<Follower> fighters = SelectedFollowers.Count > 0 ? new List<Follower>(SelectedFollowers) : PlayerInfo.instance.GetFollowersNonDeadOrAbsent();
+		List<Follower> fighters = dialogGUI.ListSelectedFollowers.Count > 0 ? new List<Follower>(dialogGUI.ListSelectedFollowers) : PlayerInfo.instance.GetFollowersNonDeadOrAbsent();
 		transition.enemychars.Clear();
 		foreach (XmlNode enemy in node.SelectNodes("Enemy"))
 		{
@@ -275,8 +284,8 @@ public class EventManager : MonoBehaviour
 				(Faction)System.Enum.Parse(typeof(Faction), Child(e, "Faction")), false,
 				new Weapon((WeaponType)System.Enum.Parse(typeof(WeaponType), Child(e, "Melee"))), new Weapon((WeaponType)System.Enum.Parse(typeof(WeaponType), Child(e, "Ranged")))));
 		}
-		pending.Clear();
-		EndEvent();
+		combatNode = node;
+		dialogGUI.Visible = false;
 		transition.CombatIDTag = Child(node, "CombatID");
 		GamePlay.instance.SwitchPlayerActionState(GamePlay.PlayerActionState.IsOnCombat);
 		transition.ChangeToCombat(Child(node, "CombatID"), Child(node, "Victory"), Child(node, "AIFirst") == "true", Child(node, "Scene"), fighters, Child(node, "Unprepared") == "true");
@@ -401,7 +410,8 @@ public class EventManager : MonoBehaviour
 	void Update()
 	{
 		// Back on the map after a battle: the fallen leave the party, the medicine left and the injuries count, and the
-		// battle's data is cleared for the next one.
+		// battle's data is cleared for the next one. The event goes on with the Combat node's branch for the outcome, or
+		// ends when nothing follows.
 		if (GamePlay.instance.PlayerAction == GamePlay.PlayerActionState.IsOnCombat && Application.loadedLevelName == "EmptyScene")
 		{
 			SceneTransitionManager transition = GameObject.Find("SceneTransitionManager").GetComponent<SceneTransitionManager>();
@@ -411,7 +421,20 @@ public class EventManager : MonoBehaviour
 				PlayerInfo.instance.resourceMedicine = transition.medicine;
 				PlayerInfo.instance.UpdatePlayerStats();
 				GamePlay.instance.SwitchPlayerActionState(GamePlay.PlayerActionState.None);
+				bool victory = transition.CombatVictory;
 				transition.ClearCombatData();
+				if (combatNode != null)
+				{
+					Branch(combatNode, victory);
+					combatNode = null;
+					if (pending.Count == 0)
+					{
+						EndEvent();
+						return;
+					}
+					dialogGUI.Visible = true;
+					Run();
+				}
 			}
 		}
 		if (!IsStartedEvent || dialogGUI == null || dialogGUI.selectedchoice < 0)
@@ -435,7 +458,7 @@ public class EventManager : MonoBehaviour
 				break;
 			case Waiting.Follower:
 				LastFollowerChosen = shownFollowers[picked];
-				SelectedFollowers.Add(LastFollowerChosen);
+				dialogGUI.ListSelectedFollowers.Add(LastFollowerChosen);
 				Log("choice", dialogGUI.choices[picked]);
 				break;
 			case Waiting.End:
@@ -457,7 +480,7 @@ public class EventManager : MonoBehaviour
 		{
 			new NodeTrigger().ActivateTrigger("RemoveEvent " + eventTag);
 		}
-		SelectedFollowers.Clear();
+		dialogGUI.ListSelectedFollowers.Clear();
 		eventNode = null;
 		dialogGUI.Visible = false;
 		dialogGUI.ClearEvent();

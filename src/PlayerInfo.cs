@@ -273,7 +273,7 @@ public class PlayerInfo : MonoBehaviour
 	
 	public void ResetSelectedFollowers()
 	{
-		EventManager.instance.SelectedFollowers.Clear();
+		GamePlay.instance.dialogGUI.ListSelectedFollowers.Clear();
 	}
 	
 	/// <summary>
@@ -282,7 +282,7 @@ public class PlayerInfo : MonoBehaviour
 	/// </summary>
 	bool MatchesCondition(Follower f, string condition, bool includeSelected)
 	{
-		if (!includeSelected && EventManager.instance.SelectedFollowers.Contains(f))
+		if (!includeSelected && GamePlay.instance.dialogGUI.ListSelectedFollowers.Contains(f))
 		{
 			return false;
 		}
@@ -385,9 +385,9 @@ public class PlayerInfo : MonoBehaviour
 	// slot is a zero-based index into the followers selected by the running event.
 	public void MoraleSavedSlot(int amount, int slot)
 	{
-		if (slot < EventManager.instance.SelectedFollowers.Count)
+		if (slot < GamePlay.instance.dialogGUI.ListSelectedFollowers.Count)
 		{
-			EventManager.instance.SelectedFollowers[slot].followerMorale += amount;
+			GamePlay.instance.dialogGUI.ListSelectedFollowers[slot].followerMorale += amount;
 		}
 	}
 	

@@ -36,7 +36,8 @@ public class CombatTests
 		output = walk.Run("screen");
 		Walk.Find(Walk.Parse(output), "buttonEndTurnStyle");
 		Assert.Contains("Action FocusMelee was True", output);
-		// Retreat counts as a defeat: the results screen, then Continue returns to the map in EmptyScene.
+		// Retreat counts as a defeat: the results screen, then Continue returns to the map in EmptyScene, where the event
+		// goes on with its defeat branch.
 		walk.Click("buttonRetreatStyle");
 		walk.Click("Confirm");
 		walk.Do("wait 200");
@@ -44,9 +45,12 @@ public class CombatTests
 		Walk.Find(screen, "Defeat", "Label");
 		// Dice differ from run to run (and the results list with them), so Continue is clicked at its place.
 		Walk.Control next = Walk.Find(screen, "Continue");
-		walk.Do("click " + (next.X + next.W / 2) + " " + (next.Y + next.H / 2));
-		output = walk.Run("wait 150;level;screen");
+		walk.Do("click " + (next.X + next.W / 2) + " " + (next.Y + next.H / 2) + ";wait 150");
+		output = walk.Run("level;screen");
 		Assert.Contains("EmptyScene", output);
+		Walk.Find(Walk.Parse(output), "The party falls back, bloodied, and the highwaymen melt away into the trees.", "Label");
+		walk.Click("Continue");
+		output = walk.Run("screen");
 		Walk.Find(Walk.Parse(output), "Party");
 		// The highwaymen went with their event: the party stands where they were and nothing starts again.
 		Assert.DoesNotContain("Fight them.", output);
@@ -286,6 +290,27 @@ public class CombatTests
 		battle.friendlyunits.ForEach(u => u.focus = 0f);
 		Assert.True(battle.CheckForGoal());
 		Assert.False(battle.PlayerWon);
+	}
+
+	// A won battle: back on the map the highwaymen's event goes on with its victory branch, whose trigger gives experience.
+	[Fact]
+	public void CombatTestsVictoryGoesOnWithTheEvent()
+	{
+		InGame.Load("Hispaniola", 150);
+		int experience = PlayerInfo.instance.experienceAvailable;
+		System.Xml.XmlNode highwaymen = EventInfoParser.instance.EventsList.Cast<System.Xml.XmlNode>().Single(n => n.Attributes["tag"].InnerText == "Event: Highwaymen");
+		GamePlay.instance.ActivateDialogueGUI("Highwaymen");
+		EventManager.instance.SetEventProperties("Highwaymen", "Highwaymen", new int[4], highwaymen);
+		EventManager.instance.StartEvent();
+		DialogGUI dialog = GameObject.Find("DialogGUI").GetComponent<DialogGUI>();
+		dialog.selectedchoice = dialog.choices.FindIndex(c => c.Trim() == "Fight them.");
+		InGame.Frames(60);
+		Assert.Equal("BattleRoadAmbush", Application.loadedLevelName);
+		GameObject.Find("SceneTransitionManager").GetComponent<SceneTransitionManager>().WonCombat();
+		InGame.Frames(5);
+		Assert.Equal("EmptyScene", Application.loadedLevelName);
+		Assert.Equal(new[] { "The highwaymen are beaten and flee into the trees. The road is clear." }, dialog.descriptionTexts.Select(t => t.Trim()));
+		Assert.Equal(experience + 30, PlayerInfo.instance.experienceAvailable);
 	}
 
 	// The map takes the battle's result when it is back: a fallen follower is dead in the party, the battle's lists are

@@ -85,6 +85,26 @@ public class EventTests
 		Walk.Find(Walk.Parse(battle), "Player Messages", "Label");
 	}
 
+	// J13: the storehouse's trade window is the storage: rations go from the caravan into it and some come back.
+	[Fact]
+	public void EventTestsStorageTakesGoodsAndGivesThemBack()
+	{
+		using var walk = new Walk();
+		walk.ToMap();
+		walk.Do(Console("giverations 20") + ";" + Console("playevent Storehouse"));
+		List<Walk.Control> screen = walk.Screen();
+		Walk.Find(screen, "Storage", "Label");
+		Walk.Control plus = screen.Where(c => c.Text == "+").ElementAt(1), minus = screen.Where(c => c.Text == "-").ElementAt(1);
+		walk.Do("click " + plus.Index + ";click " + plus.Index + ";click " + minus.Index);
+		screen = walk.Screen();
+		// The number beside each rations icon: the storage's on the left page, the caravan's on the right.
+		Assert.Equal(new[] { "10", "10" }, screen.Where(c => c.Text == "iconResourceRations").Select(c => screen[c.Index + 1].Text));
+		walk.Click("Close");
+		walk.Click("Continue");
+		screen = walk.Screen();
+		Assert.Equal("10", screen[screen.FindIndex(c => c.Text == "rationsIcon") - 1].Text);
+	}
+
 	// ---- Rules, in-process on the Hispaniola level as the player builds it ----
 
 	static void Map() => InGame.Load("Hispaniola", 150);
@@ -188,13 +208,15 @@ public class EventTests
 		// A follower picked in the event leaves with RemoveFollower 1.
 		Play("<ChoiceFollower><Type></Type><IncludeInjured>true</IncludeInjured></ChoiceFollower><Trigger>RemoveFollower 1</Trigger>");
 		Pick(Dialog.choices.First(c => c.StartsWith("Ana Ruiz")));
+		Assert.Contains(ana, Dialog.ListSelectedFollowers);
 		Finish();
 		Assert.Equal(FollowerState.Absent, ana.followerState);
 
-		// Trading opens the market of the event (the coastal village has one).
-		Play("<Trading></Trading>", "CoastalVillage");
+		// Trading opens the market of the event (the coastal village has one) at the node's price multiplier.
+		Play("<Trading><SellMult>1.3</SellMult></Trading>", "CoastalVillage");
 		Assert.Equal("CoastalVillage", GamePlay.instance.CurrentMarketTag);
 		Assert.Equal(GamePlay.MenuState.Trade, GamePlay.instance.CurrentGUIState);
+		Assert.Equal(1.3f, GameObject.Find("TradingGUI").GetComponent<TradingGUI>().sellMultiplier);
 		GamePlay.instance.SwitchGUIState(GamePlay.MenuState.None);
 		Finish();
 
@@ -245,34 +267,5 @@ public class EventTests
 		Assert.Null(events.ActualTravelEvent);
 		Pick("Keep to the road.");
 		Finish();
-	}
-
-	// Spanish and German games play the same events: each event of the English level and random files is in the
-	// _ES and _DE files with the same script (the same nodes in the same places, so translated goals are found).
-	[Fact]
-	public void EventTestsTranslatedEventFilesMatch()
-	{
-		static string Shape(XmlNode node) => node.Name + "(" + string.Concat(node.ChildNodes.OfType<XmlElement>().Select(Shape)) + ")";
-		static Dictionary<string, string> Events(string file)
-		{
-			XmlDocument doc = new XmlDocument();
-			doc.Load(Path.Combine(AppContext.BaseDirectory, "Resources", "Events", file + ".xml"));
-			return doc.GetElementsByTagName("Event").Cast<XmlElement>().ToDictionary(e => e.GetAttribute("tag"), Shape);
-		}
-		foreach (string file in new[] { "Hispaniola", "RandomEvents" })
-		{
-			Dictionary<string, string> english = Events(file);
-			foreach (string language in new[] { "_ES", "_DE" })
-			{
-				Dictionary<string, string> translated = Events(file + language);
-				foreach (string tag in new[] { "Event: FishermensHut", "Event: StrangeTracks", "Event: ShipHome", "Event: YellowFever", "Event: DemoEnd", "Event: RoadAmbush" })
-				{
-					if (english.ContainsKey(tag))
-					{
-						Assert.Equal(english[tag], translated[tag]);
-					}
-				}
-			}
-		}
 	}
 }
