@@ -47,6 +47,9 @@ public class EventInfoParser : MonoBehaviour {
 
 	public TextAsset READMEFILE;
 
+	// The map's event location (icon, hover collider, triggers) that a level event not preplaced in the level is put in.
+	public GameObject eventLocationPrefab;
+
 
 	private int numberLanguages = 0;
 
@@ -1390,6 +1393,14 @@ public class EventInfoParser : MonoBehaviour {
 			// Only the exact lowercase text "true" counts as true. "True" or "1" reads as false.
 			RecordNodeStructure.preplaced = (node["Preplaced"].InnerText == "true" ? true : false);
 			RecordNodeStructure.isLogic = (node["IsLogicEvent"].InnerText == "true" ? true : false);
+			// An event with a place that is not preplaced in the level goes on the map at its X and Y (the map grid's
+			// world coordinates).
+			if (!RecordNodeStructure.preplaced && !RecordNodeStructure.isLogic && eventLocationPrefab != null)
+			{
+				GameObject placed = (GameObject)Instantiate(eventLocationPrefab, new Vector3(RecordNodeStructure.location.x, 0f, RecordNodeStructure.location.y), Quaternion.identity);
+				placed.name = RecordNodeStructure.Tag;
+				placed.GetComponent<EventInfo>().eventTag = RecordNodeStructure.Tag;
+			}
 			// Empty text means a limit of 0. Non-numeric text throws instead of falling back.
 			RecordNodeStructure.MaxEquipment = (node["MaxEq"].InnerText == string.Empty ? 0 : System.Convert.ToInt32(node["MaxEq"].InnerText));
 			RecordNodeStructure.MaxValuables = (node["MaxVal"].InnerText == string.Empty ? 0 : System.Convert.ToInt32(node["MaxVal"].InnerText));

@@ -136,8 +136,41 @@ public class MainScreenHUD : MonoBehaviour
 		{
 			return;
 		}
+		DrawActiveQuestMarker();
 		DrawTopBar();
 		DrawRightSideMenu();
+	}
+
+	/// <summary>
+	/// The goal marked on the objectives page: its icon stands over the goal's event on the map, or over the map
+	/// marker named for it.
+	/// </summary>
+	void DrawActiveQuestMarker()
+	{
+		Transform place = null;
+		foreach (EventInfo ev in GamePlay.instance.WorldEvents)
+		{
+			if (ev.active && ev.eventTag == GamePlay.instance.activeQuestEvent)
+			{
+				place = ev.transform;
+			}
+		}
+		foreach (MarkerInfo marker in FindObjectsOfType(typeof(MarkerInfo)))
+		{
+			if (marker.name == GamePlay.instance.activeQuestEvent)
+			{
+				place = marker.transform;
+			}
+		}
+		if (place == null)
+		{
+			return;
+		}
+		Vector3 point = Camera.main.WorldToScreenPoint(place.position);
+		if (point.z > 0)
+		{
+			GUI.DrawTexture(new Rect(point.x - iconSize / 2, Screen.height - point.y - iconSize, iconSize, iconSize), GUIStyleLibrary.Instance.activeQuestIcon);
+		}
 	}
 
 	/// <summary>
