@@ -225,15 +225,19 @@ public class EventTests
 	}
 
 	// A travel event is drawn from its category when the camp sets it, waits for the party to move, and opens at the
-	// step CharacterMoveNavMesh counts to.
+	// step CharacterMoveNavMesh counts to. The ship home is one of them: sailing ends the campaign, back at the title.
 	[Fact]
 	public void EventTestsRulesTravelEventOnTheRoad()
 	{
 		Map();
 		EventManager events = EventManager.instance;
 		events.SetEventProperties("Travel Event", "TRAVELEVENTS", new int[4], EventInfoParser.instance.EventsListRandoms);
-		events.StartEvent();
-		Assert.Equal("StrangeTracks", events.ActualTravelEvent["Tag"].InnerText);
+		for (int seed = 1; seed < 20 && (events.ActualTravelEvent == null || events.ActualTravelEvent["Tag"].InnerText != "ShipHome"); seed++)
+		{
+			UnityEngine.Random.seed = seed;
+			events.StartEvent();
+		}
+		Assert.Equal("ShipHome", events.ActualTravelEvent["Tag"].InnerText);
 		Assert.False(events.IsStartedEvent);
 		GamePlay.instance.randomTravelEventAt = 2;
 		GameObject horse = GameObject.FindGameObjectWithTag("PlayerHorse");
@@ -241,10 +245,12 @@ public class EventTests
 		horse.GetComponent<CharacterMoveNavMesh>().StartMoving(Enumerable.Range(0, 5).Select(i => at + new Vector3(i, 0f, 0f)).ToList());
 		Frames(200);
 		Assert.True(events.IsStartedEvent);
-		Assert.Equal("Strange Tracks", Dialog.EventTitle);
+		Assert.Equal("A Ship Bound for Spain", Dialog.EventTitle);
 		Assert.Null(events.ActualTravelEvent);
-		Pick("Keep to the road.");
-		Finish();
+		Pick("Sail home.");
+		Assert.Equal("EndGame", Application.loadedLevelName);
+		Frames(200);
+		Assert.Equal("TitleScreen", Application.loadedLevelName);
 	}
 
 	// Spanish and German games play the same events: each event of the English level and random files is in the
