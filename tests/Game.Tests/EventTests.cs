@@ -33,6 +33,7 @@ public class EventTests
 		screen = walk.Screen();
 		Walk.Find(screen, "Sail to Yucatan -  ", "Label");
 		Walk.Find(screen, "Started", "Label");
+		walk.Do("click " + Walk.Find(screen, "buttonShowEventStyle").Index + ";wait 3");
 		string codices = Directory.GetFiles(walk.Home, "Codices.ini", SearchOption.AllDirectories).Single();
 		Assert.Contains("Codex=Hispaniola", File.ReadAllText(codices));
 		walk.Click("Close");
@@ -43,6 +44,27 @@ public class EventTests
 		int day = screen.FindIndex(c => c.Text == "Day");
 		Assert.Equal("1", screen[day + 1].Text);
 		Walk.Find(screen, "storm.", "Label");
+		// The goal marked on the objectives page shows its icon over the harbour: the party walks there and sets sail.
+		walk.Click("Close");
+		Walk.Control icon = Walk.Find(walk.Screen(), "activeQuestIcon", "Texture");
+		string harbour = "click " + (icon.X + icon.W / 2) + " " + (icon.Y + icon.H - 1);
+		walk.Do(harbour + ";wait 5;" + harbour + ";wait 250");
+		walk.Click("Set sail for Yucatan.");
+		Assert.Contains("TransitionYucatan", walk.Run("wait 200;level"));
+	}
+
+	// The coastal village's market stands on the map: the party takes a chest on the way, walks in and buys rations.
+	[Fact]
+	public void EventTestsWalkToVillageAndBuy()
+	{
+		using var walk = new Walk();
+		walk.ToMap();
+		walk.Do("world 1010 0 1005;wait 5;world 1010 0 1005;wait 60;world 1020 0 1000;wait 5;world 1020 0 1000;wait 100");
+		List<Walk.Control> screen = walk.Screen();
+		Walk.Find(screen, "Merchant", "Label");
+		walk.Do("click " + screen.Where(c => c.Text == "+").ElementAt(1).Index + ";wait 2;click " + Walk.Find(screen, "Trade").Index + ";wait 3");
+		screen = walk.Screen();
+		Assert.NotEqual("0", screen[screen.FindIndex(c => c.Text == "Rations") - 1].Text);
 	}
 
 	[Fact]

@@ -138,6 +138,11 @@ public class MapTests
 		Walk.Find(yucatan, "Rodrigo Vela", "Label");
 		Assert.Contains(yucatan, c => c.Text == "Goal Started: \"Search and Rescue\"");
 		Assert.Contains("MexicoCampaignAvailable=True", File.ReadAllText(Path.Combine(PlayerRun.GameFolder(walk.Home), "config.ini")));
+		// The shipwreck's goal leads to the swamp village: marked on the objectives page, its icon shows on the map.
+		walk.Do("wait 300;key Escape;wait 400;key O;wait 3");
+		walk.Click("buttonShowEventStyle");
+		walk.Click("Close");
+		Walk.Find(walk.Screen(), "activeQuestIcon", "Texture");
 	}
 
 	// ---- Rules, in-process on the Hispaniola level as the player builds it ----
