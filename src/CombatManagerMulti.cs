@@ -712,7 +712,7 @@ public class CombatManagerMulti : CombatManager {
 		}
 		
         if (CombatLoader.combatMode == CombatMode.Networking && Network.isServer) {
-			base.networkView.RPC("InformClientOfGameResult", RPCMode.Server, playerWon);
+			base.networkView.RPC("InformClientOfGameResult", RPCMode.Others, playerWon);
 		}
 		
 		CombatResultManagerMulti.Instance.CalculateResultsMulti();

@@ -16,8 +16,6 @@ public class HostGUI : MonoBehaviour
 		public TextAsset XML;
 	}
 
-	/// <summary>Game type under which hosts are registered and listed.</summary>
-	public const string gameType = "ExpeditionsMultiplayer";
 	public const int port = 25002;
 
 	public static HostGUI instance;
@@ -109,7 +107,7 @@ public class HostGUI : MonoBehaviour
 			Label(xpos + 30, y, "Game Name");
 			if (hosting)
 			{
-				Label(xpos + 220, y, gameName);
+				Label(xpos + 220, y, gameName, false);
 			}
 			else
 			{
@@ -119,7 +117,7 @@ public class HostGUI : MonoBehaviour
 			Label(xpos + 30, y, "Password");
 			if (hosting)
 			{
-				Label(xpos + 220, y, password == string.Empty ? _languageHandler.ShowTranslation("None", LanguagesSupported.en) : "*****");
+				Label(xpos + 220, y, password == string.Empty ? "None" : "*****", password == string.Empty);
 			}
 			else
 			{
@@ -163,7 +161,7 @@ public class HostGUI : MonoBehaviour
 		}
 
 		Rect nextRect = new Rect(xpos + width - 30 - buttonStyle.fixedWidth, backRect.y, buttonStyle.fixedWidth, buttonStyle.fixedHeight);
-		if (IsNetwork && !hosting)
+		if (IsNetwork && !hosting && !Network.isClient)
 		{
 			if (GUI.Button(nextRect, _languageHandler.ShowTranslation("Host", LanguagesSupported.en), buttonStyle))
 			{
@@ -171,7 +169,7 @@ public class HostGUI : MonoBehaviour
 				Host();
 			}
 		}
-		else if (hosting && Network.connections.Length == 0 || listMPLevels.Count == 0)
+		else if (hosting && Network.connections.Length == 0 || listMPLevels.Count == 0 || Network.isClient)
 		{
 			GUI.Button(nextRect, _languageHandler.ShowTranslation("Start", LanguagesSupported.en), buttonGreyedStyle);
 		}
@@ -196,7 +194,7 @@ public class HostGUI : MonoBehaviour
 		NetworkConnectionError error = Network.InitializeServer(1, port, false);
 		if (error == NetworkConnectionError.NoError)
 		{
-			MasterServer.RegisterHost(gameType, gameName, listMPLevels[selectedMap].scene);
+			MasterServer.RegisterHost(PlayerSelectionMultipGUI.instance.gameName, gameName, listMPLevels[selectedMap].scene);
 		}
 		else
 		{
@@ -226,9 +224,9 @@ public class HostGUI : MonoBehaviour
 		Network.DestroyPlayerObjects(player);
 	}
 
-	private void Label(float x, float y, string text)
+	private void Label(float x, float y, string text, bool translate = true)
 	{
-		GUIContent content = new GUIContent(_languageHandler.ShowTranslation(text, LanguagesSupported.en));
+		GUIContent content = new GUIContent(translate ? _languageHandler.ShowTranslation(text, LanguagesSupported.en) : text);
 		Vector2 size = textStyle.CalcSize(content);
 		GUI.Label(new Rect(x, y, size.x, size.y), content, textStyle);
 	}

@@ -48,7 +48,7 @@ public class LobbyGUI : MonoBehaviour
 	{
 		playerName = PlayerPrefs.GetString("playerName");
 		selectedHost = null;
-		MasterServer.RequestHostList(HostGUI.gameType);
+		MasterServer.RequestHostList(PlayerSelectionMultipGUI.instance.gameName);
 	}
 
 	void OnMasterServerEvent(MasterServerEvent msEvent)
@@ -138,7 +138,7 @@ public class LobbyGUI : MonoBehaviour
 		{
 			Click();
 			selectedHost = null;
-			MasterServer.RequestHostList(HostGUI.gameType);
+			MasterServer.RequestHostList(PlayerSelectionMultipGUI.instance.gameName);
 		}
 		Rect hostRect = new Rect(refreshRect.xMax + spacing, buttonY, buttonStyle.fixedWidth, buttonStyle.fixedHeight);
 		if (GUI.Button(hostRect, _languageHandler.ShowTranslation("Host Game", LanguagesSupported.en), buttonStyle))

@@ -44,9 +44,13 @@ public partial class soStrategyCharacter : GameProp {
 			{
 				subactor.ClearPhaseInfo();
 			}
+			string finishedphase = currentphase;
 			ClearPhaseInfo();
 
-			if (!isStaggered)
+			// A networked client replays the host's steps: the replay queue goes on instead.
+			if (!isStaggered && CombatLoader.combatMode == CombatMode.Networking && Network.isClient)
+				CombatStepManagerMulti.Instance.FinishedClientReplay(this, finishedphase);
+			else if (!isStaggered)
 				CombatStepManager.Instance.FinishedPhase();
 		}
 		else if (this.phasemanager != null && this.phasesubactors.Count == 0)

@@ -31,6 +31,24 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
         }
     }
 
+    [RPC]
+    void MoveClient(int tileIndex)
+    {
+        Action replayMove = () => { MoveClientQ(tileIndex); };
+        CombatStepManagerMulti.Instance.AddReplayToQueue(replayMove);
+    }
+
+    public void MoveClientQ(int tileIndex)
+    {
+        ClearPhaseInfo();
+        currentphase = "Move";
+        phasestarttime = Time.time;
+        GetComponent<CombatCharacterMovement>().SetDestination(CombatGridManager.instance.alltiles[tileIndex], "Move");
+        currentanimation = "Move" + AnimationSuffix();
+        anim.CrossFade(currentanimation);
+        ClientCheckCamera(this);
+    }
+
     /// <summary>
     /// The host calls this with main true on the attacker. The attacker rolls damage for each
     /// subscribed target and then calls this method on that target with main false, so the target
@@ -917,5 +935,24 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
         else {
             base.ChargeMove(destination);
         }
+    }
+
+    [RPC]
+    void ChargeMoveClient(int tileIndex)
+    {
+        Action replayChargeMove = () => { ChargeMoveClientQ(tileIndex); };
+        CombatStepManagerMulti.Instance.AddReplayToQueue(replayChargeMove);
+    }
+
+    public void ChargeMoveClientQ(int tileIndex)
+    {
+        ClearPhaseInfo();
+        chargeCount++;
+        currentphase = "Charge Move";
+        phasestarttime = Time.time;
+        GetComponent<CombatCharacterMovement>().SetDestination(CombatGridManager.instance.alltiles[tileIndex], "Charge Move");
+        currentanimation = "Move" + AnimationSuffix();
+        anim.CrossFade(currentanimation);
+        ClientCheckCamera(this);
     }
 }

@@ -211,6 +211,29 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter
 		}
 	}
 
+	[RPC]
+	void RallyInitiateClient(int targetIndexAttacker)
+	{
+		Action replayRallyInitiate = () => { RallyInitiateClientQ(targetIndexAttacker); };
+		CombatStepManagerMulti.Instance.AddReplayToQueue(replayRallyInitiate);
+	}
+
+	public void RallyInitiateClientQ(int targetIndexAttacker)
+	{
+		List<soStrategyCharacter> allUnits = new List<soStrategyCharacter>();
+		allUnits.AddRange(CombatManager.Instance.enemyunits);
+		allUnits.AddRange(CombatManager.Instance.friendlyunits);
+		soStrategyCharacterMulti attacker = (soStrategyCharacterMulti)allUnits[targetIndexAttacker];
+		attacker.currentphase = "Rally Initiate";
+		attacker.phasestarttime = Time.time;
+		attacker.currentanimation = "Buff" + attacker.AnimationSuffix();
+		TimingLibrary.Instance.GetTimings(attacker.currentanimation, attacker);
+		attacker.anim.CrossFade(attacker.currentanimation);
+		attacker.PlayAbilitySound(attacker.currentphase);
+		PlayerMessage.Instance.ShowMessage(attacker.characterName + _languageHandler.ShowTranslation(" uses Rally.", LanguagesSupported.en, false));
+		ClientCheckCamera(attacker);
+	}
+
 	public override void Rally()
 	{
 		if (CombatLoader.combatMode == CombatMode.Networking && Network.isServer)
@@ -435,6 +458,42 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter
 		}
 	}
 
+	/// <summary>
+	/// Each target is "unit tile" (indexes into the units and into alltiles), or empty.
+	/// </summary>
+	[RPC]
+	void RallyClient(int targetIndexAttacker, string target, string target2, string target3, string target4, string target5)
+	{
+		Action replayRally = () => { RallyClientQ(targetIndexAttacker, target, target2, target3, target4, target5); };
+		CombatStepManagerMulti.Instance.AddReplayToQueue(replayRally);
+	}
+
+	public void RallyClientQ(int targetIndexAttacker, string target, string target2, string target3, string target4, string target5)
+	{
+		List<soStrategyCharacter> allUnits = new List<soStrategyCharacter>();
+		allUnits.AddRange(CombatManager.Instance.enemyunits);
+		allUnits.AddRange(CombatManager.Instance.friendlyunits);
+		soStrategyCharacterMulti attacker = (soStrategyCharacterMulti)allUnits[targetIndexAttacker];
+		attacker.currentphase = "Rally";
+		attacker.phasestarttime = Time.time;
+		foreach (string info in new string[] { target, target2, target3, target4, target5 })
+		{
+			if (info == string.Empty)
+			{
+				continue;
+			}
+			string[] parts = info.Split(' ');
+			soStrategyCharacterMulti rallied = (soStrategyCharacterMulti)allUnits[int.Parse(parts[0])];
+			attacker.SubscribeTarget(rallied);
+			rallied.currentphase = "Rally Move";
+			rallied.phasestarttime = Time.time;
+			rallied.SubscribeMain(attacker);
+			rallied.GetComponent<CombatCharacterMovement>().SetDestination(CombatGridManager.instance.alltiles[int.Parse(parts[1])], "Rally Move");
+			rallied.currentanimation = "Move" + rallied.AnimationSuffix();
+			rallied.anim.CrossFade(rallied.currentanimation);
+		}
+	}
+
 	public override void Rallied(CombatTileBehaviour destination, soStrategyCharacter target)
 	{
 		if (CombatLoader.combatMode == CombatMode.Networking && Network.isServer)
@@ -477,6 +536,29 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter
 		{
 			base.SmokeBomb(destination);
 		}
+	}
+
+	[RPC]
+	void SmokeBombClient(int targetIndexAttacker, int tileid)
+	{
+		Action replaySmokeBomb = () => { SmokeBombClientQ(targetIndexAttacker, tileid); };
+		CombatStepManagerMulti.Instance.AddReplayToQueue(replaySmokeBomb);
+	}
+
+	public void SmokeBombClientQ(int targetIndexAttacker, int tileid)
+	{
+		List<soStrategyCharacter> allUnits = new List<soStrategyCharacter>();
+		allUnits.AddRange(CombatManager.Instance.enemyunits);
+		allUnits.AddRange(CombatManager.Instance.friendlyunits);
+		soStrategyCharacterMulti attacker = (soStrategyCharacterMulti)allUnits[targetIndexAttacker];
+		attacker.currentphase = "Smoke Bomb";
+		attacker.phasestarttime = Time.time;
+		attacker.currentanimation = "Buff" + attacker.AnimationSuffix();
+		TimingLibrary.Instance.GetTimings(attacker.currentanimation, attacker);
+		attacker.anim.CrossFade(attacker.currentanimation);
+		PlayerMessage.Instance.ShowMessage(attacker.characterName + _languageHandler.ShowTranslation(" uses Smoke Bomb.", LanguagesSupported.en, false));
+		attacker.targetDestination.Add(CombatGridManager.instance.alltiles[tileid]);
+		ClientCheckCamera(attacker);
 	}
 
 	[RPC]

@@ -36,6 +36,7 @@ namespace UnityEngine
 		{
 			Application.loadedLevelName = name;
 			if (!levels.ContainsKey(name)) levels[name] = levels.Count;
+			Network.sceneViews = 0;
 			building = true;
 			try { if (BuildLevel != null) BuildLevel(name); }
 			finally { building = false; }
@@ -43,10 +44,12 @@ namespace UnityEngine
 		}
 
 		public static GameObject NewPrefab(string name) { return new GameObject(name, true); }
+		internal static bool LevelPending { get { return nextLevel != null; } }
 
 		public static void Frame()
 		{
 			inFrame = true;
+			Network.Frame();
 			for (int i = 0; i < scripts.Count; i++)
 			{
 				MonoBehaviour b = scripts[i];
@@ -157,6 +160,7 @@ namespace UnityEngine
 			if (c is Collider) Collider.all.Add((Collider)c);
 			if (c is Camera) Camera.all.Add((Camera)c);
 			if (c is Terrain) Terrain.all.Add((Terrain)c);
+			if (c is NetworkView) Network.Placed((NetworkView)c, building);
 			MonoBehaviour b = c as MonoBehaviour;
 			if (b == null) return;
 			scripts.Add(b);

@@ -66,6 +66,7 @@ namespace UnityEngine
 			t.go = this;
 			components.Add(t);
 			if (!prefab) Engine.live.Add(this);
+			else Network.prefabs[name] = this;
 		}
 
 		public GameObject gameObject { get { return this; } }

@@ -1,5 +1,5 @@
-// Multiplayer through the player: the menu, hosting and joining with a password, building two squads within the
-// host's limits and launching the battle.
+// Multiplayer through the player: the menu, hosting and joining with a password (two players on this machine), building
+// two squads within the host's limits and launching the battle.
 public class MultiplayerTests
 {
 	// The title menu's Multiplayer entry, then the chosen way in.
@@ -42,29 +42,111 @@ public class MultiplayerTests
 		Walk.Find(walk.Screen(), "New Game");
 	}
 
-	[Fact]
-	public void MultiplayerTests_HostedGameWithPasswordRefusesAWrongOne()
+	// Two players on this machine: the host hosts a game with a password, the client finds it in the lobby, is refused
+	// with a wrong password and joins with the right one; both build a squad of one soldier (the client's pick shows on the
+	// host's page) and load the battle. Messages are handled in frames, so both sides wait in turn.
+	static (LivePlayer host, LivePlayer client) ToNetworkBattle()
 	{
-		using Walk walk = To("Network");
-		walk.Do("click " + Walk.Find(walk.Screen(), "textboxStyle", "TextField").Index + ";type Ana");
-		walk.Click("Host Game");
-		List<Walk.Control> host = walk.Screen();
-		walk.Do("click " + host.Where(c => c.Kind == "TextField").ElementAt(1).Index + ";type secret");
-		walk.Click("Host");
-		Walk.Find(walk.Screen(), "Waiting for another player...", "Label");
-		walk.Click("Back");
-		walk.Click("Ana");
-		walk.Click("Join");
-		// The lobby's own Join stays on the screen, greyed, under the prompt's Join.
-		walk.Do("click " + Walk.Find(walk.Screen(), "textboxStyle", "TextField").Index + ";type wrong");
-		walk.Do("click " + walk.Screen().Last(c => c.Text == "Join").Index + ";wait 2");
-		List<Walk.Control> refused = walk.Screen();
-		Walk.Find(refused, "Wrong password", "Label");
-		walk.Click("Accept");
-		walk.Click("Join");
-		walk.Do("click " + Walk.Find(walk.Screen(), "textboxStyle", "TextField").Index + ";type secret");
-		walk.Do("click " + walk.Screen().Last(c => c.Text == "Join").Index + ";wait 2");
-		Walk.Find(walk.Screen(), "A player has joined", "Label");
+		int port = LivePlayer.FreePort();
+		string masterServer = Directory.CreateTempSubdirectory("master-server-").FullName;
+		var host = new LivePlayer(port, masterServer);
+		var client = new LivePlayer(port, masterServer);
+		foreach (LivePlayer player in new[] { host, client })
+		{
+			player.Run("wait 130");
+			player.Click("buttonEnglish");
+			player.Click("Multiplayer");
+			player.Click("Network");
+			player.Run("wait 3;click " + Walk.Find(player.Screen(), "textboxStyle", "TextField").Index + ";type " + (player == host ? "Ana" : "Bea"));
+		}
+		host.Click("Host Game");
+		host.Run("click " + host.Screen().Where(c => c.Kind == "TextField").ElementAt(1).Index + ";type secret");
+		host.Click("Host");
+		client.Click("Refresh");
+		client.Click("Ana");
+		foreach (string password in new[] { "wrong", "secret" })
+		{
+			client.Click("Join");
+			// The lobby's own Join stays on the screen, greyed, under the prompt's Join.
+			client.Run("click " + Walk.Find(client.Screen(), "textboxStyle", "TextField").Index + ";type " + password + ";click " + client.Screen().Last(c => c.Text == "Join").Index + ";wait 2");
+			host.Run("wait 2");
+			client.Run("wait 2");
+			if (password == "wrong")
+			{
+				Walk.Find(client.Screen(), "Wrong password", "Label");
+				client.Click("Accept");
+			}
+		}
+		Walk.Find(host.Screen(), "A player has joined", "Label");
+		host.Click("Start");
+		host.Run("wait 5");
+		client.Run("wait 5");
+		client.Run("click " + OnPage(client.Screen(), 2, "SoldierIconType") + ";wait 2");
+		host.Run("wait 2");
+		host.Run("click " + OnPage(host.Screen(), 1, "SoldierIconType") + ";wait 2");
+		Assert.Contains(host.Screen(), c => c.Text == "MultTypeSoldierSmall" && c.X > 960);
+		host.Run("click " + OnPage(host.Screen(), 1, "toggleOffStyle") + ";wait 2");
+		client.Run("wait 2");
+		client.Run("click " + OnPage(client.Screen(), 2, "toggleOffStyle") + ";wait 2");
+		for (int i = 0; i < 6; i++)
+		{
+			host.Run("wait 50");
+			client.Run("wait 50");
+		}
+		Assert.Contains("BattleRoadAmbush", host.Run("level"));
+		Assert.Contains("BattleRoadAmbush", client.Run("level"));
+		return (host, client);
+	}
+
+	[Fact]
+	public void MultiplayerTests_NetworkGamePlayedToTheEndOnBothSides()
+	{
+		(LivePlayer host, LivePlayer client) = ToNetworkBattle();
+		using (host)
+		using (client)
+		{
+			// The host (player 1) moves one hex and shoots: the client's log and screen tell it.
+			host.Run("key F1;wait 5;world 2 0.55 -9;wait 5;world 2 0.55 -9;wait 60");
+			client.Run("wait 60");
+			Assert.Contains("Arrived at tile (2.0, 0.5, -9.0)", client.Log());
+			host.Run("key R;wait 10;world 3 0.55 -1.5;wait 5;world 3 0.55 -1.5;wait 100");
+			client.Run("wait 100");
+			Assert.Contains(client.Screen(), c => c.Text.Contains(" uses Ranged Attack, which "));
+			host.Run("key Space;wait 50");
+			client.Run("wait 50");
+			host.Run("wait 50");
+			client.Run("wait 50");
+			// The client (player 2) moves one hex, then attacks the host's unit until it falls; the host only ends its turns.
+			client.Run("key F1;wait 5;world 2 0.55 -3;wait 5;world 2 0.55 -3;wait 5");
+			host.Run("wait 60");
+			client.Run("wait 60");
+			host.Run("wait 20");
+			Assert.Contains("Arrived at tile (2.0, 0.5, -3.0)", host.Log());
+			for (int i = 0; i < 12 && !host.Screen().Any(c => c.Text == "imageDefeat"); i++)
+			{
+				client.Run("wait 60;key F1;wait 5;world 2 0.55 -9;wait 5;world 2 0.55 -9;wait 5");
+				host.Run("wait 150");
+				client.Run("wait 150;key Space;wait 20");
+				host.Run("wait 100;key Space;wait 20");
+				client.Run("wait 100");
+				host.Run("wait 20");
+			}
+			Walk.Find(host.Screen(), "imageDefeat", "Label");
+			client.Run("wait 100");
+			Walk.Find(client.Screen(), "imageVictory", "Label");
+		}
+	}
+
+	[Fact]
+	public void MultiplayerTests_ClientQuittingMidBattleShowsTheHostTheDisconnectMessage()
+	{
+		(LivePlayer host, LivePlayer client) = ToNetworkBattle();
+		using (host)
+		{
+			client.Dispose();
+			host.Run("wait 5");
+			Walk.Find(host.Screen(), "The other player has disconnected", "Label");
+		}
 	}
 
 	[Fact]
