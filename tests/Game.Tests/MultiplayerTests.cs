@@ -1,5 +1,5 @@
-// Multiplayer through the player: the menu, hosting and joining with a password (two players on this machine), building
-// two squads within the host's limits and launching the battle.
+// Multiplayer through the player: the menu, hosting and joining with a password, building two squads within the
+// host's limits and launching the battle.
 public class MultiplayerTests
 {
 	// The title menu's Multiplayer entry, then the chosen way in.
