@@ -110,7 +110,7 @@ public class SaveTests
 		walk.ToMap();
 		// The Iron Man toggle of the campaign screen, clicked before its Begin (the third click of the walk).
 		int begin = Regex.Matches(walk.Commands, ";click ")[2].Index;
-		string commands = walk.Commands.Insert(begin, ";click 1613 462");
+		string commands = walk.Commands.Insert(begin, ";click 1613 366");
 		using var run = new PlayerRun();
 		string output = run.Run(commands + ";key Escape;wait 3;" + PauseSave + ";wait 3;screen;" + PauseResume + ";" + MakeCamp + ";wait 20;" + Camp
 			+ ";wait 150;key Escape;wait 3;click 960 696;" + ConfirmYes);
