@@ -20,9 +20,20 @@ public class CombatTests
 		List<Walk.Control> screen = Walk.Parse(output);
 		Walk.Find(screen, "Preparation Phase", "Label");
 		Walk.Find(screen, "Eliminate all enemies", "Label");
-		// J28: end the deployment and select the first unit (the camera turns to it). A move to the grid's blocked hex
+		// The pause menu asks before it leaves the battle; Cancel and Resume Game go back to it.
+		walk.Do("key Escape;wait 5");
+		walk.Click("Main Menu");
+		Walk.Find(walk.Screen(), "Quit to main menu?", "Label");
+		walk.Click("Cancel");
+		walk.Click("Resume Game");
+		// J28: end the deployment; the last unit's portrait on the party dock selects that unit.
+		walk.Do("key Space;wait 10");
+		Walk.Control portrait = walk.Screen().Last(c => c.Text.StartsWith("portraitButtonTiny"));
+		walk.Do("click " + portrait.Index + ";wait 30");
+		Assert.Equal("portraitButtonTinySelectedStyle", walk.Screen().Single(c => c.Kind == "Button" && c.X == portrait.X && c.Y == portrait.Y).Text);
+		// The first unit is selected (the camera turns to it). A move to the grid's blocked hex
 		// (4,4) at (8,-6) is refused; a move to the free tile (5,-7.5) two rows ahead is made, one step at a time.
-		walk.Do("key Space;wait 10;key F1;wait 60;world 8 0.55 -6;wait 60;world 5 0.55 -7.5;wait 60");
+		walk.Do("key F1;wait 60;world 8 0.55 -6;wait 60;world 5 0.55 -7.5;wait 60");
 		screen = walk.Screen();
 		Walk.Find(screen, "2 enemies remaining", "Label");
 		string log = walk.Log();
@@ -77,6 +88,9 @@ public class CombatTests
 		Assert.Contains("Finished phase Swap Weapon", log);
 		Assert.Contains(" uses Flawless Defence", output);
 		Walk.Find(Walk.Parse(output), "ItemTorchGreyed", "Texture");
+		// The log's Close button closes it.
+		walk.Do("click " + Walk.Find(Walk.Parse(output), "Close").Index + ";wait 5");
+		Assert.DoesNotContain(walk.Screen(), c => c.Text == "Player Messages");
 	}
 
 	// J28: a barricade and the cannon are placed in the preparation phase next to the party's start; the cannonball

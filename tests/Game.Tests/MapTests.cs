@@ -113,11 +113,15 @@ public class MapTests
 	{
 		using var walk = new Walk();
 		walk.ToMap();
-		var screens = Screens(walk.Run("click " + Walk.Find(walk.Screen(), "Getting Started").Index + ";wait 5;screen;click 1312 865;wait 5;screen;click 1832 956;wait 5;screen"));
+		// Then the dock's fold arrow slides the dock off the screen's right edge, and back.
+		var screens = Screens(walk.Run("click " + Walk.Find(walk.Screen(), "Getting Started").Index + ";wait 5;screen;click 1312 865;wait 5;screen;click 1832 956;wait 5;screen"
+			+ ";click 1717 247;wait 30;screen;click 1906 247;wait 30;screen"));
 		Walk.Find(screens[0], "Moving on the map", "Label");
 		Walk.Find(screens[0], "CLOSE");
 		Assert.DoesNotContain(screens[1], c => c.Text == "CLOSE" || c.Text == "Moving on the map");
 		Walk.Find(screens[2], "Camp: Tasks");
+		Assert.DoesNotContain(screens[3], c => c.Text == "Camp: Tasks");
+		Assert.Equal(1731, Walk.Find(screens[4], "Camp: Tasks").X);
 	}
 
 	// An event's TravelTo Yucatan packs the party, passes the transition (its intro skipped with Escape) and lands

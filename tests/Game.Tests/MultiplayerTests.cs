@@ -89,16 +89,19 @@ public class MultiplayerTests
 	{
 		using Walk walk = To("Hotseat");
 		List<Walk.Control> host = walk.Screen();
-		// Equipment 6 -> 1, Max XP 500 -> 0.
+		// Equipment 6 -> 1, Max XP 500 -> 100.
 		walk.Do(string.Concat(Enumerable.Repeat("click " + Arrow(host, "Equipment", "<") + ";", 5)));
-		walk.Do(string.Concat(Enumerable.Repeat("click " + Arrow(host, "Max XP", "<") + ";", 5)));
+		walk.Do(string.Concat(Enumerable.Repeat("click " + Arrow(host, "Max XP", "<") + ";", 4)));
 		walk.Click("Start");
 		walk.Do("wait 5");
 		walk.Do("click " + OnPage(walk.Screen(), 1, "SoldierIconType"));
 		List<Walk.Control> selection = walk.Screen();
-		// No XP to spend: no promotion can be picked.
+		// Man-at-Arms (100 XP) is within Max XP, Veteran (400) is not; picking Man-at-Arms spends the XP.
+		Assert.Contains(selection, c => c.Text == "RankLargeVeteranOff" && c.X < 960);
+		walk.Do("click " + OnPage(selection, 1, "RankLargeManAtArmsButton") + ";wait 2");
+		selection = walk.Screen();
+		Assert.Contains(selection, c => c.Text == "RankLargeManAtArmsSelected" && c.X < 960);
 		Assert.Contains(selection, c => c.Text == " XP Left0" && c.X < 960);
-		Assert.DoesNotContain(selection, c => c.Kind == "Button" && c.Text.StartsWith("RankLarge") && c.X < 960);
 		walk.Do("click " + OnPage(selection, 1, "Equipment"));
 		int plus = OnPage(walk.Screen(), 1, "buttonArrowPlusStyle");
 		walk.Do("click " + plus + ";click " + plus);
@@ -106,6 +109,10 @@ public class MultiplayerTests
 		Assert.Contains(equipment, c => c.Text == " Equipment Left0" && c.X < 960);
 		Assert.Contains(equipment, c => c.Text == "buttonArrowPlusGreyedStyle" && c.X < 960);
 		Assert.Contains(equipment, c => c.Text == " Equipment Left1" && c.X > 960);
+		// The slot set back to None gives its rank's XP back.
+		walk.Do("click " + OnPage(equipment, 1, "Selection") + ";wait 2");
+		walk.Do("click " + OnPage(walk.Screen(), 1, "NoneIconType") + ";wait 2");
+		Assert.Contains(walk.Screen(), c => c.Text == " XP Left100" && c.X < 960);
 	}
 
 	// Two hotseat squads of one unit each, launched into the battle.

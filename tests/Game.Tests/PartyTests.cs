@@ -57,6 +57,9 @@ public class PartyTests
 		Console(walk, "giveitem Torch 2");
 		walk.Click("Inventory");
 		List<Walk.Control> screen = walk.Screen();
+		// The Perishable row (meat, herbs) lies on the page, above its Close button.
+		Walk.Control meat = Walk.Find(screen, "Meat", "Label");
+		Assert.True(meat.H > 5 && meat.Y + meat.H < Walk.Find(screen, "Close").Y);
 		Walk.Control stored = Walk.Find(screen, "Stored Items", "Label");
 		Assert.True(Walk.Find(screen, "ItemTorch").Y > stored.Y);
 		walk.Click("ItemTorch");
@@ -100,7 +103,13 @@ public class PartyTests
 		Console(walk, "givemedicine 50");
 		walk.Click("Make Camp");
 		walk.Click("Treatment");
-		walk.Click("Assign");
+		// The patient's risk and cost lie under the tab row, above the doctor list and its Assign button.
+		List<Walk.Control> patient = walk.Screen();
+		Walk.Control assign = Walk.Find(patient, "Assign");
+		Walk.Control risk = patient.First(c => c.Text.EndsWith("% risk of deterioration"));
+		Walk.Control cost = patient.First(c => c.Text.EndsWith(" Medicine to treat"));
+		Assert.True(risk.Y > Walk.Find(patient, "Treatment").Y + 40 && risk.Y < cost.Y && cost.Y + cost.H <= assign.Y);
+		walk.Do("click " + assign.Index);
 		List<Walk.Control> screen = walk.Screen();
 		Assert.True(Shows(screen, "Total cost to treat: "));
 		Assert.True(Shows(screen, "Medicine available: 50"));
@@ -108,6 +117,30 @@ public class PartyTests
 		// The camp's messages follow one another: the treatment's shows among them.
 		string output = walk.Run(string.Concat(Enumerable.Repeat("wait 10;screen;", 12)));
 		Assert.True(output.Contains(" has recovered completely from h") || output.Contains("s condition has improved"));
+	}
+
+	// A scholar starts the tent invention in the Tinker tab's Invention page; the next camp takes it a day on.
+	[Fact]
+	public void PartyTestsInventionProgressesAtTheNextCamp()
+	{
+		using var walk = new Walk();
+		walk.ToMap();
+		Console(walk, "addfollower Ines");
+		walk.Click("Make Camp");
+		ClickAt(walk, Walk.Find(walk.Screen(), "Ines Molina", "Label"));
+		walk.Click("Tinker");
+		walk.Click("Invention");
+		walk.Click("Assign");
+		Walk.Find(walk.Screen(), "Tent (Molina)", "Label");
+		ClickAt(walk, walk.Screen().Last(c => c.Text == "Camp"));
+		walk.Do("wait 150");
+		walk.Click("Make Camp");
+		ClickAt(walk, Walk.Find(walk.Screen(), "Ines Molina", "Label"));
+		walk.Click("Tinker");
+		walk.Click("Invention");
+		List<Walk.Control> screen = walk.Screen();
+		Walk.Find(screen, "Level 1", "Label");
+		Walk.Find(screen, "47Days Remain", "Label");
 	}
 
 	// The camp's party list: the arrows pick the sort key, a click on the key's name turns the order round.
