@@ -31,6 +31,8 @@ public class LoadingVideo : MonoBehaviour
 	/// </summary>
 	public IEnumerator LoadNewLevel(string levelName, bool immediate = false)
 	{
+		// A battle keeps the map's objects, this one too, under its transition manager, which a quit destroys.
+		transform.parent = null;
 		showing = true;
 		StartCoroutine(Load(levelName, immediate));
 		yield break;

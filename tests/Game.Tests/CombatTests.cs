@@ -95,6 +95,11 @@ public class CombatTests
 		// The log's Close button closes it.
 		walk.Do("click " + Walk.Find(Walk.Parse(output), "Close").Index + ";wait 5");
 		Assert.DoesNotContain(walk.Screen(), c => c.Text == "Player Messages");
+		// The pause menu's Main Menu, confirmed, leaves the battle for the title.
+		walk.Do("key Escape;wait 5;key Escape;wait 5");
+		walk.Click("Main Menu");
+		walk.Click("Quit");
+		Assert.Contains("TitleScreen", walk.Run("wait 200;level"));
 	}
 
 	// J28: a barricade and the cannon are placed in the preparation phase next to the party's start; the cannonball
