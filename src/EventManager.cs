@@ -128,8 +128,14 @@ public class EventManager : MonoBehaviour
 		pageShown = false;
 		removeEvent = false;
 		gameOver = false;
-		StartLogEntry();
+		logEntry = null;
 		Run();
+		// A random event with nothing to show for the party as it stands (a Condition whose branch is empty) closes at
+		// once: no empty window, no entry in the game log.
+		if (random && waiting == Waiting.End && !pageShown)
+		{
+			EndEvent();
+		}
 	}
 
 	// The event of the given tag, or one drawn at random from those of the given category.
@@ -509,8 +515,13 @@ public class EventManager : MonoBehaviour
 		logDocument.DocumentElement.AppendChild(logEntry);
 	}
 
+	// The event's entry in the game log is made with its first line.
 	void Log(string kind, string text)
 	{
+		if (logEntry == null)
+		{
+			StartLogEntry();
+		}
 		XmlElement line = logDocument.CreateElement(kind);
 		line.InnerText = text;
 		logEntry.AppendChild(line);

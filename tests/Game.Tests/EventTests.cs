@@ -83,17 +83,24 @@ public class EventTests
 	}
 
 	// J21 and J22's start: the demo's end, the voyage home and a lost party each play their movies in the EndGame
-	// level and come back to the title screen; the ambush starts the battle, whose log opens with L.
+	// level and come back to the title screen; the ambush starts the battle, whose log opens with L. The party is lost
+	// to the fever at a camp when no follower is healthy and the medicine (none) treats nobody.
 	[Fact]
 	public void EventTestsEndingsAndBattle()
 	{
 		using var walk = new Walk();
 		walk.ToMap();
 		string start = walk.Commands;
-		foreach (string[] ending in new[] { new[] { "DemoEnd", "Farewell." }, new[] { "ShipHome", "Sail home." }, new[] { "YellowFever", "Continue" } })
+		foreach (string[] ending in new[] { new[] { "playrandom DemoEnd", "Farewell." }, new[] { "playrandom ShipHome", "Sail home." }, new[] { "thespanishinquisition", "Continue" } })
 		{
 			walk.Commands = start;
-			walk.Do(Console("playrandom " + ending[0]));
+			walk.Do(Console(ending[0]));
+			if (ending[1] == "Continue")
+			{
+				walk.Click("Make Camp");
+				walk.Click("Camp");
+				Walk.Find(walk.Screen(), "Yellow Fever", "Label");
+			}
 			walk.Click(ending[1]);
 			string output = walk.Run("wait 3;level;wait 200;level;screen");
 			Assert.Contains("EndGame\nTitleScreen\n", output.Replace("\r", ""));
