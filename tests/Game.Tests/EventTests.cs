@@ -114,13 +114,14 @@ public class EventTests
 		Walk.Find(Walk.Parse(battle), "Player Messages", "Label");
 	}
 
-	// J13: the storehouse's trade window is the storage: rations go from the caravan into it and some come back.
+	// J13: the storehouse stands fifteen steps west of the landing; its trade window is the storage: rations go from the
+	// caravan into it and some come back.
 	[Fact]
 	public void EventTestsStorageTakesGoodsAndGivesThemBack()
 	{
 		using var walk = new Walk();
 		walk.ToMap();
-		walk.Do(Console("giverations 20") + ";" + Console("playevent Storehouse"));
+		walk.Do(Console("giverations 20") + ";world 985 0 1000;wait 5;world 985 0 1000;wait 200");
 		List<Walk.Control> screen = walk.Screen();
 		Walk.Find(screen, "Storage", "Label");
 		Walk.Control plus = screen.Where(c => c.Text == "+").ElementAt(1), minus = screen.Where(c => c.Text == "-").ElementAt(1);
