@@ -21,5 +21,6 @@ public class BeginGameTests
 			Walk.Find(screen, button);
 		}
 		Assert.DoesNotContain(output.Split('\n'), x => x.StartsWith("Exception"));
+		Assert.Empty(walk.MissingKeys());
 	}
 }

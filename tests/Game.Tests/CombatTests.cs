@@ -50,6 +50,7 @@ public class CombatTests
 		Walk.Find(Walk.Parse(output), "Party");
 		// The highwaymen went with their event: the party stands where they were and nothing starts again.
 		Assert.DoesNotContain("Fight them.", output);
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	// J28: a torch from the party's equipped items is thrown next to the unit, then the unit uses its first ability and
@@ -77,6 +78,7 @@ public class CombatTests
 		Assert.Contains("Finished phase Swap Weapon", log);
 		Assert.Contains(" uses Flawless Defence", output);
 		Walk.Find(Walk.Parse(output), "ItemTorchGreyed", "Texture");
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	// J28: a barricade and the cannon are placed in the preparation phase next to the party's start; the cannonball
@@ -103,6 +105,7 @@ public class CombatTests
 		Assert.Contains("Setting barricade's currentTile", log);
 		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "Trying to select Cannonball").Count);
 		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "New Item: Cannonball").Count);
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	// J28: the cannon placed in the preparation fires its cannonball at an enemy four hexes ahead in the first turn, after
@@ -131,6 +134,7 @@ public class CombatTests
 		Assert.Contains("Finished phase Gutierrez Banner", log);
 		Assert.Contains("Finished phase Lantern", log);
 		Assert.Contains("Finished phase Cannon Blast", log);
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	// J28: the soldier promoted to Sergeant (its passives picked from the list, scrolled to its end for the later two)
@@ -144,15 +148,15 @@ public class CombatTests
 		walk.Do("key Backspace;wait 2;type givexp 5000;key Return;wait 2");
 		walk.Click("Party");
 		walk.Click("Skills");
-		foreach (string passive in new[] { "WEAPONHALBERD", "SNEAKATTACK", "STRIDER" })
+		foreach (string passive in new[] { "Weapon: Pole-arm", "Sneak Attack", "Strider" })
 		{
 			walk.Click("buttonPromoteStyle");
-			if (passive != "WEAPONHALBERD")
+			if (passive != "Weapon: Pole-arm")
 			{
 				Walk.Control bar = walk.Screen().Last(c => c.Kind == "Scrollbar");
 				walk.Do(string.Concat(Enumerable.Repeat("click " + (bar.X + 7) + " " + (bar.Y + bar.H - 3) + ";wait 2;", 6)));
 			}
-			Walk.Control label = Walk.Find(walk.Screen(), "AbilityPassive_" + passive, "Label");
+			Walk.Control label = Walk.Find(walk.Screen(), passive, "Label");
 			walk.Do("click " + (label.X + 9) + " " + (label.Y + 2) + ";wait 2");
 			walk.Click("Accept");
 		}
@@ -167,6 +171,7 @@ public class CombatTests
 		Assert.Contains(" uses Smoke Bomb.", output);
 		Assert.Contains(" uses Stun on Highwayman", output);
 		Assert.Contains("Finished phase Stun", walk.Log());
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	[Fact]

@@ -43,6 +43,7 @@ public class EventTests
 		int day = screen.FindIndex(c => c.Text == "Day");
 		Assert.Equal("1", screen[day + 1].Text);
 		Walk.Find(screen, "storm.", "Label");
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	[Fact]
@@ -58,6 +59,7 @@ public class EventTests
 		walk.Do(Console("playrandom StrangeTracks"));
 		List<Walk.Control> screen = walk.Screen();
 		Walk.Find(screen, "Follow the tracks.");
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	// J21 and J22's start: the demo's end, the voyage home and a lost party each play their movies in the EndGame
@@ -83,6 +85,7 @@ public class EventTests
 		string battle = walk.Run("wait 40;level;key L;wait 5;screen");
 		Assert.Contains("BattleRoadAmbush", battle);
 		Walk.Find(Walk.Parse(battle), "Player Messages", "Label");
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	// ---- Rules, in-process on the Hispaniola level as the player builds it ----

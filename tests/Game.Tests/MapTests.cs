@@ -35,6 +35,7 @@ public class MapTests
 		int after = int.Parse(TopBar(screens[2])[0]);
 		Assert.InRange(after, before - 9, before - 7);
 		Assert.Equal(after, int.Parse(TopBar(screens[3])[0]));
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	[Fact]
@@ -47,6 +48,7 @@ public class MapTests
 		int valuables = int.Parse(TopBar(screens[1])[2]);
 		Assert.InRange(valuables, 150, 299);
 		Assert.Contains(screens[1], c => c.Text == "+" + valuables + " Treasure");
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	[Fact]
@@ -78,6 +80,7 @@ public class MapTests
 		Walk.Find(screens[3], "Event Log", "Label");
 		Walk.Find(screens[4], "Resume Game");
 		Assert.All(screens.Take(4), s => Assert.DoesNotContain(s, c => c.Text == "Make Camp"));
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	static int Moves(List<Walk.Control> screen) => int.Parse(TopBar(screen)[0]);
@@ -105,6 +108,7 @@ public class MapTests
 		Assert.Contains(screens[0], c => System.Text.RegularExpressions.Regex.IsMatch(c.Text, "^\\+\\d+ Hunting$"));
 		Assert.Equal(Moves(screens[2]), Moves(screens[3]));
 		Assert.True(Moves(screens[4]) < Moves(screens[3]));
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	// The side dock's set opens in the middle and closes; opening the camp adds the camp's tasks set to the dock.
@@ -118,6 +122,7 @@ public class MapTests
 		Walk.Find(screens[0], "CLOSE");
 		Assert.DoesNotContain(screens[1], c => c.Text == "CLOSE" || c.Text == "Moving on the map");
 		Walk.Find(screens[2], "Camp: Tasks");
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	// An event's TravelTo Yucatan packs the party, passes the transition (its intro skipped with Escape) and lands
@@ -138,6 +143,7 @@ public class MapTests
 		Walk.Find(yucatan, "Rodrigo Vela", "Label");
 		Assert.Contains(yucatan, c => c.Text == "Goal Started: \"Search and Rescue\"");
 		Assert.Contains("MexicoCampaignAvailable=True", File.ReadAllText(Path.Combine(PlayerRun.GameFolder(walk.Home), "config.ini")));
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	// ---- Rules, in-process on the Hispaniola level as the player builds it ----

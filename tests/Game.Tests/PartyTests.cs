@@ -31,11 +31,11 @@ public class PartyTests
 		walk.Click("Skills");
 		walk.Click("buttonPromoteStyle");
 		// A passive open to a Spanish soldier; its selector lies left of its name.
-		Walk.Control halberd = Walk.Find(walk.Screen(), "AbilityPassive_WEAPONHALBERD", "Label");
+		Walk.Control halberd = Walk.Find(walk.Screen(), "Weapon: Pole-arm", "Label");
 		walk.Do("click " + (halberd.X + 9) + " " + (halberd.Y + 2) + ";wait 2");
 		walk.Click("Accept");
 		screen = walk.Screen();
-		Assert.True(Shows(screen, " has been promoted to ManAtArms"));
+		Assert.True(Shows(screen, " has been promoted to Man-At-Arms"));
 		Assert.True(Shows(screen, "Available Experience: 400"));
 		Assert.True(Shows(screen, "Available Skillpoints: 3"));
 		Assert.Contains(screen, c => c.Text == "RankLargeManAtArmsOn");
@@ -47,6 +47,7 @@ public class PartyTests
 		screen = walk.Screen();
 		Assert.True(Shows(screen, "Available Skillpoints: 2"));
 		Assert.Equal(before.Select((v, i) => i == 2 ? (int.Parse(v) + 1).ToString() : v), Skills(screen));
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	[Fact]
@@ -66,6 +67,7 @@ public class PartyTests
 		Walk.Control equipped = Walk.Find(screen, "Equipped Items", "Label");
 		Walk.Control torch = Walk.Find(screen, "ItemTorch");
 		Assert.True(torch.Y > equipped.Y && torch.Y < Walk.Find(screen, "Stored Items", "Label").Y);
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	[Fact]
@@ -88,6 +90,7 @@ public class PartyTests
 		Assert.True(Shows(screen, "Your hunting party returns"));
 		Assert.True(Shows(screen, "2 followers have gone hungry and have lost morale"));
 		Assert.True(Shows(screen, "Tuesday, May 14, 1518"));
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	[Fact]
@@ -108,6 +111,7 @@ public class PartyTests
 		// The camp's messages follow one another: the treatment's shows among them.
 		string output = walk.Run(string.Concat(Enumerable.Repeat("wait 10;screen;", 12)));
 		Assert.True(output.Contains(" has recovered completely from h") || output.Contains("s condition has improved"));
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	// The camp's party list: the arrows pick the sort key, a click on the key's name turns the order round.
@@ -130,6 +134,7 @@ public class PartyTests
 		screen = walk.Screen();
 		Assert.Contains(screen, c => c.Text == "arrowSortUp");
 		Assert.Equal(names.AsEnumerable().Reverse(), Names(screen));
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	// Ten rations bought at the Coastal Village market with valuables from the console.
@@ -151,6 +156,7 @@ public class PartyTests
 		int Caravan(string resource) => int.Parse(screen[screen.First(c => c.Text == resource && c.X > 960).Index - 1].Text);
 		Assert.Equal(200 - cost, Caravan("Valuables"));
 		Assert.Equal(10, Caravan("Rations"));
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	// ---- Rules, in-process on the Hispaniola level as the player builds it ----

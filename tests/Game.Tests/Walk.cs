@@ -23,6 +23,9 @@ public sealed class Walk : IDisposable
 	// The engine's log (Player.log in the game's data folder) of the last run.
 	public string Log() => File.ReadAllText(Path.Combine(Home, "unity3d", "Player.log"));
 
+	// The language keys that the game looked up and did not find in the last run, as the engine logged them.
+	public List<string> MissingKeys() => Regex.Matches(Log(), "Key not found: (.*)").Select(m => m.Groups[1].Value.Trim()).Distinct().ToList();
+
 	public void Do(string more) => Commands += ";" + more;
 
 	public List<Control> Screen() => Parse(Run("screen"));
