@@ -51,6 +51,7 @@ public class EventTests
 		walk.Do(harbour + ";wait 5;" + harbour + ";wait 250");
 		walk.Click("Set sail for Yucatan.");
 		Assert.Contains("TransitionYucatan", walk.Run("wait 200;level"));
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	// The coastal village's market stands on the map: the party takes a chest on the way, walks in and buys rations.
@@ -65,6 +66,7 @@ public class EventTests
 		walk.Do("click " + screen.Where(c => c.Text == "+").ElementAt(1).Index + ";wait 2;click " + Walk.Find(screen, "Trade").Index + ";wait 3");
 		screen = walk.Screen();
 		Assert.NotEqual("0", screen[screen.FindIndex(c => c.Text == "Rations") - 1].Text);
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	[Fact]
@@ -80,6 +82,7 @@ public class EventTests
 		walk.Do(Console("playrandom StrangeTracks"));
 		List<Walk.Control> screen = walk.Screen();
 		Walk.Find(screen, "Follow the tracks.");
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	// J21 and J22's start: the demo's end, the voyage home and a lost party each play their movies in the EndGame
@@ -112,6 +115,7 @@ public class EventTests
 		string battle = walk.Run("wait 40;level;key L;wait 5;screen");
 		Assert.Contains("BattleRoadAmbush", battle);
 		Walk.Find(Walk.Parse(battle), "Player Messages", "Label");
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	// J13: the storehouse stands fifteen steps west of the landing; its trade window is the storage: rations go from the
@@ -133,6 +137,7 @@ public class EventTests
 		walk.Click("Continue");
 		screen = walk.Screen();
 		Assert.Equal("10", screen[screen.FindIndex(c => c.Text == "rationsIcon") - 1].Text);
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	// ---- Rules, in-process on the Hispaniola level as the player builds it ----
