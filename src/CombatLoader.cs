@@ -511,10 +511,12 @@ public class CombatLoader : MonoBehaviour {
 				
 			int counter = 0;
 			
+			// Followers take start points in list order; as many fight as there are start points,
+			// and the battle's results count only those.
+			if(listFollowers.Count > listPointsTemp.Count)
+				listFollowers.RemoveRange(listPointsTemp.Count, listFollowers.Count - listPointsTemp.Count);
 			foreach(Follower fl in listFollowers)
 			{    
-				// Followers take start points in list order, so more followers than player start
-				// points makes this index throw.
 				Point pointTemp = listPointsTemp[counter];
 				
 					// MORE GENERIC CHARACTER GENERATION

@@ -4,15 +4,16 @@ using UnityEngine;
 /// <summary>
 /// The new-game screen where the player picks the starting followers. The left page lists the
 /// candidates (PlayerInfo.OriginalFollList, the FollowerAdd entries of "Event: START"); clicking one
-/// adds it to or removes it from the party (PlayerInfo.followerList). The right page shows the last
-/// clicked candidate. Back returns to character creation and Next goes on to the character review.
+/// shows it on the right page, where Hire adds it to the party (PlayerInfo.followerList) and Dismiss
+/// takes it out again. Auto Hire fills the party. Back returns to character creation and Next, once 10
+/// are hired, goes on to the character review.
 /// Styles, trims and icons are copied from the scene's DialogGUI in Start.
 /// </summary>
 public class FollowerSelectionGUI : DialogGUI
 {
 	/// <summary>
-	/// The most followers the expedition can start with: the size of the party GamePlay.Start builds
-	/// for a debug start (3 soldiers, 2 doctors, 1 scholar, 2 hunters, 2 scouts).
+	/// The expedition's size: the player must hire 10 members before moving on (Tooltips
+	/// guiExpeditionSelectionList, greyedNextFollowerSelection).
 	/// </summary>
 	private int maxFollowers = 10;
 	
@@ -177,7 +178,12 @@ public class FollowerSelectionGUI : DialogGUI
 		Texture checkedbox = GUIStyleLibrary.Instance.toggleOnStyle.normal.background;
 		Texture uncheckedbox = GUIStyleLibrary.Instance.toggleOffStyle.normal.background;
 		
-		scrollviewposition = GUI.BeginScrollView(new Rect(marginleft5, listtop, width - marginleft5, listheight), scrollviewposition,
+		Rect listrect = new Rect(marginleft5, listtop, width - marginleft5, listheight);
+		if (listrect.Contains(Event.current.mousePosition))
+		{
+			tooltiptext = _languageHandler.ShowTranslation("guiExpeditionSelectionList", LanguagesSupported.en, false);
+		}
+		scrollviewposition = GUI.BeginScrollView(listrect, scrollviewposition,
 			new Rect(0, 0, width - scrollBarOffset, candidates.Count * rowheight));
 		int y = 0;
 		foreach (Follower follower in candidates)
@@ -201,7 +207,7 @@ public class FollowerSelectionGUI : DialogGUI
 				tooltiptext = _languageHandler.ShowTranslation("characterType" + follower.followerType.ToString() + "Full", LanguagesSupported.en, false);
 			}
 			
-			// Clicking the name picks or unpicks the candidate.
+			// Clicking the name selects the candidate for Hire or Dismiss.
 			content = new GUIContent(follower.GetFullName());
 			Rect namerect = new Rect(x, y + tinyPortraitHeight / 2 - headline18.CalcSize(content).y / 2, headline18.CalcSize(content).x, headline18.CalcSize(content).y);
 			if (GUI.Button(namerect, content, headline18))
@@ -210,14 +216,13 @@ public class FollowerSelectionGUI : DialogGUI
 				{
 					GameObject.FindGameObjectWithTag("HUD").audio.PlayOneShot(soundButtonTap);
 				}
-				ToggleFollower(follower);
 				shownFollower = follower;
 			}
 			y += rowheight;
 		}
 		GUI.EndScrollView();
 		
-		// bottom bar: the party size and Back
+		// bottom bar: the party size, Back and Auto Hire
 		int yBottom = height - bottomInfoBar;
 		DrawTrimLine(width, yBottom, TrimBarDirection.Down, 5);
 		content = new GUIContent(_languageHandler.ShowTranslation("Followers:", LanguagesSupported.en, false) + " " + _playerInfo.followerList.Count + " / " + maxFollowers);
@@ -232,6 +237,25 @@ public class FollowerSelectionGUI : DialogGUI
 				GameObject.FindGameObjectWithTag("HUD").audio.PlayOneShot(soundButtonClick1);
 			}
 			GamePlay.instance.SwitchGUIState(GamePlay.MenuState.CharacterCreation);
+		}
+		Rect autohirerect = new Rect(2 * marginleft5 + buttonGUIstyle.fixedWidth, height - bottomInfoBar / 2 - buttonGUIstyle.fixedHeight / 2f, buttonGUIstyle.fixedWidth, buttonGUIstyle.fixedHeight);
+		if (GUI.Button(autohirerect, _languageHandler.ShowTranslation("Auto Hire", LanguagesSupported.en, false), buttonGUIstyle))
+		{
+			if (GameObject.FindGameObjectWithTag("HUD").audio != null)
+			{
+				GameObject.FindGameObjectWithTag("HUD").audio.PlayOneShot(soundButtonClick1);
+			}
+			foreach (Follower follower in candidates)
+			{
+				if (!_playerInfo.followerList.Contains(follower))
+				{
+					ToggleFollower(follower);
+				}
+			}
+		}
+		if (autohirerect.Contains(Event.current.mousePosition))
+		{
+			tooltiptext = _languageHandler.ShowTranslation("guiExpeditionAutoHire", LanguagesSupported.en, false);
 		}
 		GUI.EndGroup();
 		#endregion
@@ -280,11 +304,27 @@ public class FollowerSelectionGUI : DialogGUI
 		
 		DrawTrimLine(pagewidth, yBottom, TrimBarDirection.Down, 5);
 		
-		// Next needs at least one follower: with nobody in the party, GamePlay.Update takes every
-		// move away on the map.
+		// Hire adds the shown candidate while there is room; Dismiss takes a hired one out.
+		bool hired = shownFollower != null && _playerInfo.followerList.Contains(shownFollower);
+		bool canhire = shownFollower != null && !hired && _playerInfo.followerList.Count < maxFollowers;
+		Rect dismissrect = new Rect(pagewidth - 2 * (buttonGUIstyle.fixedWidth + marginleft5), height - bottomInfoBar / 2 - buttonGUIstyle.fixedHeight / 2f,
+			buttonGUIstyle.fixedWidth, buttonGUIstyle.fixedHeight);
+		Rect hirerect = new Rect(dismissrect.x - buttonGUIstyle.fixedWidth - marginleft5, dismissrect.y, buttonGUIstyle.fixedWidth, buttonGUIstyle.fixedHeight);
+		bool hireclicked = GUI.Button(hirerect, _languageHandler.ShowTranslation("Hire", LanguagesSupported.en, false), canhire ? buttonGUIstyle : buttonGreyedGUIstyle) && canhire;
+		bool dismissclicked = GUI.Button(dismissrect, _languageHandler.ShowTranslation("Dismiss", LanguagesSupported.en, false), hired ? buttonGUIstyle : buttonGreyedGUIstyle) && hired;
+		if (hireclicked || dismissclicked)
+		{
+			if (GameObject.FindGameObjectWithTag("HUD").audio != null)
+			{
+				GameObject.FindGameObjectWithTag("HUD").audio.PlayOneShot(soundButtonClick1);
+			}
+			ToggleFollower(shownFollower);
+		}
+		
+		// Next needs the whole expedition hired.
 		Rect nextrect = new Rect(pagewidth - buttonGUIstyle.fixedWidth - marginleft5, height - bottomInfoBar / 2 - buttonGUIstyle.fixedHeight / 2f,
 			buttonGUIstyle.fixedWidth, buttonGUIstyle.fixedHeight);
-		if (_playerInfo.followerList.Count > 0)
+		if (_playerInfo.followerList.Count == maxFollowers)
 		{
 			if (GUI.Button(nextrect, _languageHandler.ShowTranslation("Next", LanguagesSupported.en, false), buttonGUIstyle))
 			{

@@ -6,7 +6,7 @@ public class BeginGameTests
 	{
 		using var walk = new Walk();
 		List<string> followers = walk.ToMap();
-		Assert.Equal(2, followers.Count);
+		Assert.Equal(10, followers.Count);
 		string output = walk.Run("level;screen");
 		Assert.Contains("Hispaniola", output.Split('\n').Select(x => x.Trim()));
 

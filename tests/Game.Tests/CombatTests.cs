@@ -4,11 +4,22 @@ using UnityEngine;
 // screen and back to the map; then the rules the battle rests on.
 public class CombatTests
 {
+	// The battle takes the present followers in the party's order (type, then name) up to its six start points; these
+	// tests fight with two soldiers, Diego Alvarez and Marta Vidal, the other hired followers sent away with the console.
+	static void TwoSoldiers(Walk walk)
+	{
+		foreach (string name in new[] { "Elena", "Gaspar", "Lucia", "Tomas", "Ines", "Pablo", "Alonso", "Beatriz" })
+		{
+			walk.Do("key Backspace;wait 2;type remove " + name + ";key Return;wait 2");
+		}
+	}
+
 	[Fact]
 	public void CombatTestsFromMapThroughBattleAndBack()
 	{
 		using var walk = new Walk();
 		walk.ToMap();
+		TwoSoldiers(walk);
 		// J26: the party walks onto the highwaymen ten steps north of its landing place; their event opens, and fighting
 		// them loads the battle level with the party and the event's enemies.
 		walk.Do("world 1000 0 1010;wait 5;world 1000 0 1010;wait 150");
@@ -59,6 +70,7 @@ public class CombatTests
 	{
 		using var walk = new Walk();
 		walk.ToMap();
+		TwoSoldiers(walk);
 		walk.Do("key Backspace;wait 2;type giveitem Torch 2;key Return;wait 2");
 		walk.Click("Inventory");
 		walk.Click("ItemTorch");
@@ -141,8 +153,11 @@ public class CombatTests
 	{
 		using var walk = new Walk();
 		walk.ToMap();
+		TwoSoldiers(walk);
 		walk.Do("key Backspace;wait 2;type givexp 5000;key Return;wait 2");
 		walk.Click("Party");
+		// Diego's portrait button follows his name.
+		walk.Do("click " + (Walk.Find(walk.Screen(), "Alvarez", "Label").Index + 4));
 		walk.Click("Skills");
 		foreach (string passive in new[] { "WEAPONHALBERD", "SNEAKATTACK", "STRIDER" })
 		{

@@ -92,7 +92,7 @@ public class MapTests
 		string Go(float x, float z, int frames) => "world " + x + " 0 " + z + ";wait 5;world " + x + " 0 " + z + ";wait " + frames + ";screen";
 		var screens = Screens(walk.Run("screen;" + Go(992, 1010, 40) + ";" + Go(988, 1006, 40) + ";" + Go(980, 996, 60) + ";click 1832 908;wait 5;screen"));
 		Assert.Equal(5, screens.Count);
-		Assert.Contains(screens[1], c => System.Text.RegularExpressions.Regex.IsMatch(c.Text, "^\\+[2-9] Herbs$"));
+		Assert.Contains(screens[1], c => System.Text.RegularExpressions.Regex.IsMatch(c.Text, "^\\+\\d+ Herbs$"));
 		Assert.Contains(screens[2], c => System.Text.RegularExpressions.Regex.IsMatch(c.Text, "^\\+\\d+ WaterHole$"));
 		Assert.True(Moves(screens[2]) > Moves(screens[1]));
 		Walk.Find(screens[3], "Goal Started: \"Chart the Coast\"", "Label");

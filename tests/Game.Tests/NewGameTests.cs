@@ -117,58 +117,37 @@ public class NewGameTests
 	}
 
 	[Fact]
-	public void NewGame_FollowerSelection_TwoPickedFollowersAreThePartyOnTheReviewScreen()
+	public void NewGame_FollowerSelection_NextStaysGreyedUntilTenAreHired()
 	{
 		using Walk w = ToCharacterCreation();
 		SpendAllPoints(w);
 		w.Click("Next");
 		w.Do("wait 3");
+		Find(w.Screen(), "Followers: 0 / 10");
+
+		// Auto Hire fills the expedition; Dismiss takes the selected one out again.
+		w.Click("Auto Hire");
 		List<Walk.Control> screen = w.Screen();
-		Assert.True(Has(screen, "Select Followers"));
-		Find(screen, "Followers: 0 / 10");
+		Find(screen, "Followers: 10 / 10");
+		w.Do("click " + Find(screen, Walk.Hired(screen)[0], "Button").Index);
+		w.Click("Dismiss");
+		Find(w.Screen(), "Followers: 9 / 10");
 
-		// Next is refused while nobody is picked.
-		w.Click("Next");
-		w.Do("wait 3");
-		Assert.True(Has(w.Screen(), "Select Followers"));
-
-		// The candidates are the buttons between the title and Back; the type icon is drawn just before each.
-		screen = w.Screen();
-		int backIndex = Find(screen, "Back").Index;
-		List<Walk.Control> candidates = screen.Where(x => x.Kind == "Button" && x.Index < backIndex).ToList();
-		Assert.True(candidates.Count >= 3);
-		Walk.Control first = candidates[0];
-		Walk.Control second = candidates.First(x => screen[x.Index - 1].Text != screen[first.Index - 1].Text);
-		Walk.Control other = candidates.First(x => x != first && x != second);
-		string firstType = screen[first.Index - 1].Text.Replace("Icon", "");
-		string secondType = screen[second.Index - 1].Text.Replace("Icon", "");
-
-		w.Do("click " + first.Index);
-		w.Do("click " + second.Index);
-		// Picking and unpicking a third leaves the party as it was.
-		w.Do("click " + other.Index);
-		Find(w.Screen(), "Followers: 3 / 10");
-		w.Do("click " + other.Index);
-		screen = w.Screen();
-		Find(screen, "Followers: 2 / 10");
-		Assert.Equal(2, screen.Count(x => x.Text == "toggleOnStyle"));
-
+		// Next is greyed at 9 and says why.
 		w.Click("Next");
 		w.Do("wait 3");
 		screen = w.Screen();
-		Assert.True(Has(screen, "Review Character"));
-		// One follower of each picked type, and the skill bonus of each type.
-		Assert.Equal("1", screen[Find(screen, firstType + "Icon", "Texture").Index + 1].Text);
-		Assert.Equal("1", screen[Find(screen, secondType + "Icon", "Texture").Index + 1].Text);
-		Assert.Equal(2, screen.Count(x => x.Kind == "Label" && x.Text.StartsWith("+2 from ")));
-		Find(screen, "+2 from " + firstType + "s");
-		Find(screen, "+2 from " + secondType + "s");
+		Assert.True(Has(screen, "Select Followers"), "Next went on with 9 followers");
+		Find(screen, "You must hire 10 expedition members before moving on.", "Box");
 
-		// Back keeps the party.
-		w.Click("Back");
-		w.Do("wait 3");
+		// Further down the list there are candidates left to hire; one more makes 10, and Next goes on.
+		w.Do("click " + screen.First(x => x.Kind == "Scrollbar").Index);
 		screen = w.Screen();
-		Assert.True(Has(screen, "Select Followers"));
-		Find(screen, "Followers: 2 / 10");
+		w.Do("click " + screen.Last(x => x.Kind == "Button" && x.Index >= 4 && screen[x.Index - 4].Text == "toggleOffStyle").Index);
+		w.Click("Hire");
+		Find(w.Screen(), "Followers: 10 / 10");
+		w.Click("Next");
+		w.Do("wait 3");
+		Assert.True(Has(w.Screen(), "Review Character"), "Next did not go on with 10 followers");
 	}
 }

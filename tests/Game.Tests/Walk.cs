@@ -63,8 +63,8 @@ public sealed class Walk : IDisposable
 		Do("click " + field.Index + string.Concat(Enumerable.Repeat(";key Backspace", 30)) + ";type " + text);
 	}
 
-	// New Game -> campaign -> the leader "Rodrigo Vela" -> the first two candidates -> Begin: the party on the
-	// Hispaniola map. Returns the names of the two followers.
+	// New Game -> campaign -> the leader "Rodrigo Vela" -> Auto Hire (the first 10 candidates) -> Begin: the party on
+	// the Hispaniola map. Returns the full names of the 10 hired followers, in the candidate list's order.
 	public List<string> ToMap()
 	{
 		Click("buttonEnglish");
@@ -79,19 +79,18 @@ public sealed class Walk : IDisposable
 		Retype(Screen().Where(x => x.Kind == "TextField").ElementAt(1), "Vela");
 		Click("Next");
 		Do("wait 3");
-		List<Control> screen = Screen();
-		int back = Find(screen, "Back").Index;
-		List<Control> picked = screen.Where(x => x.Kind == "Button" && x.Index < back).Take(2).ToList();
-		foreach (Control follower in picked)
-		{
-			Do("click " + follower.Index);
-		}
+		Click("Auto Hire");
+		List<string> hired = Hired(Screen());
 		Click("Next");
 		Do("wait 3");
 		Click("Begin");
 		Do("wait 40;key Escape;wait 150");
-		return picked.Select(x => x.Text).ToList();
+		return hired;
 	}
+
+	// The hired candidates on the follower selection screen: each row is its box, portrait, frame, type icon and name.
+	public static List<string> Hired(List<Control> screen) =>
+		screen.Where(x => x.Kind == "Button" && x.Index >= 4 && screen[x.Index - 4].Text == "toggleOnStyle").Select(x => x.Text).ToList();
 
 	public void Dispose() => last?.Dispose();
 }
