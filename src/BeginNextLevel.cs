@@ -162,6 +162,9 @@ public class BeginNextLevel : MonoBehaviour
 				startFadeOut=false;
 				beginning=false;
 				fadeProgress=0;
+				// The party has arrived in the next scene: the crossing is over, and this object ends.
+				if(Application.loadedLevelName==nextScene)
+					Destroy(gameObject);
 			}	
 		}else if(startMoviePrepartion)
 		{
@@ -470,9 +473,8 @@ public class BeginNextLevel : MonoBehaviour
 			List<int> abusent=new List<int>();
 			int rand=0;
 			int idx=0;
-			while(true)
+			while(abusent.Count < Mathf.Min(3, foundidx.Count))
 			{
-				// With fewer than three entries this loop cannot find three distinct values and never ends.
 				rand=UnityEngine.Random.Range(0, foundidx.Count);
 				if(abusent.Contains(rand)==false)
 				{
@@ -491,13 +493,8 @@ public class BeginNextLevel : MonoBehaviour
 				// Add throws if a "Shipwrecked" key is already present, for example when this
 				// branch runs a second time with the same follower dictionary.
 				follDict.Add("Shipwrecked"+(i+1), f);						
+				Debug.LogWarning("AbsentFollower" + (i+1) + ": " + f.GetFullName());
 			}
-			
-			// These three lookups rely on the loop above having added exactly the keys
-			// Shipwrecked1 to Shipwrecked3.
-			Debug.LogWarning("AbsentFollower1: " + follDict["Shipwrecked1"].GetFullName());			
-			Debug.LogWarning("AbsentFollower2: " + follDict["Shipwrecked2"].GetFullName());
-			Debug.LogWarning("AbsentFollower3: " + follDict["Shipwrecked3"].GetFullName());
 			
 			foreach(Follower f in PlayerInfo.instance.followerList)
 			{

@@ -142,6 +142,8 @@ public class CampingResultsManager {
 							campingsystemGUI.treatedPatients.Clear();
 
  					            campingsystemGUI.CalculateFoodMorale();
+							// The camp has used the rations: each follower's share starts afresh from what is left.
+							ClickedDestiny.ResetRationsAssigned();
  				          
  						  
 							PlayerInfo.instance.DoneCampingMessage();

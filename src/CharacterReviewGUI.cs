@@ -182,11 +182,11 @@ public class CharacterReviewGUI : DialogGUI
 		// each stat row shows.
 		iconsTextures = new List<Texture>();
 		iconsTextures.Add(CombatIcon);
-		iconsTextures.Add(HealingIcon);
 		iconsTextures.Add(DiplomacyIcon);
-		iconsTextures.Add(LeaderchipIcon);
+		iconsTextures.Add(HealingIcon);
 		iconsTextures.Add(HuntingIcon);
 		iconsTextures.Add(ScoutingIcon);
+		iconsTextures.Add(LeaderchipIcon);
 
 		maleportrait = DialogGUI.maleportrait;
 		femaleportrait = DialogGUI.femaleportrait;

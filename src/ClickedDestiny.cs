@@ -385,7 +385,7 @@ public class ClickedDestiny : MonoBehaviour {
 	/// First zeroes every follower, then gives each one meat while meat lasts, then rations, so the
 	/// consumption totals are counted from zero.
 	/// </summary>
-	static void ResetRationsAssigned()
+	public static void ResetRationsAssigned()
 	{
 		foreach (Follower f in PlayerInfo.instance.GetFollowersNonDeadOrAbsent()) {
 			//If the follower is in party

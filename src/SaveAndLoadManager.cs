@@ -2157,6 +2157,8 @@ public class SaveAndLoadManager : MonoBehaviour {
 					
 				PlayerInfo.instance.skillSurvival=savedsurvival;
 					
+				PlayerInfo.instance.skillScouting=savedscouting;
+					
 				//Followers
 					
 				PlayerInfo.instance.followerList=followerList;

@@ -121,14 +121,15 @@ public class MapTests
 	}
 
 	// An event's TravelTo Yucatan packs the party, passes the transition (its intro skipped with Escape) and lands
-	// in Yucatan with the same leader, the shipwreck's goal, and Yucatan unlocked for the campaign screen.
+	// in Yucatan with the same leader, the shipwreck's goal, and Yucatan unlocked for the campaign screen. Two
+	// followers are present (the others sent away): the shipwreck takes both and the crossing ends.
 	[Fact]
 	public void MapTestsTravelToYucatan()
 	{
 		using var walk = new Walk();
-		walk.ToMap();
+		List<string> followers = walk.ToMap();
 		string Console(string line) => "key Backspace;wait 2;type " + line + ";key Return;wait 5";
-		walk.Do("wait 150;" + Console("addfollower Lucia") + ";" + Console("addfollower Paco") + ";" + Console("playevent SailToYucatan"));
+		walk.Do("wait 150;" + string.Join(";", followers.Skip(2).Select(f => Console("remove " + f.Split(' ')[0]))) + ";" + Console("playevent SailToYucatan"));
 		walk.Click("Set sail for Yucatan.");
 		string output = walk.Run("wait 300;level;key Escape;wait 400;level;screen");
 		string[] lines = output.Replace("\r", "").Split('\n');

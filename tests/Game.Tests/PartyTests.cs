@@ -90,6 +90,29 @@ public class PartyTests
 		Assert.True(Shows(screen, "Tuesday, May 14, 1518"));
 	}
 
+	// The rations given out at one camp are not carried over: the next camp shares out what is left, one each, and the
+	// others go hungry.
+	[Fact]
+	public void PartyTestsRationsAreNotCarriedOverToTheNextCamp()
+	{
+		using var walk = new Walk();
+		walk.ToMap();
+		Console(walk, "giverations 15");
+		walk.Click("Make Camp");
+		walk.Click("Rations");
+		walk.Click("One Ration", "Label");
+		walk.Click("Assign to all");
+		Assert.True(Shows(walk.Screen(), "Total rations consumption: 10 / 15"));
+		walk.Click("Camp");
+		walk.Do("wait 160");
+		walk.Click("Make Camp");
+		walk.Click("Rations");
+		Assert.True(Shows(walk.Screen(), "Total rations consumption: 5 / 5"));
+		walk.Click("Camp");
+		walk.Do("wait 60");
+		Assert.True(Shows(walk.Screen(), "5 followers have gone hungry"));
+	}
+
 	[Fact]
 	public void PartyTestsTreatmentTabHeals()
 	{

@@ -55,20 +55,28 @@ public class SaveTests
 		Assert.Equal(new[] { "Autosave 1.map", "Autosave 1.sav", "Autosave 1_GameLog.txt", "first.map", "first.sav", "first_GameLog.txt" }, Files(run.Home));
 		Assert.True(new FileInfo(Path.Combine(Saves(run.Home), "first.map")).Length > 1024 * 1024 * 4);
 
+		// The leader's Scouting in "first" becomes 7 (through the game's own cipher), to be seen again after the load.
+		SaveAndLoadManager cipher = new GameObject("SaveAndLoadManager").AddComponent<SaveAndLoadManager>();
+		string sav = Path.Combine(Saves(run.Home), "first.sav");
+		string plain = cipher.decryptData(File.ReadAllText(sav));
+		Assert.Contains("<Scouting>3</Scouting>", plain);
+		File.WriteAllText(sav, cipher.encryptData(plain.Replace("<Scouting>3</Scouting>", "<Scouting>7</Scouting>")));
+
 		// "first" is the older save: the list shows it second.
 		foreach (string f in Directory.GetFiles(Saves(run.Home), "first*"))
 		{
 			File.SetLastWriteTime(f, DateTime.Now.AddHours(-1));
 		}
 
-		// Run 2: the title's load list, load "first" (May 13); in game load "Autosave 1" (May 14), delete it; Main Menu.
-		string second = run.Run("wait 230;click 960 440;wait 5;screen;" + Row1 + ";" + WindowRight + ";wait 400;level;screen;key Escape;wait 3;"
+		// Run 2: the title's load list, load "first" (May 13, Scouting 7 on the Objectives page); in game load "Autosave 1" (May 14), delete it; Main Menu.
+		string second = run.Run("wait 230;click 960 440;wait 5;screen;" + Row1 + ";" + WindowRight + ";wait 400;level;click 1832 908;wait 3;screen;click 1540 930;wait 3;key Escape;wait 3;"
 			+ PauseLoad + ";wait 3;" + Row0 + ";" + WindowRight + ";" + ConfirmYes + ";wait 400;screen;key Escape;wait 3;" + PauseLoad + ";wait 3;"
 			+ Row0 + ";" + WindowMiddle + ";screen;" + ConfirmYes + ";screen;" + WindowBack + ";wait 3;" + PauseMainMenu + ";" + ConfirmYes + ";wait 200;level");
 		screens = Screens(second);
 		List<string> list = screens[0];
 		Assert.Equal(new[] { "Autosave 1", "first" }, list.Where(x => x == "Autosave 1" || x == "first"));
 		Assert.Contains("Monday, May 13, 1518", screens[1]);
+		Assert.Equal("7", screens[1][screens[1].IndexOf("Scouting") - 1]);
 		Assert.Contains("Tuesday, May 14, 1518", screens[2]);
 		Assert.Contains("Delete save Autosave 1?", screens[3]);
 		Assert.DoesNotContain("Autosave 1", screens[4]);
