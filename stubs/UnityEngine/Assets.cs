@@ -23,6 +23,9 @@ namespace UnityEngine
 		Color[] Pixels { get { return pixels ?? (pixels = new Color[w * h]); } }
 		public Color[] GetPixels() { return (Color[])Pixels.Clone(); }
 		public void SetPixels(Color[] colors) { Array.Copy(colors, Pixels, Math.Min(colors.Length, w * h)); }
+		public Color GetPixel(int x, int y) { return Pixels[y * w + x]; }
+		public void SetPixel(int x, int y, Color color) { Pixels[y * w + x] = color; }
+		public void Apply() { }
 	}
 
 	/// <summary>A movie of length 0: it has ended as soon as it plays.</summary>

@@ -134,6 +134,10 @@ namespace UnityEngine
 		internal static readonly List<Camera> all = new List<Camera>();
 		public float fieldOfView = 60f;
 		public DepthTextureMode depthTextureMode;
+		// Values only: the view is always the perspective one below.
+		public bool orthographic;
+		public float orthographicSize = 5f, depth;
+		public Rect rect = new Rect(0f, 0f, 1f, 1f);
 
 		public static Camera main
 		{
