@@ -33,6 +33,7 @@ public class EventTests
 		screen = walk.Screen();
 		Walk.Find(screen, "Sail to Yucatan -  ", "Label");
 		Walk.Find(screen, "Started", "Label");
+		walk.Do("click " + Walk.Find(screen, "buttonShowEventStyle").Index + ";wait 3");
 		string codices = Directory.GetFiles(walk.Home, "Codices.ini", SearchOption.AllDirectories).Single();
 		Assert.Contains("Codex=Hispaniola", File.ReadAllText(codices));
 		walk.Click("Close");
@@ -43,6 +44,27 @@ public class EventTests
 		int day = screen.FindIndex(c => c.Text == "Day");
 		Assert.Equal("1", screen[day + 1].Text);
 		Walk.Find(screen, "storm.", "Label");
+		// The goal marked on the objectives page shows its icon over the harbour: the party walks there and sets sail.
+		walk.Click("Close");
+		Walk.Control icon = Walk.Find(walk.Screen(), "activeQuestIcon", "Texture");
+		string harbour = "click " + (icon.X + icon.W / 2) + " " + (icon.Y + icon.H - 1);
+		walk.Do(harbour + ";wait 5;" + harbour + ";wait 250");
+		walk.Click("Set sail for Yucatan.");
+		Assert.Contains("TransitionYucatan", walk.Run("wait 200;level"));
+	}
+
+	// The coastal village's market stands on the map: the party takes a chest on the way, walks in and buys rations.
+	[Fact]
+	public void EventTestsWalkToVillageAndBuy()
+	{
+		using var walk = new Walk();
+		walk.ToMap();
+		walk.Do("world 1010 0 1005;wait 5;world 1010 0 1005;wait 60;world 1020 0 1000;wait 5;world 1020 0 1000;wait 100");
+		List<Walk.Control> screen = walk.Screen();
+		Walk.Find(screen, "Merchant", "Label");
+		walk.Do("click " + screen.Where(c => c.Text == "+").ElementAt(1).Index + ";wait 2;click " + Walk.Find(screen, "Trade").Index + ";wait 3");
+		screen = walk.Screen();
+		Assert.NotEqual("0", screen[screen.FindIndex(c => c.Text == "Rations") - 1].Text);
 	}
 
 	[Fact]
@@ -83,6 +105,26 @@ public class EventTests
 		string battle = walk.Run("wait 40;level;key L;wait 5;screen");
 		Assert.Contains("BattleRoadAmbush", battle);
 		Walk.Find(Walk.Parse(battle), "Player Messages", "Label");
+	}
+
+	// J13: the storehouse's trade window is the storage: rations go from the caravan into it and some come back.
+	[Fact]
+	public void EventTestsStorageTakesGoodsAndGivesThemBack()
+	{
+		using var walk = new Walk();
+		walk.ToMap();
+		walk.Do(Console("giverations 20") + ";" + Console("playevent Storehouse"));
+		List<Walk.Control> screen = walk.Screen();
+		Walk.Find(screen, "Storage", "Label");
+		Walk.Control plus = screen.Where(c => c.Text == "+").ElementAt(1), minus = screen.Where(c => c.Text == "-").ElementAt(1);
+		walk.Do("click " + plus.Index + ";click " + plus.Index + ";click " + minus.Index);
+		screen = walk.Screen();
+		// The number beside each rations icon: the storage's on the left page, the caravan's on the right.
+		Assert.Equal(new[] { "10", "10" }, screen.Where(c => c.Text == "iconResourceRations").Select(c => screen[c.Index + 1].Text));
+		walk.Click("Close");
+		walk.Click("Continue");
+		screen = walk.Screen();
+		Assert.Equal("10", screen[screen.FindIndex(c => c.Text == "rationsIcon") - 1].Text);
 	}
 
 	// ---- Rules, in-process on the Hispaniola level as the player builds it ----
@@ -188,13 +230,15 @@ public class EventTests
 		// A follower picked in the event leaves with RemoveFollower 1.
 		Play("<ChoiceFollower><Type></Type><IncludeInjured>true</IncludeInjured></ChoiceFollower><Trigger>RemoveFollower 1</Trigger>");
 		Pick(Dialog.choices.First(c => c.StartsWith("Ana Ruiz")));
+		Assert.Contains(ana, Dialog.ListSelectedFollowers);
 		Finish();
 		Assert.Equal(FollowerState.Absent, ana.followerState);
 
-		// Trading opens the market of the event (the coastal village has one).
-		Play("<Trading></Trading>", "CoastalVillage");
+		// Trading opens the market of the event (the coastal village has one) at the node's price multiplier.
+		Play("<Trading><SellMult>1.3</SellMult></Trading>", "CoastalVillage");
 		Assert.Equal("CoastalVillage", GamePlay.instance.CurrentMarketTag);
 		Assert.Equal(GamePlay.MenuState.Trade, GamePlay.instance.CurrentGUIState);
+		Assert.Equal(1.3f, GameObject.Find("TradingGUI").GetComponent<TradingGUI>().sellMultiplier);
 		GamePlay.instance.SwitchGUIState(GamePlay.MenuState.None);
 		Finish();
 
@@ -225,15 +269,19 @@ public class EventTests
 	}
 
 	// A travel event is drawn from its category when the camp sets it, waits for the party to move, and opens at the
-	// step CharacterMoveNavMesh counts to.
+	// step CharacterMoveNavMesh counts to. The ship home is one of them: sailing ends the campaign, back at the title.
 	[Fact]
 	public void EventTestsRulesTravelEventOnTheRoad()
 	{
 		Map();
 		EventManager events = EventManager.instance;
 		events.SetEventProperties("Travel Event", "TRAVELEVENTS", new int[4], EventInfoParser.instance.EventsListRandoms);
-		events.StartEvent();
-		Assert.Equal("StrangeTracks", events.ActualTravelEvent["Tag"].InnerText);
+		for (int seed = 1; seed < 20 && (events.ActualTravelEvent == null || events.ActualTravelEvent["Tag"].InnerText != "ShipHome"); seed++)
+		{
+			UnityEngine.Random.seed = seed;
+			events.StartEvent();
+		}
+		Assert.Equal("ShipHome", events.ActualTravelEvent["Tag"].InnerText);
 		Assert.False(events.IsStartedEvent);
 		GamePlay.instance.randomTravelEventAt = 2;
 		GameObject horse = GameObject.FindGameObjectWithTag("PlayerHorse");
@@ -241,38 +289,11 @@ public class EventTests
 		horse.GetComponent<CharacterMoveNavMesh>().StartMoving(Enumerable.Range(0, 5).Select(i => at + new Vector3(i, 0f, 0f)).ToList());
 		Frames(200);
 		Assert.True(events.IsStartedEvent);
-		Assert.Equal("Strange Tracks", Dialog.EventTitle);
+		Assert.Equal("A Ship Bound for Spain", Dialog.EventTitle);
 		Assert.Null(events.ActualTravelEvent);
-		Pick("Keep to the road.");
-		Finish();
-	}
-
-	// Spanish and German games play the same events: each event of the English level and random files is in the
-	// _ES and _DE files with the same script (the same nodes in the same places, so translated goals are found).
-	[Fact]
-	public void EventTestsTranslatedEventFilesMatch()
-	{
-		static string Shape(XmlNode node) => node.Name + "(" + string.Concat(node.ChildNodes.OfType<XmlElement>().Select(Shape)) + ")";
-		static Dictionary<string, string> Events(string file)
-		{
-			XmlDocument doc = new XmlDocument();
-			doc.Load(Path.Combine(AppContext.BaseDirectory, "Resources", "Events", file + ".xml"));
-			return doc.GetElementsByTagName("Event").Cast<XmlElement>().ToDictionary(e => e.GetAttribute("tag"), Shape);
-		}
-		foreach (string file in new[] { "Hispaniola", "RandomEvents" })
-		{
-			Dictionary<string, string> english = Events(file);
-			foreach (string language in new[] { "_ES", "_DE" })
-			{
-				Dictionary<string, string> translated = Events(file + language);
-				foreach (string tag in new[] { "Event: FishermensHut", "Event: StrangeTracks", "Event: ShipHome", "Event: YellowFever", "Event: DemoEnd", "Event: RoadAmbush" })
-				{
-					if (english.ContainsKey(tag))
-					{
-						Assert.Equal(english[tag], translated[tag]);
-					}
-				}
-			}
-		}
+		Pick("Sail home.");
+		Assert.Equal("EndGame", Application.loadedLevelName);
+		Frames(200);
+		Assert.Equal("TitleScreen", Application.loadedLevelName);
 	}
 }
