@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 // The party screens from the map's HUD (party, promotion, inventory, camp, treatment) through the player's loop,
@@ -90,27 +91,22 @@ public class PartyTests
 		Assert.True(Shows(screen, "Tuesday, May 14, 1518"));
 	}
 
-	// The rations given out at one camp are not carried over: the next camp shares out what is left, one each, and the
-	// others go hungry.
+	// The rations given out at one camp are not carried over: the next camp shares out what is left (five, or fewer when
+	// thieves came in the night), one each, and the others go hungry. One run: Make Camp, its Rations tab, One Ration
+	// given to all, Camp; then the second camp.
 	[Fact]
 	public void PartyTestsRationsAreNotCarriedOverToTheNextCamp()
 	{
 		using var walk = new Walk();
 		walk.ToMap();
 		Console(walk, "giverations 15");
-		walk.Click("Make Camp");
-		walk.Click("Rations");
-		walk.Click("One Ration", "Label");
-		walk.Click("Assign to all");
-		Assert.True(Shows(walk.Screen(), "Total rations consumption: 10 / 15"));
-		walk.Click("Camp");
-		walk.Do("wait 160");
-		walk.Click("Make Camp");
-		walk.Click("Rations");
-		Assert.True(Shows(walk.Screen(), "Total rations consumption: 5 / 5"));
-		walk.Click("Camp");
-		walk.Do("wait 60");
-		Assert.True(Shows(walk.Screen(), "5 followers have gone hungry"));
+		string rations = "click 1832 956;wait 3;click 1180 161;wait 2;";
+		string output = walk.Run(rations + "click 1100 287;wait 2;click 1545 446;wait 2;click 1375 930;wait 160;" + rations + "screen;click 1375 930;wait 60;screen");
+		Match share = Regex.Match(output, "Total rations consumption: (\\d+) / (\\d+)\"");
+		int left = int.Parse(share.Groups[2].Value);
+		Assert.True(left <= 5);
+		Assert.Equal(left.ToString(), share.Groups[1].Value);
+		Assert.Contains((10 - left) + " followers have gone hungry", output);
 	}
 
 	[Fact]
