@@ -31,9 +31,20 @@ public class CombatTests
 		List<Walk.Control> screen = Walk.Parse(output);
 		Walk.Find(screen, "Preparation Phase", "Label");
 		Walk.Find(screen, "Eliminate all enemies", "Label");
-		// J28: end the deployment and select the first unit (the camera turns to it). A move to the grid's blocked hex
+		// The pause menu asks before it leaves the battle; Cancel and Resume Game go back to it.
+		walk.Do("key Escape;wait 5");
+		walk.Click("Main Menu");
+		Walk.Find(walk.Screen(), "Quit to main menu?", "Label");
+		walk.Click("Cancel");
+		walk.Click("Resume Game");
+		// J28: end the deployment; the last unit's portrait on the party dock selects that unit.
+		walk.Do("key Space;wait 10");
+		Walk.Control portrait = walk.Screen().Last(c => c.Text.StartsWith("portraitButtonTiny"));
+		walk.Do("click " + portrait.Index + ";wait 30");
+		Assert.Equal("portraitButtonTinySelectedStyle", walk.Screen().Single(c => c.Kind == "Button" && c.X == portrait.X && c.Y == portrait.Y).Text);
+		// The first unit is selected (the camera turns to it). A move to the grid's blocked hex
 		// (4,4) at (8,-6) is refused; a move to the free tile (5,-7.5) two rows ahead is made, one step at a time.
-		walk.Do("key Space;wait 10;key F1;wait 60;world 8 0.55 -6;wait 60;world 5 0.55 -7.5;wait 60");
+		walk.Do("key F1;wait 60;world 8 0.55 -6;wait 60;world 5 0.55 -7.5;wait 60");
 		screen = walk.Screen();
 		Walk.Find(screen, "2 enemies remaining", "Label");
 		string log = walk.Log();
@@ -65,6 +76,7 @@ public class CombatTests
 		Walk.Find(Walk.Parse(output), "Party");
 		// The highwaymen went with their event: the party stands where they were and nothing starts again.
 		Assert.DoesNotContain("Fight them.", output);
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	// J28: a torch from the party's equipped items is thrown next to the unit, then the unit uses its first ability and
@@ -93,6 +105,15 @@ public class CombatTests
 		Assert.Contains("Finished phase Swap Weapon", log);
 		Assert.Contains(" uses Flawless Defence", output);
 		Walk.Find(Walk.Parse(output), "ItemTorchGreyed", "Texture");
+		// The log's Close button closes it.
+		walk.Do("click " + Walk.Find(Walk.Parse(output), "Close").Index + ";wait 5");
+		Assert.DoesNotContain(walk.Screen(), c => c.Text == "Player Messages");
+		// The pause menu's Main Menu, confirmed, leaves the battle for the title.
+		walk.Do("key Escape;wait 5;key Escape;wait 5");
+		walk.Click("Main Menu");
+		walk.Click("Quit");
+		Assert.Contains("TitleScreen", walk.Run("wait 200;level"));
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	// J28: a barricade and the cannon are placed in the preparation phase next to the party's start; the cannonball
@@ -119,6 +140,7 @@ public class CombatTests
 		Assert.Contains("Setting barricade's currentTile", log);
 		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "Trying to select Cannonball").Count);
 		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "New Item: Cannonball").Count);
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	// J28: the cannon placed in the preparation fires its cannonball at an enemy four hexes ahead in the first turn, after
@@ -147,6 +169,7 @@ public class CombatTests
 		Assert.Contains("Finished phase Gutierrez Banner", log);
 		Assert.Contains("Finished phase Lantern", log);
 		Assert.Contains("Finished phase Cannon Blast", log);
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	// J28: the soldier promoted to Sergeant (its passives picked from the list, scrolled to its end for the later two)
@@ -163,15 +186,15 @@ public class CombatTests
 		// Diego's portrait button follows his name.
 		walk.Do("click " + (Walk.Find(walk.Screen(), "Alvarez", "Label").Index + 4));
 		walk.Click("Skills");
-		foreach (string passive in new[] { "WEAPONHALBERD", "SNEAKATTACK", "STRIDER" })
+		foreach (string passive in new[] { "Weapon: Pole-arm", "Sneak Attack", "Strider" })
 		{
 			walk.Click("buttonPromoteStyle");
-			if (passive != "WEAPONHALBERD")
+			if (passive != "Weapon: Pole-arm")
 			{
 				Walk.Control bar = walk.Screen().Last(c => c.Kind == "Scrollbar");
 				walk.Do(string.Concat(Enumerable.Repeat("click " + (bar.X + 7) + " " + (bar.Y + bar.H - 3) + ";wait 2;", 6)));
 			}
-			Walk.Control label = Walk.Find(walk.Screen(), "AbilityPassive_" + passive, "Label");
+			Walk.Control label = Walk.Find(walk.Screen(), passive, "Label");
 			walk.Do("click " + (label.X + 9) + " " + (label.Y + 2) + ";wait 2");
 			walk.Click("Accept");
 		}
@@ -186,6 +209,7 @@ public class CombatTests
 		Assert.Contains(" uses Smoke Bomb.", output);
 		Assert.Contains(" uses Stun on Highwayman", output);
 		Assert.Contains("Finished phase Stun", walk.Log());
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	[Fact]

@@ -51,6 +51,7 @@ public class EventTests
 		walk.Do(harbour + ";wait 5;" + harbour + ";wait 250");
 		walk.Click("Set sail for Yucatan.");
 		Assert.Contains("TransitionYucatan", walk.Run("wait 200;level"));
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	// The coastal village's market stands on the map: the party takes a chest on the way, walks in and buys rations.
@@ -65,6 +66,7 @@ public class EventTests
 		walk.Do("click " + screen.Where(c => c.Text == "+").ElementAt(1).Index + ";wait 2;click " + Walk.Find(screen, "Trade").Index + ";wait 3");
 		screen = walk.Screen();
 		Assert.NotEqual("0", screen[screen.FindIndex(c => c.Text == "Rations") - 1].Text);
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	[Fact]
@@ -80,20 +82,28 @@ public class EventTests
 		walk.Do(Console("playrandom StrangeTracks"));
 		List<Walk.Control> screen = walk.Screen();
 		Walk.Find(screen, "Follow the tracks.");
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	// J21 and J22's start: the demo's end, the voyage home and a lost party each play their movies in the EndGame
-	// level and come back to the title screen; the ambush starts the battle, whose log opens with L.
+	// level and come back to the title screen; the ambush starts the battle, whose log opens with L. The party is lost
+	// to the fever at a camp when no follower is healthy and the medicine (none) treats nobody.
 	[Fact]
 	public void EventTestsEndingsAndBattle()
 	{
 		using var walk = new Walk();
 		walk.ToMap();
 		string start = walk.Commands;
-		foreach (string[] ending in new[] { new[] { "DemoEnd", "Farewell." }, new[] { "ShipHome", "Sail home." }, new[] { "YellowFever", "Continue" } })
+		foreach (string[] ending in new[] { new[] { "playrandom DemoEnd", "Farewell." }, new[] { "playrandom ShipHome", "Sail home." }, new[] { "thespanishinquisition", "Continue" } })
 		{
 			walk.Commands = start;
-			walk.Do(Console("playrandom " + ending[0]));
+			walk.Do(Console(ending[0]));
+			if (ending[1] == "Continue")
+			{
+				walk.Click("Make Camp");
+				walk.Click("Camp");
+				Walk.Find(walk.Screen(), "Yellow Fever", "Label");
+			}
 			walk.Click(ending[1]);
 			string output = walk.Run("wait 3;level;wait 200;level;screen");
 			Assert.Contains("EndGame\nTitleScreen\n", output.Replace("\r", ""));
@@ -105,15 +115,17 @@ public class EventTests
 		string battle = walk.Run("wait 40;level;key L;wait 5;screen");
 		Assert.Contains("BattleRoadAmbush", battle);
 		Walk.Find(Walk.Parse(battle), "Player Messages", "Label");
+		Assert.Empty(walk.MissingKeys());
 	}
 
-	// J13: the storehouse's trade window is the storage: rations go from the caravan into it and some come back.
+	// J13: the storehouse stands fifteen steps west of the landing; its trade window is the storage: rations go from the
+	// caravan into it and some come back.
 	[Fact]
 	public void EventTestsStorageTakesGoodsAndGivesThemBack()
 	{
 		using var walk = new Walk();
 		walk.ToMap();
-		walk.Do(Console("giverations 20") + ";" + Console("playevent Storehouse"));
+		walk.Do(Console("giverations 20") + ";world 985 0 1000;wait 5;world 985 0 1000;wait 200");
 		List<Walk.Control> screen = walk.Screen();
 		Walk.Find(screen, "Storage", "Label");
 		Walk.Control plus = screen.Where(c => c.Text == "+").ElementAt(1), minus = screen.Where(c => c.Text == "-").ElementAt(1);
@@ -125,6 +137,7 @@ public class EventTests
 		walk.Click("Continue");
 		screen = walk.Screen();
 		Assert.Equal("10", screen[screen.FindIndex(c => c.Text == "rationsIcon") - 1].Text);
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	// ---- Rules, in-process on the Hispaniola level as the player builds it ----

@@ -32,11 +32,11 @@ public class PartyTests
 		walk.Click("Skills");
 		walk.Click("buttonPromoteStyle");
 		// A passive open to a Spanish soldier; its selector lies left of its name.
-		Walk.Control halberd = Walk.Find(walk.Screen(), "AbilityPassive_WEAPONHALBERD", "Label");
+		Walk.Control halberd = Walk.Find(walk.Screen(), "Weapon: Pole-arm", "Label");
 		walk.Do("click " + (halberd.X + 9) + " " + (halberd.Y + 2) + ";wait 2");
 		walk.Click("Accept");
 		screen = walk.Screen();
-		Assert.True(Shows(screen, " has been promoted to ManAtArms"));
+		Assert.True(Shows(screen, " has been promoted to Man-At-Arms"));
 		Assert.True(Shows(screen, "Available Experience: 400"));
 		Assert.True(Shows(screen, "Available Skillpoints: 3"));
 		Assert.Contains(screen, c => c.Text == "RankLargeManAtArmsOn");
@@ -48,6 +48,7 @@ public class PartyTests
 		screen = walk.Screen();
 		Assert.True(Shows(screen, "Available Skillpoints: 2"));
 		Assert.Equal(before.Select((v, i) => i == 2 ? (int.Parse(v) + 1).ToString() : v), Skills(screen));
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	[Fact]
@@ -58,6 +59,9 @@ public class PartyTests
 		Console(walk, "giveitem Torch 2");
 		walk.Click("Inventory");
 		List<Walk.Control> screen = walk.Screen();
+		// The Perishable row (meat, herbs) lies on the page, above its Close button.
+		Walk.Control meat = Walk.Find(screen, "Meat", "Label");
+		Assert.True(meat.H > 5 && meat.Y + meat.H < Walk.Find(screen, "Close").Y);
 		Walk.Control stored = Walk.Find(screen, "Stored Items", "Label");
 		Assert.True(Walk.Find(screen, "ItemTorch").Y > stored.Y);
 		walk.Click("ItemTorch");
@@ -67,6 +71,7 @@ public class PartyTests
 		Walk.Control equipped = Walk.Find(screen, "Equipped Items", "Label");
 		Walk.Control torch = Walk.Find(screen, "ItemTorch");
 		Assert.True(torch.Y > equipped.Y && torch.Y < Walk.Find(screen, "Stored Items", "Label").Y);
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	[Fact]
@@ -89,6 +94,7 @@ public class PartyTests
 		Assert.True(Shows(screen, "Your hunting party returns"));
 		Assert.True(Shows(screen, "10 followers have gone hungry and have lost morale"));
 		Assert.True(Shows(screen, "Tuesday, May 14, 1518"));
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	// The rations given out at one camp are not carried over: the next camp shares out what is left (five, or fewer when
@@ -119,7 +125,13 @@ public class PartyTests
 		Console(walk, "givemedicine 50");
 		walk.Click("Make Camp");
 		walk.Click("Treatment");
-		walk.Click("Assign");
+		// The patient's risk and cost lie under the tab row, above the doctor list and its Assign button.
+		List<Walk.Control> patient = walk.Screen();
+		Walk.Control assign = Walk.Find(patient, "Assign");
+		Walk.Control risk = patient.First(c => c.Text.EndsWith("% risk of deterioration"));
+		Walk.Control cost = patient.First(c => c.Text.EndsWith(" Medicine to treat"));
+		Assert.True(risk.Y > Walk.Find(patient, "Treatment").Y + 40 && risk.Y < cost.Y && cost.Y + cost.H <= assign.Y);
+		walk.Do("click " + assign.Index);
 		List<Walk.Control> screen = walk.Screen();
 		Assert.True(Shows(screen, "Total cost to treat: "));
 		Assert.True(Shows(screen, "Medicine available: 50"));
@@ -127,6 +139,31 @@ public class PartyTests
 		// The camp's messages follow one another: the treatment's shows among them.
 		string output = walk.Run(string.Concat(Enumerable.Repeat("wait 10;screen;", 12)));
 		Assert.True(output.Contains(" has recovered completely from h") || output.Contains("s condition has improved"));
+		Assert.Empty(walk.MissingKeys());
+	}
+
+	// A scholar starts the tent invention in the Tinker tab's Invention page; the next camp takes it a day on.
+	[Fact]
+	public void PartyTestsInventionProgressesAtTheNextCamp()
+	{
+		using var walk = new Walk();
+		walk.ToMap();
+		Console(walk, "addfollower Ines");
+		walk.Click("Make Camp");
+		ClickAt(walk, Walk.Find(walk.Screen(), "Ines Molina", "Label"));
+		walk.Click("Tinker");
+		walk.Click("Invention");
+		walk.Click("Assign");
+		Walk.Find(walk.Screen(), "Tent (Molina)", "Label");
+		ClickAt(walk, walk.Screen().Last(c => c.Text == "Camp"));
+		walk.Do("wait 150");
+		walk.Click("Make Camp");
+		ClickAt(walk, Walk.Find(walk.Screen(), "Ines Molina", "Label"));
+		walk.Click("Tinker");
+		walk.Click("Invention");
+		List<Walk.Control> screen = walk.Screen();
+		Walk.Find(screen, "Level 1", "Label");
+		Walk.Find(screen, "47Days Remain", "Label");
 	}
 
 	// The camp's party list: the arrows pick the sort key, a click on the key's name turns the order round.
@@ -149,6 +186,7 @@ public class PartyTests
 		screen = walk.Screen();
 		Assert.Contains(screen, c => c.Text == "arrowSortUp");
 		Assert.Equal(Names(screen).OrderByDescending(n => n, StringComparer.CurrentCulture), Names(screen));
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	// Ten rations bought at the Coastal Village market with valuables from the console.
@@ -170,6 +208,7 @@ public class PartyTests
 		int Caravan(string resource) => int.Parse(screen[screen.First(c => c.Text == resource && c.X > 960).Index - 1].Text);
 		Assert.Equal(200 - cost, Caravan("Valuables"));
 		Assert.Equal(10, Caravan("Rations"));
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	// ---- Rules, in-process on the Hispaniola level as the player builds it ----
