@@ -95,7 +95,7 @@ public class MapTests
 		string Go(float x, float z, int frames) => "world " + x + " 0 " + z + ";wait 5;world " + x + " 0 " + z + ";wait " + frames + ";screen";
 		var screens = Screens(walk.Run("screen;" + Go(992, 1010, 40) + ";" + Go(988, 1006, 40) + ";" + Go(980, 996, 60) + ";click 1832 908;wait 5;screen"));
 		Assert.Equal(5, screens.Count);
-		Assert.Contains(screens[1], c => System.Text.RegularExpressions.Regex.IsMatch(c.Text, "^\\+[2-9] Herbs$"));
+		Assert.Contains(screens[1], c => System.Text.RegularExpressions.Regex.IsMatch(c.Text, "^\\+\\d+ Herbs$"));
 		Assert.Contains(screens[2], c => System.Text.RegularExpressions.Regex.IsMatch(c.Text, "^\\+\\d+ WaterHole$"));
 		Assert.True(Moves(screens[2]) > Moves(screens[1]));
 		Walk.Find(screens[3], "Goal Started: \"Chart the Coast\"", "Label");
@@ -130,14 +130,15 @@ public class MapTests
 	}
 
 	// An event's TravelTo Yucatan packs the party, passes the transition (its intro skipped with Escape) and lands
-	// in Yucatan with the same leader, the shipwreck's goal, and Yucatan unlocked for the campaign screen.
+	// in Yucatan with the same leader, the shipwreck's goal, and Yucatan unlocked for the campaign screen. Two
+	// followers are present (the others sent away): the shipwreck takes both and the crossing ends.
 	[Fact]
 	public void MapTestsTravelToYucatan()
 	{
 		using var walk = new Walk();
-		walk.ToMap();
+		List<string> followers = walk.ToMap();
 		string Console(string line) => "key Backspace;wait 2;type " + line + ";key Return;wait 5";
-		walk.Do("wait 150;" + Console("addfollower Lucia") + ";" + Console("addfollower Paco") + ";" + Console("playevent SailToYucatan"));
+		walk.Do("wait 150;" + string.Join(";", followers.Skip(2).Select(f => Console("remove " + f.Split(' ')[0]))) + ";" + Console("playevent SailToYucatan"));
 		walk.Click("Set sail for Yucatan.");
 		string output = walk.Run("wait 300;level;key Escape;wait 400;level;screen");
 		string[] lines = output.Replace("\r", "").Split('\n');

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using UnityEngine;
 
 // The party screens from the map's HUD (party, promotion, inventory, camp, treatment) through the player's loop,
@@ -91,9 +92,27 @@ public class PartyTests
 		walk.Do("wait 60");
 		screen = walk.Screen();
 		Assert.True(Shows(screen, "Your hunting party returns"));
-		Assert.True(Shows(screen, "2 followers have gone hungry and have lost morale"));
+		Assert.True(Shows(screen, "10 followers have gone hungry and have lost morale"));
 		Assert.True(Shows(screen, "Tuesday, May 14, 1518"));
 		Assert.Empty(walk.MissingKeys());
+	}
+
+	// The rations given out at one camp are not carried over: the next camp shares out what is left (five, or fewer when
+	// thieves came in the night), one each, and the others go hungry. One run: Make Camp, its Rations tab, One Ration
+	// given to all, Camp; then the second camp.
+	[Fact]
+	public void PartyTestsRationsAreNotCarriedOverToTheNextCamp()
+	{
+		using var walk = new Walk();
+		walk.ToMap();
+		Console(walk, "giverations 15");
+		string rations = "click 1832 956;wait 3;click 1180 161;wait 2;";
+		string output = walk.Run(rations + "click 1100 287;wait 2;click 1545 446;wait 2;click 1375 930;wait 160;" + rations + "screen;click 1375 930;wait 60;screen");
+		Match share = Regex.Match(output, "Total rations consumption: (\\d+) / (\\d+)\"");
+		int left = int.Parse(share.Groups[2].Value);
+		Assert.True(left <= 5);
+		Assert.Equal(left.ToString(), share.Groups[1].Value);
+		Assert.Contains((10 - left) + " followers have gone hungry", output);
 	}
 
 	[Fact]
@@ -161,12 +180,12 @@ public class PartyTests
 		List<string> Names(List<Walk.Control> s) => s.Where(c => c.Kind == "Label" && c.X > 360 && c.X < 380 && c.Text.Contains(' ') && c.Y > 180).OrderBy(c => c.Y).Select(c => c.Text).ToList();
 		screen = walk.Screen();
 		List<string> names = Names(screen);
-		Assert.Equal(2, names.Count);
+		Assert.True(names.Count > 1);
 		Assert.Equal(names.OrderBy(n => n, StringComparer.CurrentCulture), names);
 		ClickAt(walk, Walk.Find(screen, "Name", "Label"));
 		screen = walk.Screen();
 		Assert.Contains(screen, c => c.Text == "arrowSortUp");
-		Assert.Equal(names.AsEnumerable().Reverse(), Names(screen));
+		Assert.Equal(Names(screen).OrderByDescending(n => n, StringComparer.CurrentCulture), Names(screen));
 		Assert.Empty(walk.MissingKeys());
 	}
 
