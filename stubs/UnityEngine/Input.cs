@@ -70,8 +70,6 @@ namespace UnityEngine
 		public static void PressKey(KeyCode key)
 		{
 			if (held.Add(key)) down.Add(key);
-			// The player host itself switches full screen on Alt+Enter.
-			if ((key == KeyCode.Return || key == KeyCode.KeypadEnter) && (held.Contains(KeyCode.LeftAlt) || held.Contains(KeyCode.RightAlt))) Screen.fullScreen = !Screen.fullScreen;
 			Event e = Queue(EventType.KeyDown, mouse);
 			e.keyCode = key;
 			e.character = CharOf(key);

@@ -38,18 +38,6 @@ public class MapTests
 	}
 
 	[Fact]
-	public void MapTestsWalkingOntoAChestAddsValuables()
-	{
-		using var walk = new Walk();
-		walk.ToMap();
-		var screens = Screens(walk.Run("screen;world 1010 0 1005;wait 5;world 1010 0 1005;wait 30;screen"));
-		Assert.Equal("0", TopBar(screens[0])[2]);
-		int valuables = int.Parse(TopBar(screens[1])[2]);
-		Assert.InRange(valuables, 150, 299);
-		Assert.Contains(screens[1], c => c.Text == "+" + valuables + " Treasure");
-	}
-
-	[Fact]
 	public void MapTestsHudButtonsOpenTheirPanels()
 	{
 		using var walk = new Walk();
@@ -63,9 +51,9 @@ public class MapTests
 		// Party, Inventory, Make Camp and Log each open their panel and close with its Close button; then the game menu.
 		walk.Commands = onMap;
 		// By place: a tutorial set added to the side dock moves the controls' numbers.
-		string At(string button)
+		string At(string button, List<Walk.Control> screen = null)
 		{
-			Walk.Control c = Walk.Find(map, button);
+			Walk.Control c = Walk.Find(screen ?? map, button);
 			return "click " + (c.X + c.W / 2) + " " + (c.Y + c.H / 2);
 		}
 		string Open(string button) => At(button) + ";wait 5;screen";
@@ -78,12 +66,19 @@ public class MapTests
 		Walk.Find(screens[3], "Event Log", "Label");
 		Walk.Find(screens[4], "Resume Game");
 		Assert.All(screens.Take(4), s => Assert.DoesNotContain(s, c => c.Text == "Make Camp"));
+		// The game menu's Options, Video page: Alt+Enter switches the game's full screen setting off.
+		walk.Commands = onMap + ";" + At("buttonGameMenuStyle") + ";wait 5;" + At("Options", screens[4]) + ";wait 2";
+		walk.Click("Video");
+		List<Walk.Control> video = Walk.Parse(walk.Run("wait 2;key LeftAlt+Return;wait 2;screen"));
+		Assert.Equal("toggleOffStyle", video[video.FindIndex(c => c.Text == "Fullscreen") + 1].Text);
 	}
 
 	static int Moves(List<Walk.Control> screen) => int.Parse(TopBar(screen)[0]);
 
 	// Walking onto a pickup takes it (the amount shows over the party) and onto a cairn starts a goal that the
-	// objectives list; Space holds the moving party where it is and sets it off again.
+	// objectives list; Space holds the moving party where it is and sets it off again. The normal difficulty's world
+	// resources are 1: herbs are Healing / 2 to 5 + Healing (the party's final Healing, on the objectives panel), a
+	// chest 150 to 299 valuables.
 	[Fact]
 	public void MapTestsPickupsCairnGoalAndPause()
 	{
@@ -92,19 +87,26 @@ public class MapTests
 		string Go(float x, float z, int frames) => "world " + x + " 0 " + z + ";wait 5;world " + x + " 0 " + z + ";wait " + frames + ";screen";
 		var screens = Screens(walk.Run("screen;" + Go(992, 1010, 40) + ";" + Go(988, 1006, 40) + ";" + Go(980, 996, 60) + ";click 1832 908;wait 5;screen"));
 		Assert.Equal(5, screens.Count);
-		Assert.Contains(screens[1], c => System.Text.RegularExpressions.Regex.IsMatch(c.Text, "^\\+[2-9] Herbs$"));
+		int healing = int.Parse(screens[4][screens[4].FindIndex(c => c.Text == "Healing") + 3].Text);
+		Walk.Control herbs = screens[1].Single(c => c.Text.EndsWith(" Herbs"));
+		Assert.InRange(int.Parse(herbs.Text.Split(' ')[0]), healing / 2, 5 + healing);
 		Assert.Contains(screens[2], c => System.Text.RegularExpressions.Regex.IsMatch(c.Text, "^\\+\\d+ WaterHole$"));
 		Assert.True(Moves(screens[2]) > Moves(screens[1]));
 		Walk.Find(screens[3], "Goal Started: \"Chart the Coast\"", "Label");
 		Walk.Find(screens[4], "Chart the Coast -  ", "Label");
 		Walk.Find(screens[4], "Discovered 1 out of 3 cairns ", "Label");
 
+		// The hunt, then the way to the chest held with Space and set off again.
 		using var hunt = new Walk();
 		hunt.ToMap();
-		screens = Screens(hunt.Run(Go(1012, 994, 60) + ";" + Go(1012, 1060, 10) + ";key Space;wait 2;screen;wait 40;screen;key Space;wait 10;screen"));
+		screens = Screens(hunt.Run(Go(1012, 994, 60) + ";" + Go(1010, 1005, 5) + ";key Space;wait 2;screen;wait 40;screen;key Space;wait 30;screen"));
 		Assert.Contains(screens[0], c => System.Text.RegularExpressions.Regex.IsMatch(c.Text, "^\\+\\d+ Hunting$"));
 		Assert.Equal(Moves(screens[2]), Moves(screens[3]));
 		Assert.True(Moves(screens[4]) < Moves(screens[3]));
+		Assert.Equal("0", TopBar(screens[3])[2]);
+		int valuables = int.Parse(TopBar(screens[4])[2]);
+		Assert.InRange(valuables, 150, 299);
+		Assert.Contains(screens[4], c => c.Text == "+" + valuables + " Treasure");
 	}
 
 	// The side dock's set opens in the middle and closes; opening the camp adds the camp's tasks set to the dock.

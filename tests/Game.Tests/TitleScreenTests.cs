@@ -141,10 +141,6 @@ public class TitleScreenTests
 		keys.Commands += ";key K;wait 2";
 		Assert.True(Shows(keys.Screen(), "K"));
 		Assert.True(Shows(new Steps(p).Click("Options").Screen(), "K"));
-
-		// Alt+Enter switches full screen off; the Video page shows it.
-		List<Walk.Control> video = Controls(new Steps(p, "wait 300;key LeftAlt+Return").Click("Options").Click("Video").Screen());
-		Assert.Equal("toggleOffStyle", video[video.FindIndex(c => c.Text == "Fullscreen") + 1].Text);
 	}
 
 	[Fact]
