@@ -104,10 +104,13 @@ public class PartyTests
 		List<Walk.Control> screen = walk.Screen();
 		Assert.True(Shows(screen, "Total cost to treat: "));
 		Assert.True(Shows(screen, "Medicine available: 50"));
-		ClickAt(walk, Walk.Find(screen, "Camp"));
+		// A night's treatment lowers the injury one level: a harmless one (level 1) heals, any other improves. The smite's
+		// roll differs from run to run, so the run that camps shows the injury first.
+		Walk.Control camp = Walk.Find(screen, "Camp");
+		string output = walk.Run("screen;click " + (camp.X + camp.W / 2) + " " + (camp.Y + camp.H / 2) + ";wait 2;" + string.Concat(Enumerable.Repeat("wait 10;screen;", 12)));
+		bool harmless = Walk.Parse(output.Substring(0, output.IndexOf("\n0: "))).Any(c => c.Text.StartsWith("Harmless"));
 		// The camp's messages follow one another: the treatment's shows among them.
-		string output = walk.Run(string.Concat(Enumerable.Repeat("wait 10;screen;", 12)));
-		Assert.True(output.Contains(" has recovered completely from h") || output.Contains("s condition has improved"));
+		Assert.Contains(first.Text + (harmless ? " has recovered completely from h" : "s condition has improved"), output);
 	}
 
 	// The camp's party list: the arrows pick the sort key, a click on the key's name turns the order round.
@@ -132,7 +135,9 @@ public class PartyTests
 		Assert.Equal(names.AsEnumerable().Reverse(), Names(screen));
 	}
 
-	// Ten rations bought at the Coastal Village market with valuables from the console.
+	// Rations bought at the Coastal Village market with valuables from the console: an order of two steps (20) costs more
+	// than the 200 valuables and is refused; one step taken back (10) costs the market's price of 105 and goes through,
+	// and the village's stock changes with it.
 	[Fact]
 	public void PartyTestsBuyRationsAtTheVillage()
 	{
@@ -141,16 +146,24 @@ public class PartyTests
 		Console(walk, "givevaluables 200");
 		Console(walk, "playevent CoastalVillage");
 		walk.Do("wait 5");
-		// The market's rows: valuables, rations, medicine, equipment; each with a "+" that orders a step.
-		walk.Do("click " + walk.Screen().Where(c => c.Text == "+").ElementAt(1).Index + ";wait 2");
-		List<Walk.Control> screen = walk.Screen();
-		int cost = int.Parse(screen[Walk.Find(screen, "Cost:", "Label").Index + 1].Text);
-		Assert.True(cost > 0);
-		walk.Click("Trade");
-		screen = walk.Screen();
-		int Caravan(string resource) => int.Parse(screen[screen.First(c => c.Text == resource && c.X > 960).Index - 1].Text);
-		Assert.Equal(200 - cost, Caravan("Valuables"));
-		Assert.Equal(10, Caravan("Rations"));
+		// The market's rows: valuables, rations, medicine, equipment; each with a "+" that orders a step and a "-".
+		List<Walk.Control> market = walk.Screen();
+		string Press(string text, int nth = 0) => "click " + market.Where(c => c.Text == text).ElementAt(nth).Index + ";wait 2;";
+		string o = walk.Run(Press("+", 1) + Press("+", 1) + Press("Trade") + "screen;" + Press("-", 1) + "screen;" + Press("Trade") + "screen");
+		List<Walk.Control>[] screens = ("\n" + o)
+			.Split("\n0: ").Skip(1).Select(part => Walk.Parse("0: " + part)).ToArray();
+		int Cost(List<Walk.Control> s) => int.Parse(s[Walk.Find(s, "Cost:", "Label").Index + 1].Text);
+		int Caravan(List<Walk.Control> s, string resource) => int.Parse(s[s.First(c => c.Text == resource && c.X > 960).Index - 1].Text);
+		int Village(List<Walk.Control> s, string resource) => int.Parse(s[s.First(c => c.Text == "iconResource" + resource && c.X < 960).Index + 1].Text);
+		Assert.True(Cost(screens[0]) > 200);
+		Assert.Equal(200, Caravan(screens[0], "Valuables"));
+		Assert.Equal(0, Caravan(screens[0], "Rations"));
+		int cost = Cost(screens[1]);
+		Assert.Equal(105, cost);
+		Assert.Equal(200 - cost, Caravan(screens[2], "Valuables"));
+		Assert.Equal(10, Caravan(screens[2], "Rations"));
+		Assert.Equal(50 + cost, Village(screens[2], "Valuables"));
+		Assert.Equal(20 - 10, Village(screens[2], "Rations"));
 	}
 
 	// ---- Rules, in-process on the Hispaniola level as the player builds it ----
@@ -170,67 +183,44 @@ public class PartyTests
 		Frames(2);
 	}
 
-	[Fact]
-	public void PartyTestsTradeAtTheVillageMarket()
-	{
-		Map();
-		PlayerInfo player = PlayerInfo.instance;
-		int[] market = GamePlay.instance.CurrentMarketValues["CoastalVillage"];
-		Assert.Equal(new[] { 5, 50, 20, 5 }, market);
-		GamePlay.instance.CurrentMarketTag = "CoastalVillage";
-		GamePlay.instance.SwitchGUIState(GamePlay.MenuState.Trade);
-		Frames(2);
-		// No valuables: one step of rations (10) on order, and the trade is refused.
-		Press(Control("+", 1));
-		Press(Control("Trade"));
-		Assert.Equal(0, player.resourceRations);
-		Assert.Equal(20, market[2]);
-		// With valuables the same order (taken back and placed again, which prices it anew) goes through at the
-		// market's price, and the village's stock changes.
-		player.resourceValuables = 500;
-		Press(Control("-", 1));
-		Press(Control("+", 1));
-		int cost = int.Parse(IMGUI.LastRepaint[IMGUI.LastRepaint.FindIndex(c => c.Text == "Cost:") + 1].Text);
-		Assert.Equal(105, cost);
-		Press(Control("Trade"));
-		Assert.Equal(10, player.resourceRations);
-		Assert.Equal(500 - cost, player.resourceValuables);
-		Assert.Equal(10, market[2]);
-		Assert.Equal(50 + cost, market[1]);
-		Assert.Contains("CoastalVillage", GamePlay.instance.tradingvillageVisited);
-	}
-
-	// One camp with a hunter and a guard from the same seed: the same results both times; the day passes.
+	// One camp of a hunter, a soldier on guard and a doctor at herbalism, each fed a ration, from seeds on which the
+	// guard holds and the hunt succeeds: the rations eaten leave the store, the doctor's Herbalism in herbs becomes
+	// medicine, the catch is the party's size -2..+1 in meat; the day passes.
 	[Fact]
 	public void PartyTestsCampResultsFollowTheSeed()
 	{
-		string Camp()
+		Map();
+		PlayerInfo player = PlayerInfo.instance;
+		FollowerType[] types = { FollowerType.Hunter, FollowerType.Soldier, FollowerType.Doctor };
+		Task[] tasks = { Task.Hunting, Task.Guarding, Task.Herbalism };
+		foreach (FollowerType type in types)
 		{
-			Map();
-			PlayerInfo player = PlayerInfo.instance;
-			player.AddFollower("Diego", "Alvarez", "", FollowerGender.Male, FollowerType.Hunter, Ethnicity.Spanish, new List<FollowerTraits>(),
+			player.AddFollower("Diego", "Alvarez", "", FollowerGender.Male, type, Ethnicity.Spanish, new List<FollowerTraits>(),
 				new List<string>(), 0, "", 30, 0, "", "");
-			player.AddFollower("Marta", "Vidal", "", FollowerGender.Female, FollowerType.Soldier, Ethnicity.Spanish, new List<FollowerTraits>(),
-				new List<string>(), 0, "", 30, 0, "", "");
-			player.resourceRations = 10;
-			player.followerList[0].taskAssigned = Task.Hunting;
-			player.followerList[0].CurrentAction = Actions.Tasks;
-			player.followerList[1].taskAssigned = Task.Guarding;
-			player.followerList[1].CurrentAction = Actions.Tasks;
-			player.followerList.ForEach(f => f.RationsAssigned = 1);
-			int day = player.DaysPassed;
-			UnityEngine.Random.seed = 7;
-			GamePlay.instance.SwitchGUIState(GamePlay.MenuState.CampingManager);
-			Frames(2);
-			// The first camp shows its tutorial first; closing it goes back to the map.
-			Press(Control("CLOSE"));
-			GamePlay.instance.SwitchGUIState(GamePlay.MenuState.CampingManager);
-			Frames(2);
-			Press(Control("Camp"));
-			Frames(300);
-			Assert.Equal(day + 1, player.DaysPassed);
-			return player.resourceRations + "/" + player.materialMeat + "/" + string.Join(",", player.followerList.Select(f => f.followerMorale + ":" + f.injuryLevel));
 		}
-		Assert.Equal(Camp(), Camp());
+		player.followerList.ForEach(f => { f.taskAssigned = tasks[Array.IndexOf(types, f.followerType)]; f.CurrentAction = Actions.Tasks; f.RationsAssigned = 1; });
+		player.resourceRations = 10;
+		player.materialHerbs = 20;
+		int medicine = player.resourceMedicine, herbalism = player.followerList.Single(f => f.followerType == FollowerType.Doctor).SkillHerbalism;
+		int day = player.DaysPassed, party = player.GetFollowersNonDeadOrAbsent().Count;
+		UnityEngine.Random.seed = 7;
+		GamePlay.instance.SkillCheckRNGSeed = 7;
+		GamePlay.instance.SwitchGUIState(GamePlay.MenuState.CampingManager);
+		Frames(2);
+		// The first camp shows its tutorial first; closing it goes back to the map.
+		Press(Control("CLOSE"));
+		GamePlay.instance.SwitchGUIState(GamePlay.MenuState.CampingManager);
+		Frames(2);
+		Press(Control("Camp"));
+		Frames(300);
+		List<string> log = GameLogGUI.instance.ListPlayerMessages.Select(m => m.Text).ToList();
+		Assert.Contains("Your camp defences hold up", log);
+		Assert.Contains("Your hunting party returns in good spirits with the evenings game", log);
+		Assert.Equal(10 - party, player.resourceRations);
+		Assert.Contains("Your people process " + herbalism + " Herbs into Medicine", log);
+		Assert.Equal(20 - herbalism, player.materialHerbs);
+		Assert.Equal(medicine + herbalism, player.resourceMedicine);
+		Assert.InRange(player.materialMeat, party - 2, party + 1);
+		Assert.Equal(day + 1, player.DaysPassed);
 	}
 }
