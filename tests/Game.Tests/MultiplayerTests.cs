@@ -70,17 +70,7 @@ public class MultiplayerTests
 	[Fact]
 	public void MultiplayerTests_HotseatSquadsLaunchTheBattle()
 	{
-		using Walk walk = To("Hotseat");
-		walk.Click("Start");
-		walk.Do("wait 5");
-		List<Walk.Control> squads = walk.Screen();
-		walk.Do("click " + OnPage(squads, 1, "SoldierIconType"));
-		squads = walk.Screen();
-		walk.Do("click " + OnPage(squads, 2, "HunterIconType"));
-		squads = walk.Screen();
-		walk.Do("click " + OnPage(squads, 1, "toggleOffStyle") + ";wait 2");
-		squads = walk.Screen();
-		walk.Do("click " + OnPage(squads, 2, "toggleOffStyle") + ";wait 300");
+		using Walk walk = ToBattle();
 		Assert.Contains("BattleRoadAmbush", walk.Run("level"));
 	}
 
