@@ -52,90 +52,98 @@ public class CombatTests
 		Assert.DoesNotContain("Fight them.", output);
 	}
 
-	// J28: a torch from the party's equipped items is thrown next to the unit, then the unit uses its first ability and
-	// swaps its weapon; the battle log shows the ability's message.
-	[Fact]
-	public void CombatTestsItemAbilityAndWeaponSwap()
+	// The party's walk onto the highwaymen with these items equipped (from the console), into their battle.
+	static Walk Fight(params string[] items)
 	{
-		using var walk = new Walk();
+		var walk = new Walk();
 		walk.ToMap();
-		walk.Do("key Backspace;wait 2;type giveitem Torch 2;key Return;wait 2");
+		foreach (string item in items)
+		{
+			walk.Do("key Backspace;wait 2;type giveitem " + item + " 2;key Return;wait 2");
+		}
 		walk.Click("Inventory");
-		walk.Click("ItemTorch");
+		foreach (string item in items)
+		{
+			walk.Click("Item" + item);
+		}
 		walk.Click("Close");
 		walk.Do("world 1000 0 1010;wait 5;world 1000 0 1010;wait 150");
 		walk.Click("Fight them.");
-		// Item 1 (key 6) is the torch, thrown on the free hex two rows ahead; using it clears the selection, so the unit is
-		// selected again for ability 1 (key 1) and the weapon swap (R); L opens the battle log.
-		walk.Do("wait 20;key Space;wait 10;key F1;wait 60;key Alpha6;wait 5;world 5 0.55 -7.5;wait 100;key F1;wait 20;key Alpha1;wait 30;"
-			+ "key R;wait 60;key L;wait 5");
-		string output = walk.Run("screen");
-		string log = walk.Log();
+		return walk;
+	}
+
+	// J28: the battle's items, in two battles (three item slots: keys 6, 7 and 8 in the order equipped). First a barricade
+	// and the cannon placed in the preparation next to the party's start; the cannonball can be picked again only once the
+	// battle has begun, to fire the cannon at an enemy four hexes ahead; then the unit, selected again, throws a lantern.
+	// Then a torch thrown next to the unit and a banner planted, the unit's first ability and its weapon swap; the battle
+	// log shows the ability's message.
+	[Fact]
+	public void CombatTestsItemsInPreparationAndBattleAbilityAndWeaponSwap()
+	{
+		using Walk cannon = Fight("Barricade", "Cannonball", "Lantern");
+		cannon.Do("wait 20;key Alpha6;wait 5;world 7 0.55 -7.5;wait 20;key Alpha7;wait 5;world 3 0.55 -7.5;wait 20;key Alpha7;wait 5;"
+			+ "key Space;wait 10;key F1;wait 60;key Alpha7;wait 5;world 3 0.55 -1.5;wait 30");
+		string output = cannon.Run("screen;wait 100;key F1;wait 20;key Alpha8;wait 5;world 13 0.55 -7.5;wait 100");
+		Assert.Contains("The Cannon fires!", output);
+		string log = cannon.Log();
+		Assert.Contains("Trap was placed", log);
+		Assert.Contains("Setting barricade's currentTile", log);
+		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "Trying to select Cannonball").Count);
+		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "New Item: Cannonball").Count);
+		Assert.Contains("Finished phase Cannon Blast", log);
+		Assert.Contains("Finished phase Lantern", log);
+
+		// Using an item clears the selection, so the unit is selected again (F1) after each.
+		using Walk torch = Fight("Torch", "GutierrezBanner");
+		torch.Do("wait 20;key Space;wait 10;key F1;wait 60;key Alpha6;wait 5;world 5 0.55 -7.5;wait 100;key F1;wait 20;key Alpha7;wait 5;"
+			+ "world 7 0.55 -7.5;wait 100;key F1;wait 20;key Alpha1;wait 30;key R;wait 60;key L;wait 5");
+		output = torch.Run("screen");
+		log = torch.Log();
 		Assert.Contains("New Item: Torch", log);
 		Assert.Contains("Finished phase Torch", log);
+		Assert.Contains("Finished phase Gutierrez Banner", log);
 		Assert.Contains("Request to execute move Flawless Defence", log);
 		Assert.Contains("Finished phase Swap Weapon", log);
 		Assert.Contains(" uses Flawless Defence", output);
 		Walk.Find(Walk.Parse(output), "ItemTorchGreyed", "Texture");
 	}
 
-	// J28: a barricade and the cannon are placed in the preparation phase next to the party's start; the cannonball
-	// can be picked again only once the battle has begun, to fire the cannon.
-	[Fact]
-	public void CombatTestsPreparationBarricadeAndCannon()
+	// Runs the walk's commands in one player, then the commands that `next` makes from the engine's log of that run so far;
+	// returns what the player printed and the whole log.
+	static (string Output, string Log) RunOnLog(Walk walk, Func<string, string> next)
 	{
-		using var walk = new Walk();
-		walk.ToMap();
-		walk.Do("key Backspace;wait 2;type giveitem Barricade 2;key Return;wait 2;key Backspace;wait 2;type giveitem Cannonball 2;key Return;wait 2");
-		walk.Click("Inventory");
-		walk.Click("ItemBarricade");
-		walk.Click("ItemCannonball");
-		walk.Click("Close");
-		walk.Do("world 1000 0 1010;wait 5;world 1000 0 1010;wait 150");
-		walk.Click("Fight them.");
-		// Item 1 (key 6) is the barricade and item 2 (key 7) the cannonball, which places the cannon on a free hex in
-		// the start area; a second press is greyed out (one cannon only). After the preparation it is usable again.
-		walk.Do("wait 20;key Alpha6;wait 5;world 3 0.55 -7.5;wait 20;key Alpha7;wait 5;world 7 0.55 -7.5;wait 20;key Alpha7;wait 5;"
-			+ "key Space;wait 10;key F1;wait 60;key Alpha7;wait 5");
-		walk.Run();
-		string log = walk.Log();
-		Assert.Contains("Trap was placed", log);
-		Assert.Contains("Setting barricade's currentTile", log);
-		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "Trying to select Cannonball").Count);
-		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "New Item: Cannonball").Count);
-	}
-
-	// J28: the cannon placed in the preparation fires its cannonball at an enemy four hexes ahead in the first turn, after
-	// the banner is planted and the lantern thrown (items 3, 2 and 1: keys 8, 7 and 6).
-	[Fact]
-	public void CombatTestsCannonLanternAndBanner()
-	{
-		using var walk = new Walk();
-		walk.ToMap();
-		foreach (string item in new[] { "Cannonball", "Lantern", "GutierrezBanner" })
+		using var run = new PlayerRun();
+		var info = new System.Diagnostics.ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "player.dll"))
 		{
-			walk.Do("key Backspace;wait 2;type giveitem " + item + " 2;key Return;wait 2");
+			RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = AppContext.BaseDirectory,
+		};
+		info.Environment["XDG_DATA_HOME"] = run.Home;
+		info.Environment["HOME"] = run.Home;
+		using var p = System.Diagnostics.Process.Start(info);
+		var err = p.StandardError.ReadToEndAsync();
+		string Log()
+		{
+			using var log = new StreamReader(new FileStream(Path.Combine(run.Home, "unity3d", "Player.log"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
+			return log.ReadToEnd();
 		}
-		walk.Click("Inventory");
-		walk.Click("ItemCannonball");
-		walk.Click("ItemLantern");
-		walk.Click("ItemGutierrezBanner");
-		walk.Click("Close");
-		walk.Do("world 1000 0 1010;wait 5;world 1000 0 1010;wait 150");
-		walk.Click("Fight them.");
-		walk.Do("wait 20;key Alpha6;wait 5;world 3 0.55 -7.5;wait 20;key Space;wait 10;key F1;wait 60;key Alpha8;wait 5;world 7 0.55 -7.5;wait 100;"
-			+ "key Alpha7;wait 5;world 13 0.55 -7.5;wait 100;key Alpha6;wait 5;world 3 0.55 -1.5;wait 30");
-		string output = walk.Run("screen;wait 300");
-		Assert.Contains("The Cannon fires!", output);
-		string log = walk.Log();
-		Assert.Contains("Finished phase Gutierrez Banner", log);
-		Assert.Contains("Finished phase Lantern", log);
-		Assert.Contains("Finished phase Cannon Blast", log);
+		// An unknown command answers once all before it have run.
+		p.StandardInput.WriteLine((walk.Commands + ";ran").Replace(";", "\n"));
+		p.StandardInput.Flush();
+		string output = "";
+		for (string line = p.StandardOutput.ReadLine(); line != null && line != "unknown command: ran"; line = p.StandardOutput.ReadLine())
+		{
+			output += line + "\n";
+		}
+		p.StandardInput.WriteLine((next(Log()) + ";quit").Replace(";", "\n"));
+		p.StandardInput.Close();
+		output += p.StandardOutput.ReadToEnd();
+		Assert.True(p.WaitForExit(120000), "the player did not end");
+		return (output + err.Result, Log());
 	}
 
 	// J28: the soldier promoted to Sergeant (its passives picked from the list, scrolled to its end for the later two)
-	// throws a smoke bomb in the first turn; the highwaymen close in to melee, and the next turn he stuns the one in
-	// front of him (where the AI's approach ends on most runs: its moves are not seeded).
+	// throws a smoke bomb in the first turn; the highwaymen close in to melee, and the next turn he stuns the one that
+	// struck nearest to him (the AI's moves are not seeded: the run's own log tells where they ended).
 	[Fact]
 	public void CombatTestsSergeantSmokeBombAndStun()
 	{
@@ -161,12 +169,21 @@ public class CombatTests
 		walk.Do("world 1000 0 1010;wait 5;world 1000 0 1010;wait 150");
 		walk.Click("Fight them.");
 		// Ability 4 (key 4) is the Smoke Bomb, ability 2 the Stun.
-		walk.Do("wait 20;key Space;wait 10;key F1;wait 60;key Alpha4;wait 5;world 5 0.55 -7.5;wait 100;screen;key Space;wait 600;"
-			+ "key F1;wait 30;key Alpha2;wait 5;world 4 0.55 -9;wait 150");
-		string output = walk.Run("screen");
+		walk.Do("wait 20;key Space;wait 10;key F1;wait 60;key Alpha4;wait 5;world 5 0.55 -7.5;wait 100;screen;key Space;wait 600");
+		// The battle log's tiles: where the first unit (F1, the sergeant) was placed, and where each highwayman's approach
+		// ended before he struck.
+		(string output, string log) = RunOnLog(walk, log =>
+		{
+			string tile = "\\((-?[\\d.]+), [-\\d.]+, (-?[\\d.]+)\\)";
+			Vector3 At(System.Text.RegularExpressions.Match m) => new Vector3(float.Parse(m.Groups[1].Value), 0.55f, float.Parse(m.Groups[2].Value));
+			Vector3 sergeant = At(System.Text.RegularExpressions.Regex.Match(log, "Assigning weapons for [^\\n]*\\n" + tile));
+			Vector3 target = System.Text.RegularExpressions.Regex.Matches(log, "Reached destination " + tile + "(?:(?!Reached destination)[\\s\\S])*?Request to execute move Melee Attack")
+				.Select(At).OrderBy(end => Vector3.Distance(end, sergeant)).First();
+			return "key F1;wait 30;key Alpha2;wait 5;world " + target.x + " " + target.y + " " + target.z + ";wait 300;screen";
+		});
 		Assert.Contains(" uses Smoke Bomb.", output);
 		Assert.Contains(" uses Stun on Highwayman", output);
-		Assert.Contains("Finished phase Stun", walk.Log());
+		Assert.Contains("Finished phase Stun", log);
 	}
 
 	[Fact]
