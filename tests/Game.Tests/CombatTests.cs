@@ -20,9 +20,20 @@ public class CombatTests
 		List<Walk.Control> screen = Walk.Parse(output);
 		Walk.Find(screen, "Preparation Phase", "Label");
 		Walk.Find(screen, "Eliminate all enemies", "Label");
-		// J28: end the deployment and select the first unit (the camera turns to it). A move to the grid's blocked hex
+		// The pause menu asks before it leaves the battle; Cancel and Resume Game go back to it.
+		walk.Do("key Escape;wait 5");
+		walk.Click("Main Menu");
+		Walk.Find(walk.Screen(), "Quit to main menu?", "Label");
+		walk.Click("Cancel");
+		walk.Click("Resume Game");
+		// J28: end the deployment; the last unit's portrait on the party dock selects that unit.
+		walk.Do("key Space;wait 10");
+		Walk.Control portrait = walk.Screen().Last(c => c.Text.StartsWith("portraitButtonTiny"));
+		walk.Do("click " + portrait.Index + ";wait 30");
+		Assert.Equal("portraitButtonTinySelectedStyle", walk.Screen().Single(c => c.Kind == "Button" && c.X == portrait.X && c.Y == portrait.Y).Text);
+		// The first unit is selected (the camera turns to it). A move to the grid's blocked hex
 		// (4,4) at (8,-6) is refused; a move to the free tile (5,-7.5) two rows ahead is made, one step at a time.
-		walk.Do("key Space;wait 10;key F1;wait 60;world 8 0.55 -6;wait 60;world 5 0.55 -7.5;wait 60");
+		walk.Do("key F1;wait 60;world 8 0.55 -6;wait 60;world 5 0.55 -7.5;wait 60");
 		screen = walk.Screen();
 		Walk.Find(screen, "2 enemies remaining", "Label");
 		string log = walk.Log();
@@ -36,7 +47,8 @@ public class CombatTests
 		output = walk.Run("screen");
 		Walk.Find(Walk.Parse(output), "buttonEndTurnStyle");
 		Assert.Contains("Action FocusMelee was True", output);
-		// Retreat counts as a defeat: the results screen, then Continue returns to the map in EmptyScene.
+		// Retreat counts as a defeat: the results screen, then Continue returns to the map in EmptyScene, where the event
+		// goes on with its defeat branch.
 		walk.Click("buttonRetreatStyle");
 		walk.Click("Confirm");
 		walk.Do("wait 200");
@@ -44,12 +56,16 @@ public class CombatTests
 		Walk.Find(screen, "Defeat", "Label");
 		// Dice differ from run to run (and the results list with them), so Continue is clicked at its place.
 		Walk.Control next = Walk.Find(screen, "Continue");
-		walk.Do("click " + (next.X + next.W / 2) + " " + (next.Y + next.H / 2));
-		output = walk.Run("wait 150;level;screen");
+		walk.Do("click " + (next.X + next.W / 2) + " " + (next.Y + next.H / 2) + ";wait 150");
+		output = walk.Run("level;screen");
 		Assert.Contains("EmptyScene", output);
+		Walk.Find(Walk.Parse(output), "The party falls back, bloodied, and the highwaymen melt away into the trees.", "Label");
+		walk.Click("Continue");
+		output = walk.Run("screen");
 		Walk.Find(Walk.Parse(output), "Party");
 		// The highwaymen went with their event: the party stands where they were and nothing starts again.
 		Assert.DoesNotContain("Fight them.", output);
+		Assert.Empty(walk.MissingKeys());
 	}
 
 	// The party's walk onto the highwaymen with these items equipped (from the console), into their battle.
@@ -92,6 +108,7 @@ public class CombatTests
 		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "New Item: Cannonball").Count);
 		Assert.Contains("Finished phase Cannon Blast", log);
 		Assert.Contains("Finished phase Lantern", log);
+		Assert.Empty(cannon.MissingKeys());
 
 		// Using an item clears the selection, so the unit is selected again (F1) after each.
 		using Walk torch = Fight("Torch", "GutierrezBanner");
@@ -106,6 +123,15 @@ public class CombatTests
 		Assert.Contains("Finished phase Swap Weapon", log);
 		Assert.Contains(" uses Flawless Defence", output);
 		Walk.Find(Walk.Parse(output), "ItemTorchGreyed", "Texture");
+		// The log's Close button closes it.
+		torch.Do("click " + Walk.Find(Walk.Parse(output), "Close").Index + ";wait 5");
+		Assert.DoesNotContain(torch.Screen(), c => c.Text == "Player Messages");
+		// The pause menu's Main Menu, confirmed, leaves the battle for the title.
+		torch.Do("key Escape;wait 5;key Escape;wait 5");
+		torch.Click("Main Menu");
+		torch.Click("Quit");
+		Assert.Contains("TitleScreen", torch.Run("wait 200;level"));
+		Assert.Empty(torch.MissingKeys());
 	}
 
 	// Runs the walk's commands in one player, then the commands that `next` makes from the engine's log of that run so far;
@@ -152,15 +178,15 @@ public class CombatTests
 		walk.Do("key Backspace;wait 2;type givexp 5000;key Return;wait 2");
 		walk.Click("Party");
 		walk.Click("Skills");
-		foreach (string passive in new[] { "WEAPONHALBERD", "SNEAKATTACK", "STRIDER" })
+		foreach (string passive in new[] { "Weapon: Pole-arm", "Sneak Attack", "Strider" })
 		{
 			walk.Click("buttonPromoteStyle");
-			if (passive != "WEAPONHALBERD")
+			if (passive != "Weapon: Pole-arm")
 			{
 				Walk.Control bar = walk.Screen().Last(c => c.Kind == "Scrollbar");
 				walk.Do(string.Concat(Enumerable.Repeat("click " + (bar.X + 7) + " " + (bar.Y + bar.H - 3) + ";wait 2;", 6)));
 			}
-			Walk.Control label = Walk.Find(walk.Screen(), "AbilityPassive_" + passive, "Label");
+			Walk.Control label = Walk.Find(walk.Screen(), passive, "Label");
 			walk.Do("click " + (label.X + 9) + " " + (label.Y + 2) + ";wait 2");
 			walk.Click("Accept");
 		}
@@ -184,6 +210,7 @@ public class CombatTests
 		Assert.Contains(" uses Smoke Bomb.", output);
 		Assert.Contains(" uses Stun on Highwayman", output);
 		Assert.Contains("Finished phase Stun", log);
+		Assert.DoesNotContain("Key not found: ", log);
 	}
 
 	[Fact]
@@ -303,6 +330,27 @@ public class CombatTests
 		battle.friendlyunits.ForEach(u => u.focus = 0f);
 		Assert.True(battle.CheckForGoal());
 		Assert.False(battle.PlayerWon);
+	}
+
+	// A won battle: back on the map the highwaymen's event goes on with its victory branch, whose trigger gives experience.
+	[Fact]
+	public void CombatTestsVictoryGoesOnWithTheEvent()
+	{
+		InGame.Load("Hispaniola", 150);
+		int experience = PlayerInfo.instance.experienceAvailable;
+		System.Xml.XmlNode highwaymen = EventInfoParser.instance.EventsList.Cast<System.Xml.XmlNode>().Single(n => n.Attributes["tag"].InnerText == "Event: Highwaymen");
+		GamePlay.instance.ActivateDialogueGUI("Highwaymen");
+		EventManager.instance.SetEventProperties("Highwaymen", "Highwaymen", new int[4], highwaymen);
+		EventManager.instance.StartEvent();
+		DialogGUI dialog = GameObject.Find("DialogGUI").GetComponent<DialogGUI>();
+		dialog.selectedchoice = dialog.choices.FindIndex(c => c.Trim() == "Fight them.");
+		InGame.Frames(60);
+		Assert.Equal("BattleRoadAmbush", Application.loadedLevelName);
+		GameObject.Find("SceneTransitionManager").GetComponent<SceneTransitionManager>().WonCombat();
+		InGame.Frames(5);
+		Assert.Equal("EmptyScene", Application.loadedLevelName);
+		Assert.Equal(new[] { "The highwaymen are beaten and flee into the trees. The road is clear." }, dialog.descriptionTexts.Select(t => t.Trim()));
+		Assert.Equal(experience + 30, PlayerInfo.instance.experienceAvailable);
 	}
 
 	// The map takes the battle's result when it is back: a fallen follower is dead in the party, the battle's lists are
