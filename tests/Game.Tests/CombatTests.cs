@@ -146,39 +146,6 @@ public class CombatTests
 		Assert.Empty(torch.MissingKeys());
 	}
 
-	// Runs the walk's commands in one player, then the commands that `next` makes from the engine's log of that run so far;
-	// returns what the player printed and the whole log.
-	static (string Output, string Log) RunOnLog(Walk walk, Func<string, string> next)
-	{
-		using var run = new PlayerRun();
-		var info = new System.Diagnostics.ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "player.dll"))
-		{
-			RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = AppContext.BaseDirectory,
-		};
-		info.Environment["XDG_DATA_HOME"] = run.Home;
-		info.Environment["HOME"] = run.Home;
-		using var p = System.Diagnostics.Process.Start(info);
-		var err = p.StandardError.ReadToEndAsync();
-		string Log()
-		{
-			using var log = new StreamReader(new FileStream(Path.Combine(run.Home, "unity3d", "Player.log"), FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
-			return log.ReadToEnd();
-		}
-		// An unknown command answers once all before it have run.
-		p.StandardInput.WriteLine((walk.Commands + ";ran").Replace(";", "\n"));
-		p.StandardInput.Flush();
-		string output = "";
-		for (string line = p.StandardOutput.ReadLine(); line != null && line != "unknown command: ran"; line = p.StandardOutput.ReadLine())
-		{
-			output += line + "\n";
-		}
-		p.StandardInput.WriteLine((next(Log()) + ";quit").Replace(";", "\n"));
-		p.StandardInput.Close();
-		output += p.StandardOutput.ReadToEnd();
-		Assert.True(p.WaitForExit(120000), "the player did not end");
-		return (output + err.Result, Log());
-	}
-
 	// J28: the soldier promoted to Sergeant (its passives picked from the list, scrolled to its end for the later two)
 	// throws a smoke bomb in the first turn; the highwaymen close in to melee, and the next turn he stuns the one that
 	// struck nearest to him (the AI's moves are not seeded: the run's own log tells where they ended).
@@ -211,17 +178,17 @@ public class CombatTests
 		walk.Click("Fight them.");
 		// Ability 4 (key 4) is the Smoke Bomb, ability 2 the Stun.
 		walk.Do("wait 20;key Space;wait 10;key F1;wait 60;key Alpha4;wait 5;world 5 0.55 -7.5;wait 100;screen;key Space;wait 600");
-		// The battle log's tiles: where the first unit (F1, the sergeant) was placed, and where each highwayman's approach
-		// ended before he struck.
-		(string output, string log) = RunOnLog(walk, log =>
-		{
-			string tile = "\\((-?[\\d.]+), [-\\d.]+, (-?[\\d.]+)\\)";
-			Vector3 At(System.Text.RegularExpressions.Match m) => new Vector3(float.Parse(m.Groups[1].Value), 0.55f, float.Parse(m.Groups[2].Value));
-			Vector3 sergeant = At(System.Text.RegularExpressions.Regex.Match(log, "Assigning weapons for [^\\n]*\\n" + tile));
-			Vector3 target = System.Text.RegularExpressions.Regex.Matches(log, "Reached destination " + tile + "(?:(?!Reached destination)[\\s\\S])*?Request to execute move Melee Attack")
-				.Select(At).OrderBy(end => Vector3.Distance(end, sergeant)).First();
-			return "key F1;wait 30;key Alpha2;wait 5;world " + target.x + " " + target.y + " " + target.z + ";wait 300;screen";
-		});
+		// The AI's moves are not seeded, so one player runs on: the battle log tells where the first unit (F1, the sergeant)
+		// was placed and where each highwayman's approach ended before he struck (no network: port and folder unused).
+		using var battle = new LivePlayer(LivePlayer.FreePort(), Path.GetTempPath());
+		string output = battle.Run(walk.Commands), log = battle.Log();
+		string tile = "\\((-?[\\d.]+), [-\\d.]+, (-?[\\d.]+)\\)";
+		Vector3 At(System.Text.RegularExpressions.Match m) => new Vector3(float.Parse(m.Groups[1].Value), 0.55f, float.Parse(m.Groups[2].Value));
+		Vector3 sergeant = At(System.Text.RegularExpressions.Regex.Match(log, "Assigning weapons for [^\\n]*\\n" + tile));
+		Vector3 target = System.Text.RegularExpressions.Regex.Matches(log, "Reached destination " + tile + "(?:(?!Reached destination)[\\s\\S])*?Request to execute move Melee Attack")
+			.Select(At).OrderBy(end => Vector3.Distance(end, sergeant)).First();
+		output += battle.Run("key F1;wait 30;key Alpha2;wait 5;world " + target.x + " " + target.y + " " + target.z + ";wait 150;screen;wait 150");
+		log = battle.Log();
 		Assert.Contains(" uses Smoke Bomb.", output);
 		Assert.Contains(" uses Stun on Highwayman", output);
 		Assert.Contains("Finished phase Stun", log);
