@@ -60,8 +60,10 @@ public class CombatTests
 		Assert.Contains("Action FocusMelee was True", output);
 		// Retreat counts as a defeat: the results screen, then Continue returns to the map in EmptyScene, where the event
 		// goes on with its defeat branch.
-		walk.Click("buttonRetreatStyle");
-		walk.Click("Confirm");
+		// The AI's moves differ from run to run (and the controls' numbers with its messages), so these are clicked at their place.
+		string At(Walk.Control c) => "click " + (c.X + c.W / 2) + " " + (c.Y + c.H / 2);
+		walk.Do(At(Walk.Find(walk.Screen(), "buttonRetreatStyle")));
+		walk.Do(At(Walk.Find(walk.Screen(), "Confirm")));
 		walk.Do("wait 200");
 		screen = walk.Screen();
 		Walk.Find(screen, "Defeat", "Label");
