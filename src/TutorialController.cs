@@ -703,11 +703,12 @@ public class TutorialController : MonoBehaviour
 
     /// <summary>
     /// The language is taken from the options before adding, so the restored sets use the player's
-    /// language. Ids with no copy in any language are skipped with an error.
+    /// language, or English for the languages SetToLanguage falls back on. Ids with no copy in any
+    /// language are skipped with an error.
     /// </summary>
     public void LoadTutorialsFromFile(List<SaveableTutorialSet> loadableTutorials)
     {
-        currentLanguage = OptionsMenu.Instance.CurrentLanguage;
+        SetToLanguage(OptionsMenu.Instance.CurrentLanguage);
         for (int i = 0; i < loadableTutorials.Count; i++)
         {
             if (tutorials.GetSetsWithID(loadableTutorials[i].tutorialSet).Count <= 0)

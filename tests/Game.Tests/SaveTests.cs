@@ -111,6 +111,32 @@ public class SaveTests
 		Assert.Contains("old.sav is corrupt", output);
 	}
 
+	// A custom language (a Pirate folder in Override) picked in the title's Options: the camp's autosave loads with
+	// its day and the tutorial panel, the log has no exception, and a save after it is written.
+	[Fact]
+	public void SaveTests_LoadUnderCustomLanguage()
+	{
+		using var walk = new Walk();
+		walk.ToMap();
+		using var run = new PlayerRun();
+		run.Run(walk.Commands + ";" + MakeCamp + ";wait 20;" + Camp + ";wait 150");
+		string root = Path.Combine(PlayerRun.GameFolder(run.Home), "Override");
+		Directory.CreateDirectory(Path.Combine(root, "Pirate"));
+		File.Copy(Path.Combine(root, "English", "Hispaniola.xml"), Path.Combine(root, "Pirate", "Hispaniola.xml"));
+		File.Copy(Path.Combine(root, "English", "GUILanguage-en.xml"), Path.Combine(root, "Pirate", "GUILanguage-pirate.xml"));
+
+		// Options -> Gameplay -> the language list -> Pirate (after Deutsch and English) -> Back; load "Autosave 1"; save it as "second".
+		string output = run.Run("wait 230;click 960 632;wait 3;click 627 372;wait 3;click 1520 209;wait 3;click 1520 281;wait 3;click 627 732;wait 3;"
+			+ "click 960 440;wait 5;" + Row0 + ";" + WindowRight + ";wait 400;screen;key Escape;wait 3;" + PauseSave + ";wait 3;type second;" + WindowRight + ";screen");
+		List<List<string>> screens = Screens(output);
+		Assert.Contains("Tuesday, May 14, 1518", screens[^2]);
+		Assert.Contains("Getting Started", screens[^2]);
+		Assert.Contains("Game Saved", screens[^1]);
+		string log = File.ReadAllText(Path.Combine(run.Home, "unity3d", "Player.log"));
+		Assert.Contains("language=custom", log);
+		Assert.DoesNotContain("Exception", log);
+	}
+
 	[Fact]
 	public void SaveTests_IronManHasOneAutosaveAndNoManualSave()
 	{
