@@ -861,10 +861,10 @@ public class TradingGUI : DialogGUI
 							GameObject.FindGameObjectWithTag("HUD").audio.PlayOneShot(soundButtonTap);
 						}
 						
-						// In storage mode a full step moves from inventory to deposit. The
-						// button's enabled check only requires the player to hold more than zero.
-						_playerInfo.resourceValuables -= incrementValuables;
-						GamePlay.instance.currentDepositValuables += incrementValuables;
+						// In storage mode a step moves from inventory to deposit, at most what the
+						// inventory holds. Example: with 54 valuables a step of 100 moves the 54.
+						GamePlay.instance.currentDepositValuables += Mathf.Min(incrementValuables, _playerInfo.resourceValuables);
+						_playerInfo.resourceValuables = Mathf.Max(0, _playerInfo.resourceValuables - incrementValuables);
 						
 						sellerValuables = GamePlay.instance.currentDepositValuables;
 					}
@@ -917,8 +917,8 @@ public class TradingGUI : DialogGUI
 							GameObject.FindGameObjectWithTag("HUD").audio.PlayOneShot(soundButtonTap);
 						}
 						
-						_playerInfo.resourceValuables -= incrementValuables;
-						GamePlay.instance.currentDepositValuables += incrementValuables;
+						GamePlay.instance.currentDepositValuables += Mathf.Min(incrementValuables, _playerInfo.resourceValuables);
+						_playerInfo.resourceValuables = Mathf.Max(0, _playerInfo.resourceValuables - incrementValuables);
 						
 						sellerValuables = GamePlay.instance.currentDepositValuables;
 					}
@@ -975,8 +975,8 @@ public class TradingGUI : DialogGUI
 							GameObject.FindGameObjectWithTag("HUD").audio.PlayOneShot(soundButtonTap);
 						}
 						
-						_playerInfo.resourceValuables += incrementValuables;
-						GamePlay.instance.currentDepositValuables -= incrementValuables;
+						_playerInfo.resourceValuables += Mathf.Min(incrementValuables, GamePlay.instance.currentDepositValuables);
+						GamePlay.instance.currentDepositValuables = Mathf.Max(0, GamePlay.instance.currentDepositValuables - incrementValuables);
 						
 						sellerValuables = GamePlay.instance.currentDepositValuables;
 					}
@@ -1025,8 +1025,8 @@ public class TradingGUI : DialogGUI
 							GameObject.FindGameObjectWithTag("HUD").audio.PlayOneShot(soundButtonTap);
 						}
 						
-						_playerInfo.resourceValuables += incrementValuables;
-						GamePlay.instance.currentDepositValuables -= incrementValuables;
+						_playerInfo.resourceValuables += Mathf.Min(incrementValuables, GamePlay.instance.currentDepositValuables);
+						GamePlay.instance.currentDepositValuables = Mathf.Max(0, GamePlay.instance.currentDepositValuables - incrementValuables);
 						
 						sellerValuables = GamePlay.instance.currentDepositValuables;
 					}
@@ -1186,8 +1186,8 @@ public class TradingGUI : DialogGUI
 							GameObject.FindGameObjectWithTag("HUD").audio.PlayOneShot(soundButtonTap);
 						}
 						
-						_playerInfo.resourceRations -= incrementRations;
-						GamePlay.instance.currentDepositRations += incrementRations;
+						GamePlay.instance.currentDepositRations += Mathf.Min(incrementRations, _playerInfo.resourceRations);
+						_playerInfo.resourceRations = Mathf.Max(0, _playerInfo.resourceRations - incrementRations);
 						
 						sellerRations = GamePlay.instance.currentDepositRations;
 					}
@@ -1235,8 +1235,8 @@ public class TradingGUI : DialogGUI
 							GameObject.FindGameObjectWithTag("HUD").audio.PlayOneShot(soundButtonTap);
 						}
 						
-						_playerInfo.resourceRations -= incrementRations;
-						GamePlay.instance.currentDepositRations += incrementRations;
+						GamePlay.instance.currentDepositRations += Mathf.Min(incrementRations, _playerInfo.resourceRations);
+						_playerInfo.resourceRations = Mathf.Max(0, _playerInfo.resourceRations - incrementRations);
 						
 						sellerRations = GamePlay.instance.currentDepositRations;
 					}
@@ -1288,8 +1288,8 @@ public class TradingGUI : DialogGUI
 							GameObject.FindGameObjectWithTag("HUD").audio.PlayOneShot(soundButtonTap);
 						}
 						
-						_playerInfo.resourceRations += incrementRations;
-						GamePlay.instance.currentDepositRations -= incrementRations;
+						_playerInfo.resourceRations += Mathf.Min(incrementRations, GamePlay.instance.currentDepositRations);
+						GamePlay.instance.currentDepositRations = Mathf.Max(0, GamePlay.instance.currentDepositRations - incrementRations);
 						
 						sellerRations = GamePlay.instance.currentDepositRations;
 					}
@@ -1335,8 +1335,8 @@ public class TradingGUI : DialogGUI
 							GameObject.FindGameObjectWithTag("HUD").audio.PlayOneShot(soundButtonTap);
 						}
 						
-						_playerInfo.resourceRations += incrementRations;
-						GamePlay.instance.currentDepositRations -= incrementRations;
+						_playerInfo.resourceRations += Mathf.Min(incrementRations, GamePlay.instance.currentDepositRations);
+						GamePlay.instance.currentDepositRations = Mathf.Max(0, GamePlay.instance.currentDepositRations - incrementRations);
 						
 						sellerRations = GamePlay.instance.currentDepositRations;
 					}
@@ -1484,8 +1484,8 @@ public class TradingGUI : DialogGUI
 							GameObject.FindGameObjectWithTag("HUD").audio.PlayOneShot(soundButtonTap);
 						}
 						
-						_playerInfo.resourceMedicine -= incrementMedicine;
-						GamePlay.instance.currentDepositMedicine += incrementMedicine;
+						GamePlay.instance.currentDepositMedicine += Mathf.Min(incrementMedicine, _playerInfo.resourceMedicine);
+						_playerInfo.resourceMedicine = Mathf.Max(0, _playerInfo.resourceMedicine - incrementMedicine);
 						
 						sellerMedicine = GamePlay.instance.currentDepositMedicine;
 					}
@@ -1533,8 +1533,8 @@ public class TradingGUI : DialogGUI
 							GameObject.FindGameObjectWithTag("HUD").audio.PlayOneShot(soundButtonTap);
 						}
 						
-						_playerInfo.resourceMedicine -= incrementMedicine;
-						GamePlay.instance.currentDepositMedicine += incrementMedicine;
+						GamePlay.instance.currentDepositMedicine += Mathf.Min(incrementMedicine, _playerInfo.resourceMedicine);
+						_playerInfo.resourceMedicine = Mathf.Max(0, _playerInfo.resourceMedicine - incrementMedicine);
 						
 						sellerMedicine = GamePlay.instance.currentDepositMedicine;
 					}
@@ -1585,8 +1585,8 @@ public class TradingGUI : DialogGUI
 							GameObject.FindGameObjectWithTag("HUD").audio.PlayOneShot(soundButtonTap);
 						}
 						
-						_playerInfo.resourceMedicine += incrementMedicine;
-						GamePlay.instance.currentDepositMedicine -= incrementMedicine;
+						_playerInfo.resourceMedicine += Mathf.Min(incrementMedicine, GamePlay.instance.currentDepositMedicine);
+						GamePlay.instance.currentDepositMedicine = Mathf.Max(0, GamePlay.instance.currentDepositMedicine - incrementMedicine);
 						
 						sellerMedicine = GamePlay.instance.currentDepositMedicine;
 					}
@@ -1634,8 +1634,8 @@ public class TradingGUI : DialogGUI
 							GameObject.FindGameObjectWithTag("HUD").audio.PlayOneShot(soundButtonTap);
 						}
 						
-						_playerInfo.resourceMedicine += incrementMedicine;
-						GamePlay.instance.currentDepositMedicine -= incrementMedicine;
+						_playerInfo.resourceMedicine += Mathf.Min(incrementMedicine, GamePlay.instance.currentDepositMedicine);
+						GamePlay.instance.currentDepositMedicine = Mathf.Max(0, GamePlay.instance.currentDepositMedicine - incrementMedicine);
 						
 						sellerMedicine = GamePlay.instance.currentDepositMedicine;
 					}
@@ -1782,8 +1782,8 @@ public class TradingGUI : DialogGUI
 							GameObject.FindGameObjectWithTag("HUD").audio.PlayOneShot(soundButtonTap);
 						}
 						
-						_playerInfo.resourceEquipment -= incrementEquipment;
-						GamePlay.instance.currentDepositEquipment += incrementEquipment;
+						GamePlay.instance.currentDepositEquipment += Mathf.Min(incrementEquipment, _playerInfo.resourceEquipment);
+						_playerInfo.resourceEquipment = Mathf.Max(0, _playerInfo.resourceEquipment - incrementEquipment);
 						
 						sellerEquipment = GamePlay.instance.currentDepositEquipment;
 					}
@@ -1832,8 +1832,8 @@ public class TradingGUI : DialogGUI
 							GameObject.FindGameObjectWithTag("HUD").audio.PlayOneShot(soundButtonTap);
 						}
 						
-						_playerInfo.resourceEquipment -= incrementEquipment;
-						GamePlay.instance.currentDepositEquipment += incrementEquipment;
+						GamePlay.instance.currentDepositEquipment += Mathf.Min(incrementEquipment, _playerInfo.resourceEquipment);
+						_playerInfo.resourceEquipment = Mathf.Max(0, _playerInfo.resourceEquipment - incrementEquipment);
 						
 						sellerEquipment = GamePlay.instance.currentDepositEquipment;
 					}
@@ -1884,8 +1884,8 @@ public class TradingGUI : DialogGUI
 							GameObject.FindGameObjectWithTag("HUD").audio.PlayOneShot(soundButtonTap);
 						}
 						
-						_playerInfo.resourceEquipment += incrementEquipment;
-						GamePlay.instance.currentDepositEquipment -= incrementEquipment;
+						_playerInfo.resourceEquipment += Mathf.Min(incrementEquipment, GamePlay.instance.currentDepositEquipment);
+						GamePlay.instance.currentDepositEquipment = Mathf.Max(0, GamePlay.instance.currentDepositEquipment - incrementEquipment);
 						
 						sellerEquipment = GamePlay.instance.currentDepositEquipment;
 					}
@@ -1932,8 +1932,8 @@ public class TradingGUI : DialogGUI
 							GameObject.FindGameObjectWithTag("HUD").audio.PlayOneShot(soundButtonTap);
 						}
 						
-						_playerInfo.resourceEquipment += incrementEquipment;
-						GamePlay.instance.currentDepositEquipment -= incrementEquipment;
+						_playerInfo.resourceEquipment += Mathf.Min(incrementEquipment, GamePlay.instance.currentDepositEquipment);
+						GamePlay.instance.currentDepositEquipment = Mathf.Max(0, GamePlay.instance.currentDepositEquipment - incrementEquipment);
 						
 						sellerEquipment = GamePlay.instance.currentDepositEquipment;
 					}

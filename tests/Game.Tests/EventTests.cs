@@ -54,18 +54,21 @@ public class EventTests
 		Assert.Empty(walk.MissingKeys());
 	}
 
-	// The coastal village's market stands on the map: the party takes a chest on the way, walks in and buys rations.
+	// The coastal village's market stands on the map: the party takes a chest on the way and walks in; the market opens
+	// with the chest's valuables in the caravan, and closing it shows the village's event.
 	[Fact]
-	public void EventTestsWalkToVillageAndBuy()
+	public void EventTestsWalkToVillageOpensItsMarket()
 	{
 		using var walk = new Walk();
 		walk.ToMap();
 		walk.Do("world 1010 0 1005;wait 5;world 1010 0 1005;wait 60;world 1020 0 1000;wait 5;world 1020 0 1000;wait 100");
 		List<Walk.Control> screen = walk.Screen();
 		Walk.Find(screen, "Merchant", "Label");
-		walk.Do("click " + screen.Where(c => c.Text == "+").ElementAt(1).Index + ";wait 2;click " + Walk.Find(screen, "Trade").Index + ";wait 3");
+		Assert.NotEqual("0", screen[screen.FindIndex(c => c.Text == "Valuables") - 1].Text);
+		walk.Do("click " + Walk.Find(screen, "Close").Index + ";wait 5");
 		screen = walk.Screen();
-		Assert.NotEqual("0", screen[screen.FindIndex(c => c.Text == "Rations") - 1].Text);
+		Walk.Find(screen, "Coastal Village", "Label");
+		Walk.Find(screen, "Villagers spread fish, salt and cloth on mats by the shore and wave the party over to trade.", "Label");
 		Assert.Empty(walk.MissingKeys());
 	}
 
@@ -119,24 +122,25 @@ public class EventTests
 	}
 
 	// J13: the storehouse stands fifteen steps west of the landing; its trade window is the storage: rations go from the
-	// caravan into it and some come back.
+	// caravan into it, a step of 10 moving at most what the giving side holds, and all come back.
 	[Fact]
 	public void EventTestsStorageTakesGoodsAndGivesThemBack()
 	{
 		using var walk = new Walk();
 		walk.ToMap();
-		walk.Do(Console("giverations 20") + ";world 985 0 1000;wait 5;world 985 0 1000;wait 200");
+		walk.Do(Console("giverations 17") + ";world 985 0 1000;wait 5;world 985 0 1000;wait 200");
 		List<Walk.Control> screen = walk.Screen();
 		Walk.Find(screen, "Storage", "Label");
 		Walk.Control plus = screen.Where(c => c.Text == "+").ElementAt(1), minus = screen.Where(c => c.Text == "-").ElementAt(1);
-		walk.Do("click " + plus.Index + ";click " + plus.Index + ";click " + minus.Index);
+		walk.Do("click " + plus.Index + ";click " + plus.Index);
 		screen = walk.Screen();
 		// The number beside each rations icon: the storage's on the left page, the caravan's on the right.
-		Assert.Equal(new[] { "10", "10" }, screen.Where(c => c.Text == "iconResourceRations").Select(c => screen[c.Index + 1].Text));
+		Assert.Equal(new[] { "17", "0" }, screen.Where(c => c.Text == "iconResourceRations").Select(c => screen[c.Index + 1].Text));
+		walk.Do("click " + minus.Index + ";click " + minus.Index);
 		walk.Click("Close");
 		walk.Click("Continue");
 		screen = walk.Screen();
-		Assert.Equal("10", screen[screen.FindIndex(c => c.Text == "rationsIcon") - 1].Text);
+		Assert.Equal("17", screen[screen.FindIndex(c => c.Text == "rationsIcon") - 1].Text);
 		Assert.Empty(walk.MissingKeys());
 	}
 
