@@ -485,13 +485,13 @@ public class BeginNextLevel : MonoBehaviour
 					break;
 			}
 			
-			// Mark 3 followers as absent to simulate the shipwreck
+			// Mark up to 3 followers, as many as are present, as absent to simulate the shipwreck
 			for(int i =0; i<abusent.Count; i++)
 			{
 				Follower f = PlayerInfo.instance.followerList[foundidx[abusent[i]]];
 				f.followerState=FollowerState.Absent;
-				// Add throws if a "Shipwrecked" key is already present, for example when this
-				// branch runs a second time with the same follower dictionary.
+				// The "Shipwrecked" keys are added once: this object ends once the party has arrived,
+				// so a later level load does not run this branch again.
 				follDict.Add("Shipwrecked"+(i+1), f);						
 				Debug.LogWarning("AbsentFollower" + (i+1) + ": " + f.GetFullName());
 			}

@@ -95,11 +95,11 @@ public class InfoGUI : DialogGUI {
 		tooltipsaved = string.Empty;
 		iconsTextures = new List<Texture>();
 		iconsTextures.Add (CombatIcon);
-		iconsTextures.Add (HealingIcon);
 		iconsTextures.Add (DiplomacyIcon);
-		iconsTextures.Add (LeaderchipIcon);
+		iconsTextures.Add (HealingIcon);
 		iconsTextures.Add (HuntingIcon);
 		iconsTextures.Add (ScoutingIcon);
+		iconsTextures.Add (LeaderchipIcon);
 		scrollviewposition = Vector2.zero;
 
 		displaycomponents = new List<DisplayComponent>();	
@@ -148,11 +148,11 @@ public class InfoGUI : DialogGUI {
 		// just above. The list's order fixes which icon each attribute row uses.
 		iconsTextures = new List<Texture>();
 		iconsTextures.Add (CombatIcon);
-		iconsTextures.Add (HealingIcon);
 		iconsTextures.Add (DiplomacyIcon);
-		iconsTextures.Add (LeaderchipIcon);
+		iconsTextures.Add (HealingIcon);
 		iconsTextures.Add (HuntingIcon);
 		iconsTextures.Add (ScoutingIcon);
+		iconsTextures.Add (LeaderchipIcon);
 		
 		maleportrait = dialoggui.maleportrait;
 		femaleportrait = dialoggui.femaleportrait;

@@ -49,6 +49,8 @@ public class MapTests
 		List<Walk.Control> info = walk.Screen();
 		Assert.DoesNotContain(info, c => c.Text == "Make Camp");
 		Assert.Contains(info, c => c.Kind == "Button");
+		// Each skill row shows its own icon before its value and name: the Scouting row the scouting icon.
+		Assert.Equal("ScoutingIcon", info[info.FindIndex(c => c.Text == "Scouting") - 2].Text);
 		// Party, Inventory, Make Camp and Log each open their panel and close with its Close button; then the game menu.
 		walk.Commands = onMap;
 		// By place: a tutorial set added to the side dock moves the controls' numbers.
