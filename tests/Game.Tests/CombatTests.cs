@@ -106,14 +106,16 @@ public class CombatTests
 	// and the cannon placed in the preparation next to the party's start; the cannonball can be picked again only once the
 	// battle has begun, to fire the cannon at an enemy four hexes ahead; then the unit, selected again, throws a lantern.
 	// Then a torch thrown next to the unit and a banner planted, the unit's first ability and its weapon swap; the battle
-	// log shows the ability's message.
+	// log shows the ability's message. The cannonball in battle, the lantern and the ability are picked by a click on their
+	// slot's centre: the 2nd and 3rd item slots (73 and 133 px along the items dock, 966 down, 48 px square) and the
+	// first ability button (1611, 161) on the info dock.
 	[Fact]
 	public void CombatTestsItemsInPreparationAndBattleAbilityAndWeaponSwap()
 	{
 		using Walk cannon = Fight("Barricade", "Cannonball", "Lantern");
 		cannon.Do("wait 20;key Alpha6;wait 5;world 7 0.55 -7.5;wait 20;key Alpha7;wait 5;world 3 0.55 -7.5;wait 20;key Alpha7;wait 5;"
-			+ "key Space;wait 10;key F1;wait 60;key Alpha7;wait 5;world 3 0.55 -1.5;wait 30");
-		string output = cannon.Run("screen;wait 100;key F1;wait 20;key Alpha8;wait 5;world 13 0.55 -7.5;wait 100");
+			+ "key Space;wait 10;key F1;wait 60;click 97 990;wait 5;world 3 0.55 -1.5;wait 30");
+		string output = cannon.Run("screen;wait 100;key F1;wait 20;click 157 990;wait 5;world 13 0.55 -7.5;wait 100");
 		Assert.Contains("The Cannon fires!", output);
 		string log = cannon.Log();
 		Assert.Contains("Trap was placed", log);
@@ -127,7 +129,7 @@ public class CombatTests
 		// Using an item clears the selection, so the unit is selected again (F1) after each.
 		using Walk torch = Fight("Torch", "GutierrezBanner");
 		torch.Do("wait 20;key Space;wait 10;key F1;wait 60;key Alpha6;wait 5;world 5 0.55 -7.5;wait 100;key F1;wait 20;key Alpha7;wait 5;"
-			+ "world 7 0.55 -7.5;wait 100;key F1;wait 20;key Alpha1;wait 30;key R;wait 60;key L;wait 5");
+			+ "world 7 0.55 -7.5;wait 100;key F1;wait 20;click 1635 185;wait 30;key R;wait 60;key L;wait 5");
 		output = torch.Run("screen");
 		log = torch.Log();
 		Assert.Contains("New Item: Torch", log);

@@ -106,7 +106,7 @@ public class PartyTests
 		using var walk = new Walk();
 		walk.ToMap();
 		Console(walk, "giverations 15");
-		string rations = "click 1832 956;wait 3;click 1180 161;wait 2;";
+		string rations = "click 1832 956;wait 3;click 1180 145;wait 2;";
 		string output = walk.Run(rations + "click 1100 287;wait 2;click 1545 446;wait 2;click 1375 930;wait 160;" + rations + "screen;click 1375 930;wait 60;screen");
 		Match share = Regex.Match(output, "Total rations consumption: (\\d+) / (\\d+)\"");
 		int left = int.Parse(share.Groups[2].Value);
@@ -145,7 +145,8 @@ public class PartyTests
 		Assert.Empty(walk.MissingKeys());
 	}
 
-	// A scholar starts the tent invention in the Tinker tab's Invention page; the next camp takes it a day on.
+	// A scholar starts the tent invention in the Tinker tab's Invention page; the next camp takes it a day on. The
+	// Construction tab, clicked at its centre, opens its page again (not the camp's Tasks tab above it).
 	[Fact]
 	public void PartyTestsInventionProgressesAtTheNextCamp()
 	{
@@ -167,6 +168,10 @@ public class PartyTests
 		List<Walk.Control> screen = walk.Screen();
 		Walk.Find(screen, "Level 1", "Label");
 		Walk.Find(screen, "47Days Remain", "Label");
+		walk.Do("click " + Walk.Find(screen, "Construction").Index + ";wait 2");
+		screen = walk.Screen();
+		Walk.Find(screen, "Wood", "Label");
+		Assert.DoesNotContain(screen, c => c.Text == "Auto Assign");
 	}
 
 	// The camp's party list: the arrows pick the sort key, a click on the key's name turns the order round.
