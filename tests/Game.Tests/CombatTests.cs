@@ -104,7 +104,8 @@ public class CombatTests
 
 	// J28: the battle's items, in two battles (three item slots: keys 6, 7 and 8 in the order equipped). First a barricade
 	// and the cannon placed in the preparation next to the party's start; the cannonball can be picked again only once the
-	// battle has begun, to fire the cannon at an enemy four hexes ahead; then the unit, selected again, throws a lantern.
+	// battle has begun, to fire the cannon at an enemy four hexes ahead; then the unit, selected again, throws a lantern at
+	// that enemy, whose message tells the damage it deals (5 to 10).
 	// Then a torch thrown next to the unit and a banner planted, the unit's first ability and its weapon swap; the battle
 	// log shows the ability's message.
 	[Fact]
@@ -113,7 +114,7 @@ public class CombatTests
 		using Walk cannon = Fight("Barricade", "Cannonball", "Lantern");
 		cannon.Do("wait 20;key Alpha6;wait 5;world 7 0.55 -7.5;wait 20;key Alpha7;wait 5;world 3 0.55 -7.5;wait 20;key Alpha7;wait 5;"
 			+ "key Space;wait 10;key F1;wait 60;key Alpha7;wait 5;world 3 0.55 -1.5;wait 30");
-		string output = cannon.Run("screen;wait 100;key F1;wait 20;key Alpha8;wait 5;world 13 0.55 -7.5;wait 100");
+		string output = cannon.Run("screen;wait 250;key F1;wait 20;key Alpha8;wait 5;world 3 0.55 -1.5;wait 30;screen;wait 250");
 		Assert.Contains("The Cannon fires!", output);
 		string log = cannon.Log();
 		Assert.Contains("Trap was placed", log);
@@ -122,6 +123,7 @@ public class CombatTests
 		Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(log, "New Item: Cannonball").Count);
 		Assert.Contains("Finished phase Cannon Blast", log);
 		Assert.Contains("Finished phase Lantern", log);
+		Assert.InRange(int.Parse(System.Text.RegularExpressions.Regex.Match(output, "The Lantern burns and deals (\\d+) damage to Highwayman").Groups[1].Value), 5, 10);
 		Assert.Empty(cannon.MissingKeys());
 
 		// Using an item clears the selection, so the unit is selected again (F1) after each.

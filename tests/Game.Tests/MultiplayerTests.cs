@@ -109,8 +109,8 @@ public class MultiplayerTests
 			host.Run("key F1;wait 5;world 2 0.55 -9;wait 5;world 2 0.55 -9;wait 60");
 			client.Run("wait 60");
 			Assert.Contains("Arrived at tile (2.0, 0.5, -9.0)", client.Log());
-			host.Run("key R;wait 10;world 3 0.55 -1.5;wait 5;world 3 0.55 -1.5;wait 100");
-			client.Run("wait 100");
+			host.Run("key R;wait 10;world 3 0.55 -1.5;wait 5;world 3 0.55 -1.5;wait 300");
+			client.Run("wait 300");
 			Assert.Contains(client.Screen(), c => c.Text.Contains(" uses Ranged Attack, which "));
 			host.Run("key Space;wait 50");
 			client.Run("wait 50");
@@ -220,7 +220,7 @@ public class MultiplayerTests
 		using Walk walk = ToBattle();
 		// Player 1 (start row 7) moves one hex, takes the ranged weapon and shoots player 2 (start row 1); the battle
 		// log tells the shot (a hit or a miss, as rolled).
-		walk.Do("key F1;wait 5;world 2 0.55 -9;wait 5;world 2 0.55 -9;wait 60;key R;wait 10;world 3 0.55 -1.5;wait 5;world 3 0.55 -1.5;wait 100");
+		walk.Do("key F1;wait 5;world 2 0.55 -9;wait 5;world 2 0.55 -9;wait 60;key R;wait 10;world 3 0.55 -1.5;wait 5;world 3 0.55 -1.5;wait 300");
 		List<Walk.Control> screen = walk.Screen();
 		Assert.Contains("Arrived at tile (2.0, 0.5, -9.0)", walk.Log());
 		string shot = screen.First(c => c.Text.Contains(" uses Ranged Attack, which ")).Text;
