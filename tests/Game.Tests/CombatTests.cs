@@ -37,8 +37,8 @@ public class CombatTests
 		Walk.Find(walk.Screen(), "Quit to main menu?", "Label");
 		walk.Click("Cancel");
 		walk.Click("Resume Game");
-		// J28: end the deployment; the last unit's portrait on the party dock selects that unit.
-		walk.Do("key Space;wait 10");
+		// J28: end the deployment (a click on End Preparation's centre); the last unit's portrait on the party dock selects that unit.
+		walk.Do("click 1869 1029;wait 10");
 		Walk.Control portrait = walk.Screen().Last(c => c.Text.StartsWith("portraitButtonTiny"));
 		walk.Do("click " + portrait.Index + ";wait 30");
 		Assert.Equal("portraitButtonTinySelectedStyle", walk.Screen().Single(c => c.Kind == "Button" && c.X == portrait.X && c.Y == portrait.Y).Text);
@@ -53,8 +53,8 @@ public class CombatTests
 		Assert.Contains("Arrived at tile (4.0, 0.5, -9.0)", log);
 		Assert.Contains("Arrived at tile (5.0, 0.5, -7.5)", log);
 		// End the turn: the AI plans and plays its turn (its choices are logged as errors), then the player's turn
-		// comes back.
-		walk.Do("key Space;wait 600");
+		// comes back. End Turn (87 px square, 39 px along and 7 down the 133x101 dock in the screen's corner) is clicked at its centre.
+		walk.Do("click 1869 1029;wait 600");
 		output = walk.Run("screen");
 		Walk.Find(Walk.Parse(output), "buttonEndTurnStyle");
 		Assert.Contains("Action FocusMelee was True", output);
@@ -107,16 +107,16 @@ public class CombatTests
 	// battle has begun, to fire the cannon at an enemy four hexes ahead; then the unit, selected again, throws a lantern at
 	// that enemy, whose message tells the damage it deals (5 to 10).
 	// Then a torch thrown next to the unit and a banner planted, the unit's first ability and its weapon swap; the battle
-	// log shows the ability's message. The cannonball in battle, the lantern and the ability are picked by a click on their
-	// slot's centre: the 2nd and 3rd item slots (73 and 133 px along the items dock, 966 down, 48 px square) and the
-	// first ability button (1611, 161) on the info dock.
+	// log shows the ability's message. The barricade, the cannonball in battle, the lantern and the ability are picked by a
+	// click on their slot's centre: the item slots (13, 73 and 133 px along the items dock, 1008 down, 48 px square) and the
+	// first ability button (1611, 161) on the info dock; End Preparation too.
 	[Fact]
 	public void CombatTestsItemsInPreparationAndBattleAbilityAndWeaponSwap()
 	{
 		using Walk cannon = Fight("Barricade", "Cannonball", "Lantern");
-		cannon.Do("wait 20;key Alpha6;wait 5;world 7 0.55 -7.5;wait 20;key Alpha7;wait 5;world 3 0.55 -7.5;wait 20;key Alpha7;wait 5;"
-			+ "key Space;wait 10;key F1;wait 60;click 97 990;wait 5;world 3 0.55 -1.5;wait 30");
-		string output = cannon.Run("screen;wait 250;key F1;wait 20;click 157 990;wait 5;world 3 0.55 -1.5;wait 30;screen;wait 250");
+		cannon.Do("wait 20;click 37 1032;wait 5;world 7 0.55 -7.5;wait 20;key Alpha7;wait 5;world 3 0.55 -7.5;wait 20;key Alpha7;wait 5;"
+			+ "click 1869 1029;wait 10;key F1;wait 60;click 97 1032;wait 5;world 3 0.55 -1.5;wait 30");
+		string output = cannon.Run("screen;wait 250;key F1;wait 20;click 157 1032;wait 5;world 3 0.55 -1.5;wait 30;screen;wait 250");
 		Assert.Contains("The Cannon fires!", output);
 		string log = cannon.Log();
 		Assert.Contains("Trap was placed", log);

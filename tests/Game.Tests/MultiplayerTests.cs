@@ -210,7 +210,8 @@ public class MultiplayerTests
 		Assert.Equal("Player ones Turn", Turn(walk));
 		walk.Do("key Space;wait 100");
 		Assert.Equal("Player twos Turn", Turn(walk));
-		walk.Do("key Space;wait 100");
+		// End Turn's centre, in the screen's corner.
+		walk.Do("click 1869 1029;wait 100");
 		Assert.Equal("Player ones Turn", Turn(walk));
 	}
 

@@ -167,7 +167,7 @@ public class PartyTests
 		walk.Click("Invention");
 		List<Walk.Control> screen = walk.Screen();
 		Walk.Find(screen, "Level 1", "Label");
-		Walk.Find(screen, "47Days Remain", "Label");
+		Walk.Find(screen, "47 Days Remain", "Label");
 		walk.Do("click " + Walk.Find(screen, "Construction").Index + ";wait 2");
 		screen = walk.Screen();
 		Walk.Find(screen, "Wood", "Label");
