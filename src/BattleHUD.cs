@@ -1766,7 +1766,7 @@ public class BattleHUD : MonoBehaviour {
 		// The button also fires on a bare hotkey press. The inner branches then split the two
 		// cases: a hotkey press acts only on the Repaint pass, while a click is taken from the
 		// event in which GUI.Button reports it.
-		if (GUI.Button(buttonBounds, string.Empty, isSelectedPC ? this.buttonPortraitSelectedStyle : this.buttonPortraitStyle) || cInput.GetKeyDown(abilityKey))
+		if (GUI.Button(buttonBounds, string.Empty, isSelectedPC ? this.buttonPortraitSelectedStyle : this.buttonPortraitStyle) || (cInput.GetKeyDown(abilityKey) && Event.current.type == EventType.Repaint))
 		{
 			// OnGUI runs several times per frame, once per event. The key branch is gated to
 			// Repaint so one key press plays the sound and moves the camera only once.

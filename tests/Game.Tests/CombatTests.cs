@@ -42,7 +42,7 @@ public class CombatTests
 		Walk.Control portrait = walk.Screen().Last(c => c.Text.StartsWith("portraitButtonTiny"));
 		walk.Do("click " + portrait.Index + ";wait 30");
 		Assert.Equal("portraitButtonTinySelectedStyle", walk.Screen().Single(c => c.Kind == "Button" && c.X == portrait.X && c.Y == portrait.Y).Text);
-		// The first unit is selected (the camera turns to it). A move to the grid's blocked hex
+		// The first unit is selected. A move to the grid's blocked hex
 		// (4,4) at (8,-6) is refused; a move to the free tile (5,-7.5) two rows ahead is made, one step at a time.
 		walk.Do("key F1;wait 60;world 8 0.55 -6;wait 60;world 5 0.55 -7.5;wait 60");
 		screen = walk.Screen();
@@ -193,7 +193,8 @@ public class CombatTests
 		Vector3 sergeant = At(System.Text.RegularExpressions.Regex.Match(log, "Assigning weapons for [^\\n]*\\n" + tile));
 		Vector3 target = System.Text.RegularExpressions.Regex.Matches(log, "Reached destination " + tile + "(?:(?!Reached destination)[\\s\\S])*?Request to execute move Melee Attack")
 			.Select(At).OrderBy(end => Vector3.Distance(end, sergeant)).First();
-		output += battle.Run("key F1;wait 30;key Alpha2;wait 5;world " + target.x + " " + target.y + " " + target.z + ";wait 150;screen;wait 150");
+		// F1 selects the sergeant; a second F1 on the selected unit turns the camera to him, so the target is on screen.
+		output += battle.Run("key F1;wait 30;key F1;wait 30;key Alpha2;wait 5;world " + target.x + " " + target.y + " " + target.z + ";wait 150;screen;wait 150");
 		log = battle.Log();
 		Assert.Contains(" uses Smoke Bomb.", output);
 		Assert.Contains(" uses Stun on Highwayman", output);
