@@ -919,9 +919,9 @@ public class CameraBattle : MonoBehaviour {
         target.transform.position = new Vector3(target.transform.position.x, Terrain.activeTerrain.SampleHeight(target.transform.position) + marginWithTerrain, target.transform.position.z);
 
         currentRotationAngle = Mathf.LerpAngle (currentRotationAngle, wantedRotationAngle, rotationDamping * (Time.deltaTime / Time.timeScale));
-        // The cast to int truncates the smoothed height to whole units each frame, so the height
-        // steps rather than gliding; changing the cast changes how the camera settles vertically.
-        currentHeight = (int)Mathf.Lerp (currentHeight, wantedHeight, heightDamping * (Time.deltaTime / Time.timeScale));
+        // The smoothed height glides toward the wanted height each frame, which sets how the
+        // camera settles vertically.
+        currentHeight = Mathf.Lerp (currentHeight, wantedHeight, heightDamping * (Time.deltaTime / Time.timeScale));
         Quaternion currentRotation = Quaternion.Euler (0, currentRotationAngle, 0);
 
         // Placement puts the camera _heightToTarget behind the target along the smoothed yaw, at
