@@ -181,9 +181,9 @@ public class CharacterMoveNavMesh : MonoBehaviour
 		if (enquedElements != targetScriptNavMesh.queuedmovements.Count && targetScriptNavMesh.queuedmovements.Count > 0)
 		{
 			enquedElements = targetScriptNavMesh.queuedmovements.Count;
-			// The queue count shrinks as steps finish; the remaining count indexes path at the
-			// point just reached. With 5 points and 3 left, path[3] is used.
-			switchOriginAsweReachNewPoint(path[enquedElements]);
+			// The queue count shrinks as steps finish; the point just reached is found from the
+			// remaining count. With 5 points and 3 left, path[1] is used.
+			switchOriginAsweReachNewPoint(path[path.Count - enquedElements - 1]);
 		}
 		else if (targetScriptNavMesh.queuedmovements.Count == 0)
 		{
