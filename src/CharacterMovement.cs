@@ -220,10 +220,16 @@ public class CharacterMovement : MonoBehaviour
 			// one tile toward index 0.
 			if (path.IndexOf(curTile) == 0)
 			{
-				IsMoving = false;
-				GM.originTileTB.tile = path[0];
-				GM.RemovePathLines();
-				path.Clear();
+				if (targetScript.queuedmovements.Count == 0)
+				{
+					IsMoving = false;
+					SwitchEventInfoFromDestinityToOrigin(GM);
+					GM.originTileTB.tile = path[0];
+					numberOfMoves = 0;
+					GM.RemovePathLines();
+					path.Clear();
+					switchOriginAndDestinationTiles();
+				}
 			}
 			else
 			{
