@@ -431,9 +431,9 @@ public class ClickedDestiny : MonoBehaviour {
 						aux_pointsInPath.Add(new Vector3(v.x, Terrain.activeTerrain.SampleHeight(v) + 1, v.z));
 					}
 					
-					// Index movesLeft + 1 is taken as the stop point; a path with fewer points
+					// Index movesLeft is taken as the stop point; a path with fewer points
 					// leaves destinyPoint as it was.
-					if(i2_count == PlayerInfo.instance.movesLeft + 1)
+					if(i2_count == PlayerInfo.instance.movesLeft)
 					{
 						destinyPoint = v;
 					}
@@ -506,7 +506,7 @@ public class ClickedDestiny : MonoBehaviour {
 						aux_pointsInPath.Add(new Vector3(v.x, Terrain.activeTerrain.SampleHeight(v) + 1, v.z));
 					}
 					
-					if(i2_count == PlayerInfo.instance.movesLeft + 1)
+					if(i2_count == PlayerInfo.instance.movesLeft)
 					{
 						destinyPoint = v;
 					}
