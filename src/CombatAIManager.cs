@@ -253,11 +253,12 @@ public class CombatAIManager : MonoBehaviour {
                 targetunits.Add(playerunits[i]);
             }
         }
-        // With no living target the flag is cleared, but yield return does not end the coroutine,
-        // so planning carries on with an empty target list.
+        // With no living target there is nothing to plan, so the unit is dropped from the pending
+        // list, the flag is cleared and the coroutine ends.
         if (targetunits.Count == 0) {
+            pendingunits.Remove(unit);
             calculatingMove = false;
-            yield return true;
+            yield break;
         }
 
         // In escape missions the mood system is skipped. The order of tries is: reach an escape
@@ -665,8 +666,8 @@ public class CombatAIManager : MonoBehaviour {
 				int pathindex = -1;
 				AIPlannedEvent coverevent = null;
 				List<soStrategyCharacter> priorityenemies = GetRangedPriorityList (unit.currentTile, enemies);
-				// The loop always runs until the list is empty, so a later enemy that matches
-				// overwrites rangedenemy and pathindex.
+				// The loop stops at the first enemy that matches, so the highest-priority visible
+				// enemy sets rangedenemy and pathindex.
 				while (priorityenemies.Count > 0) {
 					for (int i = 0; i < movepath.Count; i++) {
 						if (CombatGridManager.instance.isLOSFree (movepath [i], priorityenemies [0].currentTile, new List<GameObject> {unit.gameObject, priorityenemies [0].gameObject})
@@ -675,6 +676,9 @@ public class CombatAIManager : MonoBehaviour {
 							pathindex = i;
 							break;
 						}
+					}
+					if (rangedenemy != null) {
+						break;
 					}
 					priorityenemies.RemoveAt (0);
 				}
@@ -1915,9 +1919,8 @@ public class CombatAIManager : MonoBehaviour {
 
 			if (chosentile != null) {
 				List<CombatTileBehaviour> movepath = CombatGridManager.instance.GetPathFireless (unit.currentTile, chosentile);
-				// The loop stops at Count-1, so the unit stops one tile short of the chosen cover
-				// tile.
-				for (int i = 1; i < movepath.Count - 1; i++) {
+				// The loop runs to the last path tile, so the unit ends on the chosen cover tile.
+				for (int i = 1; i < movepath.Count; i++) {
 					AIPlannedEvent aievent = new AIPlannedEvent (null, movepath[i], unit, null, "Move");
 					plannedactions.Enqueue (aievent);
 				}
@@ -1960,9 +1963,9 @@ public class CombatAIManager : MonoBehaviour {
                 soStrategyCharacter porttarget = porttile.currentVisitorCharacter.GetComponent<soStrategyCharacter>();
                 if (!porttarget.isNPC) {
                     List<CombatTileBehaviour> pathtoTarget = CombatGridManager.instance.GetPathFireless(unit.currentTile, porttile);
-                    // As written, this only passes when actionsRemaining is no more than the
-                    // number of steps needed to stand next to the target.
-                    if (pathtoTarget.Count > 1 && unit.actionsRemaining <= (pathtoTarget.Count - 2)) {
+                    // This only passes when movesRemaining covers the number of steps needed to
+                    // stand next to the target.
+                    if (pathtoTarget.Count > 1 && unit.movesRemaining >= (pathtoTarget.Count - 2)) {
                         bool attacksExpected = true;
 
                         // Any tile on the way that triggers an attack of opportunity when left
