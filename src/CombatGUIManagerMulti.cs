@@ -52,11 +52,14 @@ public class CombatGUIManagerMulti : CombatGUIManager
 
             CombatManager combatMan = CombatManager.Instance;
             
-            // While an action is executing, the cursor falls back to the default image. The
-            // alignment is left as it was, so the hotspot below still follows the last alignment
-            // chosen.
+            // While an action is executing, the cursor falls back to the default image. Leaving
+            // the ranged cursor drops its upper-right alignment; other alignments, such as those
+            // the camera sets for its edge-pan arrows, are kept.
             if (combatMan.isExecuting)
             {
+                if (currentCursorImage == rangedAttackCursor)
+                    cursorAlignment = CursorAlignment.UpperLeft;
+
                 if (currentCursorImage != defaultCursor)
                     currentCursorImage = defaultCursor;
             }
@@ -118,12 +121,18 @@ public class CombatGUIManagerMulti : CombatGUIManager
                 }
                 else
                 {
+                    if (currentCursorImage == rangedAttackCursor)
+                        cursorAlignment = CursorAlignment.UpperLeft;
+
                     if (currentCursorImage != defaultCursor)
                         currentCursorImage = defaultCursor;
                 }
             }
             else
             {
+                if (currentCursorImage == rangedAttackCursor)
+                    cursorAlignment = CursorAlignment.UpperLeft;
+
                 if (currentCursorImage != defaultCursor)
                     currentCursorImage = defaultCursor;
             }
@@ -711,6 +720,9 @@ public class CombatGUIManagerMulti : CombatGUIManager
             // manager's flag does, because the client only replays steps it receives.
             if ((Network.isServer && combatMan.isExecuting) || (Network.isClient && CombatStepManagerMulti.Instance.IsClientExecuting))
             {
+                if (currentCursorImage == rangedAttackCursor)
+                    cursorAlignment = CursorAlignment.UpperLeft;
+
                 if (currentCursorImage != defaultCursor)
                     currentCursorImage = defaultCursor;
             }
@@ -766,12 +778,18 @@ public class CombatGUIManagerMulti : CombatGUIManager
                 }
                 else
                 {
+                    if (currentCursorImage == rangedAttackCursor)
+                        cursorAlignment = CursorAlignment.UpperLeft;
+
                     if (currentCursorImage != defaultCursor)
                         currentCursorImage = defaultCursor;
                 }
             }
             else
             {
+                if (currentCursorImage == rangedAttackCursor)
+                    cursorAlignment = CursorAlignment.UpperLeft;
+
                 if (currentCursorImage != defaultCursor)
                     currentCursorImage = defaultCursor;
             }
