@@ -1001,6 +1001,12 @@ public class CombatGridManager : MonoBehaviour {
 				actualBanned[i].tile.IsOccupied=true;
 		}
 		
+		if(start.tile.IsOccupied)
+		{
+			start.tile.IsOccupied=false;
+			startedOccupied=true;
+		}
+		
 		if(end.tile.IsOccupied)
 		{
 			end.tile.IsOccupied=false;
