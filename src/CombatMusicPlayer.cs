@@ -60,7 +60,7 @@ public class CombatMusicPlayer : MonoBehaviour {
 				newLoopPlayer.audio.priority = 0;
 
 				//delay to perfectly time with intro
-				int delay = (intro.frequency / (loop.frequency)) * (intro.samples);
+				int delay = (int)((double)intro.samples * 44100 / intro.frequency);
 				// AudioSource.Play(ulong) takes the delay in samples of a 44100 Hz reference rate.
 				newLoopPlayer.audio.Play((ulong)delay);
 			}
