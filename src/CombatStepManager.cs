@@ -543,7 +543,7 @@ public class CombatStepManager : MonoBehaviour {
 			{
 				soStrategyCharacter interruptingChar = interruptorUnits[i];
 				
-				if(interruptingChar.isAlive() && interruptingChar.GetStatusEffects("Interrupt").Count > 0 && CombatGridManager.instance.GetHexDistanceBetweenTiles(interruptorUnits[i].currentTile,behindchartile) < 7)
+				if(behindchartile != null && interruptingChar.isAlive() && interruptingChar.GetStatusEffects("Interrupt").Count > 0 && CombatGridManager.instance.GetHexDistanceBetweenTiles(interruptorUnits[i].currentTile,behindchartile) < 7)
 				{
 					List<GameObject> charlist = new List<GameObject>();
 					charlist.Add(currentevent.mainchar.gameObject);
@@ -565,8 +565,8 @@ public class CombatStepManager : MonoBehaviour {
 				}
 			}
 			
-			// behindchartile is used without a null check, so a missing opposite tile throws here.
-			if(behindchartile.FireVisitor != null)
+			// behindchartile is null when the opposite tile is off the grid, so no fire step is queued then.
+			if(behindchartile != null && behindchartile.FireVisitor != null)
 			{
 				sp = new StepPhase("Fire Impact",currentevent.mainchar,null,null,null);
 				phases.Enqueue(sp);
@@ -694,7 +694,7 @@ public class CombatStepManager : MonoBehaviour {
 			{
 				soStrategyCharacter interruptingChar = interruptorUnits[i];
 				
-				if(interruptingChar.isAlive() && interruptingChar.GetStatusEffects("Interrupt").Count > 0 && CombatGridManager.instance.GetHexDistanceBetweenTiles(interruptorUnits[i].currentTile,behindlogchartile) < 7)
+				if(behindlogchartile != null && interruptingChar.isAlive() && interruptingChar.GetStatusEffects("Interrupt").Count > 0 && CombatGridManager.instance.GetHexDistanceBetweenTiles(interruptorUnits[i].currentTile,behindlogchartile) < 7)
 				{
 					List<GameObject> charlist = new List<GameObject>();
 					charlist.Add(currentevent.mainchar.gameObject);
@@ -716,7 +716,7 @@ public class CombatStepManager : MonoBehaviour {
 				}
 			}
 			
-			if(behindlogchartile.FireVisitor != null)
+			if(behindlogchartile != null && behindlogchartile.FireVisitor != null)
 			{
 				sp = new StepPhase("Fire Impact",currentevent.mainchar,null,null,null);
 				phases.Enqueue(sp);
