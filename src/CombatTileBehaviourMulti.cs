@@ -599,7 +599,7 @@ public class CombatTileBehaviourMulti : CombatTileBehaviour {
                                             }
                                             CombatGridManager.instance.RedrawHexes();
                                         }
-                                        else if (yummy.isNPC != playerTurn && cm_skill_target == TargetType.AllyMelee || cm_skill_target == TargetType.AllyRanged)
+                                        else if (yummy.isNPC != playerTurn && (cm_skill_target == TargetType.AllyMelee || cm_skill_target == TargetType.AllyRanged))
                                         {
                                             cm.ExecuteMoveIfLegal(playerTurn, cm.Currentunit.currentTile, this, cm.Currentunit, yummy, cm_skill, cm.Currentunit.InRangedMode);
                                         }
@@ -1184,7 +1184,7 @@ public class CombatTileBehaviourMulti : CombatTileBehaviour {
                                             }
                                             CombatGridManager.instance.RedrawHexes();
                                         }
-                                        else if (yummy.isNPC != playerTurn && cm_skill_target == TargetType.AllyMelee || cm_skill_target == TargetType.AllyRanged)
+                                        else if (yummy.isNPC != playerTurn && (cm_skill_target == TargetType.AllyMelee || cm_skill_target == TargetType.AllyRanged))
                                         {
                                             cm.ExecuteMoveIfLegal(playerTurn, cm.Currentunit.currentTile, this, cm.Currentunit, yummy, cm_skill, cm.Currentunit.InRangedMode);
                                         }
