@@ -401,6 +401,7 @@ public class Console {
 		
 		if (words[0].ToLower() == "objectsappear") 
 		{ //Sets all dynamic objects with the given name visible
+			if (words.Length < 2) { PlayerMessage.Instance.ShowMessage(_languageHandler.ShowTranslation("Unrecognised syntax  use ", LanguagesSupported.en, false) + "\"ObjectsAppear <ObjectName>\""); return false; }
 			GameObject[] Objects;
 			// Only objects tagged "Dynamic" are searched. Every one whose name matches, ignoring
 			// case, is changed, not just the first, and each must carry a DynamicObject component.
@@ -455,6 +456,7 @@ public class Console {
 		{//Plays a nonrandom event that is in the current location XML from events
 		//menu.  This function searches the XML for the event to plays explicit
 		//tag.
+			if (words.Length < 2) { PlayerMessage.Instance.ShowMessage(_languageHandler.ShowTranslation("Unrecognised syntax  use ", LanguagesSupported.en, false) + "\"PlayEvent <EventTag>\""); return false; }
 			
 			if (_eventInfoParser == null) _eventInfoParser = GameObject.Find("EventParser").GetComponent<EventInfoParser>();
 			if (eventManager == null) eventManager = (EventManager)UnityEngine.Object.FindObjectOfType(typeof(EventManager));
@@ -501,11 +503,13 @@ public class Console {
 			// StartEvent(true) is used here, while a nonrandom event above uses the parameterless
 			// call.
 			eventManager.StartEvent(true);
+			return true;
 		}
 		
 		if (words[0].ToLower() == "smite") 
 		{ //applys an injury to a given follower.  Needs to be given their 
 			//given name.
+			if (words.Length < 2) { PlayerMessage.Instance.ShowMessage(_languageHandler.ShowTranslation("Unrecognised syntax  use ", LanguagesSupported.en, false) + "\"Smite <GivenName>\""); return false; }
 			foreach (Follower follower in PlayerInfo.instance.followerList) 
 			{
 				// Only the first follower with the matching given name, ignoring case, is injured.
@@ -533,6 +537,7 @@ public class Console {
 						break;
 					}
                     PlayerMessage.Instance.ShowMessage(follower.GetFullName() + _languageHandler.ShowTranslation(" has been given an injury", LanguagesSupported.en, false));
+					PlayerInfo.instance.UpdatePlayerStats();
 					return true;
 				}
             }
@@ -769,6 +774,7 @@ public class Console {
 		
 		if (words[0].ToLower() == "giverecipe") 
 		{//gives the player a recipie
+			if (words.Length < 2) { PlayerMessage.Instance.ShowMessage(_languageHandler.ShowTranslation("Unrecognised syntax  use ", LanguagesSupported.en, false) + "\"GiveRecipe <RecipeName>\""); return false; }
 			// Recipe names are matched against CraftableItemType, ignoring case. Only the first
 			// match is granted.
 			foreach (CraftableItemType itemtype in Enum.GetValues(typeof(CraftableItemType))) 
@@ -929,6 +935,7 @@ public class Console {
 		if (words[0].ToLower() == "setdate") 
 		{		
 			int datenum;
+			if (words.Length < 2) { PlayerMessage.Instance.ShowMessage(_languageHandler.ShowTranslation("Unrecognised syntax use", LanguagesSupported.en, false) + "\"SetDate <Number>\""); return false; }
 			if (Int32.TryParse(words[1], out datenum) == true)		
 			{
 				// Sets the day counter directly to the given number rather than adding to it.
@@ -944,6 +951,7 @@ public class Console {
 		{
 			// The transition manager is looked up by object name each time this command runs.
 			SceneTransitionManager transitionManager = GameObject.Find("SceneTransitionManager").GetComponent<SceneTransitionManager>();
+			if (words.Length < 2) { PlayerMessage.Instance.ShowMessage(_languageHandler.ShowTranslation("Unrecognised syntax use", LanguagesSupported.en, false) + "\"Bling On\" or \"Bling Off\""); return false; }
 
 			// The on/off argument is matched ignoring case, and anything else is rejected with the
 			// syntax message.
