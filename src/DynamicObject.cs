@@ -27,6 +27,7 @@ public class DynamicObject : MonoBehaviour {
 			{
 				// The graph update is built from the bounds before the collider is disabled,
 				// because a disabled collider's bounds are no longer usable.
+				gameObject.collider.enabled = true;
 				GraphUpdateObject guo = new GraphUpdateObject(gameObject.collider.bounds);
 				
 				// These two objects use a fixed 5x6x5 box scaled by the transform instead of the
@@ -59,6 +60,7 @@ public class DynamicObject : MonoBehaviour {
 				 }
 				if (child.collider != null && AstarPath.active != null)
 				{
+					child.collider.enabled = true;
 					GraphUpdateObject guo = new GraphUpdateObject(child.collider.bounds);
 					child.collider.enabled = false;
 					AstarPath.active.UpdateGraphs(guo);
@@ -206,8 +208,8 @@ public class DynamicObject : MonoBehaviour {
 			{
 				if (gameObject.collider != null && AstarPath.active != null)
 				{
-					GraphUpdateObject guo = new GraphUpdateObject(gameObject.collider.bounds);
 					gameObject.collider.enabled = true;
+					GraphUpdateObject guo = new GraphUpdateObject(gameObject.collider.bounds);
 					AstarPath.active.UpdateGraphs(guo);
 				}
 			}
@@ -229,8 +231,8 @@ public class DynamicObject : MonoBehaviour {
 				{
 					if (child.collider != null && AstarPath.active != null)
 					{
-						GraphUpdateObject guo = new GraphUpdateObject(child.collider.bounds);
 						child.collider.enabled = true;
+						GraphUpdateObject guo = new GraphUpdateObject(child.collider.bounds);
 						AstarPath.active.UpdateGraphs(guo);
 					}
 				}
