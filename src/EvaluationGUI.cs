@@ -216,6 +216,7 @@ public class EvaluationGUI : MonoBehaviour {
 			bool isFollowerDead = false;
 			// A character counts as dead when a dead follower's full name equals the portrait's
 			// charactername, so both must be built from the same name string.
+			if (sceneTransitionManager != null)
 			foreach(Follower follower in sceneTransitionManager.deadFollowers) {
 				if (follower.GetFullName() == pclist[i].charactername) {
 					isFollowerDead = true;
@@ -234,7 +235,7 @@ public class EvaluationGUI : MonoBehaviour {
 			// equipmentLostList and followerchars are indexed by the same i as pclist, so both
 			// lists must hold at least as many entries in the same character order, or this
 			// throws.
-			if (sceneTransitionManager.equipmentLostList[i].equipmentLost > 0) {
+			if (sceneTransitionManager != null && sceneTransitionManager.equipmentLostList[i].equipmentLost > 0) {
 				// The overlay and icon go on top of the portrait and under the frame texture drawn
 				// below, so the frame stays visible around them.
 				GUI.DrawTexture(portraitFrameArea, iconBackground);
@@ -297,7 +298,7 @@ public class EvaluationGUI : MonoBehaviour {
 				          injuryContent,
 				          textStyle);
 				GUI.color = tempColor;
-			} else {
+			} else if (sceneTransitionManager != null) {
 				string injury = sceneTransitionManager.followerchars[i].InjuryDesc();
 				// Two-word injury names are joined so that splitting on spaces below keeps each
 				// one as a single token and translation key.
