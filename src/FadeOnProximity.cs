@@ -22,9 +22,10 @@ public class FadeOnProximity : MonoBehaviour {
 				Debug.Log ("Fading out materials1: ");
 				foreach (Material treemats in hitcolliders.renderer.materials){
 					// fadevalue is decreased by fadeFactor for every material on every frame and
-					// is never restored or clamped to minFadeValue. For example, 0.0001 per
-					// material makes it reach 0 after 10000 decrements.
-					treemats.color = new Color(treemats.color.r , treemats.color.g , treemats.color.b ,fadevalue -= fadeFactor);
+					// is clamped to minFadeValue. For example, 0.0001 per
+					// material makes it reach 0.2 after 8000 decrements.
+					fadevalue = Mathf.Max(minFadeValue, fadevalue - fadeFactor);
+					treemats.color = new Color(treemats.color.r , treemats.color.g , treemats.color.b ,fadevalue);
 					
 				}		
 			}
