@@ -22,6 +22,7 @@ public class FogOfWarRevealerCS : MonoBehaviour {
     
     this.fogOfWarScript = (FogOfWarCS)fogOfWar.GetComponent<FogOfWarCS>();
     fogOfWarScript.AddRevealer(this);
+    this.fogOfWarMesh = fogOfWar.GetComponent<MeshFilter>().mesh;
     InitialReveal();
     
   }
