@@ -129,7 +129,7 @@ public class FollowerInfoBattleGUI : MonoBehaviour
 		}
 		// The panel hides when info display is off, and also when the selected unit has no
 		// character stats; the second case closes the menu state as well.
-		if(!battleHUD.showInfo || (battleHUD.SelectedPC != null && battleHUD.SelectedPC.GetCharacterStats() == null)) {
+		if(!battleHUD.showInfo || battleHUD.SelectedPC == null || battleHUD.SelectedPC.GetCharacterStats() == null) {
 			if(battleHUD.SelectedPC != null && battleHUD.SelectedPC.GetCharacterStats() == null) {
 				// can't do info on something that has no characterstats or doesn't exist.
 				GamePlayBMode.INSTANCE.SwitchGUIState(GamePlayBMode.MenuState.None);
