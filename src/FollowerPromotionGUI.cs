@@ -95,6 +95,8 @@ public class FollowerPromotionGUI : MonoBehaviour
 
 	private string descriptionAbility;
 
+	private int descriptionAbilityHeight = 28;
+
 	private List<string> descriptionPassiveAbilityList;
 	
 	private int heightScroll = 0;
@@ -310,10 +312,11 @@ public class FollowerPromotionGUI : MonoBehaviour
 			if(parseTextAllowed)
 			{
 				descriptionAbility = this.ParseTextPages(tooltipText[tooltipText.Length - 1], GUIStyleLibrary.Instance.headline13Style, (int)position_picture.xMax, width, out height_desc);
+				descriptionAbilityHeight = height_desc;
 			}
 			
 			
-			GUI.Label(new Rect((int)position_picture.xMax, meleelabely, GUIStyleLibrary.Instance.headline13Style.CalcSize(new GUIContent(descriptionAbility)).x, height_desc), new GUIContent(descriptionAbility),GUIStyleLibrary.Instance.headline13Style);			
+			GUI.Label(new Rect((int)position_picture.xMax, meleelabely, GUIStyleLibrary.Instance.headline13Style.CalcSize(new GUIContent(descriptionAbility)).x, descriptionAbilityHeight), new GUIContent(descriptionAbility),GUIStyleLibrary.Instance.headline13Style);			
 		}
 		else
 		{
@@ -507,7 +510,7 @@ public class FollowerPromotionGUI : MonoBehaviour
 							prerequisitelabel += ", " + _languageHandler.ShowTranslation("Ranged", LanguagesSupported.en, false);
 						}
 					}
-					else if(listability.prerequisiteEthnicity == Ethnicity.Tribal || listability.prerequisiteEthnicity == Ethnicity.None)
+					else if(listability.prerequisiteEthnicity == Ethnicity.Tribal)
 					{
 						prerequisitelabel =  _languageHandler.ShowTranslation("Prerequisite: ", LanguagesSupported.en, false) + _languageHandler.ShowTranslation("Native", LanguagesSupported.en, false);
 						if(listability.prerequisiteType != FollowerType.None)
