@@ -46,12 +46,11 @@ public partial class FunctionDictGUI : MonoBehaviour {
 				
 				Rect viewrect = new Rect(xpos, ypos+yoffset, width, height-yoffset-bottomInfoBar);
 				// Content height assumes every row is as tall as one sample line plus 5 pixels,
-				// with one spare row; with 10 counters and 16-pixel text that is 11 * 21 = 231
-				// pixels. Follower rows are not counted, so a long follower list can run past the
-				// scrollable area.
+				// with one spare row; with 10 counters, no followers and 16-pixel text that is
+				// 11 * 21 = 231 pixels. Follower rows are counted alongside the counters.
 				scrollviewposition = GUI.BeginScrollView(viewrect, 
 				                                         scrollviewposition, 
-				                                         new Rect(xpos, ypos, width-25, (functionDict.Count+1)*(textStyle.CalcSize(new GUIContent("Blah blah")).y + 5)) );	
+				                                         new Rect(xpos, ypos, width-25, (functionDict.Count+EventManager.instance.FollowerDictionary.Count+1)*(textStyle.CalcSize(new GUIContent("Blah blah")).y + 5)) );	
 				int funcoffset = yoffset-(int)scrollviewposition.y;
 				int yspacing = 5;
 					
