@@ -416,8 +416,8 @@ public class GamePlayBMode : MonoBehaviour {
 					// the server is not replicated; AttachModelToChar tells the other side to redo
 					// it by name and position.
 					gooffspring = (GameObject)Network.Instantiate(instantiatedCombatModel, (instantiatedCombatTroop.transform.position), instantiatedCombatTroop.transform.rotation, 0);
-					// Champions are always treated as male, matching the model choice above.
-					if (male || followertype == FollowerType.Champion) {
+					// Champions take the gender of the model chosen above.
+					if (followertype == FollowerType.Champion ? !combatmodelstring.Contains("Female") : male) {
 						instantiatedCombatTroop.GetComponent<soStrategyCharacter>().gender = CombatGender.Male;
 					} else {
 						instantiatedCombatTroop.GetComponent<soStrategyCharacter>().gender = CombatGender.Female;
@@ -474,7 +474,7 @@ public class GamePlayBMode : MonoBehaviour {
 			
 			if (instantiatedCombatModel != null) {
 				goOffspring = (GameObject)GameObject.Instantiate(instantiatedCombatModel);
-				if (male || followertype == FollowerType.Champion) {
+				if (followertype == FollowerType.Champion ? !combatmodelstring.Contains("Female") : male) {
 					instantiatedCombatTroop.GetComponent<soStrategyCharacter>().gender = CombatGender.Male;
 				} else {
 					instantiatedCombatTroop.GetComponent<soStrategyCharacter>().gender = CombatGender.Female;
