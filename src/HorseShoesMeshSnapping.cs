@@ -24,7 +24,7 @@ public class HorseShoesMeshSnapping : MonoBehaviour {
 			flatPosition.z = transform.position.z + vertices[i].z;
 
 			// The 0.1 lift keeps the marker just above the ground surface.
-			vertices[i].y = Terrain.activeTerrain.SampleHeight(flatPosition)+0.1f;
+			vertices[i].y = Terrain.activeTerrain.SampleHeight(flatPosition) + Terrain.activeTerrain.transform.position.y - transform.position.y + 0.1f;
 			i++;
 		}
 
