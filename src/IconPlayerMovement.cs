@@ -18,6 +18,7 @@ public class IconPlayerMovement : MonoBehaviour
 	private float fadeHexvalue = 1;
 	public float fadeHexFactor;
 	Transform horse;
+	private float horseStartY;
 	
 	void Awake(){
 		startPoint = new Vector3(transform.position.x, transform.position.y, transform.position.z);
@@ -35,6 +36,7 @@ public class IconPlayerMovement : MonoBehaviour
         // The icon is detached from its parent but keeps following it in LateUpdate, so it moves
         // with it without inheriting its rotation.
         horse = transform.parent;
+        horseStartY = horse.position.y;
 
         transform.parent = null;
 
@@ -49,7 +51,7 @@ public class IconPlayerMovement : MonoBehaviour
 			endPoint = swap;
 		}
 		transform.position = new Vector3(horse.position.x,
-		                                 horse.position.y + startPoint.y + Mathf.Sin(Time.time * frequency) + extraheight, 
+		                                 horse.position.y + (startPoint.y - horseStartY) + Mathf.Sin(Time.time * frequency) + extraheight, 
 		                                 horse.position.z);
 
 		var rot = transform.rotation;
