@@ -85,7 +85,10 @@ public class LoSDisplayer : MonoBehaviour {
             Destroy(destroyTargets[i].gameObject);
         }
 
-        travelledDistance += (forward * moveSpeed * Time.deltaTime).magnitude;
+        if (starttile.CannonVisitor != null || (starttile.currentVisitorCharacter != null && (starttile.currentVisitorCharacter.GetComponent<soStrategyCharacter>().actionsRemaining > 0 || skill == "Quick Shot")))
+        {
+            travelledDistance += (forward * moveSpeed * Time.deltaTime).magnitude;
+        }
         // Only one marker spawns per frame; any surplus distance carries over to later frames.
         if (travelledDistance >= spacing)
         {
