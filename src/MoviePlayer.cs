@@ -161,6 +161,14 @@ public class MoviePlayer : MonoBehaviour {
 		
 		MoviePackage currentMovie = movieQueue.Dequeue();
 		
+		if(currentMovie.movieTexture == null)
+		{
+			cancelAble=true;
+			startTime = Time.time;
+			duration = 0f;
+			yield break;
+		}
+		
 		Debug.Log(currentMovie.movieTexture.name+" "+currentMovie.movieTexture.width+" "+currentMovie.movieTexture.height);
 
 		GameObject.Find("Camera").audio.clip = currentMovie.movieTexture.audioClip;
