@@ -280,13 +280,14 @@ public class NodeChoice
 					} else {
 						femenineWordSpecial += " " + s.Substring (0, endBracketIndex);
 						Debug.Log ("gotFeminineSpecialCase: " + femenineWordSpecial);
-						gotFemenineMasculineText = true;
+						gotFemenineMasculineText = false;
+						gotMasculinechoiceParsedText = false;
 						keepParsing = false;
 						indexOfWordPlus = -1;
 						if (activateMultiple) {
-							// The continuation path reads the digit as a 0-based index, while the
-							// single-word F[ path below subtracts one.
-							congenderFollowerInt = int.Parse (s.Substring (endBracketIndex + 1, 1));
+							// The continuation path reads the digit as 1-based and subtracts one,
+							// like the single-word F[ path below.
+							congenderFollowerInt = int.Parse (s.Substring (endBracketIndex + 1, 1)) - 1;
 							string genderedWord = s.Substring (endBracketIndex + 2);
 							if (congenderFollowers [congenderFollowerInt] == FollowerGender.Male) {
 								parsedchoiceParsedText += " " + preWordSpecial + wordToAffect + genderedWord + " "; 
