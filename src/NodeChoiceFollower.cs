@@ -39,14 +39,14 @@ public class NodeChoiceFollower
                     if (follower.injuryLevel > 0) { injInfo = " - Injured"; }
                     string dropString = follower.followerGivenName + " " + follower.followerFamilyName + " (" + follower.followerType + ")" + injInfo;
                     // Two followers with the same full name and type give the same label, and
-                    // Dictionary.Add throws on the second.
-                    toReturn.Add(dropString, follower.followerType.ToString());
+                    // share one entry.
+                    toReturn[dropString] = follower.followerType.ToString();
                 }
                 else if (follower.followerType == type)
                 {
                     selectableFollowers.Add(follower);
                     string dropString = follower.followerGivenName + " " + follower.followerFamilyName + " (" + follower.followerType + ")";
-                    toReturn.Add(dropString, follower.followerType.ToString());
+                    toReturn[dropString] = follower.followerType.ToString();
                 }
             }
         }
@@ -61,14 +61,14 @@ public class NodeChoiceFollower
                     {
                         selectableFollowers.Add(follower);
                         string dropString = follower.followerGivenName + " " + follower.followerFamilyName + " (" + follower.followerType + ")";
-                        toReturn.Add(dropString, follower.followerType.ToString());
+                        toReturn[dropString] = follower.followerType.ToString();
                     }
                 }
                 else if (follower.followerType == type && follower.injuryLevel == 0)
                 {
                     selectableFollowers.Add(follower);
                     string dropString = follower.followerGivenName + " " + follower.followerFamilyName + " (" + follower.followerType + ")";
-                    toReturn.Add(dropString, follower.followerType.ToString());
+                    toReturn[dropString] = follower.followerType.ToString();
                 }
             }
         }
