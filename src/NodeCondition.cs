@@ -67,18 +67,17 @@ public class NodeCondition {
 
 					if(loopFollower.followerEthnicity==Ethnicity.Spanish)
 					{
-						// This is break, not continue. Meeting a follower with this name, or a
-						// Rivalrous one, stops the whole scan, so any pair later in the list is
-						// never seen.
+						// A follower with this name, or a Rivalrous one, is skipped, and the scan
+						// goes on with the rest of the list.
 						if(loopFollower.followerGivenName=="Esteban"||loopFollower.followerGivenName=="Isabela")
 						{
-							break;
+							continue;
 						}
 					
 						if(loopFollower.followerTraits.Contains(FollowerTraits.Rivalrous))
 						{
 							
-							break;
+							continue;
 						}
 
 						if(loopFollower.followerGender==FollowerGender.Male)
@@ -465,9 +464,9 @@ public class NodeCondition {
 				int result;
 				
 				// A non-numeric right-hand side is treated as a variable and registered as 0.
-				// Dictionary.Add throws if that name already exists, for example when both sides
-				// use the same name.
-				if(parsed[3]!="False"&&parsed[3]!="True"&&!int.TryParse(parsed[3],out result))
+				// A name that already exists, for example when both sides use the same name, keeps
+				// its value.
+				if(parsed[3]!="False"&&parsed[3]!="True"&&!int.TryParse(parsed[3],out result)&&!GamePlay.instance.FunctionDict.ContainsKey(parsed[3]))
 				{
 					GamePlay.instance.FunctionDict.Add(parsed[3],0);
 				}
@@ -501,7 +500,7 @@ public class NodeCondition {
 								return false;
 						}
 						
-						else if(parsed[3]==loopDictionary.Value.ToString())
+						else if(parsed[3]==loopDictionary.Value.ToString()||(GamePlay.instance.FunctionDict.ContainsKey(parsed[3])&&GamePlay.instance.FunctionDict[parsed[3]]==loopDictionary.Value))
 						{
 
 							return true;
@@ -1872,8 +1871,8 @@ public class NodeCondition {
 					
 				}
 				
-				symbol = parsed[2];
-				comparison = parsed[3];
+				symbol = int.TryParse(parsed[1],out result) ? parsed[3] : parsed[2];
+				comparison = int.TryParse(parsed[1],out result) ? parsed[4] : parsed[3];
 				
 			}
 			
