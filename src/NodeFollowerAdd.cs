@@ -42,12 +42,12 @@ public class NodeFollowerAdd
 		int leadership = PlayerData.skillLeadership;
 		if(node["Morale"].InnerText != string.Empty)
         {
-			// A value starting with "+" is split on whitespace and the second token is used, so "+
-			// 3" gives 3. "+3" has no second token and throws.
+			// A value starting with "+" is split on whitespace and the second token is added to the
+			// leadership, so "+ 3" adds 3. "+3" has no second token and throws.
 			if(node["Morale"].InnerText.StartsWith("+"))
             {
                 var name = node["Morale"].InnerText.Split();
-                leadership = Convert.ToInt32(name[1]);
+                leadership += Convert.ToInt32(name[1]);
             }
             else
             {
