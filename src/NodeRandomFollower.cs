@@ -93,6 +93,9 @@ public class NodeRandomFollower
 					if(follower.followerState != FollowerState.Normal)
 						continue;
 					
+					if(eventManager.SelectedFollowers.Contains(follower))
+						continue;
+					
 					// Only followers available under the injury rule count towards the highest
 					// rank, so an injured Lieutenant does not raise the bar when uninjured
 					// followers are wanted.
