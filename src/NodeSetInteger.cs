@@ -60,9 +60,9 @@ public class NodeSetInteger
 															PlayerInfo.instance.DaysPassed + Convert.ToInt32(operation2[1]));
 			}
 			else{
-				// A new counter given "True" is not turned into 1 here, so Convert.ToInt32 throws.
+				// A new counter given "True" stores 1, as an existing counter does.
 				GamePlay.instance.FunctionDict.Add(node["Variable"].InnerText,
-															Convert.ToInt32(operation[0]));
+															(operation[0]=="True")?1:Convert.ToInt32(operation[0]));
 			}								
 														
 		}
