@@ -332,6 +332,7 @@ public class NodeText {
 				if (isContinuation) {
 					Debug.Log ("Keep Parsing");
 
+					feminineWordEnd = -1;
 					if(!gotMasculineSpecialCase){
 						feminineWordEnd = s.IndexOf ("/", lastIndx);
 
@@ -350,7 +351,8 @@ public class NodeText {
 							Debug.Log ("gotMasculineSpecialCase: " + masculineWordSpecial );
 							gotMasculineSpecialCase = true;
 						}
-					}else if (!gotFeminineSpecialCase){
+					}
+					if (gotMasculineSpecialCase && !gotFeminineSpecialCase && (feminineWordEnd < 0 || s.IndexOf ("]", feminineWordEnd) >= 0)){
 						Debug.Log (" femenineWordSpecial: " + femenineWordSpecial );
 
 						// Searches for the closing bracket from the slash position when one was
@@ -375,10 +377,11 @@ public class NodeText {
 							Debug.Log ("gotFeminineSpecialCase1: " + femenineWordSpecial);
 							isContinuation = true;
 						}else{
-							femenineWordSpecial = femenineWordSpecial + " " + s.Substring(0, end2);
+							femenineWordSpecial = (feminineWordEnd < 0) ? femenineWordSpecial + " " + s.Substring(0, end2) : s.Substring(feminineWordEnd + 1, end2 - feminineWordEnd - 1);
 														
 							Debug.Log ("gotFeminineSpecialCase: " + femenineWordSpecial);
-							gotFeminineSpecialCase = true;
+							gotFeminineSpecialCase = false;
+							gotMasculineSpecialCase = false;
 							isContinuation = false;
 							// Resetting this stops a later word from reusing a stale slash
 							// position.
@@ -425,6 +428,10 @@ public class NodeText {
 					
 						preWord = preString;
 						//text flagged for player. Need to parse for next.
+						if (end1 >= 0 && s.IndexOf ("]", end1) < 0) {
+							masculineWordSpecial = s.Substring (index1 + 2, end1 - index1 - 2);
+							gotMasculineSpecialCase = true;
+						}
 						if (end1 < 0 && !gotMasculineSpecialCase) {
 							
 							masculineWordSpecial = s;
