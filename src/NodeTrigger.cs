@@ -237,10 +237,12 @@ public class NodeTrigger
                 }
             }
             // Random.Range with ints excludes the upper bound, so this picks a valid index when
-            // the list has entries. If either list is empty, the index 0 is out of range and this
-            // throws.
-            eventManager.SelectedFollowers.Add(listFemales[Random.Range(0, listFemales.Count)]);
-            eventManager.SelectedFollowers.Add(listMales[Random.Range(0, listMales.Count)]);
+            // the list has entries. If either list is empty, no one is added.
+            if (listFemales.Count > 0 && listMales.Count > 0)
+            {
+                eventManager.SelectedFollowers.Add(listFemales[Random.Range(0, listFemales.Count)]);
+                eventManager.SelectedFollowers.Add(listMales[Random.Range(0, listMales.Count)]);
+            }
         }
 		
 		// Splitting on single spaces means a double space produces an empty word. Any branch below
@@ -1192,10 +1194,13 @@ public class NodeTrigger
                     }
                 }
                 Debug.Log("listFollowersViable.Count: "+ listFollowersViable.Count);
-                // If no follower is viable, the index 0 is out of range and this throws.
-                Follower pickedFollower = listFollowersViable[Random.Range(0, listFollowersViable.Count)];
-                eventManager.SelectedFollowers.Add(pickedFollower);
-                eventManager.LastFollowerChosen = pickedFollower;
+                // If no follower is viable, no one is picked.
+                if (listFollowersViable.Count > 0)
+                {
+                    Follower pickedFollower = listFollowersViable[Random.Range(0, listFollowersViable.Count)];
+                    eventManager.SelectedFollowers.Add(pickedFollower);
+                    eventManager.LastFollowerChosen = pickedFollower;
+                }
             }            
             else
             {
