@@ -16,9 +16,8 @@ public partial class OptionsMenu : DialogGUI
         LoadingINIConfigFile();
 
         this.selectedDifficultyIndex = selectedDifficultyIndex;
-        // This assigns the parameter, not the field, so the selectedDifficultyPreset value passed
-        // in is dropped. The local copy holds the combo box text for the restored index.
-        selectedDifficultyPreset = comboBoxListDifficulty[this.selectedDifficultyIndex].text;
+        // The saved preset name is kept as passed in.
+        this.selectedDifficultyPreset = selectedDifficultyPreset;
         this.prevSelectedDifficulty = this.selectedDifficultyIndex;
 
         this.isCustom = isCustom;
