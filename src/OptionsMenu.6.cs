@@ -726,9 +726,9 @@ public partial class OptionsMenu : DialogGUI
         // textureQuality is the raw dropdown index.
         textureQuality = selectedTextureQualityIndex;
         
-        // The anti-aliasing dropdown is left out while the texture list is open, because the two
-        // lists overlap.
-        if(!comboBoxControlTextureQuality.IsClickedComboButton)
+        // The anti-aliasing dropdown is left out while the texture or quality list is open,
+        // because those lists overlap it.
+        if(!comboBoxControlTextureQuality.IsClickedComboButton && !comboBoxControlQuality.IsClickedComboButton)
         {
             if(comboBoxControlResolution.IsClickedComboButton)
             {
