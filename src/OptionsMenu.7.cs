@@ -118,7 +118,7 @@ public partial class OptionsMenu : DialogGUI
 			// captured as bindings.
 			if(GUI.Button( new Rect(column2, vOffset ,buttonStyle.normal.background.width, buttonStyle.normal.background.height),tempFText, buttonStyle) && Input.GetMouseButtonUp(0))
 			{
-				if(GameObject.FindGameObjectWithTag("HUD").audio != null)
+				if(GameObject.FindGameObjectWithTag("HUD") != null && GameObject.FindGameObjectWithTag("HUD").audio != null)
 				{
 					GameObject.FindGameObjectWithTag("HUD").audio.PlayOneShot(soundButtonTap);
 				}
@@ -163,7 +163,7 @@ public partial class OptionsMenu : DialogGUI
 			
 			if(GUI.Button( new Rect(column3, vOffset ,buttonStyle.normal.background.width, buttonStyle.normal.background.height),tempSText, buttonStyle) && Input.GetMouseButtonUp(0))
 			{
-				if(GameObject.FindGameObjectWithTag("HUD").audio != null)
+				if(GameObject.FindGameObjectWithTag("HUD") != null && GameObject.FindGameObjectWithTag("HUD").audio != null)
 				{
 					GameObject.FindGameObjectWithTag("HUD").audio.PlayOneShot(soundButtonTap);
 				}
@@ -191,7 +191,7 @@ public partial class OptionsMenu : DialogGUI
 			if(GUI.Button( new Rect(marginleft5,(pageheight-bottomInfoBar/2)-(buttonStyle.normal.background.height/2),buttonStyle.normal.background.width, buttonStyle.normal.background.height), _languageHandler.ShowTranslation("Reset All",LanguagesSupported.en),buttonStyle) && Input.GetMouseButtonUp(0))
 			{
 				
-				if(GameObject.FindGameObjectWithTag("HUD").audio != null)
+				if(GameObject.FindGameObjectWithTag("HUD") != null && GameObject.FindGameObjectWithTag("HUD").audio != null)
 				{
 					GameObject.FindGameObjectWithTag("HUD").audio.PlayOneShot(soundButtonClick);
 				}
@@ -211,7 +211,7 @@ public partial class OptionsMenu : DialogGUI
 		// On the logo screen only the resolution is applied. The scene objects that the rest of
 		// this method looks for are not used there.
 		if(Application.loadedLevelName == "LogoScreen"){
-			if(fullscreen && resolution.width != Screen.width && resolution.height != Screen.height){
+			if(fullscreen && (resolution.width != Screen.width || resolution.height != Screen.height)){
 				Debug.Log("resolution: "+resolution.width+"x"+resolution.height+" CURRENT: "+Screen.width+"x"+Screen.height+" "+ Time.time);
 				Screen.SetResolution(resolution.width,resolution.height,fullscreen);
 			}
@@ -219,7 +219,7 @@ public partial class OptionsMenu : DialogGUI
 		}
 		
 		
-		if(fullscreen && resolution.width != Screen.width && resolution.height != Screen.height){
+		if(fullscreen && (resolution.width != Screen.width || resolution.height != Screen.height)){
 			// In a battle the resolution changes only while the options menu is the open state. At
 			// any other battle state the empty branch skips it.
 			if(Application.loadedLevelName.StartsWith("Battle") && GamePlayBMode.INSTANCE.CurrentGUIState != GamePlayBMode.MenuState.Options){}
