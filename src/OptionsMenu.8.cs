@@ -236,7 +236,7 @@ public partial class OptionsMenu : DialogGUI
 		}
 		
 		//background sounds
-		if(Camera.mainCamera.audio != null)
+		if(Camera.mainCamera != null && Camera.mainCamera.audio != null)
 		{
 			musicVolumeSV = musicVolume = Camera.mainCamera.audio.volume;
 		}
