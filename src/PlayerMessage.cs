@@ -174,9 +174,10 @@ public class PlayerMessage : DialogGUI
                     // visible while the pointer rests on the button.
                     if (new Rect(0, Screen.height - logButtonStyle.hover.background.height, logButtonStyle.hover.background.width, logButtonStyle.hover.background.height).Contains(Event.current.mousePosition))
                     {
-                        // mainScreenHUD is only known to be non-null here if the lookup above
-                        // found it in world mode.
-                        mainScreenHUD.MousePartOverview = true;
+                        if (mainScreenHUD != null)
+                        {
+                            mainScreenHUD.MousePartOverview = true;
+                        }
                         mouseOverLogButton = true;
                     }
                     else
