@@ -168,11 +168,12 @@ public class PlayerPathFinding : MonoBehaviour {
 			StartMovingParticles();
 			// Direction is measured on the XZ plane with Y set to 0, so waypoint heights never
 			// tilt the heading; the magnitude is movementspeed.
-			currentmovement = (goalcoordinates - new Vector3(transform.position.x,0,transform.position.z)).normalized*movementspeed;
+			Vector3 flatgoal = new Vector3(goalcoordinates.x,0,goalcoordinates.z);
+			currentmovement = (flatgoal - new Vector3(transform.position.x,0,transform.position.z)).normalized*movementspeed;
 
 			//In case we overshoot by using the deltatime, we calculate the nearest best point to the goal and move there!
-			float d1 = Vector3.Distance(goalcoordinates,new Vector3(transform.position.x,0,transform.position.z));
-			float d2 = Vector3.Distance(goalcoordinates,new Vector3(transform.position.x,0,transform.position.z) + currentmovement*Time.deltaTime);
+			float d1 = Vector3.Distance(flatgoal,new Vector3(transform.position.x,0,transform.position.z));
+			float d2 = Vector3.Distance(flatgoal,new Vector3(transform.position.x,0,transform.position.z) + currentmovement*Time.deltaTime);
 
 			{
 				// LookRotation on a zero vector gives identity, so a goal equal to the current XZ
@@ -336,7 +337,7 @@ public class PlayerPathFinding : MonoBehaviour {
 	{
 		Vector3 nextposition = (Vector3)queuedmovements.Dequeue();
 		goalcoordinates = nextposition;
-		currentmovement = (goalcoordinates - new Vector3(transform.position.x,0,transform.position.z)).normalized*movementspeed;
+		currentmovement = (new Vector3(goalcoordinates.x,0,goalcoordinates.z) - new Vector3(transform.position.x,0,transform.position.z)).normalized*movementspeed;
 		movingtowardsgoal = true;
 	}
 
