@@ -992,6 +992,10 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 				// With a single available melee weapon, the arrows are drawn greyed out and that
 				// weapon is forced and re-sent to the peer on every GUI event while this tab is
 				// open.
+				if(isMultiplayerHotseat)
+				{
+					SyncHotseatWeaponLists("P1", lastSelectedFollowerPlayer1);
+				}
 				if(weaponlistMelee.Count == 1)
 				{
 					GUI.Button(rectMeleeWeaponSelectorRight, string.Empty, GUIStyleLibrary.Instance.weaponSelectorRightStyleGrayed);
@@ -2476,6 +2480,10 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 				Rect rectMeleeWeaponSelectorLeft =  new Rect(horizMarginMelee - rankIconRealHeigh/2, currentHeightMelee + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.weaponSelectorLeftStyle.normal.background.height/2, GUIStyleLibrary.Instance.weaponSelectorLeftStyle.normal.background.width, GUIStyleLibrary.Instance.weaponSelectorLeftStyle.normal.background.height);
 				Rect rectMeleeWeaponSelectorRight =  new Rect(horizMarginMelee + rankIconRealHeigh/2, currentHeightMelee + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.weaponSelectorLeftStyle.normal.background.height/2, GUIStyleLibrary.Instance.weaponSelectorRightStyle.normal.background.width, GUIStyleLibrary.Instance.weaponSelectorRightStyle.normal.background.height);
 				
+				if(isMultiplayerHotseat)
+				{
+					SyncHotseatWeaponLists("P2", lastSelectedFollowerPlayer2);
+				}
 				if(weaponlistMelee.Count == 1)
 				{
 					GUI.Button(rectMeleeWeaponSelectorRight, string.Empty, GUIStyleLibrary.Instance.weaponSelectorRightStyleGrayed);
@@ -3152,5 +3160,26 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 		
 		// Tooltip drawn last so it sits above the rest of the dialog.
 		DrawTooltip(tooltiptext);
+	}
+	
+	// In hotseat both pages share the weapon lists and indices, so each page rebuilds them for
+	// its own follower before using them.
+	private void SyncHotseatWeaponLists(string player, FollowerInfo follower)
+	{
+		GenerateAvailableWeaponsList(player);
+		meleeIndex = 0;
+		foreach(Weapon we in weaponlistMelee)
+		{
+			if(follower.CurrentMeleeWeapon != null && we.type == follower.CurrentMeleeWeapon.type)
+				break;
+			meleeIndex++;
+		}
+		rangedIndex = 0;
+		foreach(Weapon we in weaponlistRanged)
+		{
+			if(follower.CurrentRangedWeapon != null && we.type == follower.CurrentRangedWeapon.type)
+				break;
+			rangedIndex++;
+		}
 	}
 }
