@@ -499,7 +499,7 @@ public class SaveAndLoadManager : MonoBehaviour {
 					}
 					
 					// save enemy position
-					if(myObject.GetComponent<Seeker>()!=null){
+					if(myObject.GetComponent<Seeker>()!=null&&!positionDictionary.ContainsKey(myObject.name)){
 						positionDictionary.Add(myObject.name,myObject.transform.position);
 					}
 				}
