@@ -29,6 +29,7 @@ public class SceneTransitionManagerMulti : MonoBehaviour
     bool combatVictory;
     bool combatFinished;
     bool combatInitiated;
+    string pendingNetworkLevel;
     string victoryCondition;
     bool unprepared;
     string combatIDTag;
@@ -109,6 +110,7 @@ public class SceneTransitionManagerMulti : MonoBehaviour
         followercharsP1 = new List<Follower>(PlayerSelectionMultipGUI.instance.P1Followers);
         followercharsP2 = new List<Follower>(PlayerSelectionMultipGUI.instance.P2Followers);
 
+        pendingNetworkLevel = scenename;
         Network.SetSendingEnabled(0, false);
         Network.isMessageQueueRunning = false;
 		Debug.LogError("HERE");
@@ -117,14 +119,10 @@ public class SceneTransitionManagerMulti : MonoBehaviour
         else
             Application.LoadLevel(scenename);
 
-        Network.isMessageQueueRunning = true;
-        Network.SetSendingEnabled(0, true);
+        // Messaging resumes in OnLevelWasLoaded once the new level exists.
 
         
-        foreach (GameObject gameObject in FindObjectsOfType(typeof(GameObject)))
-        {
-            gameObject.SendMessage("OnNetworkLoadedLevel", SendMessageOptions.DontRequireReceiver);
-        }
+        // OnNetworkLoadedLevel is sent from OnLevelWasLoaded to the new level's objects.
 
     }
 
@@ -281,6 +279,18 @@ public class SceneTransitionManagerMulti : MonoBehaviour
 
 
         Debug.Log("Level loaded: " + Application.loadedLevelName + " at time " + Time.time);
+
+        if (pendingNetworkLevel != null && Application.loadedLevelName == pendingNetworkLevel)
+        {
+            pendingNetworkLevel = null;
+            Network.isMessageQueueRunning = true;
+            Network.SetSendingEnabled(0, true);
+
+            foreach (GameObject go in FindObjectsOfType(typeof(GameObject)))
+            {
+                go.SendMessage("OnNetworkLoadedLevel", SendMessageOptions.DontRequireReceiver);
+            }
+        }
 
         if (Application.loadedLevelName == "TitleScreen")
         {
