@@ -775,11 +775,12 @@ public class TileBehaviour : MonoBehaviour {
     }
     
     /// <summary>
-    /// Destroys whichever item icons are present. The hunting icon is not included.
+    /// Destroys whichever item icons are present, including the hunting icon.
     /// </summary>
     private void RemoveItemInHex()
     {
     	if (treasure != null) Destroy (treasure);
+    	if (huntingIcon != null) Destroy (huntingIcon);
         if (medicineIcon != null) Destroy (medicineIcon);
     	if (battleIcon != null) Destroy (battleIcon);    
     }
