@@ -620,8 +620,8 @@ public class Treatment
 		}
 		
 		Debug.Log("(float)intPart < cost: "+intPart+" cost: "+cost);
-		// Example: cost 5.5 with an empty list gives [5, 6]. Adding 3.0 afterwards gives [8, 6],
-		// because whole costs change only the low entry.
+		// Example: cost 5.5 with an empty list gives [5, 6]. Adding 3.0 afterwards gives [8, 9],
+		// because whole costs change both entries.
 		if ((float)intPart < cost)
 		{
 			if (campingSystemGUI.minMaxList.Count == 0)
@@ -631,6 +631,8 @@ public class Treatment
 			}
 			else
 			{
+				if (campingSystemGUI.minMaxList.Count == 1)
+					campingSystemGUI.minMaxList.Add(campingSystemGUI.minMaxList[0]);
 				campingSystemGUI.minMaxList[0] = campingSystemGUI.minMaxList[0] + intPart;
 				campingSystemGUI.minMaxList[1] = campingSystemGUI.minMaxList[1] + (intPart + 1);
 			}
@@ -641,7 +643,11 @@ public class Treatment
 			if (campingSystemGUI.minMaxList.Count == 0)
 				campingSystemGUI.minMaxList.Add(intPart);
 			else
+			{
 				campingSystemGUI.minMaxList[0] = campingSystemGUI.minMaxList[0] + intPart;
+				if (campingSystemGUI.minMaxList.Count > 1)
+					campingSystemGUI.minMaxList[1] = campingSystemGUI.minMaxList[1] + intPart;
+			}
 			return campingSystemGUI.minMaxList[0].ToString();
 		}
 			
@@ -789,6 +795,8 @@ public class Treatment
 			}
 			else
 			{
+				if (campingSystemGUI.minMaxList.Count == 1)
+					campingSystemGUI.minMaxList.Add(campingSystemGUI.minMaxList[0]);
 				campingSystemGUI.minMaxList[0] = campingSystemGUI.minMaxList[0] - intPart;
 				campingSystemGUI.minMaxList[1] = campingSystemGUI.minMaxList[1] - (intPart + 1);
 			}
@@ -799,7 +807,11 @@ public class Treatment
 			if (campingSystemGUI.minMaxList.Count == 0)
 				campingSystemGUI.minMaxList.Add(intPart);
 			else
+			{
 				campingSystemGUI.minMaxList[0] = campingSystemGUI.minMaxList[0] - intPart;
+				if (campingSystemGUI.minMaxList.Count > 1)
+					campingSystemGUI.minMaxList[1] = campingSystemGUI.minMaxList[1] - intPart;
+			}
 			return campingSystemGUI.minMaxList[0].ToString();
 		}
 	}
