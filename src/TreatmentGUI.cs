@@ -188,8 +188,8 @@ public class TreatmentGUI : DialogGUI
         if(listofPatients.Count > 0)
         {
             // Falls back to the first patient when nothing is selected, the selection has healed
-            // to level 0, or it has died. Below this the selection is used without a null check,
-            // so an empty patient list with no earlier selection throws.
+            // to level 0, or it has died. Below this the patient details are drawn only when a
+            // selection exists.
             if( ( (lastSelectedPatient == null)) ||
                (lastSelectedPatient.injuryLevel ==0) ||
                (lastSelectedPatient.followerState != FollowerState.Normal)) 
@@ -197,6 +197,8 @@ public class TreatmentGUI : DialogGUI
                 lastSelectedPatient = listofPatients[0];
             }
         }
+        if(lastSelectedPatient != null)
+        {
         if(lastSelectedPatient.followerTextureSmall == null)
         {
             Debug.LogError("The portrait for " + lastSelectedPatient.followerGivenName + " " + lastSelectedPatient.followerFamilyName + "is null");
@@ -327,6 +329,7 @@ public class TreatmentGUI : DialogGUI
         DrawTrimLine (pageWidth, 
                       portraitCoordY + iconselected.height + margintop5,
                       TrimBarDirection.Up);
+        }
 
 
         
@@ -598,10 +601,9 @@ public class TreatmentGUI : DialogGUI
                                     TreatPatients();
                                 }
                                 
-                                // This rolls CalculateCostTreatment again instead of reusing
-                                // plannedCostTreatment, so the base can be the other end of the
-                                // range from the one compared above.
-                                int finalCostTreatment = CalculateCostTreatment(minMaxList) - actualTreatmentCost;
+                                // This reuses plannedCostTreatment, so the base is the same end of
+                                // the range as the one compared above.
+                                int finalCostTreatment = plannedCostTreatment - actualTreatmentCost;
                                 GrayOutDoctors();
                                 _playerInfo.UpdateMedicine( - finalCostTreatment);
                                 RemoveAssignedDoctors();
