@@ -276,7 +276,7 @@ public class TutorialManager : MonoBehaviour {
 			currentSets.Add(tutorialset);
 			// A newly added set becomes the top visible row, which scrolls the list to the newest
 			// entry.
-			topTutorialIndex = currentSets.Count-1;
+			topTutorialIndex = GetCurrentSideNames().Count-1;
 			OpenSideIfClosed();
 			if(instantShow){
 				List<string> names = GetCurrentSideNames();
