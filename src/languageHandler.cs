@@ -256,7 +256,8 @@ public class LanguageHandler : MonoBehaviour
 			temporaryLabels.Clear();
 		}
 		// The cache is keyed by the raw input, while the dictionaries use the stripped key.
-		if(! temporaryLabels.ContainsKey(p))
+		string cacheKey = indpendentTranslation ? language.ToString() + "\u0000" + p : p;
+		if(! temporaryLabels.ContainsKey(cacheKey))
 		{
 		// Begin optimization
 			
@@ -305,7 +306,7 @@ public class LanguageHandler : MonoBehaviour
 						Debug.LogError("Key not found: " + p);
 						return fix;
 					}
-					temporaryLabels.Add(fix, GUITranslatedDictEN[p]);
+					temporaryLabels.Add(cacheKey, GUITranslatedDictEN[p]);
 					return GUITranslatedDictEN[p];
 				}
 				else if(language==LanguagesSupported.es)
@@ -315,13 +316,13 @@ public class LanguageHandler : MonoBehaviour
 						Debug.LogError("Key not found: " + p);
 						return fix;
 					}
-					temporaryLabels.Add(fix, GUITranslatedDictES[p]);
+					temporaryLabels.Add(cacheKey, GUITranslatedDictES[p]);
 					return GUITranslatedDictES[p];
 				}
 			}
 		}else
 		{
-			return temporaryLabels[p];
+			return temporaryLabels[cacheKey];
 		}
 		return string.Empty;
 	}
