@@ -91,9 +91,9 @@ public partial class soStrategyCharacter : GameProp
 							{
 								PostAggressivePlayerMessage(subactorreferences[i]);
 								subactorreferences[i].InflictPrecalculatedDamage();
-								// Aim Low checks the attacker's own amounttoinflict, not the
-								// target's, and needs the target to survive the hit.
-								if (subactorreferences[i].isAlive() == true && amounttoinflict > 0 && hasPassive("Aim Low") == true)
+								// Aim Low checks the target's amounttoinflict and needs
+								// the target to survive the hit.
+								if (subactorreferences[i].isAlive() == true && subactorreferences[i].amounttoinflict > 0 && hasPassive("Aim Low") == true)
 								{
 									bool cripplePresent = false;
 									if (subactorreferences[i].GetStatusEffects("Crippled").Count > 0)
@@ -377,7 +377,7 @@ public partial class soStrategyCharacter : GameProp
 								secondaryinflict = true;
 							}
 							subactorreferences[i].InflictPrecalculatedDamage();
-							if (subactorreferences[i].isAlive() == true && amounttoinflict > 0 && hasPassive("Aim Low") == true)
+							if (subactorreferences[i].isAlive() == true && subactorreferences[i].amounttoinflict > 0 && hasPassive("Aim Low") == true)
 							{
 								bool cripplePresent = false;
 								if (subactorreferences[i].GetStatusEffects("Crippled").Count > 0)
