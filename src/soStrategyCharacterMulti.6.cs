@@ -402,6 +402,7 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter
 					{
 						rallyDestinations.Add(ally, freshPath[1]);
 						freedTiles.Add(ally.currentTile);
+						freedTiles.Remove(freshPath[1]);
 						blockedTiles.Remove(ally.currentTile);
 						blockedTiles.Add(freshPath[1]);
 					}
