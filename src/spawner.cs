@@ -36,6 +36,10 @@ public class spawner : MonoBehaviour {
 			go = (GameObject)Instantiate(Resources.Load(resourceName));
 			if (go) {
 				go.transform.position = location;
+				Rigidbody rb = go.GetComponent<Rigidbody>();
+				if (rb != null) {
+					rb.velocity = velocity;
+				}
 			}
 		}
 		catch (System.Exception ex) {

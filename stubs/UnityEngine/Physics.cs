@@ -120,7 +120,7 @@ namespace UnityEngine
 	}
 
 	/// <summary>Marks an object as a moving body, so its colliders raise trigger messages (nothing is simulated).</summary>
-	public sealed class Rigidbody : Component { }
+	public sealed class Rigidbody : Component { public Vector3 velocity { get; set; } }
 
 	public struct RaycastHit
 	{
