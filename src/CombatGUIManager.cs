@@ -137,10 +137,15 @@ public class CombatGUIManager : MonoBehaviour
 		else
 		{
             MouseManager.SetLockCursor(false);
-            // While an action executes, the image is reset here. The SetCursor call below still
-            // applies it with the last alignment.
+            // While an action executes, the image is reset here. Leaving the ranged cursor drops
+            // its upper-right alignment; other alignments, such as those the camera sets for its
+            // edge-pan arrows, are kept.
             if (combatmanager.isExecuting)
             {
+                if (currentCursorImage == rangedAttackCursor)
+                {
+                    cursorAlignment = CursorAlignment.UpperLeft;
+                }
                 if (currentCursorImage != defaultCursor)
                 {
                     currentCursorImage = defaultCursor;
@@ -204,8 +209,10 @@ public class CombatGUIManager : MonoBehaviour
 				}
 				else
 				{
-					// This branch and the one below change only the image. They keep whatever
-					// alignment was last set.
+					if(currentCursorImage == rangedAttackCursor)
+					{
+						cursorAlignment = CursorAlignment.UpperLeft;
+					}
 					if(currentCursorImage != defaultCursor)
 					{
 						currentCursorImage = defaultCursor;
@@ -214,6 +221,10 @@ public class CombatGUIManager : MonoBehaviour
 			}
 			else
 			{
+				if(currentCursorImage == rangedAttackCursor)
+				{
+					cursorAlignment = CursorAlignment.UpperLeft;
+				}
 				if(currentCursorImage != defaultCursor)
 				{
 					currentCursorImage = defaultCursor;
