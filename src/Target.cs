@@ -29,10 +29,11 @@ public class Target : MonoBehaviour
 	{
 		if (movingtowardsgoal)
 		{
-			currentmovement = (goalcoordinates - new Vector3(transform.position.x, 0f, transform.position.z)).normalized * movementspeed;
+			Vector3 flatgoal = new Vector3(goalcoordinates.x, 0f, goalcoordinates.z);
+			currentmovement = (flatgoal - new Vector3(transform.position.x, 0f, transform.position.z)).normalized * movementspeed;
 
-			float currentdistance = Vector3.Distance(goalcoordinates, new Vector3(transform.position.x, 0f, transform.position.z));
-			float nextdistance = Vector3.Distance(goalcoordinates, new Vector3(transform.position.x, 0f, transform.position.z) + currentmovement * Time.deltaTime);
+			float currentdistance = Vector3.Distance(flatgoal, new Vector3(transform.position.x, 0f, transform.position.z));
+			float nextdistance = Vector3.Distance(flatgoal, new Vector3(transform.position.x, 0f, transform.position.z) + currentmovement * Time.deltaTime);
 			
 			// Arrival test: once the remaining distance is no more than one frame's step, the unit
 			// snaps to the goal instead of overshooting. For example, at speed 5 and deltaTime
