@@ -428,6 +428,7 @@ public class Console {
 		
 		if (words[0].ToLower() == "objectsdisappear") 
 		{ //Sets all dynamic objects with the given name invisible
+			if (words.Length < 2) { PlayerMessage.Instance.ShowMessage(_languageHandler.ShowTranslation("Unrecognised syntax  use ", LanguagesSupported.en, false) + "\"ObjectsDisappear <ObjectName>\""); return false; }
 			GameObject[] Objects;
 			// Mirror of objectsappear. Every matching Dynamic-tagged object is hidden and success
 			// is reported if at least one matched.
@@ -493,6 +494,7 @@ public class Console {
 		if (words[0].ToLower() == "playrandom") 
 		{//Plays a random event from the current location's random events,
 		//given its tag.
+			if (words.Length < 2) { PlayerMessage.Instance.ShowMessage(_languageHandler.ShowTranslation("Unrecognised syntax  use ", LanguagesSupported.en, false) + "\"PlayRandom <EventTag>\""); return false; }
 			
 			if (_eventInfoParser == null) _eventInfoParser = GameObject.Find("EventParser").GetComponent<EventInfoParser>();
 			if (eventManager == null) eventManager = (EventManager)UnityEngine.Object.FindObjectOfType(typeof(EventManager));
