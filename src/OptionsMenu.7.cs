@@ -470,7 +470,7 @@ public partial class OptionsMenu : DialogGUI
 			
 			
 			//music	
-			if(Camera.mainCamera.audio != null && Camera.mainCamera.audio.volume != musicVolume){
+			if(Camera.mainCamera != null && Camera.mainCamera.audio != null && Camera.mainCamera.audio.volume != musicVolume){
 				if(showDebug) Debug.Log(" Camera.mainCamera");
 				Camera.mainCamera.audio.volume =musicVolumeSV = musicVolume;
 			}
