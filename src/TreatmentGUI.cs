@@ -885,15 +885,14 @@ public class TreatmentGUI : DialogGUI
             }
             else
             {
-                // If the list already has one entry from whole costs, minMaxList[1] does not exist
-                // and this indexing throws. Mixing whole and fractional costs depends on the order
-                // in which they were added.
+                if(minMaxList.Count == 1)
+                    minMaxList.Add(minMaxList[0]);
                 minMaxList[0] = minMaxList[0] + minCost; 
                 minMaxList[1] = minMaxList[1] + (minCost + 1); 
             }
             return minMaxList[0].ToString() + " - " + minMaxList[1].ToString();
         }
-        // A whole cost only ever extends the low total. An existing high total is left as it is.
+        // A whole cost extends the low total and, when present, the high total.
         if(minMaxList.Count == 0 )
         {
              minMaxList.Add(minCost);
@@ -902,6 +901,8 @@ public class TreatmentGUI : DialogGUI
         else
         {
             minMaxList[0] = minMaxList[0] + minCost; 
+            if(minMaxList.Count > 1)
+                minMaxList[1] = minMaxList[1] + minCost;
         }
         
         return minMaxList[0].ToString();
@@ -939,6 +940,8 @@ public class TreatmentGUI : DialogGUI
             }
             else
             {
+                if(minMaxList.Count == 1)
+                    minMaxList.Add(minMaxList[0]);
                 minMaxList[0] = minMaxList[0] - minCost; 
                 minMaxList[1] = minMaxList[1] - (minCost + 1); 
             }
@@ -952,6 +955,8 @@ public class TreatmentGUI : DialogGUI
         else
         {
             minMaxList[0] = minMaxList[0] - minCost; 
+            if(minMaxList.Count > 1)
+                minMaxList[1] = minMaxList[1] - minCost;
         }
         
         return minMaxList[0].ToString();
