@@ -651,7 +651,7 @@ public class CampingResultsManager {
 										campingsystemGUI.TreatPatients();
 									}
 									
-									int actualMedicineUsed = treatment.CalculateCostTreatment(campingsystemGUI.minMaxList) - costSavings;
+									int actualMedicineUsed = candidateCost - costSavings;
 									
 									campingsystemGUI.GrayOutDoctors();
 									_playerInfo.totalMedicineUsed += actualMedicineUsed;
