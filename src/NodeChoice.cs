@@ -289,7 +289,9 @@ public class NodeChoice
 							// like the single-word F[ path below.
 							congenderFollowerInt = int.Parse (s.Substring (endBracketIndex + 1, 1)) - 1;
 							string genderedWord = s.Substring (endBracketIndex + 2);
-							if (congenderFollowers [congenderFollowerInt] == FollowerGender.Male) {
+							if (congenderFollowerInt >= congenderFollowers.Count && eventManager.LastFollowerChosen.followerFamilyName == string.Empty) {
+								Debug.LogError ("Error parsing Follower");
+							} else if ((congenderFollowerInt < congenderFollowers.Count ? congenderFollowers [congenderFollowerInt] : eventManager.LastFollowerChosen.followerGender) == FollowerGender.Male) {
 								parsedchoiceParsedText += " " + preWordSpecial + wordToAffect + genderedWord + " "; 
 							} else {
 								parsedchoiceParsedText += " " + preWordSpecial + femenineWordSpecial + genderedWord + " "; 

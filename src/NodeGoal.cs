@@ -679,7 +679,9 @@ public class NodeGoal {
 								if(masculino){
 									congenderFollowers = int.Parse(s.Substring(end+1,1)) - 1;		
 									string suffix = s.Substring(end+2);
-									if(Fgenders[congenderFollowers] == FollowerGender.Male){
+									if(congenderFollowers >= Fgenders.Count && eventManager.LastFollowerChosen.followerFamilyName == string.Empty){
+										Debug.LogError("Error parsing Follower");
+									}else if((congenderFollowers < Fgenders.Count ? Fgenders[congenderFollowers] : eventManager.LastFollowerChosen.followerGender) == FollowerGender.Male){
 										tempgoalDescription = tempgoalDescription + " " + prefixDenotation + masculineWordSpecial + suffix + " ";
 									}else{
 										tempgoalDescription = tempgoalDescription + " " + prefixDenotation + femenineWordSpecial + suffix + " ";

@@ -395,7 +395,9 @@ public class NodeText {
 								string restOfWord = s.Substring(end2+2);
 
 								
-								if (fGenders[congenderFollowers] == FollowerGender.Male ){
+								if (congenderFollowers >= fGenders.Count && eventManager.LastFollowerChosen.followerFamilyName == string.Empty){
+									Debug.LogError ("Error parsing Follower");
+								}else if ((congenderFollowers < fGenders.Count ? fGenders[congenderFollowers] : eventManager.LastFollowerChosen.followerGender) == FollowerGender.Male ){
 									newWord = newWord + " " + preWord + masculineWordSpecial + restOfWord + " ";
 								}else{
 									newWord = newWord + " " + preWord + femenineWordSpecial + restOfWord + " ";
