@@ -244,6 +244,7 @@ public class NodeChoice
 		foreach (string s in wordSplit) {
 			if (keepParsing) {
 				Debug.Log ("Keep Parsing");
+				indexOfWordPlus = -1;
 				if (!gotMasculinechoiceParsedText) {
 					indexOfWordPlus = s.IndexOf ("/", startfound);
 					if (indexOfWordPlus < 0) {
@@ -257,7 +258,8 @@ public class NodeChoice
 						Debug.Log ("gotMasculineSpecialCase: " + wordToAffect);
 						gotMasculinechoiceParsedText = true;
 					}
-				} else if (!gotFemenineMasculineText) {
+				}
+				if (gotMasculinechoiceParsedText && !gotFemenineMasculineText && (indexOfWordPlus < 0 || s.IndexOf ("]", indexOfWordPlus) >= 0)) {
 					Debug.Log (" femenineWordSpecial: " + femenineWordSpecial);
 					// Searches for ']' from the '/' position found in this same word, or from the
 					// start if there was no '/'.
@@ -278,7 +280,7 @@ public class NodeChoice
 						Debug.Log ("gotFeminineSpecialCase1: " + femenineWordSpecial);
 						keepParsing = true;
 					} else {
-						femenineWordSpecial += " " + s.Substring (0, endBracketIndex);
+						femenineWordSpecial = (indexOfWordPlus < 0) ? femenineWordSpecial + " " + s.Substring (0, endBracketIndex) : s.Substring (indexOfWordPlus + 1, endBracketIndex - indexOfWordPlus - 1);
 						Debug.Log ("gotFeminineSpecialCase: " + femenineWordSpecial);
 						gotFemenineMasculineText = false;
 						gotMasculinechoiceParsedText = false;
@@ -325,6 +327,10 @@ public class NodeChoice
 					int indexFemenineStart = s.IndexOf ("/", startWordPlus);
 					Debug.Log ("end1: " + indexFemenineStart);
 					preWordSpecial = preWordPlus;
+					if (indexFemenineStart >= 0 && s.IndexOf ("]", indexFemenineStart) < 0) {
+						wordToAffect = s.Substring (startWordPlus + 2, indexFemenineStart - startWordPlus - 2);
+						gotMasculinechoiceParsedText = true;
+					}
 					if (indexFemenineStart < 0 && !gotMasculinechoiceParsedText) {
 						wordToAffect = s;
 						keepParsing = true;

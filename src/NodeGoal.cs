@@ -424,6 +424,7 @@ public class NodeGoal {
 				// masculine part up to "/", then the feminine part up to "]".
 				if(gotMasculineSpecialCase){
 					Debug.Log("Keep Parsing");
+					end1 = -1;
 					if(!gotMasculineWord){
 						// startSpecial is the marker's position in the first token, yet it is used
 						// as the search start in later tokens too. A later token shorter than that
@@ -442,11 +443,9 @@ public class NodeGoal {
 							Debug.Log ("gotMasculineSpecialCase: " + masculineWordSpecial);
 							gotMasculineWord = true;
 						}
-					}else{
-						// gotMasculineWord and gotFemenineWord are never reset, so only one pair
-						// in a text can span tokens. Tokens that come after it while the flags
-						// stay set are dropped.
-						if(!gotFemenineWord){
+					}
+					if(gotMasculineWord){
+						if(!gotFemenineWord && (end1 < 0 || s.IndexOf("]",end1) >= 0)){
 							Debug.Log (" femenineWordSpecial: " + femenineWordSpecial);
 							
 							int end = s.IndexOf("]",(end1 < 0 ? 0 : end1));
@@ -466,9 +465,10 @@ public class NodeGoal {
 								Debug.Log ("gotFeminineSpecialCase1: " + femenineWordSpecial);
 								gotMasculineSpecialCase = true;
 							}else{
-								femenineWordSpecial = femenineWordSpecial + " " +  s.Substring (0, end);
+								femenineWordSpecial = (end1 < 0) ? femenineWordSpecial + " " +  s.Substring (0, end) : s.Substring (end1 + 1, end - end1 - 1);
 								Debug.Log ("gotFeminineSpecialCase: " + femenineWordSpecial);
-								gotFemenineWord = true;
+								gotFemenineWord = false;
+								gotMasculineWord = false;
 								gotMasculineSpecialCase = false;
 								end1= -1;
 								if(masculino){
@@ -504,6 +504,10 @@ public class NodeGoal {
 						Debug.Log("end1: " + slash);
 						prefixDenotation = text;
 						
+						if(slash >= 0 && s.IndexOf("]",slash) < 0){
+							masculineWordSpecial = s.Substring(start + 2, slash - start - 2);
+							gotMasculineWord = true;
+						}
 						if(slash<0 && !gotMasculineWord){
 							masculineWordSpecial = s;
 							gotMasculineSpecialCase = true;
@@ -636,6 +640,7 @@ public class NodeGoal {
 			foreach (string s in csGuillement) {
 				if(gotMasculineSpecialCase){
 					Debug.Log("Keep Parsing");
+					end1 = -1;
 					if(!gotMasculineWord){
 						end1 = s.IndexOf("/",startSpecial);
 						if(end1<0){
@@ -650,8 +655,9 @@ public class NodeGoal {
 							Debug.Log ("gotMasculineSpecialCase: " + masculineWordSpecial);
 							gotMasculineWord = true;
 						}
-					}else{
-						if(!gotFemenineWord){
+					}
+					if(gotMasculineWord){
+						if(!gotFemenineWord && (end1 < 0 || s.IndexOf("]",end1) >= 0)){
 							Debug.Log (" femenineWordSpecial: " + femenineWordSpecial);
 							
 							int end = s.IndexOf("]",(end1 < 0 ? 0 : end1));
@@ -671,9 +677,10 @@ public class NodeGoal {
 								Debug.Log ("gotFeminineSpecialCase1: " + femenineWordSpecial);
 								gotMasculineSpecialCase = true;
 							}else{
-								femenineWordSpecial = femenineWordSpecial + " " +  s.Substring (0, end);
+								femenineWordSpecial = (end1 < 0) ? femenineWordSpecial + " " +  s.Substring (0, end) : s.Substring (end1 + 1, end - end1 - 1);
 								Debug.Log ("gotFeminineSpecialCase: " + femenineWordSpecial);
-								gotFemenineWord = true;
+								gotFemenineWord = false;
+								gotMasculineWord = false;
 								gotMasculineSpecialCase = false;
 								end1= -1;
 								if(masculino){
@@ -705,6 +712,10 @@ public class NodeGoal {
 						Debug.Log("end1: " + slash);
 						prefixDenotation = text;
 						
+						if(slash >= 0 && s.IndexOf("]",slash) < 0){
+							masculineWordSpecial = s.Substring(start + 2, slash - start - 2);
+							gotMasculineWord = true;
+						}
 						if(slash<0 && !gotMasculineWord){
 							masculineWordSpecial = s;
 							gotMasculineSpecialCase = true;
