@@ -170,6 +170,9 @@ public class NodeRandomFollower
 					if(follower.followerState != FollowerState.Normal)
 						continue;
 					
+					if(eventManager.SelectedFollowers.Contains(follower))
+						continue;
+					
 					if(follower.injuryLevel > 0 && (injury == "Uninjured" || injury == string.Empty) )
 						continue;
 					if(follower.injuryLevel < 1 && injury == "Injured")
