@@ -39,7 +39,7 @@ public class ConsoleTests
 		using var walk = new Walk();
 		string diego = walk.ToMap()[0].Split(' ')[0];
 		walk.Do(Line("devmode") + ";" + Line("giverations lots") + ";" + Line("flibbertigibbet") + ";" + Line("kill " + diego)
-			+ ";" + Line("setdate 5") + ";" + Line("addevent Nowhere") + ";" + Line("giveitem Sausage"));
+			+ ";" + Line("setdate 5") + ";" + Line("addevent Nowhere") + ";" + Line("giveitem Sausage") + ";" + Line("smite"));
 		List<Walk.Control> screen = walk.Screen();
 		Assert.True(Has(screen, "Debug settings enabled"));
 		Assert.True(Has(screen, "Unrecognised syntax  use \"GiveRations <Number>\""));
@@ -49,6 +49,7 @@ public class ConsoleTests
 		Assert.True(Has(screen, "Saturday, May 18, 1518"));
 		Assert.True(Has(screen, "No event with the tag \"Nowhere\" was found"));
 		Assert.True(Has(screen, "Unrecognised item name"));
+		Assert.True(Has(screen, "Unrecognised syntax  use \"Smite <GivenName>\""));
 	}
 
 	[Fact]

@@ -203,6 +203,12 @@ public class EventTests
 		Assert.Equal(2, Dialog.choices.Count);
 		Pick(Dialog.choices[1]);
 		Finish();
+		// A variable on the right side is looked up; a gendered marker of several words keeps the words after it.
+		GamePlay.instance.FunctionDict["RuleRight"] = 1;
+		PlayerInfo.instance.gender = PlayerInfo.playerGender.Female;
+		Play("<Condition><Check>int RuleVar == RuleRight</Check><True>" + Page("Same P[el caballero/la dama] y P[su hijo/su hija] fin") + "</True><False>" + Page("Differ") + "</False></Condition>");
+		Assert.Equal("Same la dama y su hija fin", System.Text.RegularExpressions.Regex.Replace(Dialog.descriptionTexts.Single().Trim(), " +", " "));
+		Finish();
 
 		// A probability node draws from UnityEngine.Random: the same seed takes the same branch, 0 and 100 are sure.
 		string Draw(int chance, int seed)
