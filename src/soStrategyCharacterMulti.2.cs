@@ -99,7 +99,7 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter
 										subactorreferences[x].InflictPrecalculatedDamage();
 
 										//Aim low?
-										if (subactorreferences[x].isAlive() == true && amounttoinflict > 0 && hasPassive("Aim Low")){
+										if (subactorreferences[x].isAlive() == true && subactorreferences[x].amounttoinflict > 0 && hasPassive("Aim Low")){
 											bool removal = false;
 											// Whether the target was already Crippled is captured
 											// before the roll, because that decides whether its
@@ -486,7 +486,7 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter
 									subactorreferences[x].InflictPrecalculatedDamage();
 									
 									//Aim low?
-									if (subactorreferences[x].isAlive() == true && amounttoinflict > 0 && hasPassive("Aim Low")){
+									if (subactorreferences[x].isAlive() == true && subactorreferences[x].amounttoinflict > 0 && hasPassive("Aim Low")){
 										bool removal = false;
 										if (subactorreferences[x].GetStatusEffects("Crippled").Count > 0){
 											removal = true;
