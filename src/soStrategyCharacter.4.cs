@@ -790,6 +790,7 @@ public partial class soStrategyCharacter : GameProp {
 				characterTargets.Add(character,newPath[1]);
 				
 				bannedTiles.Add(character.currentTile);
+				bannedTiles.Remove(newPath[1]);
 				originalPositions.Remove(character.currentTile);
 				originalPositions.Add(newPath[1]);	
 			}
