@@ -424,6 +424,7 @@ public class NodeGoal {
 				// masculine part up to "/", then the feminine part up to "]".
 				if(gotMasculineSpecialCase){
 					Debug.Log("Keep Parsing");
+					end1 = -1;
 					if(!gotMasculineWord){
 						// startSpecial is the marker's position in the first token, yet it is used
 						// as the search start in later tokens too. A later token shorter than that
@@ -442,11 +443,9 @@ public class NodeGoal {
 							Debug.Log ("gotMasculineSpecialCase: " + masculineWordSpecial);
 							gotMasculineWord = true;
 						}
-					}else{
-						// gotMasculineWord and gotFemenineWord are never reset, so only one pair
-						// in a text can span tokens. Tokens that come after it while the flags
-						// stay set are dropped.
-						if(!gotFemenineWord){
+					}
+					if(gotMasculineWord){
+						if(!gotFemenineWord && (end1 < 0 || s.IndexOf("]",end1) >= 0)){
 							Debug.Log (" femenineWordSpecial: " + femenineWordSpecial);
 							
 							int end = s.IndexOf("]",(end1 < 0 ? 0 : end1));
@@ -466,9 +465,10 @@ public class NodeGoal {
 								Debug.Log ("gotFeminineSpecialCase1: " + femenineWordSpecial);
 								gotMasculineSpecialCase = true;
 							}else{
-								femenineWordSpecial = femenineWordSpecial + " " +  s.Substring (0, end);
+								femenineWordSpecial = (end1 < 0) ? femenineWordSpecial + " " +  s.Substring (0, end) : s.Substring (end1 + 1, end - end1 - 1);
 								Debug.Log ("gotFeminineSpecialCase: " + femenineWordSpecial);
-								gotFemenineWord = true;
+								gotFemenineWord = false;
+								gotMasculineWord = false;
 								gotMasculineSpecialCase = false;
 								end1= -1;
 								if(masculino){
@@ -476,7 +476,9 @@ public class NodeGoal {
 									// index 1 is used and "," is kept as the suffix.
 									congenderFollowers = int.Parse(s.Substring(end+1,1)) - 1;		
 									string suffix = s.Substring(end+2);
-									if(Fgenders[congenderFollowers] == FollowerGender.Male){
+									if(congenderFollowers >= Fgenders.Count && eventManager.LastFollowerChosen.followerFamilyName == string.Empty){
+										Debug.LogError("Error parsing Follower");
+									}else if((congenderFollowers < Fgenders.Count ? Fgenders[congenderFollowers] : eventManager.LastFollowerChosen.followerGender) == FollowerGender.Male){
 										tempgoalDescription = tempgoalDescription + " " + prefixDenotation + masculineWordSpecial + suffix + " ";
 									}else{
 										tempgoalDescription = tempgoalDescription + " " + prefixDenotation + femenineWordSpecial + suffix + " ";
@@ -502,6 +504,10 @@ public class NodeGoal {
 						Debug.Log("end1: " + slash);
 						prefixDenotation = text;
 						
+						if(slash >= 0 && s.IndexOf("]",slash) < 0){
+							masculineWordSpecial = s.Substring(start + 2, slash - start - 2);
+							gotMasculineWord = true;
+						}
 						if(slash<0 && !gotMasculineWord){
 							masculineWordSpecial = s;
 							gotMasculineSpecialCase = true;
@@ -634,6 +640,7 @@ public class NodeGoal {
 			foreach (string s in csGuillement) {
 				if(gotMasculineSpecialCase){
 					Debug.Log("Keep Parsing");
+					end1 = -1;
 					if(!gotMasculineWord){
 						end1 = s.IndexOf("/",startSpecial);
 						if(end1<0){
@@ -648,8 +655,9 @@ public class NodeGoal {
 							Debug.Log ("gotMasculineSpecialCase: " + masculineWordSpecial);
 							gotMasculineWord = true;
 						}
-					}else{
-						if(!gotFemenineWord){
+					}
+					if(gotMasculineWord){
+						if(!gotFemenineWord && (end1 < 0 || s.IndexOf("]",end1) >= 0)){
 							Debug.Log (" femenineWordSpecial: " + femenineWordSpecial);
 							
 							int end = s.IndexOf("]",(end1 < 0 ? 0 : end1));
@@ -669,15 +677,18 @@ public class NodeGoal {
 								Debug.Log ("gotFeminineSpecialCase1: " + femenineWordSpecial);
 								gotMasculineSpecialCase = true;
 							}else{
-								femenineWordSpecial = femenineWordSpecial + " " +  s.Substring (0, end);
+								femenineWordSpecial = (end1 < 0) ? femenineWordSpecial + " " +  s.Substring (0, end) : s.Substring (end1 + 1, end - end1 - 1);
 								Debug.Log ("gotFeminineSpecialCase: " + femenineWordSpecial);
-								gotFemenineWord = true;
+								gotFemenineWord = false;
+								gotMasculineWord = false;
 								gotMasculineSpecialCase = false;
 								end1= -1;
 								if(masculino){
 									congenderFollowers = int.Parse(s.Substring(end+1,1)) - 1;		
 									string suffix = s.Substring(end+2);
-									if(Fgenders[congenderFollowers] == FollowerGender.Male){
+									if(congenderFollowers >= Fgenders.Count && eventManager.LastFollowerChosen.followerFamilyName == string.Empty){
+										Debug.LogError("Error parsing Follower");
+									}else if((congenderFollowers < Fgenders.Count ? Fgenders[congenderFollowers] : eventManager.LastFollowerChosen.followerGender) == FollowerGender.Male){
 										tempgoalDescription = tempgoalDescription + " " + prefixDenotation + masculineWordSpecial + suffix + " ";
 									}else{
 										tempgoalDescription = tempgoalDescription + " " + prefixDenotation + femenineWordSpecial + suffix + " ";
@@ -701,6 +712,10 @@ public class NodeGoal {
 						Debug.Log("end1: " + slash);
 						prefixDenotation = text;
 						
+						if(slash >= 0 && s.IndexOf("]",slash) < 0){
+							masculineWordSpecial = s.Substring(start + 2, slash - start - 2);
+							gotMasculineWord = true;
+						}
 						if(slash<0 && !gotMasculineWord){
 							masculineWordSpecial = s;
 							gotMasculineSpecialCase = true;

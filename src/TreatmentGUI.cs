@@ -188,8 +188,8 @@ public class TreatmentGUI : DialogGUI
         if(listofPatients.Count > 0)
         {
             // Falls back to the first patient when nothing is selected, the selection has healed
-            // to level 0, or it has died. Below this the selection is used without a null check,
-            // so an empty patient list with no earlier selection throws.
+            // to level 0, or it has died. Below this the patient details are drawn only when a
+            // selection exists.
             if( ( (lastSelectedPatient == null)) ||
                (lastSelectedPatient.injuryLevel ==0) ||
                (lastSelectedPatient.followerState != FollowerState.Normal)) 
@@ -197,6 +197,8 @@ public class TreatmentGUI : DialogGUI
                 lastSelectedPatient = listofPatients[0];
             }
         }
+        if(lastSelectedPatient != null)
+        {
         if(lastSelectedPatient.followerTextureSmall == null)
         {
             Debug.LogError("The portrait for " + lastSelectedPatient.followerGivenName + " " + lastSelectedPatient.followerFamilyName + "is null");
@@ -327,6 +329,7 @@ public class TreatmentGUI : DialogGUI
         DrawTrimLine (pageWidth, 
                       portraitCoordY + iconselected.height + margintop5,
                       TrimBarDirection.Up);
+        }
 
 
         
@@ -598,10 +601,9 @@ public class TreatmentGUI : DialogGUI
                                     TreatPatients();
                                 }
                                 
-                                // This rolls CalculateCostTreatment again instead of reusing
-                                // plannedCostTreatment, so the base can be the other end of the
-                                // range from the one compared above.
-                                int finalCostTreatment = CalculateCostTreatment(minMaxList) - actualTreatmentCost;
+                                // This reuses plannedCostTreatment, so the base is the same end of
+                                // the range as the one compared above.
+                                int finalCostTreatment = plannedCostTreatment - actualTreatmentCost;
                                 GrayOutDoctors();
                                 _playerInfo.UpdateMedicine( - finalCostTreatment);
                                 RemoveAssignedDoctors();
@@ -883,15 +885,14 @@ public class TreatmentGUI : DialogGUI
             }
             else
             {
-                // If the list already has one entry from whole costs, minMaxList[1] does not exist
-                // and this indexing throws. Mixing whole and fractional costs depends on the order
-                // in which they were added.
+                if(minMaxList.Count == 1)
+                    minMaxList.Add(minMaxList[0]);
                 minMaxList[0] = minMaxList[0] + minCost; 
                 minMaxList[1] = minMaxList[1] + (minCost + 1); 
             }
             return minMaxList[0].ToString() + " - " + minMaxList[1].ToString();
         }
-        // A whole cost only ever extends the low total. An existing high total is left as it is.
+        // A whole cost extends the low total and, when present, the high total.
         if(minMaxList.Count == 0 )
         {
              minMaxList.Add(minCost);
@@ -900,6 +901,8 @@ public class TreatmentGUI : DialogGUI
         else
         {
             minMaxList[0] = minMaxList[0] + minCost; 
+            if(minMaxList.Count > 1)
+                minMaxList[1] = minMaxList[1] + minCost;
         }
         
         return minMaxList[0].ToString();
@@ -937,6 +940,8 @@ public class TreatmentGUI : DialogGUI
             }
             else
             {
+                if(minMaxList.Count == 1)
+                    minMaxList.Add(minMaxList[0]);
                 minMaxList[0] = minMaxList[0] - minCost; 
                 minMaxList[1] = minMaxList[1] - (minCost + 1); 
             }
@@ -950,6 +955,8 @@ public class TreatmentGUI : DialogGUI
         else
         {
             minMaxList[0] = minMaxList[0] - minCost; 
+            if(minMaxList.Count > 1)
+                minMaxList[1] = minMaxList[1] - minCost;
         }
         
         return minMaxList[0].ToString();
