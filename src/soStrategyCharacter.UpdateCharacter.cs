@@ -86,7 +86,7 @@ public partial class soStrategyCharacter : GameProp
 						if (phasestarttime + impacttiming < Time.time && damageactivation == false)
 						{
 							Debug.Log("About to inflict ranged damage, perhaps");
-							bool killberadaas = false;
+							bool anIncap = false;
 							for (int i = 0; i < subactorreferences.Count; i++)
 							{
 								PostAggressivePlayerMessage(subactorreferences[i]);
@@ -142,13 +142,13 @@ public partial class soStrategyCharacter : GameProp
 								// including barricades and cannons.
 								if (subactorreferences[i].isAlive() == false)
 								{
-									killberadaas = true;
+									anIncap = true;
 								}
 							}
 							
 							// Blood Thirsty is removed before it is re-added, so a kill restarts
 							// it at 3 turns with a 1.1 value instead of stacking a second copy.
-							if (killberadaas == true)
+							if (anIncap == true)
 							{
 								hasIncappedEnemy = true;
 								RemoveStatusEffects("Blood Thirsty");
@@ -170,7 +170,7 @@ public partial class soStrategyCharacter : GameProp
 						}
 						if (phasestarttime + impacttiming < Time.time && damageactivation == false)
 						{
-							bool killberada = false;
+							bool anIncap = false;
 							for (int i = 0; i < subactorreferences.Count; i++)
 							{
 								PostAggressivePlayerMessage(subactorreferences[i]);
@@ -180,10 +180,10 @@ public partial class soStrategyCharacter : GameProp
 								// destroying one does not trigger Blood Thirsty.
 								if (subactorreferences[i].GetComponent<soBarricade>() == null && subactorreferences[i].GetComponent<soCannon>() == null && subactorreferences[i].isAlive() == false)
 								{
-									killberada = true;
+									anIncap = true;
 								}
 							}
-							if (killberada == true)
+							if (anIncap == true)
 							{
 								hasIncappedEnemy = true;
 								RemoveStatusEffects("Blood Thirsty");
@@ -254,7 +254,7 @@ public partial class soStrategyCharacter : GameProp
 					}
 					if (phasestarttime + impacttiming < Time.time && damageactivation == false)
 					{
-						bool killberada = false;
+						bool anIncap = false;
 						for (int i = 0; i < subactorreferences.Count; i++)
 						{
 							PostAggressivePlayerMessage(subactorreferences[i]);
@@ -272,7 +272,7 @@ public partial class soStrategyCharacter : GameProp
 							subactorreferences[i].InflictPrecalculatedDamage();
 							if (subactorreferences[i].GetComponent<soBarricade>() == null && subactorreferences[i].GetComponent<soCannon>() == null && subactorreferences[i].isAlive() == false)
 							{
-								killberada = true;
+								anIncap = true;
 							}
 							if (secondaryinflict == true)
 							{
@@ -317,7 +317,7 @@ public partial class soStrategyCharacter : GameProp
 								actionsRemaining++;
 								
 							}
-						if (killberada == true)
+						if (anIncap == true)
 						{
 							hasIncappedEnemy = true;
 							RemoveStatusEffects("Blood Thirsty");
@@ -365,7 +365,7 @@ public partial class soStrategyCharacter : GameProp
 					if (phasestarttime + impacttiming < Time.time && damageactivation == false)
 					{
 						Debug.Log("About to inflict ranged damage, perhaps");
-						bool killberadaas = false;
+						bool anIncap = false;
 						for (int i = 0; i < subactorreferences.Count; i++)
 						{
 							PostAggressivePlayerMessage(subactorreferences[i]);
@@ -413,7 +413,7 @@ public partial class soStrategyCharacter : GameProp
 							}
 							if (subactorreferences[i].isAlive() == false)
 							{
-								killberadaas = true;
+								anIncap = true;
 							}
 							if (secondaryinflict == true)
 							{
@@ -456,7 +456,7 @@ public partial class soStrategyCharacter : GameProp
 								
 							}
 						}
-						if (killberadaas == true)
+						if (anIncap == true)
 						{
 							hasIncappedEnemy = true;
 							RemoveStatusEffects("Blood Thirsty");
@@ -524,7 +524,7 @@ public partial class soStrategyCharacter : GameProp
 					}
 					if (phasestarttime + impacttiming < Time.time && damageactivation == false)
 					{
-						bool killberada = false;
+						bool anIncap = false;
 						for (int i = 0; i < subactorreferences.Count; i++)
 						{
 							PostAggressivePlayerMessage(subactorreferences[i]);
@@ -533,7 +533,7 @@ public partial class soStrategyCharacter : GameProp
 							
 							if (subactorreferences[i].isAlive() == false)
 							{
-								killberada = true;
+								anIncap = true;
 							}
 						}
 						
@@ -553,7 +553,7 @@ public partial class soStrategyCharacter : GameProp
 								}
 							}
 						}
-						if (killberada == true)
+						if (anIncap == true)
 						{
 							hasIncappedEnemy = true;
 							RemoveStatusEffects("Blood Thirsty");
@@ -942,17 +942,17 @@ public partial class soStrategyCharacter : GameProp
 					}
 					if (phasestarttime + impacttiming < Time.time && damageactivation == false)
 					{
-						bool killberada = false;
+						bool anIncap = false;
 						for (int i = 0; i < subactorreferences.Count; i++)
 						{
 							PostAggressivePlayerMessage(subactorreferences[i]);
 							subactorreferences[i].InflictPrecalculatedDamage();
 							if (subactorreferences[i].isAlive() == false)
 							{
-								killberada = true;
+								anIncap = true;
 							}
 						}
-						if (killberada == true)
+						if (anIncap == true)
 						{
 							hasIncappedEnemy = true;
 							RemoveStatusEffects("Blood Thirsty");
@@ -1046,17 +1046,17 @@ public partial class soStrategyCharacter : GameProp
 					}
 					if (phasestarttime + impacttiming < Time.time && damageactivation == false)
 					{
-						bool killberadaas = false;
+						bool anIncap = false;
 						for (int i = 0; i < subactorreferences.Count; i++)
 						{
 							PostAggressivePlayerMessage(subactorreferences[i]);
 							subactorreferences[i].InflictPrecalculatedDamage();
 							if (subactorreferences[i].isAlive() == false)
 							{
-								killberadaas = true;
+								anIncap = true;
 							}
 						}
-						if (killberadaas == true)
+						if (anIncap == true)
 						{
 							hasIncappedEnemy = true;
 							RemoveStatusEffects("Blood Thirsty");
@@ -1096,17 +1096,17 @@ public partial class soStrategyCharacter : GameProp
 					}
 					if (phasestarttime + impacttiming < Time.time && damageactivation == false)
 					{
-						bool killberadaas = false;
+						bool anIncap = false;
 						for (int i = 0; i < subactorreferences.Count; i++)
 						{
 							PostAggressivePlayerMessage(subactorreferences[i]);
 							subactorreferences[i].InflictPrecalculatedDamage();
 							if (subactorreferences[i].isAlive() == false)
 							{
-								killberadaas = true;
+								anIncap = true;
 							}
 						}
-						if (killberadaas == true)
+						if (anIncap == true)
 						{
 							hasIncappedEnemy = true;
 							RemoveStatusEffects("Blood Thirsty");
@@ -1168,14 +1168,14 @@ public partial class soStrategyCharacter : GameProp
 					}
 					if (phasestarttime + impacttiming < Time.time && damageactivation == false)
 					{
-						bool killberadaas = false;
+						bool anIncap = false;
 						for (int i = 0; i < subactorreferences.Count; i++)
 						{
 							PostAggressivePlayerMessage(subactorreferences[i]);
 							subactorreferences[i].InflictPrecalculatedDamage();
 							if (subactorreferences[i].isAlive() == false)
 							{
-								killberadaas = true;
+								anIncap = true;
 							}
 							// A target whose phase is already "Rebuke Move" is sent to its own
 							// first target tile only after it takes the hit, so knockback follows
@@ -1185,7 +1185,7 @@ public partial class soStrategyCharacter : GameProp
 								subactorreferences[i].GetComponent<CombatCharacterMovement>().SetDestination(subactorreferences[i].targetDestination[0], "Rebuke Move");
 							}
 						}
-						if (killberadaas == true)
+						if (anIncap == true)
 						{
 							hasIncappedEnemy = true;
 							RemoveStatusEffects("Blood Thirsty");
@@ -1243,7 +1243,7 @@ public partial class soStrategyCharacter : GameProp
 					}
 					if (phasestarttime + impacttiming < Time.time && damageactivation == false)
 					{
-						bool killberada = false;
+						bool anIncap = false;
 						for (int i = 0; i < subactorreferences.Count; i++)
 						{
 							PostAggressivePlayerMessage(subactorreferences[i]);
@@ -1251,11 +1251,11 @@ public partial class soStrategyCharacter : GameProp
 							
 							if (subactorreferences[i].isAlive() == false)
 							{
-								killberada = true;
+								anIncap = true;
 							}
 							
 						}
-						if (killberada == true)
+						if (anIncap == true)
 						{
 							hasIncappedEnemy = true;
 							RemoveStatusEffects("Blood Thirsty");
@@ -1327,7 +1327,7 @@ public partial class soStrategyCharacter : GameProp
 					}
 					if (phasestarttime + impacttiming < Time.time && damageactivation == false)
 					{
-						bool killberada = false;
+						bool anIncap = false;
 						for (int i = 0; i < subactorreferences.Count; i++)
 						{
 							// Each target's focus display is forced visible before damage so the
@@ -1339,11 +1339,11 @@ public partial class soStrategyCharacter : GameProp
 							
 							if (subactorreferences[i].isAlive() == false)
 							{
-								killberada = true;
+								anIncap = true;
 							}
 							
 						}
-						if (killberada == true)
+						if (anIncap == true)
 						{
 							hasIncappedEnemy = true;
 							RemoveStatusEffects("Blood Thirsty");
