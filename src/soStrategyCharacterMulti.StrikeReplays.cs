@@ -17,34 +17,34 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
 
 		allFighters.AddRange(CombatManager.Instance.enemyunits);
 		allFighters.AddRange(CombatManager.Instance.friendlyunits);
-		soStrategyCharacter milo = allFighters[targetIndexDefender];
-		soStrategyCharacter milo2 = allFighters[targetIndexAttacker];
+		soStrategyCharacter defenderUnit = allFighters[targetIndexDefender];
+		soStrategyCharacter attackerUnit = allFighters[targetIndexAttacker];
 		
 		
 		// Both fighters must be soStrategyCharacterMulti. A plain soStrategyCharacter makes this
 		// cast throw InvalidCastException.
-		soStrategyCharacterMulti milo3 = (soStrategyCharacterMulti)milo;
-		soStrategyCharacterMulti milo4 = (soStrategyCharacterMulti)milo2;
+		soStrategyCharacterMulti defender = (soStrategyCharacterMulti)defenderUnit;
+		soStrategyCharacterMulti attacker = (soStrategyCharacterMulti)attackerUnit;
 		Debug.Log("Starting ranged attack Client");
-		milo4.currentphase = "Quick Shot";
+		attacker.currentphase = "Quick Shot";
 		
-		milo3.currentphase = "Quick Shot";
+		defender.currentphase = "Quick Shot";
 		// Both sides share one start time, so the attacker and defender timings below count from
 		// the same moment.
-		milo4.phasestarttime = Time.time;
-		milo3.phasestarttime = Time.time;
+		attacker.phasestarttime = Time.time;
+		defender.phasestarttime = Time.time;
 		
-		milo4.currentanimation = "Attack" + milo4.AnimationSuffix();
-		TimingLibrary.Instance.GetTimings(currentanimation, milo4);
+		attacker.currentanimation = "Attack" + attacker.AnimationSuffix();
+		TimingLibrary.Instance.GetTimings(currentanimation, attacker);
 		
-		milo4.anim.CrossFade (currentanimation);
+		attacker.anim.CrossFade (currentanimation);
 
 
 		
 		// Only bows have a string to animate. Other ranged weapons skip this step.
-		if(milo4.rangedWeapon.type == WeaponType.Shortbow||milo4.rangedWeapon.type == WeaponType.HuntingBow){
+		if(attacker.rangedWeapon.type == WeaponType.Shortbow||attacker.rangedWeapon.type == WeaponType.HuntingBow){
 			//bowstring
-			CombatWeaponVisibility vis = milo4.GetComponentInChildren<CombatWeaponVisibility>();
+			CombatWeaponVisibility vis = attacker.GetComponentInChildren<CombatWeaponVisibility>();
 			if(vis != null && vis.transform.GetChild(0) != null){
 				
 				
@@ -58,54 +58,54 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
 		
 		// The sound time is taken before the flight delay is added below, so the sound plays at
 		// release rather than on arrival.
-		float offset = TimingLibrary.Instance.GetSoundAttackOffset(milo4.currentphase, milo4.rangedWeapon, true);
-		milo4.soundTiming1 = milo4.impacttiming - offset;
+		float offset = TimingLibrary.Instance.GetSoundAttackOffset(attacker.currentphase, attacker.rangedWeapon, true);
+		attacker.soundTiming1 = attacker.impacttiming - offset;
 		
 		// The impact time grows with the distance between the two tiles' centres, so farther
 		// targets are hit later.
-		milo4.impacttiming +=TimingLibrary.Instance.GetRangedImpactDelay(milo4.currentphase, milo4.rangedWeapon, Vector3.Distance(milo4.currentTile.GetCenterTerrainPosition(), milo3.currentTile.GetCenterTerrainPosition()));
+		attacker.impacttiming +=TimingLibrary.Instance.GetRangedImpactDelay(attacker.currentphase, attacker.rangedWeapon, Vector3.Distance(attacker.currentTile.GetCenterTerrainPosition(), defender.currentTile.GetCenterTerrainPosition()));
 		
 		
 		// If the flight delay pushes the impact past the attacker's end, it is pulled back by 0.1
 		// only once. A larger overshoot stays past the end.
-		if(milo4.impacttiming>milo4.endtiming)
+		if(attacker.impacttiming>attacker.endtiming)
 		{
 			Debug.LogError("Overlapping timings for " + currentphase);
-			milo4.impacttiming = milo4.impacttiming - .1f;
+			attacker.impacttiming = attacker.impacttiming - .1f;
 		}
 
-		milo3.currentanimation = defenderAnimation;
+		defender.currentanimation = defenderAnimation;
 		// This fills the defender's timings relative to its own animation. The two lines after it
 		// need those values and must come after it.
-		TimingLibrary.Instance.GetTimings(milo3.currentanimation,milo3);
+		TimingLibrary.Instance.GetTimings(defender.currentanimation,defender);
 		// This shifts the defender onto the attacker's clock. For example, an impact at 0.6 with a
 		// reaction at 0.2 and an end at 1.0 gives a reaction at 0.8 and an end at 1.8.
-		milo3.animationtiming = milo4.Impacttiming+milo3.animationtiming;
-		milo3.endtiming = milo3.animationtiming+milo3.endtiming;
+		defender.animationtiming = attacker.Impacttiming+defender.animationtiming;
+		defender.endtiming = defender.animationtiming+defender.endtiming;
 		
-		milo3.AmountToInflict = damageDefender;
-		milo3.isBeingCritted = wasCrittedDefender;
-		milo3.HittingTarget = hittingTargetDefender;
-		milo3.isShieldBlocking = isShieldBlockingDefender;
+		defender.AmountToInflict = damageDefender;
+		defender.isBeingCritted = wasCrittedDefender;
+		defender.HittingTarget = hittingTargetDefender;
+		defender.isShieldBlocking = isShieldBlockingDefender;
 		
 		// The link goes both ways, so each side can reach the other during the phase.
-		milo4.SubscribeTarget(milo3);
-		milo3.SubscribeMain(milo4);
+		attacker.SubscribeTarget(defender);
+		defender.SubscribeMain(attacker);
 		
 		// Any defender animation whose name starts with "Incap" marks the unit as incapacitated on
 		// this client.
-		if(milo3.currentanimation.StartsWith("Incap"))
+		if(defender.currentanimation.StartsWith("Incap"))
 		{
-			milo3.clientCharacterWasIncapped = true;
+			defender.clientCharacterWasIncapped = true;
 		}
 		
 		// Each fighter needs a CombatFocusDisplay child. Without one, this line throws.
-		milo4.GetComponentInChildren<CombatFocusDisplay>().Render = true;
+		attacker.GetComponentInChildren<CombatFocusDisplay>().Render = true;
 		
-		milo3.GetComponentInChildren<CombatFocusDisplay>().Render = true;
+		defender.GetComponentInChildren<CombatFocusDisplay>().Render = true;
 		
 		// The camera is checked against the attacker, not the target.
-		ClientCheckCamera(milo2);
+		ClientCheckCamera(attackerUnit);
 
 		
 	}
@@ -138,29 +138,29 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
 
 		allFighters.AddRange(CombatManager.Instance.enemyunits);
 		allFighters.AddRange(CombatManager.Instance.friendlyunits);
-		soStrategyCharacter milo = allFighters[targetIndexDefender];
-		soStrategyCharacter milo2 = allFighters[targetIndexAttacker];
+		soStrategyCharacter defenderUnit = allFighters[targetIndexDefender];
+		soStrategyCharacter attackerUnit = allFighters[targetIndexAttacker];
 		
 		
-		soStrategyCharacterMulti milo3 = (soStrategyCharacterMulti)milo;
-		soStrategyCharacterMulti milo4 = (soStrategyCharacterMulti)milo2;
+		soStrategyCharacterMulti defender = (soStrategyCharacterMulti)defenderUnit;
+		soStrategyCharacterMulti attacker = (soStrategyCharacterMulti)attackerUnit;
 		
-		milo4.currentphase = "Quick Shot";
+		attacker.currentphase = "Quick Shot";
 		
-		milo3.currentphase = "Quick Shot";
-		milo4.phasestarttime = Time.time;
-		milo3.phasestarttime = Time.time;
+		defender.currentphase = "Quick Shot";
+		attacker.phasestarttime = Time.time;
+		defender.phasestarttime = Time.time;
 		
-		milo4.currentanimation = "Attack" + milo4.AnimationSuffix();
-		TimingLibrary.Instance.GetTimings(currentanimation, milo4);
+		attacker.currentanimation = "Attack" + attacker.AnimationSuffix();
+		TimingLibrary.Instance.GetTimings(currentanimation, attacker);
 		
-		milo4.anim.CrossFade (currentanimation);
+		attacker.anim.CrossFade (currentanimation);
 
 
 		
-		if(milo4.rangedWeapon.type == WeaponType.Shortbow||milo4.rangedWeapon.type == WeaponType.HuntingBow){
+		if(attacker.rangedWeapon.type == WeaponType.Shortbow||attacker.rangedWeapon.type == WeaponType.HuntingBow){
 			//bowstring
-			CombatWeaponVisibility vis = milo4.GetComponentInChildren<CombatWeaponVisibility>();
+			CombatWeaponVisibility vis = attacker.GetComponentInChildren<CombatWeaponVisibility>();
 			if(vis != null && vis.transform.GetChild(0) != null){
 				
 				
@@ -172,44 +172,44 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
 		}
 
 		
-		float offset = TimingLibrary.Instance.GetSoundAttackOffset(milo4.currentphase, milo4.rangedWeapon, true);
-		milo4.soundTiming1 = milo4.impacttiming - offset;
+		float offset = TimingLibrary.Instance.GetSoundAttackOffset(attacker.currentphase, attacker.rangedWeapon, true);
+		attacker.soundTiming1 = attacker.impacttiming - offset;
 		
 		// The impact is delayed by the distance between the two tiles.
-		milo4.impacttiming +=TimingLibrary.Instance.GetRangedImpactDelay(milo4.currentphase, milo4.rangedWeapon, Vector3.Distance(milo4.currentTile.GetCenterTerrainPosition(), milo3.currentTile.GetCenterTerrainPosition()));
+		attacker.impacttiming +=TimingLibrary.Instance.GetRangedImpactDelay(attacker.currentphase, attacker.rangedWeapon, Vector3.Distance(attacker.currentTile.GetCenterTerrainPosition(), defender.currentTile.GetCenterTerrainPosition()));
 		
 		
 		// A single 0.1 pullback. It does not guarantee the impact lands before the end.
-		if(milo4.impacttiming>milo4.endtiming)
+		if(attacker.impacttiming>attacker.endtiming)
 		{
 			Debug.LogError("Overlapping timings for " + currentphase);
-			milo4.impacttiming = milo4.impacttiming - .1f;
+			attacker.impacttiming = attacker.impacttiming - .1f;
 		}
 
-		milo3.currentanimation = defenderAnimation;
+		defender.currentanimation = defenderAnimation;
 		// The defender's timings are loaded first and then moved onto the attacker's impact time.
-		TimingLibrary.Instance.GetTimings(milo3.currentanimation,milo3);
-		milo3.animationtiming = milo4.Impacttiming+milo3.animationtiming;
-		milo3.endtiming = milo3.animationtiming+milo3.endtiming;
+		TimingLibrary.Instance.GetTimings(defender.currentanimation,defender);
+		defender.animationtiming = attacker.Impacttiming+defender.animationtiming;
+		defender.endtiming = defender.animationtiming+defender.endtiming;
 		
-		milo3.AmountToInflict = damageDefender;
-		milo3.isBeingCritted = wasCrittedDefender;
-		milo3.HittingTarget = hittingTargetDefender;
-		milo3.isShieldBlocking = isShieldBlockingDefender;
+		defender.AmountToInflict = damageDefender;
+		defender.isBeingCritted = wasCrittedDefender;
+		defender.HittingTarget = hittingTargetDefender;
+		defender.isShieldBlocking = isShieldBlockingDefender;
 		
-		milo4.SubscribeTarget(milo3);
-		milo3.SubscribeMain(milo4);
+		attacker.SubscribeTarget(defender);
+		defender.SubscribeMain(attacker);
 
-		if(milo3.currentanimation.StartsWith("Incap"))
+		if(defender.currentanimation.StartsWith("Incap"))
 		{
-			milo3.clientCharacterWasIncapped = true;
+			defender.clientCharacterWasIncapped = true;
 		}
 		
-		milo4.GetComponentInChildren<CombatFocusDisplay>().Render = true;
+		attacker.GetComponentInChildren<CombatFocusDisplay>().Render = true;
 		
-		milo3.GetComponentInChildren<CombatFocusDisplay>().Render = true;
+		defender.GetComponentInChildren<CombatFocusDisplay>().Render = true;
 		
-		ClientCheckCamera(milo2);
+		ClientCheckCamera(attackerUnit);
 
 		
 		}
@@ -302,28 +302,28 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
 
 		allFighters.AddRange(CombatManager.Instance.enemyunits);
 		allFighters.AddRange(CombatManager.Instance.friendlyunits);
-		soStrategyCharacter milo = allFighters[targetIndexDefender];
-		soStrategyCharacter milo2 = allFighters[targetIndexAttacker];
+		soStrategyCharacter defenderUnit = allFighters[targetIndexDefender];
+		soStrategyCharacter attackerUnit = allFighters[targetIndexAttacker];
 		
 		
-		soStrategyCharacterMulti milo3 = (soStrategyCharacterMulti)milo;
-		soStrategyCharacterMulti milo4 = (soStrategyCharacterMulti)milo2;
+		soStrategyCharacterMulti defender = (soStrategyCharacterMulti)defenderUnit;
+		soStrategyCharacterMulti attacker = (soStrategyCharacterMulti)attackerUnit;
 		
-		milo4.currentphase = "Poison Sting";
+		attacker.currentphase = "Poison Sting";
 		
-		milo3.currentphase = "Poison Sting";
-		milo4.phasestarttime = Time.time;
-		milo3.phasestarttime = Time.time;
+		defender.currentphase = "Poison Sting";
+		attacker.phasestarttime = Time.time;
+		defender.phasestarttime = Time.time;
 		
-		milo4.currentanimation = "Attack" + milo4.AnimationSuffix();
-		TimingLibrary.Instance.GetTimings(currentanimation, milo4);
+		attacker.currentanimation = "Attack" + attacker.AnimationSuffix();
+		TimingLibrary.Instance.GetTimings(currentanimation, attacker);
 		
-		milo4.anim.CrossFade (currentanimation);
+		attacker.anim.CrossFade (currentanimation);
 
 		
-		if(milo4.rangedWeapon.type == WeaponType.Shortbow||milo4.rangedWeapon.type == WeaponType.HuntingBow){
+		if(attacker.rangedWeapon.type == WeaponType.Shortbow||attacker.rangedWeapon.type == WeaponType.HuntingBow){
 			//bowstring
-			CombatWeaponVisibility vis = milo4.GetComponentInChildren<CombatWeaponVisibility>();
+			CombatWeaponVisibility vis = attacker.GetComponentInChildren<CombatWeaponVisibility>();
 			if(vis != null && vis.transform.GetChild(0) != null){
 				
 				
@@ -335,42 +335,42 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
 		}
 
 		
-		float offset = TimingLibrary.Instance.GetSoundAttackOffset(milo4.currentphase, milo4.rangedWeapon, true);
-		milo4.soundTiming1 = milo4.impacttiming - offset;
+		float offset = TimingLibrary.Instance.GetSoundAttackOffset(attacker.currentphase, attacker.rangedWeapon, true);
+		attacker.soundTiming1 = attacker.impacttiming - offset;
 		
 		// Farther targets get a later impact.
-		milo4.impacttiming +=TimingLibrary.Instance.GetRangedImpactDelay(milo4.currentphase, milo4.rangedWeapon, Vector3.Distance(milo4.currentTile.GetCenterTerrainPosition(), milo3.currentTile.GetCenterTerrainPosition()));
+		attacker.impacttiming +=TimingLibrary.Instance.GetRangedImpactDelay(attacker.currentphase, attacker.rangedWeapon, Vector3.Distance(attacker.currentTile.GetCenterTerrainPosition(), defender.currentTile.GetCenterTerrainPosition()));
 		
 		
-		if(milo4.impacttiming>milo4.endtiming)
+		if(attacker.impacttiming>attacker.endtiming)
 		{
 			Debug.LogError("Overlapping timings for " + currentphase);
-			milo4.impacttiming = milo4.impacttiming - .1f;
+			attacker.impacttiming = attacker.impacttiming - .1f;
 		}
 
-		milo3.currentanimation = defenderAnimation;
-		TimingLibrary.Instance.GetTimings(milo3.currentanimation,milo3);
-		milo3.animationtiming = milo4.Impacttiming+milo3.animationtiming;
-		milo3.endtiming = milo3.animationtiming+milo3.endtiming;
+		defender.currentanimation = defenderAnimation;
+		TimingLibrary.Instance.GetTimings(defender.currentanimation,defender);
+		defender.animationtiming = attacker.Impacttiming+defender.animationtiming;
+		defender.endtiming = defender.animationtiming+defender.endtiming;
 		
-		milo3.AmountToInflict = damageDefender;
-		milo3.isBeingCritted = wasCrittedDefender;
-		milo3.HittingTarget = hittingTargetDefender;
-		milo3.isShieldBlocking = isShieldBlockingDefender;
+		defender.AmountToInflict = damageDefender;
+		defender.isBeingCritted = wasCrittedDefender;
+		defender.HittingTarget = hittingTargetDefender;
+		defender.isShieldBlocking = isShieldBlockingDefender;
 		
-		milo4.SubscribeTarget(milo3);
-		milo3.SubscribeMain(milo4);
+		attacker.SubscribeTarget(defender);
+		defender.SubscribeMain(attacker);
 
-		if(milo3.currentanimation.StartsWith("Incap"))
+		if(defender.currentanimation.StartsWith("Incap"))
 		{
-			milo3.clientCharacterWasIncapped = true;
+			defender.clientCharacterWasIncapped = true;
 		}
 		
-		milo4.GetComponentInChildren<CombatFocusDisplay>().Render = true;
+		attacker.GetComponentInChildren<CombatFocusDisplay>().Render = true;
 		
-		milo3.GetComponentInChildren<CombatFocusDisplay>().Render = true;
+		defender.GetComponentInChildren<CombatFocusDisplay>().Render = true;
 		
-		ClientCheckCamera(milo2);
+		ClientCheckCamera(attackerUnit);
 
 		}
 	
@@ -399,56 +399,56 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
 
 		allFighters.AddRange(CombatManager.Instance.enemyunits);
 		allFighters.AddRange(CombatManager.Instance.friendlyunits);
-		soStrategyCharacter milo = allFighters[targetIndexDefender];
-		soStrategyCharacter milo2 = allFighters[targetIndexAttacker];
+		soStrategyCharacter defenderUnit = allFighters[targetIndexDefender];
+		soStrategyCharacter attackerUnit = allFighters[targetIndexAttacker];
 		
 		
-		soStrategyCharacterMulti milo3 = (soStrategyCharacterMulti)milo;
-		soStrategyCharacterMulti milo4 = (soStrategyCharacterMulti)milo2;
+		soStrategyCharacterMulti defender = (soStrategyCharacterMulti)defenderUnit;
+		soStrategyCharacterMulti attacker = (soStrategyCharacterMulti)attackerUnit;
 		
-		milo4.currentphase = "Charge";
+		attacker.currentphase = "Charge";
 		
-		milo3.currentphase = "Charge";
-		milo4.phasestarttime = Time.time;
-		milo3.phasestarttime = Time.time;
+		defender.currentphase = "Charge";
+		attacker.phasestarttime = Time.time;
+		defender.phasestarttime = Time.time;
 		
-		milo4.currentanimation = "Attack" + milo4.AnimationSuffix();
-		TimingLibrary.Instance.GetTimings(currentanimation, milo4);
+		attacker.currentanimation = "Attack" + attacker.AnimationSuffix();
+		TimingLibrary.Instance.GetTimings(currentanimation, attacker);
 		
-		milo4.anim.CrossFade (currentanimation);
+		attacker.anim.CrossFade (currentanimation);
 
 			
 		// The false argument requests the melee sound offset, taken from the melee weapon.
-		float offset = TimingLibrary.Instance.GetSoundAttackOffset(milo4.currentphase, milo4.meleeWeapon, false);
-		milo4.soundTiming1 = milo4.impacttiming - offset;
+		float offset = TimingLibrary.Instance.GetSoundAttackOffset(attacker.currentphase, attacker.meleeWeapon, false);
+		attacker.soundTiming1 = attacker.impacttiming - offset;
 		
 		
 		
-		milo3.currentanimation = defenderAnimation;
-		TimingLibrary.Instance.GetTimings(milo3.currentanimation,milo3);
+		defender.currentanimation = defenderAnimation;
+		TimingLibrary.Instance.GetTimings(defender.currentanimation,defender);
 		// The defender reacts relative to the attacker's impact.
-		milo3.animationtiming = milo4.Impacttiming+milo3.animationtiming;
-		milo3.endtiming = milo3.animationtiming+milo3.endtiming;
+		defender.animationtiming = attacker.Impacttiming+defender.animationtiming;
+		defender.endtiming = defender.animationtiming+defender.endtiming;
 		
-		milo3.AmountToInflict = damageDefender;
-		milo3.isBeingCritted = wasCrittedDefender;
+		defender.AmountToInflict = damageDefender;
+		defender.isBeingCritted = wasCrittedDefender;
 		// Melee replays carry a flank flag where the ranged ones carry a hit flag.
-		milo3.isBeingFlanked = wasFlankedDefender;
-		milo3.isShieldBlocking = isShieldBlockingDefender;
+		defender.isBeingFlanked = wasFlankedDefender;
+		defender.isShieldBlocking = isShieldBlockingDefender;
 		
-		milo4.SubscribeTarget(milo3);
-		milo3.SubscribeMain(milo4);
+		attacker.SubscribeTarget(defender);
+		defender.SubscribeMain(attacker);
 
-		if(milo3.currentanimation.StartsWith("Incap"))
+		if(defender.currentanimation.StartsWith("Incap"))
 		{
-			milo3.clientCharacterWasIncapped = true;
+			defender.clientCharacterWasIncapped = true;
 		}
 		
-		milo4.GetComponentInChildren<CombatFocusDisplay>().Render = true;
+		attacker.GetComponentInChildren<CombatFocusDisplay>().Render = true;
 		
-		milo3.GetComponentInChildren<CombatFocusDisplay>().Render = true;
+		defender.GetComponentInChildren<CombatFocusDisplay>().Render = true;
 		
-		ClientCheckCamera(milo2);
+		ClientCheckCamera(attackerUnit);
 		}
 	
 	[RPC]
@@ -472,53 +472,53 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
 
 		allFighters.AddRange(CombatManager.Instance.enemyunits);
 		allFighters.AddRange(CombatManager.Instance.friendlyunits);
-		soStrategyCharacter milo = allFighters[targetIndexDefender];
-		soStrategyCharacter milo2 = allFighters[targetIndexAttacker];
+		soStrategyCharacter defenderUnit = allFighters[targetIndexDefender];
+		soStrategyCharacter attackerUnit = allFighters[targetIndexAttacker];
 		
 		
-		soStrategyCharacterMulti milo3 = (soStrategyCharacterMulti)milo;
-		soStrategyCharacterMulti milo4 = (soStrategyCharacterMulti)milo2;
+		soStrategyCharacterMulti defender = (soStrategyCharacterMulti)defenderUnit;
+		soStrategyCharacterMulti attacker = (soStrategyCharacterMulti)attackerUnit;
 		
-		milo4.currentphase = "Stun";
+		attacker.currentphase = "Stun";
 		
-		milo3.currentphase = "Stun";
-		milo4.phasestarttime = Time.time;
-		milo3.phasestarttime = Time.time;
+		defender.currentphase = "Stun";
+		attacker.phasestarttime = Time.time;
+		defender.phasestarttime = Time.time;
 		
-		milo4.currentanimation = "Attack" + milo4.AnimationSuffix();
-		TimingLibrary.Instance.GetTimings(currentanimation, milo4);
+		attacker.currentanimation = "Attack" + attacker.AnimationSuffix();
+		TimingLibrary.Instance.GetTimings(currentanimation, attacker);
 		
-		milo4.anim.CrossFade (currentanimation);
+		attacker.anim.CrossFade (currentanimation);
 
 			
-		float offset = TimingLibrary.Instance.GetSoundAttackOffset(milo4.currentphase, milo4.meleeWeapon,false);
-		milo4.soundTiming1 = milo4.impacttiming - offset;
+		float offset = TimingLibrary.Instance.GetSoundAttackOffset(attacker.currentphase, attacker.meleeWeapon,false);
+		attacker.soundTiming1 = attacker.impacttiming - offset;
 		
 		
-		milo3.currentanimation = defenderAnimation;
-		TimingLibrary.Instance.GetTimings(milo3.currentanimation,milo3);
-		milo3.animationtiming = milo4.Impacttiming+milo3.animationtiming;
-		milo3.endtiming = milo3.animationtiming+milo3.endtiming;
+		defender.currentanimation = defenderAnimation;
+		TimingLibrary.Instance.GetTimings(defender.currentanimation,defender);
+		defender.animationtiming = attacker.Impacttiming+defender.animationtiming;
+		defender.endtiming = defender.animationtiming+defender.endtiming;
 		
-		milo3.AmountToInflict = damageDefender;
-		milo3.isBeingCritted = wasCrittedDefender;
-		milo3.isBeingFlanked = wasFlankedDefender;
-		milo3.isShieldBlocking = isShieldBlockingDefender;
+		defender.AmountToInflict = damageDefender;
+		defender.isBeingCritted = wasCrittedDefender;
+		defender.isBeingFlanked = wasFlankedDefender;
+		defender.isShieldBlocking = isShieldBlockingDefender;
 		
-		milo4.SubscribeTarget(milo3);
-		milo3.SubscribeMain(milo4);
+		attacker.SubscribeTarget(defender);
+		defender.SubscribeMain(attacker);
 
-		if(milo3.currentanimation.StartsWith("Incap"))
+		if(defender.currentanimation.StartsWith("Incap"))
 		{
-			milo3.clientCharacterWasIncapped = true;
+			defender.clientCharacterWasIncapped = true;
 		}
 		
-		milo4.GetComponentInChildren<CombatFocusDisplay>().Render = true;
+		attacker.GetComponentInChildren<CombatFocusDisplay>().Render = true;
 		
-		milo3.GetComponentInChildren<CombatFocusDisplay>().Render = true;
+		defender.GetComponentInChildren<CombatFocusDisplay>().Render = true;
 
 		
-		ClientCheckCamera(milo2);
+		ClientCheckCamera(attackerUnit);
 	}
 	[RPC]
 	void DeftStrikeClient(int targetIndexAttacker, int targetIndexDefender, int damageDefender,bool wasCrittedDefender,
@@ -541,52 +541,52 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
 
 		allFighters.AddRange(CombatManager.Instance.enemyunits);
 		allFighters.AddRange(CombatManager.Instance.friendlyunits);
-		soStrategyCharacter milo = allFighters[targetIndexDefender];
-		soStrategyCharacter milo2 = allFighters[targetIndexAttacker];
+		soStrategyCharacter defenderUnit = allFighters[targetIndexDefender];
+		soStrategyCharacter attackerUnit = allFighters[targetIndexAttacker];
 		
 		
-		soStrategyCharacterMulti milo3 = (soStrategyCharacterMulti)milo;
-		soStrategyCharacterMulti milo4 = (soStrategyCharacterMulti)milo2;
+		soStrategyCharacterMulti defender = (soStrategyCharacterMulti)defenderUnit;
+		soStrategyCharacterMulti attacker = (soStrategyCharacterMulti)attackerUnit;
 		
-		milo4.currentphase = "Deft Strike";
+		attacker.currentphase = "Deft Strike";
 		
-		milo3.currentphase = "Deft Strike";
-		milo4.phasestarttime = Time.time;
-		milo3.phasestarttime = Time.time;
+		defender.currentphase = "Deft Strike";
+		attacker.phasestarttime = Time.time;
+		defender.phasestarttime = Time.time;
 		
-		milo4.currentanimation = "DeftStrike" + milo4.AnimationSuffix();
-		TimingLibrary.Instance.GetTimings(currentanimation, milo4);
+		attacker.currentanimation = "DeftStrike" + attacker.AnimationSuffix();
+		TimingLibrary.Instance.GetTimings(currentanimation, attacker);
 		
-		milo4.anim.CrossFade (currentanimation);
+		attacker.anim.CrossFade (currentanimation);
 			
-		float offset = TimingLibrary.Instance.GetSoundAttackOffset(milo4.currentphase, milo4.meleeWeapon,false);
-		milo4.soundTiming1 = milo4.impacttiming - offset;
+		float offset = TimingLibrary.Instance.GetSoundAttackOffset(attacker.currentphase, attacker.meleeWeapon,false);
+		attacker.soundTiming1 = attacker.impacttiming - offset;
 		
 		
-		milo3.currentanimation = defenderAnimation;
-		TimingLibrary.Instance.GetTimings(milo3.currentanimation,milo3);
-		milo3.animationtiming = milo4.Impacttiming+milo3.animationtiming;
-		milo3.endtiming = milo3.animationtiming+milo3.endtiming;
+		defender.currentanimation = defenderAnimation;
+		TimingLibrary.Instance.GetTimings(defender.currentanimation,defender);
+		defender.animationtiming = attacker.Impacttiming+defender.animationtiming;
+		defender.endtiming = defender.animationtiming+defender.endtiming;
 		
-		milo3.AmountToInflict = damageDefender;
-		milo3.isBeingCritted = wasCrittedDefender;
-		milo3.isBeingFlanked = wasFlankedDefender;
-		milo3.isShieldBlocking = isShieldBlockingDefender;
+		defender.AmountToInflict = damageDefender;
+		defender.isBeingCritted = wasCrittedDefender;
+		defender.isBeingFlanked = wasFlankedDefender;
+		defender.isShieldBlocking = isShieldBlockingDefender;
 		
-		milo4.SubscribeTarget(milo3);
-		milo3.SubscribeMain(milo4);
+		attacker.SubscribeTarget(defender);
+		defender.SubscribeMain(attacker);
 
-		if(milo3.currentanimation.StartsWith("Incap"))
+		if(defender.currentanimation.StartsWith("Incap"))
 		{
-			milo3.clientCharacterWasIncapped = true;
+			defender.clientCharacterWasIncapped = true;
 		}
 		
-		milo4.GetComponentInChildren<CombatFocusDisplay>().Render = true;
+		attacker.GetComponentInChildren<CombatFocusDisplay>().Render = true;
 		
-		milo3.GetComponentInChildren<CombatFocusDisplay>().Render = true;
+		defender.GetComponentInChildren<CombatFocusDisplay>().Render = true;
 
 		
-		ClientCheckCamera(milo2);
+		ClientCheckCamera(attackerUnit);
 		}
 	
 
@@ -621,18 +621,18 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
 		
 		soStrategyCharacter defender0 = allFighters[targetIndexDefender0];
 		
-		soStrategyCharacterMulti milo4 = (soStrategyCharacterMulti)attacker;
-		milo4.currentphase = "Swipe";
-		milo4.phasestarttime = Time.time;
+		soStrategyCharacterMulti attackerMulti = (soStrategyCharacterMulti)attacker;
+		attackerMulti.currentphase = "Swipe";
+		attackerMulti.phasestarttime = Time.time;
 		
-		milo4.currentanimation = "Swipe" + milo4.AnimationSuffix();
-		TimingLibrary.Instance.GetTimings(currentanimation, milo4);
+		attackerMulti.currentanimation = "Swipe" + attackerMulti.AnimationSuffix();
+		TimingLibrary.Instance.GetTimings(currentanimation, attackerMulti);
 		
-		milo4.anim.CrossFade (currentanimation);
+		attackerMulti.anim.CrossFade (currentanimation);
 
 		
-		float offset = TimingLibrary.Instance.GetSoundAttackOffset(milo4.currentphase, milo4.meleeWeapon,false);
-		milo4.soundTiming1 = milo4.impacttiming - offset;
+		float offset = TimingLibrary.Instance.GetSoundAttackOffset(attackerMulti.currentphase, attackerMulti.meleeWeapon,false);
+		attackerMulti.soundTiming1 = attackerMulti.impacttiming - offset;
 		
 		List<soStrategyCharacterMulti> crosshairedCharacters = new List<soStrategyCharacterMulti>();
 		// Defender 0 is added with no -1 check, so it must be a valid index.
@@ -681,7 +681,7 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
 			
 			TimingLibrary.Instance.GetTimings(currentDefender.currentanimation,currentDefender);
 			// Every defender reacts relative to the same single attacker impact.
-			currentDefender.animationtiming = milo4.Impacttiming + currentDefender.animationtiming;
+			currentDefender.animationtiming = attackerMulti.Impacttiming + currentDefender.animationtiming;
 			currentDefender.endtiming = currentDefender.animationtiming+currentDefender.endtiming;
 			
 			currentDefender.AmountToInflict = LoadUnitRPCParameterInteger(parameters, 0);
@@ -691,8 +691,8 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
 			
 			// The attacker subscribes every defender, and each defender subscribes back to the
 			// attacker.
-			milo4.SubscribeTarget(currentDefender);
-			currentDefender.SubscribeMain(milo4);
+			attackerMulti.SubscribeTarget(currentDefender);
+			currentDefender.SubscribeMain(attackerMulti);
 			
 			
 			if(currentDefender.currentanimation.StartsWith("Incap"))
@@ -708,7 +708,7 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
 		
 		
 		// The attacker's focus marker is turned on after all the defenders' markers.
-		milo4.GetComponentInChildren<CombatFocusDisplay>().Render = true;
+		attackerMulti.GetComponentInChildren<CombatFocusDisplay>().Render = true;
 		
 		
 		
@@ -743,63 +743,63 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
 
 		allFighters.AddRange(CombatManager.Instance.enemyunits);
 		allFighters.AddRange(CombatManager.Instance.friendlyunits);
-		soStrategyCharacter milo = allFighters[targetIndexDefender];
-		soStrategyCharacter milo2 = allFighters[targetIndexAttacker];
+		soStrategyCharacter defenderUnit = allFighters[targetIndexDefender];
+		soStrategyCharacter attackerUnit = allFighters[targetIndexAttacker];
 		
 		
-		soStrategyCharacterMulti milo3 = (soStrategyCharacterMulti)milo;
-		soStrategyCharacterMulti milo4 = (soStrategyCharacterMulti)milo2;
+		soStrategyCharacterMulti defender = (soStrategyCharacterMulti)defenderUnit;
+		soStrategyCharacterMulti attacker = (soStrategyCharacterMulti)attackerUnit;
 		
-		milo4.currentphase = "Throwing Knife";
+		attacker.currentphase = "Throwing Knife";
 		
-		milo3.currentphase = "Throwing Knife";
-		milo4.phasestarttime = Time.time;
-		milo3.phasestarttime = Time.time;
+		defender.currentphase = "Throwing Knife";
+		attacker.phasestarttime = Time.time;
+		defender.phasestarttime = Time.time;
 		
-		milo4.currentanimation = "ThrowingKnife" + milo4.AnimationSuffix();
-		TimingLibrary.Instance.GetTimings(currentanimation, milo4);
+		attacker.currentanimation = "ThrowingKnife" + attacker.AnimationSuffix();
+		TimingLibrary.Instance.GetTimings(currentanimation, attacker);
 		
-		milo4.anim.CrossFade (currentanimation);
+		attacker.anim.CrossFade (currentanimation);
 
-		float offset = TimingLibrary.Instance.GetSoundAttackOffset(milo4.currentphase, milo4.meleeWeapon,true);
-		milo4.soundTiming1 = milo4.impacttiming - offset;
+		float offset = TimingLibrary.Instance.GetSoundAttackOffset(attacker.currentphase, attacker.meleeWeapon,true);
+		attacker.soundTiming1 = attacker.impacttiming - offset;
 		
 		// The flight delay uses the ranged weapon and the distance between the two tiles.
-		milo4.impacttiming +=TimingLibrary.Instance.GetRangedImpactDelay(milo4.currentphase, milo4.rangedWeapon, Vector3.Distance(milo4.currentTile.GetCenterTerrainPosition(), milo3.currentTile.GetCenterTerrainPosition()));
+		attacker.impacttiming +=TimingLibrary.Instance.GetRangedImpactDelay(attacker.currentphase, attacker.rangedWeapon, Vector3.Distance(attacker.currentTile.GetCenterTerrainPosition(), defender.currentTile.GetCenterTerrainPosition()));
 		
 		
 		// A single 0.1 pullback, the same as in the bow replays.
-		if(milo4.impacttiming>milo4.endtiming)
+		if(attacker.impacttiming>attacker.endtiming)
 		{
 			Debug.LogError("Overlapping timings for " + currentphase);
-			milo4.impacttiming = milo4.impacttiming - .1f;
+			attacker.impacttiming = attacker.impacttiming - .1f;
 		}
 			
-		milo3.currentanimation = defenderAnimation;
-		TimingLibrary.Instance.GetTimings(milo3.currentanimation,milo3);
+		defender.currentanimation = defenderAnimation;
+		TimingLibrary.Instance.GetTimings(defender.currentanimation,defender);
 		// The defender's reaction is placed after the delayed impact.
-		milo3.animationtiming = milo4.Impacttiming+milo3.animationtiming;
-		milo3.endtiming = milo3.animationtiming+milo3.endtiming;
+		defender.animationtiming = attacker.Impacttiming+defender.animationtiming;
+		defender.endtiming = defender.animationtiming+defender.endtiming;
 		
-		milo3.AmountToInflict = damageDefender;
-		milo3.isBeingCritted = wasCrittedDefender;
-		milo3.isBeingFlanked = wasFlankedDefender;
-		milo3.isShieldBlocking = isShieldBlockingDefender;
+		defender.AmountToInflict = damageDefender;
+		defender.isBeingCritted = wasCrittedDefender;
+		defender.isBeingFlanked = wasFlankedDefender;
+		defender.isShieldBlocking = isShieldBlockingDefender;
 		
-		milo4.SubscribeTarget(milo3);
-		milo3.SubscribeMain(milo4);
+		attacker.SubscribeTarget(defender);
+		defender.SubscribeMain(attacker);
 
-		if(milo3.currentanimation.StartsWith("Incap"))
+		if(defender.currentanimation.StartsWith("Incap"))
 		{
-			milo3.clientCharacterWasIncapped = true;
+			defender.clientCharacterWasIncapped = true;
 		}
 		
-		milo4.GetComponentInChildren<CombatFocusDisplay>().Render = true;
+		attacker.GetComponentInChildren<CombatFocusDisplay>().Render = true;
 		
-		milo3.GetComponentInChildren<CombatFocusDisplay>().Render = true;
+		defender.GetComponentInChildren<CombatFocusDisplay>().Render = true;
 
 		
-		ClientCheckCamera(milo2);
+		ClientCheckCamera(attackerUnit);
 		}
 	/// <summary>
 	/// Queues an acrobatic strike. The defender's outcome arrives packed in one parameter string.
