@@ -268,18 +268,17 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
     }
 
     /// <summary>
-    /// The names are swapped here: attackerChar is looked up from targetIndexDefender and
-    /// defenderChar from targetIndexAttacker. The message names attackerChar as the one being
+    /// The message names defenderChar, looked up from targetIndexDefender, as the one being
     /// taunted.
     /// </summary>
     public void TauntClientQ(int targetIndexAttacker, int targetIndexDefender) {
         List<soStrategyCharacter> combatants = new List<soStrategyCharacter>();
         combatants.AddRange(CombatManager.Instance.enemyunits);
         combatants.AddRange(CombatManager.Instance.friendlyunits);
-        soStrategyCharacter attackerTarget = combatants[targetIndexDefender];
-        soStrategyCharacter defenderTarget = combatants[targetIndexAttacker];
-        soStrategyCharacterMulti attackerChar = (soStrategyCharacterMulti)attackerTarget;
+        soStrategyCharacter defenderTarget = combatants[targetIndexDefender];
+        soStrategyCharacter attackerTarget = combatants[targetIndexAttacker];
         soStrategyCharacterMulti defenderChar = (soStrategyCharacterMulti)defenderTarget;
+        soStrategyCharacterMulti attackerChar = (soStrategyCharacterMulti)attackerTarget;
         this.phasestarttime = Time.time;
         this.currentphase = "Taunt";
         this.currentanimation = "Taunt" + this.AnimationSuffix();
@@ -292,10 +291,10 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
         // exist for each gender.
         this.PlayAbilitySound(this.currentphase + this.gender);
 
-        PlayerMessage.Instance.ShowMessage(characterName + _languageHandler.ShowTranslation(" uses Taunt on ", LanguagesSupported.en, false) + attackerChar.characterName + ".");
+        PlayerMessage.Instance.ShowMessage(characterName + _languageHandler.ShowTranslation(" uses Taunt on ", LanguagesSupported.en, false) + defenderChar.characterName + ".");
         
-        defenderChar.GetComponentInChildren<CombatFocusDisplay>().Render = true;
         attackerChar.GetComponentInChildren<CombatFocusDisplay>().Render = true;
+        defenderChar.GetComponentInChildren<CombatFocusDisplay>().Render = true;
 
         ClientCheckCamera(this);
     }
@@ -443,13 +442,12 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
         List<soStrategyCharacter> combatants = new List<soStrategyCharacter>();
         combatants.AddRange(CombatManager.Instance.enemyunits);
         combatants.AddRange(CombatManager.Instance.friendlyunits);
-        // The lookup uses the same swapped indices as the taunt replay. The message then names
-        // defenderChar as the one using the ability, even though the phase and animation are set
-        // on this instance.
-        soStrategyCharacter attackerTarget = combatants[targetIndexDefender];
-        soStrategyCharacter defenderTarget = combatants[targetIndexAttacker];
-        soStrategyCharacterMulti attackerChar = (soStrategyCharacterMulti)attackerTarget;
+        // The message names attackerChar as the one using the ability, even though the phase and
+        // animation are set on this instance.
+        soStrategyCharacter defenderTarget = combatants[targetIndexDefender];
+        soStrategyCharacter attackerTarget = combatants[targetIndexAttacker];
         soStrategyCharacterMulti defenderChar = (soStrategyCharacterMulti)defenderTarget;
+        soStrategyCharacterMulti attackerChar = (soStrategyCharacterMulti)attackerTarget;
         this.phasestarttime = Time.time;
         this.currentphase = "Logistics";
         this.currentanimation = "Buff" + this.AnimationSuffix();
@@ -461,10 +459,10 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
         this.PlayAbilitySound(this.currentphase);
 
         // moveAmount is only shown in the message. This replay does not change any move value.
-        PlayerMessage.Instance.ShowMessage(defenderChar.characterName + _languageHandler.ShowTranslation(" uses Logistics on ", LanguagesSupported.en, false) + attackerChar.characterName + "," + _languageHandler.ShowTranslation(" increasing the Move distance by ", LanguagesSupported.en, false) + moveAmount + ".");
+        PlayerMessage.Instance.ShowMessage(attackerChar.characterName + _languageHandler.ShowTranslation(" uses Logistics on ", LanguagesSupported.en, false) + defenderChar.characterName + "," + _languageHandler.ShowTranslation(" increasing the Move distance by ", LanguagesSupported.en, false) + moveAmount + ".");
 
-        defenderChar.GetComponentInChildren<CombatFocusDisplay>().Render = true;
         attackerChar.GetComponentInChildren<CombatFocusDisplay>().Render = true;
+        defenderChar.GetComponentInChildren<CombatFocusDisplay>().Render = true;
 
         ClientCheckCamera(this);
     }
@@ -545,11 +543,11 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
         List<soStrategyCharacter> combatants = new List<soStrategyCharacter>();
         combatants.AddRange(CombatManager.Instance.enemyunits);
         combatants.AddRange(CombatManager.Instance.friendlyunits);
-        // Swapped lookup again: the unit named in the message is the one from targetIndexDefender.
-        soStrategyCharacter attackerTarget = combatants[targetIndexDefender];
-        soStrategyCharacter defenderTarget = combatants[targetIndexAttacker];
-        soStrategyCharacterMulti attackerChar = (soStrategyCharacterMulti)attackerTarget;
+        // The unit named in the message is the one from targetIndexDefender.
+        soStrategyCharacter defenderTarget = combatants[targetIndexDefender];
+        soStrategyCharacter attackerTarget = combatants[targetIndexAttacker];
         soStrategyCharacterMulti defenderChar = (soStrategyCharacterMulti)defenderTarget;
+        soStrategyCharacterMulti attackerChar = (soStrategyCharacterMulti)attackerTarget;
         this.phasestarttime = Time.time;
         currentphase = "Terrify";
         currentanimation = "Terrify" + this.AnimationSuffix();
@@ -560,14 +558,13 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
 
         this.PlayAbilitySound(currentphase);
 
-        PlayerMessage.Instance.ShowMessage(characterName + _languageHandler.ShowTranslation(" uses Terrify on ", LanguagesSupported.en, false) + attackerChar.characterName + ".");
+        PlayerMessage.Instance.ShowMessage(characterName + _languageHandler.ShowTranslation(" uses Terrify on ", LanguagesSupported.en, false) + defenderChar.characterName + ".");
 
-        defenderChar.GetComponentInChildren<CombatFocusDisplay>().Render = true;
         attackerChar.GetComponentInChildren<CombatFocusDisplay>().Render = true;
+        defenderChar.GetComponentInChildren<CombatFocusDisplay>().Render = true;
 
-        // The camera centres on the unit from targetIndexAttacker, which is the unit called
-        // defenderTarget here.
-        ClientCheckCamera(defenderTarget);
+        // The camera centres on the unit from targetIndexAttacker.
+        ClientCheckCamera(attackerTarget);
     }
 
     //#######################################################################//
@@ -586,11 +583,11 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
         List<soStrategyCharacter> combatants = new List<soStrategyCharacter>();
         combatants.AddRange(CombatManager.Instance.enemyunits);
         combatants.AddRange(CombatManager.Instance.friendlyunits);
-        // Swapped lookup, the same as in the terrify replay.
-        soStrategyCharacter attackerTarget = combatants[targetIndexDefender];
-        soStrategyCharacter defenderTarget = combatants[targetIndexAttacker];
-        soStrategyCharacterMulti attackerChar = (soStrategyCharacterMulti)attackerTarget;
+        // The same lookup as in the terrify replay.
+        soStrategyCharacter defenderTarget = combatants[targetIndexDefender];
+        soStrategyCharacter attackerTarget = combatants[targetIndexAttacker];
         soStrategyCharacterMulti defenderChar = (soStrategyCharacterMulti)defenderTarget;
+        soStrategyCharacterMulti attackerChar = (soStrategyCharacterMulti)attackerTarget;
         this.phasestarttime = Time.time;
         currentphase = "Curse";
         currentanimation = "Debuff" + this.AnimationSuffix();
@@ -601,12 +598,12 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
 
         this.PlayAbilitySound(currentphase);
 
-        PlayerMessage.Instance.ShowMessage(characterName + _languageHandler.ShowTranslation(" uses Curse on ", LanguagesSupported.en, false) + attackerTarget.characterName + ".");
+        PlayerMessage.Instance.ShowMessage(characterName + _languageHandler.ShowTranslation(" uses Curse on ", LanguagesSupported.en, false) + defenderTarget.characterName + ".");
 
-        defenderChar.GetComponentInChildren<CombatFocusDisplay>().Render = true;
         attackerChar.GetComponentInChildren<CombatFocusDisplay>().Render = true;
+        defenderChar.GetComponentInChildren<CombatFocusDisplay>().Render = true;
 
-        ClientCheckCamera(defenderTarget);
+        ClientCheckCamera(attackerTarget);
     }
 
     //#######################################################################//
