@@ -43,10 +43,10 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
 
         if (attackerChar.InRangedMode) {
             //Sound timing
-            float snakeOffset = TimingLibrary.Instance.GetSoundAttackOffset(attackerChar.currentphase, attackerChar.rangedWeapon, true);
+            float soundAttackOffset = TimingLibrary.Instance.GetSoundAttackOffset(attackerChar.currentphase, attackerChar.rangedWeapon, true);
             // The sound starts earlier than the impact by the weapon's offset, so it plays in step
             // with the hit. With an impact at 1.2 and an offset of 0.3, the sound starts at 0.9.
-            attackerChar.soundTiming1 = attackerChar.impacttiming - snakeOffset;
+            attackerChar.soundTiming1 = attackerChar.impacttiming - soundAttackOffset;
 
             //Bow timing
             if (attackerChar.rangedWeapon.type == WeaponType.Shortbow || attackerChar.rangedWeapon.type == WeaponType.HuntingBow) {
@@ -95,8 +95,8 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
         else
         {
             //Sound timing
-            float snakeOffset = TimingLibrary.Instance.GetSoundAttackOffset(attackerChar.currentphase, attackerChar.meleeWeapon, false);
-            attackerChar.soundTiming1 = attackerChar.impacttiming - snakeOffset;
+            float soundAttackOffset = TimingLibrary.Instance.GetSoundAttackOffset(attackerChar.currentphase, attackerChar.meleeWeapon, false);
+            attackerChar.soundTiming1 = attackerChar.impacttiming - soundAttackOffset;
 
             // The melee path reads the same parameter layout as the ranged path, except that slot
             // 2 sets isBeingFlanked instead of HittingTarget.
@@ -822,8 +822,8 @@ public partial class soStrategyCharacterMulti : soStrategyCharacter {
         attackerChar.anim.CrossFade(attackerChar.currentanimation);
 
         //Sound timing
-        float snakeOffset = TimingLibrary.Instance.GetSoundAttackOffset(attackerChar.currentphase, attackerChar.rangedWeapon, true);
-        attackerChar.soundTiming1 = attackerChar.impacttiming - snakeOffset;
+        float soundAttackOffset = TimingLibrary.Instance.GetSoundAttackOffset(attackerChar.currentphase, attackerChar.rangedWeapon, true);
+        attackerChar.soundTiming1 = attackerChar.impacttiming - soundAttackOffset;
 
         string[] tileSplit = tileIndexes.Split();
 
