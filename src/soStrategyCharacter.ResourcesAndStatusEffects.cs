@@ -293,7 +293,7 @@ public partial class soStrategyCharacter : GameProp {
 	public virtual Vector3 GetFadingMessageStartPosition() {
 		// This depends on child objects named FocusDisplay and FocusBar. The message starts one
 		// unit above the bar.
-		return ((Transform)transform.FindChild("FocusDisplay").FindChild("FocusBar")).transform.position+Vector3.up*1.0f;
+		return transform.FindChild("FocusDisplay").FindChild("FocusBar").transform.position+Vector3.up*1.0f;
 	}
 	
 	public List<CombatStatusEffect> GetStatusEffects(string statusname) {
