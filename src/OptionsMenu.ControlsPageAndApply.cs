@@ -174,7 +174,7 @@ public partial class OptionsMenu : DialogGUI
 			vOffset+= buttonStyle.normal.background.height;
 		}
 		GUI.EndScrollView();
-		DrawTrimLine(pagewidth, (int)pageheight-bottomInfoBar, TrimBarDirection.Down,5);
+		DrawTrimLine(pagewidth, pageheight-bottomInfoBar, TrimBarDirection.Down,5);
 		
 		// While a key is being captured, the bottom bar shows the two prompts instead of the reset
 		// button, so the bindings cannot be reset during a capture.
@@ -280,7 +280,7 @@ public partial class OptionsMenu : DialogGUI
 			// differ.
 			foreach(WaterBase foo in FindObjectsOfType(typeof(WaterBase)))
 			{
-				w = (WaterBase)foo;
+				w = foo;
 				switch(w.waterQuality){
 				case WaterQuality.High:
 				{

@@ -81,7 +81,7 @@ public partial class OptionsMenu :DialogGUI {
                            GUIStyleLibrary.Instance.headline14Style.CalcSize(new GUIContent(tmptextg)).y),
                            tmptextg, GUIStyleLibrary.Instance.headline14Style);
 
-        int dropDownHeight = (int)labelDifficultyRect.yMin + comboBoxListDifficulty.Count * ((Texture)GUIStyleLibrary.Instance.dropdownListBottomStyle.normal.background).height;
+        int dropDownHeight = (int)labelDifficultyRect.yMin + comboBoxListDifficulty.Count * GUIStyleLibrary.Instance.dropdownListBottomStyle.normal.background.height;
 
         // The combo box is anchored from the right edge of the page, and vertically centred on the
         // "Preset" label minus 2*margintop5.
@@ -126,7 +126,7 @@ public partial class OptionsMenu :DialogGUI {
 	                                 GUIStyleLibrary.Instance.headline24SerifStyle.CalcSize(advanveopt).y);
 
         int dropdownButtonHeight = (int)labelDifficultyRect.yMin + comboBoxListDifficulty.Count *
-                                        ((Texture)GUIStyleLibrary.Instance.dropdownListBottomStyle.normal.background).height;
+                                        GUIStyleLibrary.Instance.dropdownListBottomStyle.normal.background.height;
 
 		GUI.Label(advancedRect, advanveopt, GUIStyleLibrary.Instance.headline24SerifStyle);
 		// The offset is recomputed from the headline's bottom edge rather than accumulated, so
@@ -456,7 +456,7 @@ public partial class OptionsMenu :DialogGUI {
         // value. A description that wraps to more lines than that allows will overlap the next
         // row.
         extraheight = this.spacingIntelligence;
-        margintp += (int)extraheight + mrgntopsmall - margintop5;
+        margintp += extraheight + mrgntopsmall - margintop5;
 
 
 
@@ -499,7 +499,7 @@ public partial class OptionsMenu :DialogGUI {
                    GUIStyleLibrary.Instance.headline14Style);
         // This advance uses the measured wrap height of the injury text, unlike the intelligence
         // block above.
-        margintp += (int)extraheight + mrgntopsmall - margintop5;
+        margintp += extraheight + mrgntopsmall - margintop5;
 
 
         // The sudden death row is pinned to y = 530 whatever the height of the rows above it. The
@@ -521,10 +521,10 @@ public partial class OptionsMenu :DialogGUI {
 
 			// Both branches size the button from the "on" texture, so the toggle keeps the same
 			// rect in both states. It is right-aligned and vertically centred on the label.
-			if(GUI.Button(new Rect(pagewidth  - rightPageLeftOffset - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                    margintp - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height/2 + GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(suddenDeath)).y/2f,
-			                        ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width, 
-			                        ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height), 
+			if(GUI.Button(new Rect(pagewidth  - rightPageLeftOffset - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                    margintp - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height/2 + GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(suddenDeath)).y/2f,
+			                        GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width, 
+			                        GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height), 
                                     new GUIContent(), GUIStyleLibrary.Instance.toggleOnStyle))
             {
 				// The click sound plays only when the object tagged "HUD" has an audio component.
@@ -536,10 +536,10 @@ public partial class OptionsMenu :DialogGUI {
         else {
 			// The rect is built from toggleOnStyle even though the style drawn is toggleOffStyle,
 			// which keeps the hit area the same as in the "on" state.
-			if(GUI.Button(new Rect(pagewidth  - rightPageLeftOffset- ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                    margintp - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height/2 + GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(suddenDeath)).y/2f,
-			                        ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width, 
-			                        ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height), 
+			if(GUI.Button(new Rect(pagewidth  - rightPageLeftOffset- GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                    margintp - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height/2 + GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(suddenDeath)).y/2f,
+			                        GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width, 
+			                        GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height), 
                                     new GUIContent(), GUIStyleLibrary.Instance.toggleOffStyle))
             {
 				if(GameObject.FindGameObjectWithTag("HUD").audio != null)
@@ -555,8 +555,8 @@ public partial class OptionsMenu :DialogGUI {
 		// The button is vertically centred in the bottom bar. Besides the IMGUI click, it also
 		// requires Input.GetMouseButtonUp(0) on the same frame, so only a left-button release
 		// resets the settings.
-		if(GUI.Button(new Rect(marginleft5, pageheight - bottomInfoBar / 2 - ((Texture)buttonStyle.normal.background).height / 2,
-                               ((Texture)buttonStyle.normal.background).width, ((Texture)buttonStyle.normal.background).height), 
+		if(GUI.Button(new Rect(marginleft5, pageheight - bottomInfoBar / 2 - buttonStyle.normal.background.height / 2,
+                               buttonStyle.normal.background.width, buttonStyle.normal.background.height), 
                                LanguageHandler.Instance.ShowTranslation("Default", LanguagesSupported.en), buttonStyle) && Input.GetMouseButtonUp(0))
 		{
 

@@ -13,14 +13,14 @@ public partial class OptionsMenu : DialogGUI
     /// </summary>
     void GamePlayGUI(int pagewidth, int pageheight, GUIStyle labelStyle, GUIStyle headlineStyle, GUIStyle titleStyle, GUIContent title)
     {
-        int marginleft = (int)marginleft5;
+        int marginleft = marginleft5;
         // The first row starts below the title's measured height, half the top trim and three top
-        // margins. The casts to int drop the fractional part of each margin before the values are
-        // added.
-        float top = (int)margintop5 + (int)titleStyle.CalcSize(title).y + trimTopMiddle.height / 2 + (int)margintop5 + (int)margintop5;
+        // margins. The cast to int drops the fractional part of the title height before the values
+        // are added.
+        float top = margintop5 + (int)titleStyle.CalcSize(title).y + trimTopMiddle.height / 2 + margintop5 + margintop5;
         // The step between rows is five top margins. With a margin of 4 this is 20 pixels.
-        int margin10 = 5 * (int)margintop5;
-        int margin12 = 6 * (int)margintop5;
+        int margin10 = 5 * margintop5;
+        int margin12 = 6 * margintop5;
         string text = string.Empty;
         int dropdownwidth = dropdownWidth;
         int offset = 22;
@@ -46,10 +46,10 @@ public partial class OptionsMenu : DialogGUI
         // button. For example, 3 entries of 20 pixels with a scroll height of 200 gives the label
         // top plus 60.
         int optionScreenHeightOnListOpen = 0;
-        if ((comboBoxListLanguage.Count * ((Texture)GUIStyleLibrary.Instance.dropdownListBottomStyle.normal.background).height < comboBoxControlLanguage.scrollDPheight))
-            optionScreenHeightOnListOpen = (int)labelpos.yMin + comboBoxListLanguage.Count * ((Texture)GUIStyleLibrary.Instance.dropdownListBottomStyle.normal.background).height;
+        if ((comboBoxListLanguage.Count * GUIStyleLibrary.Instance.dropdownListBottomStyle.normal.background.height < comboBoxControlLanguage.scrollDPheight))
+            optionScreenHeightOnListOpen = (int)labelpos.yMin + comboBoxListLanguage.Count * GUIStyleLibrary.Instance.dropdownListBottomStyle.normal.background.height;
         else
-            optionScreenHeightOnListOpen = (int)top + comboBoxControlLanguage.scrollDPheight + ((Texture)GUIStyleLibrary.Instance.dropdownButtonStyleTop.normal.background).height;
+            optionScreenHeightOnListOpen = (int)top + comboBoxControlLanguage.scrollDPheight + GUIStyleLibrary.Instance.dropdownButtonStyleTop.normal.background.height;
 
         GUI.Label(labelpos, languagetext, headlineStyle);
 
@@ -57,7 +57,7 @@ public partial class OptionsMenu : DialogGUI
         // even when the pointer is over the toggle instead of the text.
         if (new Rect(labelpos.xMin,
                         labelpos.yMin,
-                        pagewidth - (int)rightPageLeftOffset,
+                        pagewidth - rightPageLeftOffset,
                         labelpos.height).Contains(Event.current.mousePosition)) {
             tooltiptext = LanguageHandler.Instance.ShowTranslation("optionsGameplayLanguageGUI", LanguagesSupported.en, false);
         }
@@ -89,7 +89,7 @@ public partial class OptionsMenu : DialogGUI
 
         if (new Rect(labelpos2.xMin,
                         labelpos2.yMin,
-                        pagewidth - (int)rightPageLeftOffset,
+                        pagewidth - rightPageLeftOffset,
                         labelpos2.height).Contains(Event.current.mousePosition)) {
             tooltiptext = LanguageHandler.Instance.ShowTranslation("optionsGameplayTutorial", LanguagesSupported.en, false);
         }
@@ -105,10 +105,10 @@ public partial class OptionsMenu : DialogGUI
                     // vertically on the label. A click plays the toggle sound if the HUD object
                     // has an audio source, then flips the flag. The HUD lookup expects an object
                     // tagged HUD to exist.
-                    if (GUI.Button(new Rect(pagewidth - rightPageLeftOffset - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                        top - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(disabletutorialtext)).y / 2),
-                                        ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                        ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height),
+                    if (GUI.Button(new Rect(pagewidth - rightPageLeftOffset - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                        top - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(disabletutorialtext)).y / 2),
+                                        GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                        GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height),
                                         new GUIContent(),
                                         GUIStyleLibrary.Instance.toggleOnStyle)) {
                         if (GameObject.FindGameObjectWithTag("HUD").audio != null)
@@ -118,10 +118,10 @@ public partial class OptionsMenu : DialogGUI
                 }
                 else {
                     if (
-                            GUI.Button(new Rect(pagewidth - rightPageLeftOffset - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                        top - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(disabletutorialtext)).y / 2),
-                                        ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                        ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height),
+                            GUI.Button(new Rect(pagewidth - rightPageLeftOffset - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                        top - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(disabletutorialtext)).y / 2),
+                                        GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                        GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height),
                                         new GUIContent(),
                                         GUIStyleLibrary.Instance.toggleOffStyle))
                     {
@@ -134,10 +134,10 @@ public partial class OptionsMenu : DialogGUI
         }
         else {
             if (disableTutorial) {
-                if (GUI.Button(new Rect(pagewidth - rightPageLeftOffset - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                    top - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(disabletutorialtext)).y / 2),
-                                    ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                    ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height),
+                if (GUI.Button(new Rect(pagewidth - rightPageLeftOffset - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                    top - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(disabletutorialtext)).y / 2),
+                                    GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                    GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height),
                                     new GUIContent(),
                                     GUIStyleLibrary.Instance.toggleOnStyle)) {
                     if (GameObject.FindGameObjectWithTag("HUD").audio != null)
@@ -147,10 +147,10 @@ public partial class OptionsMenu : DialogGUI
             }
             else {
                 if (
-                        GUI.Button(new Rect(pagewidth - rightPageLeftOffset - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                    top - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(disabletutorialtext)).y / 2),
-                                    ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                    ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height),
+                        GUI.Button(new Rect(pagewidth - rightPageLeftOffset - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                    top - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(disabletutorialtext)).y / 2),
+                                    GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                    GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height),
                                     new GUIContent(),
                                     GUIStyleLibrary.Instance.toggleOffStyle))
                 {
@@ -178,7 +178,7 @@ public partial class OptionsMenu : DialogGUI
                 new Rect(
                         labelpos7.xMin,
                         labelpos7.yMin,
-                        pagewidth - (int)rightPageLeftOffset,
+                        pagewidth - rightPageLeftOffset,
                         labelpos7.height)
                 .Contains(Event.current.mousePosition))
         {
@@ -194,10 +194,10 @@ public partial class OptionsMenu : DialogGUI
                 if (instantShow)
                 {
                     if (
-                            GUI.Button(new Rect(pagewidth - rightPageLeftOffset - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                            top - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(showtutorialtext)).y / 2),
-                                            ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                            ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height),
+                            GUI.Button(new Rect(pagewidth - rightPageLeftOffset - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                            top - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(showtutorialtext)).y / 2),
+                                            GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                            GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height),
                                             new GUIContent(),
                                             GUIStyleLibrary.Instance.toggleOnStyle))
                     {
@@ -209,10 +209,10 @@ public partial class OptionsMenu : DialogGUI
                 else
                 {
                     if (
-                            GUI.Button(new Rect(pagewidth - rightPageLeftOffset - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                            top - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(showtutorialtext)).y / 2),
-                                            ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                            ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height),
+                            GUI.Button(new Rect(pagewidth - rightPageLeftOffset - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                            top - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(showtutorialtext)).y / 2),
+                                            GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                            GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height),
                                             new GUIContent(),
                                             GUIStyleLibrary.Instance.toggleOffStyle))
                     {
@@ -228,10 +228,10 @@ public partial class OptionsMenu : DialogGUI
             if (instantShow)
             {
                 if (
-                        GUI.Button(new Rect(pagewidth - rightPageLeftOffset - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                        top - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(showtutorialtext)).y / 2),
-                                        ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                        ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height),
+                        GUI.Button(new Rect(pagewidth - rightPageLeftOffset - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                        top - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(showtutorialtext)).y / 2),
+                                        GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                        GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height),
                                         new GUIContent(),
                                         GUIStyleLibrary.Instance.toggleOnStyle))
                 {
@@ -243,10 +243,10 @@ public partial class OptionsMenu : DialogGUI
             else
             {
                 if (
-                        GUI.Button(new Rect(pagewidth - rightPageLeftOffset - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                        top - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(showtutorialtext)).y / 2),
-                                        ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                        ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height),
+                        GUI.Button(new Rect(pagewidth - rightPageLeftOffset - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                        top - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(showtutorialtext)).y / 2),
+                                        GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                        GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height),
                                         new GUIContent(),
                                         GUIStyleLibrary.Instance.toggleOffStyle))
                 {
@@ -276,7 +276,7 @@ public partial class OptionsMenu : DialogGUI
                     new Rect(
                             labelPos1.xMin,
                             labelPos1.yMin,
-                            pagewidth - (int)rightPageLeftOffset,
+                            pagewidth - rightPageLeftOffset,
                             labelPos1.height)
                     .Contains(Event.current.mousePosition))
             {
@@ -371,7 +371,7 @@ public partial class OptionsMenu : DialogGUI
                 new Rect(
                         labelpos4.xMin,
                         labelpos4.yMin,
-                        pagewidth - (int)rightPageLeftOffset,
+                        pagewidth - rightPageLeftOffset,
                         labelpos4.height)
                 .Contains(Event.current.mousePosition))
         {
@@ -386,10 +386,10 @@ public partial class OptionsMenu : DialogGUI
                 if (cameraFollowsEnemy)
                 {
                     if (
-                            GUI.Button(new Rect(pagewidth - rightPageLeftOffset - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                            top - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(text)).y / 2),
-                                            ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                            ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height),
+                            GUI.Button(new Rect(pagewidth - rightPageLeftOffset - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                            top - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(text)).y / 2),
+                                            GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                            GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height),
                                             new GUIContent(),
                                             GUIStyleLibrary.Instance.toggleOnStyle))
                     {
@@ -401,10 +401,10 @@ public partial class OptionsMenu : DialogGUI
                 else
                 {
                     if (
-                            GUI.Button(new Rect(pagewidth - rightPageLeftOffset - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                            top - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(text)).y / 2),
-                                            ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                            ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height),
+                            GUI.Button(new Rect(pagewidth - rightPageLeftOffset - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                            top - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(text)).y / 2),
+                                            GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                            GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height),
                                             new GUIContent(),
                                             GUIStyleLibrary.Instance.toggleOffStyle))
                     {
@@ -420,10 +420,10 @@ public partial class OptionsMenu : DialogGUI
             if (cameraFollowsEnemy)
             {
                 if (
-                        GUI.Button(new Rect(pagewidth - rightPageLeftOffset - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                        top - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(text)).y / 2),
-                                        ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                        ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height),
+                        GUI.Button(new Rect(pagewidth - rightPageLeftOffset - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                        top - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(text)).y / 2),
+                                        GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                        GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height),
                                         new GUIContent(),
                                         GUIStyleLibrary.Instance.toggleOnStyle))
                 {
@@ -435,10 +435,10 @@ public partial class OptionsMenu : DialogGUI
             else
             {
                 if (
-                        GUI.Button(new Rect(pagewidth - rightPageLeftOffset - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                        top - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(text)).y / 2),
-                                        ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                        ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height),
+                        GUI.Button(new Rect(pagewidth - rightPageLeftOffset - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                        top - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(text)).y / 2),
+                                        GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                        GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height),
                                         new GUIContent(),
                                         GUIStyleLibrary.Instance.toggleOffStyle))
                 {
@@ -464,7 +464,7 @@ public partial class OptionsMenu : DialogGUI
                 new Rect(
                         labelpos5.xMin,
                         labelpos5.yMin,
-                        pagewidth - (int)rightPageLeftOffset,
+                        pagewidth - rightPageLeftOffset,
                         labelpos5.height)
                 .Contains(Event.current.mousePosition))
         {
@@ -479,10 +479,10 @@ public partial class OptionsMenu : DialogGUI
                 if (mousePans)
                 {
                     if (
-                            GUI.Button(new Rect(pagewidth - rightPageLeftOffset - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                            top - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(text)).y / 2),
-                                            ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                            ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height),
+                            GUI.Button(new Rect(pagewidth - rightPageLeftOffset - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                            top - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(text)).y / 2),
+                                            GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                            GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height),
                                             new GUIContent(),
                                             GUIStyleLibrary.Instance.toggleOnStyle))
                     {
@@ -494,10 +494,10 @@ public partial class OptionsMenu : DialogGUI
                 else
                 {
                     if (
-                            GUI.Button(new Rect(pagewidth - rightPageLeftOffset - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                            top - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(text)).y / 2),
-                                            ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                            ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height),
+                            GUI.Button(new Rect(pagewidth - rightPageLeftOffset - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                            top - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(text)).y / 2),
+                                            GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                            GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height),
                                             new GUIContent(),
                                             GUIStyleLibrary.Instance.toggleOffStyle))
                     {
@@ -513,10 +513,10 @@ public partial class OptionsMenu : DialogGUI
             if (mousePans)
             {
                 if (
-                        GUI.Button(new Rect(pagewidth - rightPageLeftOffset - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                        top - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(text)).y / 2),
-                                        ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                        ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height),
+                        GUI.Button(new Rect(pagewidth - rightPageLeftOffset - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                        top - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(text)).y / 2),
+                                        GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                        GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height),
                                         new GUIContent(),
                                         GUIStyleLibrary.Instance.toggleOnStyle))
                 {
@@ -528,10 +528,10 @@ public partial class OptionsMenu : DialogGUI
             else
             {
                 if (
-                        GUI.Button(new Rect(pagewidth - rightPageLeftOffset - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                        top - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(text)).y / 2),
-                                        ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                        ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height),
+                        GUI.Button(new Rect(pagewidth - rightPageLeftOffset - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                        top - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(text)).y / 2),
+                                        GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                        GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height),
                                         new GUIContent(),
                                         GUIStyleLibrary.Instance.toggleOffStyle))
                 {
@@ -558,7 +558,7 @@ public partial class OptionsMenu : DialogGUI
                 new Rect(
                         labelpos6.xMin,
                         labelpos6.yMin,
-                        pagewidth - (int)rightPageLeftOffset,
+                        pagewidth - rightPageLeftOffset,
                         labelpos6.height)
                 .Contains(Event.current.mousePosition))
         {
@@ -574,10 +574,10 @@ public partial class OptionsMenu : DialogGUI
                 if (showDamageNumbers)
                 {
                     if (
-                            GUI.Button(new Rect(pagewidth - rightPageLeftOffset - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                            top - (((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height / 2) + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(text)).y / 2),
-                                            ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                            ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height),
+                            GUI.Button(new Rect(pagewidth - rightPageLeftOffset - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                            top - (GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height / 2) + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(text)).y / 2),
+                                            GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                            GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height),
                                             new GUIContent(),
                                             GUIStyleLibrary.Instance.toggleOnStyle))
                     {
@@ -589,10 +589,10 @@ public partial class OptionsMenu : DialogGUI
                 else
                 {
                     if (
-                            GUI.Button(new Rect(pagewidth - rightPageLeftOffset - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                            top - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(text)).y / 2),
-                                            ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                            ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height),
+                            GUI.Button(new Rect(pagewidth - rightPageLeftOffset - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                            top - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(text)).y / 2),
+                                            GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                            GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height),
                                             new GUIContent(),
                                             GUIStyleLibrary.Instance.toggleOffStyle))
                     {
@@ -608,10 +608,10 @@ public partial class OptionsMenu : DialogGUI
             if (showDamageNumbers)
             {
                 if (
-                        GUI.Button(new Rect(pagewidth - rightPageLeftOffset - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                        top - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(text)).y / 2),
-                                        ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                        ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height),
+                        GUI.Button(new Rect(pagewidth - rightPageLeftOffset - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                        top - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(text)).y / 2),
+                                        GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                        GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height),
                                         new GUIContent(),
                                         GUIStyleLibrary.Instance.toggleOnStyle))
                 {
@@ -623,10 +623,10 @@ public partial class OptionsMenu : DialogGUI
             else
             {
                 if (
-                        GUI.Button(new Rect(pagewidth - rightPageLeftOffset - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                        top - ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(text)).y / 2),
-                                        ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).width,
-                                        ((Texture)GUIStyleLibrary.Instance.toggleOnStyle.normal.background).height),
+                        GUI.Button(new Rect(pagewidth - rightPageLeftOffset - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                        top - GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height / 2 + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(text)).y / 2),
+                                        GUIStyleLibrary.Instance.toggleOnStyle.normal.background.width,
+                                        GUIStyleLibrary.Instance.toggleOnStyle.normal.background.height),
                                         new GUIContent(),
                                         GUIStyleLibrary.Instance.toggleOffStyle))
                 {
@@ -652,7 +652,7 @@ public partial class OptionsMenu : DialogGUI
                 new Rect(
                         labelpos8.xMin,
                         labelpos8.yMin,
-                        pagewidth - (int)rightPageLeftOffset,
+                        pagewidth - rightPageLeftOffset,
                         labelpos8.height)
                 .Contains(Event.current.mousePosition))
         {

@@ -437,10 +437,10 @@ public partial class OptionsMenu : DialogGUI
 			{
 				if(adjustableradioy < rectTerrainQualityDetail.yMin + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(terrainQualityDetail)).y/2) - (trackScrollbarHeight/2))
 				{
-					GUI.HorizontalSlider(new Rect(pagewidth - 10*marginleft5 - dropdownWidth, rectTerrainQualityDetail.yMin + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(terrainQualityDetail)).y/2) - trackScrollbarHeight/2, dropdownWidth, 20), (float)terrainPixelErrSV, minValue, maxValue,GUIStyleLibrary.Instance.guiskin.horizontalSlider,GUIStyleLibrary.Instance.guiskin.horizontalSliderThumb);
+					GUI.HorizontalSlider(new Rect(pagewidth - 10*marginleft5 - dropdownWidth, rectTerrainQualityDetail.yMin + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(terrainQualityDetail)).y/2) - trackScrollbarHeight/2, dropdownWidth, 20), terrainPixelErrSV, minValue, maxValue,GUIStyleLibrary.Instance.guiskin.horizontalSlider,GUIStyleLibrary.Instance.guiskin.horizontalSliderThumb);
 					// The label shows 50 minus the pixel error. For example, 50 gives 0, 30 gives
 					// 20 and 15 gives 35, so the number grows as quality rises.
-					int number = (int)terrainPixelErrSV-15;
+					int number = terrainPixelErrSV-15;
 					number = Math.Abs(number-50);
 					GUI.Label(new Rect(pagewidth - 10*marginleft5 - dropdownWidth+dropdownWidth/2-(GUIStyleLibrary.Instance.headline13Style.CalcSize(new GUIContent((number-15).ToString("0"))).x/2), rectTerrainQualityDetail.yMax, GUIStyleLibrary.Instance.headline13Style.CalcSize(new GUIContent((number-15).ToString("0"))).x, GUIStyleLibrary.Instance.headline13Style.CalcSize(new GUIContent((number-15).ToString("0"))).y), (number-15).ToString("0"), GUIStyleLibrary.Instance.headline13Style);
 					// pixelErrorterrain is copied here only when the slider is drawn below the
@@ -453,8 +453,8 @@ public partial class OptionsMenu : DialogGUI
 			else
 			{
 				// The slider result is truncated to int, so the pixel error moves in whole steps.
-				terrainPixelErrSV = (int)GUI.HorizontalSlider(new Rect(pagewidth - 10*marginleft5 - dropdownWidth, rectTerrainQualityDetail.yMin + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(terrainQualityDetail)).y/2) - trackScrollbarHeight/2, dropdownWidth, 20), (float)terrainPixelErrSV, minValue, maxValue,GUIStyleLibrary.Instance.guiskin.horizontalSlider,GUIStyleLibrary.Instance.guiskin.horizontalSliderThumb);
-				int number = (int)terrainPixelErrSV-15;
+				terrainPixelErrSV = (int)GUI.HorizontalSlider(new Rect(pagewidth - 10*marginleft5 - dropdownWidth, rectTerrainQualityDetail.yMin + (GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(terrainQualityDetail)).y/2) - trackScrollbarHeight/2, dropdownWidth, 20), terrainPixelErrSV, minValue, maxValue,GUIStyleLibrary.Instance.guiskin.horizontalSlider,GUIStyleLibrary.Instance.guiskin.horizontalSliderThumb);
+				int number = terrainPixelErrSV-15;
 				number = Math.Abs(number-50);
 				GUI.Label(new Rect(pagewidth - 10*marginleft5 - dropdownWidth+dropdownWidth/2-(GUIStyleLibrary.Instance.headline13Style.CalcSize(new GUIContent((number-15).ToString("0"))).x/2), rectTerrainQualityDetail.yMax, GUIStyleLibrary.Instance.headline13Style.CalcSize(new GUIContent((number-15).ToString("0"))).x, GUIStyleLibrary.Instance.headline13Style.CalcSize(new GUIContent((number-15).ToString("0"))).y), (number-15).ToString("0"), GUIStyleLibrary.Instance.headline13Style);
 				pixelErrorterrain = terrainPixelErrSV;

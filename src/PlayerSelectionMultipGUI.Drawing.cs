@@ -388,7 +388,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 		
 		// Advances past the second row of slots. The first row's height was already added inside
 		// the loop at i = 3.
-		currentHeight += ((int)characterSlotEmpty.normal.background.height) + margintop5;
+		currentHeight += characterSlotEmpty.normal.background.height + margintop5;
 		DrawTrimLine(pageWidth, currentHeight, TrimBarDirection.Up, 5);
 		
 		
@@ -409,7 +409,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 					GUI.Button(new Rect(leftMarginEquipment, currentHeight, GUIStyleLibrary.Instance.tabGUIStyleNormal.normal.background.width, GUIStyleLibrary.Instance.tabGUIStyleNormal.normal.background.height), _languageHandler.ShowTranslation(buttonLabel[i], LanguagesSupported.en), tabStyleOff);
 					GUI.color = oldColorbgGui;
 				}
-				else if(GUI.Button(new Rect(leftMarginEquipment, currentHeight, (float)((i == activeTabP1) ? (GUIStyleLibrary.Instance.tabGUIStyleActive.normal.background.width) : (GUIStyleLibrary.Instance.tabGUIStyleNormal.normal.background.width)), (i == activeTabP1) ? (GUIStyleLibrary.Instance.tabGUIStyleActive.normal.background.height) : (GUIStyleLibrary.Instance.tabGUIStyleNormal.normal.background.height)), _languageHandler.ShowTranslation(buttonLabel[i], LanguagesSupported.en), (i == activeTabP1) ? (GUIStyleLibrary.Instance.tabGUIStyleActive) : (GUIStyleLibrary.Instance.tabGUIStyleNormal)))
+				else if(GUI.Button(new Rect(leftMarginEquipment, currentHeight, ((i == activeTabP1) ? (GUIStyleLibrary.Instance.tabGUIStyleActive.normal.background.width) : (GUIStyleLibrary.Instance.tabGUIStyleNormal.normal.background.width)), (i == activeTabP1) ? (GUIStyleLibrary.Instance.tabGUIStyleActive.normal.background.height) : (GUIStyleLibrary.Instance.tabGUIStyleNormal.normal.background.height)), _languageHandler.ShowTranslation(buttonLabel[i], LanguagesSupported.en), (i == activeTabP1) ? (GUIStyleLibrary.Instance.tabGUIStyleActive) : (GUIStyleLibrary.Instance.tabGUIStyleNormal)))
 				{
 					switch(buttonLabel[i])
 					{
@@ -1000,7 +1000,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 				{
 					GUI.Button(rectMeleeWeaponSelectorRight, string.Empty, GUIStyleLibrary.Instance.weaponSelectorRightStyleGrayed);
 					GUI.Button(rectMeleeWeaponSelectorLeft, string.Empty, GUIStyleLibrary.Instance.weaponSelectorLeftStyleGrayed);
-					lastSelectedFollowerPlayer1.CurrentMeleeWeapon = (Weapon)weaponlistMelee[0];
+					lastSelectedFollowerPlayer1.CurrentMeleeWeapon = weaponlistMelee[0];
 						if(!(isMultiplayerHotseat))
 						{
 							networkView.RPC ("ServerUpdatesMeleeWeapon", RPCMode.Others, 0, followersPlayer1.IndexOf(lastSelectedFollowerPlayer1));
@@ -1018,7 +1018,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 						// Right arrow steps forward and wraps with modulo, e.g. 3 weapons: index 2
 						// goes to 3, which becomes 0. The wrapped value is stored back into
 						// meleeIndex.
-						lastSelectedFollowerPlayer1.CurrentMeleeWeapon = (Weapon)weaponlistMelee[meleeIndex = (meleeIndex % weaponlistMelee.Count)];
+						lastSelectedFollowerPlayer1.CurrentMeleeWeapon = weaponlistMelee[meleeIndex = (meleeIndex % weaponlistMelee.Count)];
 						if(!(isMultiplayerHotseat))
 						{
 							networkView.RPC ("ServerUpdatesMeleeWeapon", RPCMode.Others, meleeIndex, followersPlayer1.IndexOf(lastSelectedFollowerPlayer1));
@@ -1037,7 +1037,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 							// -1 here and the indexing below throws.
 							meleeIndex = weaponlistMelee.Count - 1;
 						}
-						lastSelectedFollowerPlayer1.CurrentMeleeWeapon = (Weapon)weaponlistMelee[meleeIndex = (meleeIndex % weaponlistMelee.Count)];
+						lastSelectedFollowerPlayer1.CurrentMeleeWeapon = weaponlistMelee[meleeIndex = (meleeIndex % weaponlistMelee.Count)];
 						if(!(isMultiplayerHotseat))
 						{
 							networkView.RPC ("ServerUpdatesMeleeWeapon", RPCMode.Others, meleeIndex, followersPlayer1.IndexOf(lastSelectedFollowerPlayer1));
@@ -1059,9 +1059,9 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 				
 				// Slot spacing: the width left after the icon, picker and arrow area, divided by
 				// maxMeleeRangedSlots.
-				int divColumnMelee = (int)(pageWidth - ((int)horizMarginMelee + (int)GUIStyleLibrary.Instance.equipmentIconAddedValue.width/2 + (int)GUIStyleLibrary.Instance.weaponSelectorRightStyle.normal.background.width + 12*marginleft5 + (int)buttonArrowLeftStyle.normal.background.width))/(maxMeleeRangedSlots);
+				int divColumnMelee = (pageWidth - (horizMarginMelee + GUIStyleLibrary.Instance.equipmentIconAddedValue.width/2 + GUIStyleLibrary.Instance.weaponSelectorRightStyle.normal.background.width + 12*marginleft5 + buttonArrowLeftStyle.normal.background.width))/(maxMeleeRangedSlots);
 				
-				int horizMarginEquipmentMelee = horizMarginMelee + GUIStyleLibrary.Instance.equipmentIconAddedValue.width/2 + GUIStyleLibrary.Instance.weaponSelectorRightStyle.normal.background.width + (int)(buttonArrowLeftStyle.normal.background.width);
+				int horizMarginEquipmentMelee = horizMarginMelee + GUIStyleLibrary.Instance.equipmentIconAddedValue.width/2 + GUIStyleLibrary.Instance.weaponSelectorRightStyle.normal.background.width + buttonArrowLeftStyle.normal.background.width;
 				int lastMargin = 0;
 				int lastMargin2 = 0;
 				int lastMargin3 = 0;
@@ -1099,14 +1099,14 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 					// start.
 					if(i == 2)
 					{
-						lastMargin = marginTypeWeapon + horizMarginEquipmentMelee + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2;
-						GUI.DrawTexture(new Rect(horizMarginEquipmentMelee + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2, currentHeightMelee + rankIconRealHeigh/2 - verticalBarDivider.height/2, verticalBarDivider.width, verticalBarDivider.height), verticalBarDivider);
+						lastMargin = marginTypeWeapon + horizMarginEquipmentMelee + GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2;
+						GUI.DrawTexture(new Rect(horizMarginEquipmentMelee + GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2, currentHeightMelee + rankIconRealHeigh/2 - verticalBarDivider.height/2, verticalBarDivider.width, verticalBarDivider.height), verticalBarDivider);
 						horizMarginEquipmentMelee += marginTypeWeapon;
 					}
 					else if(i == 6 )
 					{
-						lastMargin2 = marginTypeWeapon + horizMarginEquipmentMelee + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2;
-						GUI.DrawTexture(new Rect(horizMarginEquipmentMelee + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2, currentHeightMelee + rankIconRealHeigh/2 - verticalBarDivider.height/2, verticalBarDivider.width, verticalBarDivider.height), verticalBarDivider);
+						lastMargin2 = marginTypeWeapon + horizMarginEquipmentMelee + GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2;
+						GUI.DrawTexture(new Rect(horizMarginEquipmentMelee + GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2, currentHeightMelee + rankIconRealHeigh/2 - verticalBarDivider.height/2, verticalBarDivider.width, verticalBarDivider.height), verticalBarDivider);
 						horizMarginEquipmentMelee += marginTypeWeapon;
 					}
 					
@@ -1121,9 +1121,9 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 				// leaves it enabled.
 				if(lastSelectedFollowerPlayer1.EquipmentMelee == MaxEquipmentMelee(lastSelectedFollowerPlayer1) || HostGUI.instance.maxEquipment - acumulatedEquipCostP1 == 0)
 				{
-					GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightMelee + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height - 2, (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowPlusGreyedStyle);
+					GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightMelee + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height - 2, GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowPlusGreyedStyle);
 				}
-				else if(GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightMelee + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height - 2, (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowPlusStyle))
+				else if(GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightMelee + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height - 2, GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowPlusStyle))
 				{
 					// This re-check uses maxEquipment > 0, not the remaining budget, so it does
 					// not stop spending past the budget by itself.
@@ -1145,9 +1145,9 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 				
 				if(lastSelectedFollowerPlayer1.EquipmentMelee == 0)
 				{
-					GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightMelee + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + 2, (int)GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle.normal.background.width, (int)GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle);
+					GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightMelee + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + 2, GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle.normal.background.width, GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle);
 				}
-				else if(GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightMelee + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + 2, (int)GUIStyleLibrary.Instance.buttonArrowMinusStyle.normal.background.width, (int)GUIStyleLibrary.Instance.buttonArrowMinusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowMinusStyle))
+				else if(GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightMelee + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + 2, GUIStyleLibrary.Instance.buttonArrowMinusStyle.normal.background.width, GUIStyleLibrary.Instance.buttonArrowMinusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowMinusStyle))
 				{
 					if(lastSelectedFollowerPlayer1.EquipmentMelee > 0)
 					{
@@ -1224,7 +1224,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 				{
 					GUI.Button(rectMeleeWeaponSelectorRight, string.Empty, GUIStyleLibrary.Instance.weaponSelectorRightStyleGrayed);
 					GUI.Button(rectMeleeWeaponSelectorLeft, string.Empty, GUIStyleLibrary.Instance.weaponSelectorLeftStyleGrayed);
-					lastSelectedFollowerPlayer1.CurrentRangedWeapon = (Weapon)weaponlistRanged[0];
+					lastSelectedFollowerPlayer1.CurrentRangedWeapon = weaponlistRanged[0];
 						if(!(isMultiplayerHotseat))
 						{
 							networkView.RPC ("ServerUpdatesRangedWeapon", RPCMode.Others, 0, followersPlayer1.IndexOf(lastSelectedFollowerPlayer1));
@@ -1239,7 +1239,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 							GameObject.FindGameObjectWithTag("HUD").audio.PlayOneShot(GUIStyleLibrary.Instance.soundInventoryItemEquip);
 						}
 						rangedIndex++;
-						lastSelectedFollowerPlayer1.CurrentRangedWeapon = (Weapon)weaponlistRanged[rangedIndex = (rangedIndex % weaponlistRanged.Count)];
+						lastSelectedFollowerPlayer1.CurrentRangedWeapon = weaponlistRanged[rangedIndex = (rangedIndex % weaponlistRanged.Count)];
 						if(!(isMultiplayerHotseat))
 						{
 							networkView.RPC ("ServerUpdatesRangedWeapon", RPCMode.Others, rangedIndex, followersPlayer1.IndexOf(lastSelectedFollowerPlayer1));
@@ -1256,7 +1256,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 						{
 							rangedIndex = weaponlistRanged.Count - 1;
 						}
-						lastSelectedFollowerPlayer1.CurrentRangedWeapon = (Weapon)weaponlistRanged[rangedIndex = (rangedIndex % weaponlistRanged.Count)];
+						lastSelectedFollowerPlayer1.CurrentRangedWeapon = weaponlistRanged[rangedIndex = (rangedIndex % weaponlistRanged.Count)];
 						if(!(isMultiplayerHotseat))
 						{
 							networkView.RPC ("ServerUpdatesRangedWeapon", RPCMode.Others, rangedIndex, followersPlayer1.IndexOf(lastSelectedFollowerPlayer1));
@@ -1276,9 +1276,9 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 					tooltiptext = _languageHandler.ShowTranslation(lastSelectedFollowerPlayer1.CurrentRangedWeapon.tooltipKey, LanguagesSupported.en);
 				}
 				
-				divColumnMelee = (int)(pageWidth - ((int)horizMarginMelee + (int)GUIStyleLibrary.Instance.equipmentIconAddedValue.width/2 + (int)GUIStyleLibrary.Instance.weaponSelectorRightStyle.normal.background.width + 12*marginleft5 + (int)buttonArrowLeftStyle.normal.background.width))/(maxMeleeRangedSlots);
+				divColumnMelee = (pageWidth - (horizMarginMelee + GUIStyleLibrary.Instance.equipmentIconAddedValue.width/2 + GUIStyleLibrary.Instance.weaponSelectorRightStyle.normal.background.width + 12*marginleft5 + buttonArrowLeftStyle.normal.background.width))/(maxMeleeRangedSlots);
 				
-				horizMarginEquipmentMelee = horizMarginMelee + GUIStyleLibrary.Instance.equipmentIconAddedValue.width/2 + GUIStyleLibrary.Instance.weaponSelectorRightStyle.normal.background.width + (int)(buttonArrowLeftStyle.normal.background.width);
+				horizMarginEquipmentMelee = horizMarginMelee + GUIStyleLibrary.Instance.equipmentIconAddedValue.width/2 + GUIStyleLibrary.Instance.weaponSelectorRightStyle.normal.background.width + buttonArrowLeftStyle.normal.background.width;
 				lastMargin = 0;
 				lastMargin2 = 0;
 				lastMargin3 = 0;
@@ -1312,14 +1312,14 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 					
 					if(i == 2)
 					{
-						lastMargin = marginTypeWeapon + horizMarginEquipmentMelee + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2;
-						GUI.DrawTexture(new Rect(horizMarginEquipmentMelee + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2, currentHeightRanged + rankIconRealHeigh/2 - verticalBarDivider.height/2, verticalBarDivider.width, verticalBarDivider.height), verticalBarDivider);
+						lastMargin = marginTypeWeapon + horizMarginEquipmentMelee + GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2;
+						GUI.DrawTexture(new Rect(horizMarginEquipmentMelee + GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2, currentHeightRanged + rankIconRealHeigh/2 - verticalBarDivider.height/2, verticalBarDivider.width, verticalBarDivider.height), verticalBarDivider);
 						horizMarginEquipmentMelee += marginTypeWeapon;
 					}
 					else if(i == 6 )
 					{
-						lastMargin2 = marginTypeWeapon + horizMarginEquipmentMelee + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2;
-						GUI.DrawTexture(new Rect(horizMarginEquipmentMelee + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2, currentHeightRanged + rankIconRealHeigh/2 - verticalBarDivider.height/2, verticalBarDivider.width, verticalBarDivider.height), verticalBarDivider);
+						lastMargin2 = marginTypeWeapon + horizMarginEquipmentMelee + GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2;
+						GUI.DrawTexture(new Rect(horizMarginEquipmentMelee + GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2, currentHeightRanged + rankIconRealHeigh/2 - verticalBarDivider.height/2, verticalBarDivider.width, verticalBarDivider.height), verticalBarDivider);
 						horizMarginEquipmentMelee += marginTypeWeapon;
 					}
 					
@@ -1331,9 +1331,9 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 				
 				if(lastSelectedFollowerPlayer1.EquipmentRanged == MaxEquipmentRanged(lastSelectedFollowerPlayer1) || HostGUI.instance.maxEquipment - acumulatedEquipCostP1 == 0)
 				{
-					GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightRanged + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height - 2, (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowPlusGreyedStyle);
+					GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightRanged + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height - 2, GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowPlusGreyedStyle);
 				}
-				else if(GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightRanged + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height - 2, (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowPlusStyle))
+				else if(GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightRanged + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height - 2, GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowPlusStyle))
 				{
 					if(lastSelectedFollowerPlayer1.EquipmentRanged < MaxEquipmentRanged(lastSelectedFollowerPlayer1) && HostGUI.instance.maxEquipment > 0)
 					{
@@ -1353,9 +1353,9 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 				
 				if(lastSelectedFollowerPlayer1.EquipmentRanged == 0)
 				{
-					GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightRanged + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + 2, (int)GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle.normal.background.width, (int)GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle);
+					GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightRanged + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + 2, GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle.normal.background.width, GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle);
 				}
-				else if(GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightRanged + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + 2, (int)GUIStyleLibrary.Instance.buttonArrowMinusStyle.normal.background.width, (int)GUIStyleLibrary.Instance.buttonArrowMinusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowMinusStyle))
+				else if(GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightRanged + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + 2, GUIStyleLibrary.Instance.buttonArrowMinusStyle.normal.background.width, GUIStyleLibrary.Instance.buttonArrowMinusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowMinusStyle))
 				{
 					if(lastSelectedFollowerPlayer1.EquipmentRanged > 0)
 					{
@@ -1437,9 +1437,9 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 					tooltiptext = _languageHandler.ShowTranslation("equipmentArmour", LanguagesSupported.en);
 				}
 				
-				divColumnMelee = (int)(pageWidth - ((int)horizMarginMelee + (int)GUIStyleLibrary.Instance.equipmentIconAddedValue.width/2 + (int)GUIStyleLibrary.Instance.weaponSelectorRightStyle.normal.background.width + 12*marginleft5 + (int)buttonArrowLeftStyle.normal.background.width))/(maxMeleeRangedSlots);
+				divColumnMelee = (pageWidth - (horizMarginMelee + GUIStyleLibrary.Instance.equipmentIconAddedValue.width/2 + GUIStyleLibrary.Instance.weaponSelectorRightStyle.normal.background.width + 12*marginleft5 + buttonArrowLeftStyle.normal.background.width))/(maxMeleeRangedSlots);
 				
-				horizMarginEquipmentMelee = horizMarginMelee + GUIStyleLibrary.Instance.equipmentIconAddedValue.width/2 + GUIStyleLibrary.Instance.weaponSelectorRightStyle.normal.background.width + (int)(buttonArrowLeftStyle.normal.background.width);
+				horizMarginEquipmentMelee = horizMarginMelee + GUIStyleLibrary.Instance.equipmentIconAddedValue.width/2 + GUIStyleLibrary.Instance.weaponSelectorRightStyle.normal.background.width + buttonArrowLeftStyle.normal.background.width;
 				lastMargin = 0;
 				lastMargin2 = 0;
 				lastMargin3 = 0;
@@ -1482,8 +1482,8 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 					// position.
 					if(i == 4)
 					{
-						lastMargin = marginTypeWeapon + horizMarginEquipmentMelee + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2;
-						GUI.DrawTexture(new Rect(horizMarginEquipmentMelee + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2, currentHeightRanged - 3, verticalBarDividerSmallTop.width, verticalBarDivider.height), verticalBarDivider);
+						lastMargin = marginTypeWeapon + horizMarginEquipmentMelee + GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2;
+						GUI.DrawTexture(new Rect(horizMarginEquipmentMelee + GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2, currentHeightRanged - 3, verticalBarDividerSmallTop.width, verticalBarDivider.height), verticalBarDivider);
 						horizMarginEquipmentMelee += marginTypeWeapon;
 					}
 					else if( i == 9)
@@ -1492,7 +1492,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 					}
 					else if(i == 14 )
 					{
-						lastMargin = marginTypeWeapon + horizMarginEquipmentMelee + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2;
+						lastMargin = marginTypeWeapon + horizMarginEquipmentMelee + GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2;
 						horizMarginEquipmentMelee += marginTypeWeapon;
 					}
 					
@@ -1504,9 +1504,9 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 				
 				if(lastSelectedFollowerPlayer1.EquipmentArmour == MaxEquipmentArmour(lastSelectedFollowerPlayer1) || HostGUI.instance.maxEquipment - acumulatedEquipCostP1 == 0)
 				{
-					GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, heightAddArmour + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height - 2, (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowPlusGreyedStyle);
+					GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, heightAddArmour + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height - 2, GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowPlusGreyedStyle);
 				}
-				else if(GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, heightAddArmour + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height - 2, (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowPlusStyle))
+				else if(GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, heightAddArmour + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height - 2, GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowPlusStyle))
 				{
 					if(lastSelectedFollowerPlayer1.EquipmentArmour < MaxEquipmentArmour(lastSelectedFollowerPlayer1) && HostGUI.instance.maxEquipment > 0)
 					{
@@ -1525,9 +1525,9 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 				
 				if(lastSelectedFollowerPlayer1.EquipmentArmour == 0)
 				{
-					GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, heightAddArmour + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + 2, (int)GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle.normal.background.width, (int)GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle);
+					GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, heightAddArmour + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + 2, GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle.normal.background.width, GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle);
 				}
-				else if(GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, heightAddArmour + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + 2, (int)GUIStyleLibrary.Instance.buttonArrowMinusStyle.normal.background.width, (int)GUIStyleLibrary.Instance.buttonArrowMinusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowMinusStyle))
+				else if(GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, heightAddArmour + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + 2, GUIStyleLibrary.Instance.buttonArrowMinusStyle.normal.background.width, GUIStyleLibrary.Instance.buttonArrowMinusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowMinusStyle))
 				{
 					if(lastSelectedFollowerPlayer1.EquipmentArmour > 0)
 					{
@@ -1576,23 +1576,23 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 				if(lastSelectedFollowerPlayer1.EquipmentArmour > maxMeleeRangedSlots && lastSelectedFollowerPlayer1.EquipmentArmour <= 15)
 				{
 					GUI.color = GUIStyleLibrary.Instance.TextColorYellow;
-					GUI.Label(new Rect(lastMargin2, currentHeightRanged + margintop5 + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.height, labelsEquipmentStyle.CalcSize(new GUIContent(meleeAmmountHeavy)).x, labelsEquipmentStyle.CalcSize(new GUIContent(meleeAmmountHeavy)).y), meleeAmmountHeavy, labelsEquipmentStyle);
+					GUI.Label(new Rect(lastMargin2, currentHeightRanged + margintop5 + GUIStyleLibrary.Instance.equipmentIconEmpty.height, labelsEquipmentStyle.CalcSize(new GUIContent(meleeAmmountHeavy)).x, labelsEquipmentStyle.CalcSize(new GUIContent(meleeAmmountHeavy)).y), meleeAmmountHeavy, labelsEquipmentStyle);
 					GUI.color = oldoldcolor;
 				}
 				else
 				{
-					GUI.Label(new Rect(lastMargin2, currentHeightRanged + margintop5 + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.height, labelsEquipmentStyle.CalcSize(new GUIContent(meleeAmmountHeavy)).x, labelsEquipmentStyle.CalcSize(new GUIContent(meleeAmmountHeavy)).y), meleeAmmountHeavy, labelsEquipmentStyle);
+					GUI.Label(new Rect(lastMargin2, currentHeightRanged + margintop5 + GUIStyleLibrary.Instance.equipmentIconEmpty.height, labelsEquipmentStyle.CalcSize(new GUIContent(meleeAmmountHeavy)).x, labelsEquipmentStyle.CalcSize(new GUIContent(meleeAmmountHeavy)).y), meleeAmmountHeavy, labelsEquipmentStyle);
 				}
 				
 				if(lastSelectedFollowerPlayer1.EquipmentArmour > 15)
 				{
 					GUI.color = GUIStyleLibrary.Instance.TextColorYellow;
-					GUI.Label(new Rect(lastMargin + verticalBarDividerSmallTop.width, currentHeightRanged + margintop5 + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.height, labelsEquipmentStyle.CalcSize(new GUIContent(addedValueText)).x, labelsEquipmentStyle.CalcSize(new GUIContent(addedValueText)).y), addedValueText, labelsEquipmentStyle);
+					GUI.Label(new Rect(lastMargin + verticalBarDividerSmallTop.width, currentHeightRanged + margintop5 + GUIStyleLibrary.Instance.equipmentIconEmpty.height, labelsEquipmentStyle.CalcSize(new GUIContent(addedValueText)).x, labelsEquipmentStyle.CalcSize(new GUIContent(addedValueText)).y), addedValueText, labelsEquipmentStyle);
 					GUI.color = oldoldcolor;
 				}
 				else
 				{
-					GUI.Label(new Rect(lastMargin + verticalBarDividerSmallTop.width, currentHeightRanged + margintop5 + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.height, labelsEquipmentStyle.CalcSize(new GUIContent(addedValueText)).x, labelsEquipmentStyle.CalcSize(new GUIContent(addedValueText)).y), addedValueText, labelsEquipmentStyle);
+					GUI.Label(new Rect(lastMargin + verticalBarDividerSmallTop.width, currentHeightRanged + margintop5 + GUIStyleLibrary.Instance.equipmentIconEmpty.height, labelsEquipmentStyle.CalcSize(new GUIContent(addedValueText)).x, labelsEquipmentStyle.CalcSize(new GUIContent(addedValueText)).y), addedValueText, labelsEquipmentStyle);
 				}
 				break;
 			}
@@ -1603,7 +1603,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 		
 		GUI.BeginGroup(new Rect(0f, pageHeight, pageWidth, bottomInfoBar)); //bottom info bar
 		// Bottom bar for player 1. The inner layout values are relative to the bar's own group.
-		int bottomHeight = bottomInfoBar - ((int)DoctorIcon.height + (int)topmargin5);
+		int bottomHeight = bottomInfoBar - (DoctorIcon.height + topmargin5);
 		int cH = 2 * marginleft5;
 		int horizMarginEquipment = cH;
 		int height50 = bottomHeight - (3*margintop5);
@@ -1932,7 +1932,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 			portraitHorizMargin += massiveMarginLeft;
 		}
 		
-		currentHeight += ((int)characterSlotEmpty.normal.background.height) + margintop5;
+		currentHeight += characterSlotEmpty.normal.background.height + margintop5;
 		DrawTrimLine(pageWidth, currentHeight, TrimBarDirection.Up, 5);
 		
 		if(isMultiplayerHotseat || Network.isClient)
@@ -1948,7 +1948,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 					GUI.Button(new Rect(leftMarginEquipment, currentHeight, GUIStyleLibrary.Instance.tabGUIStyleNormal.normal.background.width, GUIStyleLibrary.Instance.tabGUIStyleNormal.normal.background.height), _languageHandler.ShowTranslation(buttonLabel[i], LanguagesSupported.en), tabStyleOff);
 					GUI.color = oldColorbgGui;
 				}
-				else if(GUI.Button(new Rect(leftMarginEquipment, currentHeight, (float)((i == activeTabP2) ? (GUIStyleLibrary.Instance.tabGUIStyleActive.normal.background.width) : (GUIStyleLibrary.Instance.tabGUIStyleNormal.normal.background.width)), (i == activeTabP2) ? (GUIStyleLibrary.Instance.tabGUIStyleActive.normal.background.height) : (GUIStyleLibrary.Instance.tabGUIStyleNormal.normal.background.height)), _languageHandler.ShowTranslation(buttonLabel[i], LanguagesSupported.en), (i == activeTabP2) ? (GUIStyleLibrary.Instance.tabGUIStyleActive) : (GUIStyleLibrary.Instance.tabGUIStyleNormal)))
+				else if(GUI.Button(new Rect(leftMarginEquipment, currentHeight, ((i == activeTabP2) ? (GUIStyleLibrary.Instance.tabGUIStyleActive.normal.background.width) : (GUIStyleLibrary.Instance.tabGUIStyleNormal.normal.background.width)), (i == activeTabP2) ? (GUIStyleLibrary.Instance.tabGUIStyleActive.normal.background.height) : (GUIStyleLibrary.Instance.tabGUIStyleNormal.normal.background.height)), _languageHandler.ShowTranslation(buttonLabel[i], LanguagesSupported.en), (i == activeTabP2) ? (GUIStyleLibrary.Instance.tabGUIStyleActive) : (GUIStyleLibrary.Instance.tabGUIStyleNormal)))
 				{
 					// Unlike player 1's tabs, player 2's tab click plays a sound.
 					if(GameObject.FindGameObjectWithTag("HUD").audio != null)
@@ -2488,7 +2488,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 				{
 					GUI.Button(rectMeleeWeaponSelectorRight, string.Empty, GUIStyleLibrary.Instance.weaponSelectorRightStyleGrayed);
 					GUI.Button(rectMeleeWeaponSelectorLeft, string.Empty, GUIStyleLibrary.Instance.weaponSelectorLeftStyleGrayed);
-					lastSelectedFollowerPlayer2.CurrentMeleeWeapon = (Weapon)weaponlistMelee[0];
+					lastSelectedFollowerPlayer2.CurrentMeleeWeapon = weaponlistMelee[0];
 					if(!(isMultiplayerHotseat))
 					{
 						networkView.RPC ("ClientUpdatesMeleeWeapon", RPCMode.Server, 0, followersPlayer2.IndexOf(lastSelectedFollowerPlayer2));
@@ -2503,7 +2503,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 							GameObject.FindGameObjectWithTag("HUD").audio.PlayOneShot(GUIStyleLibrary.Instance.soundInventoryItemEquip);
 						}
 						meleeIndex++;
-						lastSelectedFollowerPlayer2.CurrentMeleeWeapon = (Weapon)weaponlistMelee[meleeIndex = (meleeIndex % weaponlistMelee.Count)];
+						lastSelectedFollowerPlayer2.CurrentMeleeWeapon = weaponlistMelee[meleeIndex = (meleeIndex % weaponlistMelee.Count)];
 						if(!(isMultiplayerHotseat))
 						{
 							networkView.RPC ("ClientUpdatesMeleeWeapon", RPCMode.Server, meleeIndex, followersPlayer2.IndexOf(lastSelectedFollowerPlayer2));
@@ -2520,7 +2520,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 						{
 							meleeIndex = weaponlistMelee.Count - 1;
 						}
-						lastSelectedFollowerPlayer2.CurrentMeleeWeapon = (Weapon)weaponlistMelee[meleeIndex = (meleeIndex % weaponlistMelee.Count)];
+						lastSelectedFollowerPlayer2.CurrentMeleeWeapon = weaponlistMelee[meleeIndex = (meleeIndex % weaponlistMelee.Count)];
 						if(!(isMultiplayerHotseat))
 						{
 							networkView.RPC ("ClientUpdatesMeleeWeapon", RPCMode.Server, meleeIndex, followersPlayer2.IndexOf(lastSelectedFollowerPlayer2));
@@ -2538,9 +2538,9 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 					tooltiptext = _languageHandler.ShowTranslation(lastSelectedFollowerPlayer2.CurrentMeleeWeapon.tooltipKey, LanguagesSupported.en);
 				}
 				
-				int divColumnMelee = (int)(pageWidth - ((int)horizMarginMelee + (int)GUIStyleLibrary.Instance.equipmentIconAddedValue.width/2 + (int)GUIStyleLibrary.Instance.weaponSelectorRightStyle.normal.background.width + 12*marginleft5 + (int)buttonArrowLeftStyle.normal.background.width))/(maxMeleeRangedSlots);
+				int divColumnMelee = (pageWidth - (horizMarginMelee + GUIStyleLibrary.Instance.equipmentIconAddedValue.width/2 + GUIStyleLibrary.Instance.weaponSelectorRightStyle.normal.background.width + 12*marginleft5 + buttonArrowLeftStyle.normal.background.width))/(maxMeleeRangedSlots);
 				
-				int horizMarginEquipmentMelee = horizMarginMelee + GUIStyleLibrary.Instance.equipmentIconAddedValue.width/2 + GUIStyleLibrary.Instance.weaponSelectorRightStyle.normal.background.width + (int)(buttonArrowLeftStyle.normal.background.width);
+				int horizMarginEquipmentMelee = horizMarginMelee + GUIStyleLibrary.Instance.equipmentIconAddedValue.width/2 + GUIStyleLibrary.Instance.weaponSelectorRightStyle.normal.background.width + buttonArrowLeftStyle.normal.background.width;
 				int lastMargin = 0;
 				int lastMargin2 = 0;
 				int lastMargin3 = 0;
@@ -2570,14 +2570,14 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 					
 					if(i == 2)
 					{
-						lastMargin = marginTypeWeapon + horizMarginEquipmentMelee + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2;
-						GUI.DrawTexture(new Rect(horizMarginEquipmentMelee + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2, currentHeightMelee + rankIconRealHeigh/2 - verticalBarDivider.height/2, verticalBarDivider.width, verticalBarDivider.height), verticalBarDivider);
+						lastMargin = marginTypeWeapon + horizMarginEquipmentMelee + GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2;
+						GUI.DrawTexture(new Rect(horizMarginEquipmentMelee + GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2, currentHeightMelee + rankIconRealHeigh/2 - verticalBarDivider.height/2, verticalBarDivider.width, verticalBarDivider.height), verticalBarDivider);
 						horizMarginEquipmentMelee += marginTypeWeapon;
 					}
 					else if(i == 6 )
 					{
-						lastMargin2 = marginTypeWeapon + horizMarginEquipmentMelee + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2;
-						GUI.DrawTexture(new Rect(horizMarginEquipmentMelee + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2, currentHeightMelee + rankIconRealHeigh/2 - verticalBarDivider.height/2, verticalBarDivider.width, verticalBarDivider.height), verticalBarDivider);
+						lastMargin2 = marginTypeWeapon + horizMarginEquipmentMelee + GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2;
+						GUI.DrawTexture(new Rect(horizMarginEquipmentMelee + GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2, currentHeightMelee + rankIconRealHeigh/2 - verticalBarDivider.height/2, verticalBarDivider.width, verticalBarDivider.height), verticalBarDivider);
 						horizMarginEquipmentMelee += marginTypeWeapon;
 					}
 					
@@ -2588,9 +2588,9 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 				
 				if(lastSelectedFollowerPlayer2.EquipmentMelee == MaxEquipmentMelee(lastSelectedFollowerPlayer2) || HostGUI.instance.maxEquipment - acumulatedEquipCostP2 == 0)
 				{
-					GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightMelee + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height - 2, (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowPlusGreyedStyle);
+					GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightMelee + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height - 2, GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowPlusGreyedStyle);
 				}
-				else if(GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightMelee + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height - 2, (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowPlusStyle))
+				else if(GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightMelee + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height - 2, GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowPlusStyle))
 				{
 					if(lastSelectedFollowerPlayer2.EquipmentMelee < MaxEquipmentMelee(lastSelectedFollowerPlayer2) && HostGUI.instance.maxEquipment > 0)
 					{
@@ -2609,9 +2609,9 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 				
 				if(lastSelectedFollowerPlayer2.EquipmentMelee == 0)
 				{
-					GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightMelee + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + 2, (int)GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle.normal.background.width, (int)GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle);
+					GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightMelee + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + 2, GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle.normal.background.width, GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle);
 				}
-				else if(GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightMelee + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + 2, (int)GUIStyleLibrary.Instance.buttonArrowMinusStyle.normal.background.width, (int)GUIStyleLibrary.Instance.buttonArrowMinusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowMinusStyle))
+				else if(GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightMelee + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + 2, GUIStyleLibrary.Instance.buttonArrowMinusStyle.normal.background.width, GUIStyleLibrary.Instance.buttonArrowMinusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowMinusStyle))
 				{
 					if(lastSelectedFollowerPlayer2.EquipmentMelee > 0)
 					{
@@ -2680,7 +2680,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 				{
 					GUI.Button(rectMeleeWeaponSelectorRight, string.Empty, GUIStyleLibrary.Instance.weaponSelectorRightStyleGrayed);
 					GUI.Button(rectMeleeWeaponSelectorLeft, string.Empty, GUIStyleLibrary.Instance.weaponSelectorLeftStyleGrayed);
-					lastSelectedFollowerPlayer2.CurrentRangedWeapon = (Weapon)weaponlistRanged[0];
+					lastSelectedFollowerPlayer2.CurrentRangedWeapon = weaponlistRanged[0];
 					if(!(isMultiplayerHotseat))
 					{
 						networkView.RPC ("ClientUpdatesRangedWeapon", RPCMode.Server, 0, followersPlayer2.IndexOf(lastSelectedFollowerPlayer2));
@@ -2695,7 +2695,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 							GameObject.FindGameObjectWithTag("HUD").audio.PlayOneShot(GUIStyleLibrary.Instance.soundInventoryItemEquip);
 						}
 						rangedIndex++;
-						lastSelectedFollowerPlayer2.CurrentRangedWeapon = (Weapon)weaponlistRanged[rangedIndex = (rangedIndex % weaponlistRanged.Count)];
+						lastSelectedFollowerPlayer2.CurrentRangedWeapon = weaponlistRanged[rangedIndex = (rangedIndex % weaponlistRanged.Count)];
 						if(!(isMultiplayerHotseat))
 						{
 							networkView.RPC ("ClientUpdatesRangedWeapon", RPCMode.Server, rangedIndex, followersPlayer2.IndexOf(lastSelectedFollowerPlayer2));
@@ -2712,7 +2712,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 						{
 							rangedIndex = weaponlistRanged.Count - 1;
 						}
-						lastSelectedFollowerPlayer2.CurrentRangedWeapon = (Weapon)weaponlistRanged[rangedIndex = (rangedIndex % weaponlistRanged.Count)];
+						lastSelectedFollowerPlayer2.CurrentRangedWeapon = weaponlistRanged[rangedIndex = (rangedIndex % weaponlistRanged.Count)];
 						if(!(isMultiplayerHotseat))
 						{
 							networkView.RPC ("ClientUpdatesRangedWeapon", RPCMode.Server, rangedIndex, followersPlayer2.IndexOf(lastSelectedFollowerPlayer2));
@@ -2732,9 +2732,9 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 					tooltiptext = _languageHandler.ShowTranslation(lastSelectedFollowerPlayer2.CurrentRangedWeapon.tooltipKey, LanguagesSupported.en);
 				}
 				
-				divColumnMelee = (int)(pageWidth - ((int)horizMarginMelee + (int)GUIStyleLibrary.Instance.equipmentIconAddedValue.width/2 + (int)GUIStyleLibrary.Instance.weaponSelectorRightStyle.normal.background.width + 12*marginleft5 + (int)buttonArrowLeftStyle.normal.background.width))/(maxMeleeRangedSlots);
+				divColumnMelee = (pageWidth - (horizMarginMelee + GUIStyleLibrary.Instance.equipmentIconAddedValue.width/2 + GUIStyleLibrary.Instance.weaponSelectorRightStyle.normal.background.width + 12*marginleft5 + buttonArrowLeftStyle.normal.background.width))/(maxMeleeRangedSlots);
 				
-				horizMarginEquipmentMelee = horizMarginMelee + GUIStyleLibrary.Instance.equipmentIconAddedValue.width/2 + GUIStyleLibrary.Instance.weaponSelectorRightStyle.normal.background.width + (int)(buttonArrowLeftStyle.normal.background.width);
+				horizMarginEquipmentMelee = horizMarginMelee + GUIStyleLibrary.Instance.equipmentIconAddedValue.width/2 + GUIStyleLibrary.Instance.weaponSelectorRightStyle.normal.background.width + buttonArrowLeftStyle.normal.background.width;
 				lastMargin = 0;
 				lastMargin2 = 0;
 				lastMargin3 = 0;
@@ -2764,14 +2764,14 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 					
 					if(i == 2)
 					{
-						lastMargin = marginTypeWeapon + horizMarginEquipmentMelee + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2;
-						GUI.DrawTexture(new Rect(horizMarginEquipmentMelee + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2, currentHeightRanged + rankIconRealHeigh/2 - verticalBarDivider.height/2, verticalBarDivider.width, verticalBarDivider.height), verticalBarDivider);
+						lastMargin = marginTypeWeapon + horizMarginEquipmentMelee + GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2;
+						GUI.DrawTexture(new Rect(horizMarginEquipmentMelee + GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2, currentHeightRanged + rankIconRealHeigh/2 - verticalBarDivider.height/2, verticalBarDivider.width, verticalBarDivider.height), verticalBarDivider);
 						horizMarginEquipmentMelee += marginTypeWeapon;
 					}
 					else if(i == 6 )
 					{
-						lastMargin2 = marginTypeWeapon + horizMarginEquipmentMelee + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2;
-						GUI.DrawTexture(new Rect(horizMarginEquipmentMelee + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2, currentHeightRanged + rankIconRealHeigh/2 - verticalBarDivider.height/2, verticalBarDivider.width, verticalBarDivider.height), verticalBarDivider);
+						lastMargin2 = marginTypeWeapon + horizMarginEquipmentMelee + GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2;
+						GUI.DrawTexture(new Rect(horizMarginEquipmentMelee + GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2, currentHeightRanged + rankIconRealHeigh/2 - verticalBarDivider.height/2, verticalBarDivider.width, verticalBarDivider.height), verticalBarDivider);
 						horizMarginEquipmentMelee += marginTypeWeapon;
 					}
 					
@@ -2782,9 +2782,9 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 				
 				if(lastSelectedFollowerPlayer2.EquipmentRanged == MaxEquipmentRanged(lastSelectedFollowerPlayer2) || HostGUI.instance.maxEquipment - acumulatedEquipCostP2 == 0)
 				{
-					GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightRanged + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height - 2, (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowPlusGreyedStyle);
+					GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightRanged + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height - 2, GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowPlusGreyedStyle);
 				}
-				else if(GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightRanged + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height - 2, (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowPlusStyle))
+				else if(GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightRanged + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height - 2, GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowPlusStyle))
 				{
 					if(lastSelectedFollowerPlayer2.EquipmentRanged < MaxEquipmentRanged(lastSelectedFollowerPlayer2) && HostGUI.instance.maxEquipment > 0)
 					{
@@ -2803,9 +2803,9 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 				
 				if(lastSelectedFollowerPlayer2.EquipmentRanged == 0)
 				{
-					GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightRanged + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + 2, (int)GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle.normal.background.width, (int)GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle);
+					GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightRanged + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + 2, GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle.normal.background.width, GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle);
 				}
-				else if(GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightRanged + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + 2, (int)GUIStyleLibrary.Instance.buttonArrowMinusStyle.normal.background.width, (int)GUIStyleLibrary.Instance.buttonArrowMinusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowMinusStyle))
+				else if(GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, currentHeightRanged + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + 2, GUIStyleLibrary.Instance.buttonArrowMinusStyle.normal.background.width, GUIStyleLibrary.Instance.buttonArrowMinusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowMinusStyle))
 				{
 					if(lastSelectedFollowerPlayer2.EquipmentRanged > 0)
 					{
@@ -2882,9 +2882,9 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 					tooltiptext = _languageHandler.ShowTranslation("equipmentArmour", LanguagesSupported.en);
 				}
 				
-				divColumnMelee = (int)(pageWidth - ((int)horizMarginMelee + (int)GUIStyleLibrary.Instance.equipmentIconAddedValue.width/2 + (int)GUIStyleLibrary.Instance.weaponSelectorRightStyle.normal.background.width + 12*marginleft5 + (int)buttonArrowLeftStyle.normal.background.width))/(maxMeleeRangedSlots);
+				divColumnMelee = (pageWidth - (horizMarginMelee + GUIStyleLibrary.Instance.equipmentIconAddedValue.width/2 + GUIStyleLibrary.Instance.weaponSelectorRightStyle.normal.background.width + 12*marginleft5 + buttonArrowLeftStyle.normal.background.width))/(maxMeleeRangedSlots);
 				
-				horizMarginEquipmentMelee = horizMarginMelee + GUIStyleLibrary.Instance.equipmentIconAddedValue.width/2 + GUIStyleLibrary.Instance.weaponSelectorRightStyle.normal.background.width + (int)(buttonArrowLeftStyle.normal.background.width);
+				horizMarginEquipmentMelee = horizMarginMelee + GUIStyleLibrary.Instance.equipmentIconAddedValue.width/2 + GUIStyleLibrary.Instance.weaponSelectorRightStyle.normal.background.width + buttonArrowLeftStyle.normal.background.width;
 				lastMargin = 0;
 				lastMargin2 = 0;
 				lastMargin3 = 0;
@@ -2920,8 +2920,8 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 					
 					if(i == 4)
 					{
-						lastMargin = marginTypeWeapon + horizMarginEquipmentMelee + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2;
-						GUI.DrawTexture(new Rect(horizMarginEquipmentMelee + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2, currentHeightRanged - 3, verticalBarDividerSmallTop.width, verticalBarDivider.height), verticalBarDivider);
+						lastMargin = marginTypeWeapon + horizMarginEquipmentMelee + GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2;
+						GUI.DrawTexture(new Rect(horizMarginEquipmentMelee + GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2, currentHeightRanged - 3, verticalBarDividerSmallTop.width, verticalBarDivider.height), verticalBarDivider);
 						horizMarginEquipmentMelee += marginTypeWeapon;
 					}
 					else if( i == 9)
@@ -2930,7 +2930,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 					}
 					else if(i == 14 )
 					{
-						lastMargin = marginTypeWeapon + horizMarginEquipmentMelee + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - (int)GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2;
+						lastMargin = marginTypeWeapon + horizMarginEquipmentMelee + GUIStyleLibrary.Instance.equipmentIconEmpty.width -2 + (divColumnMelee - GUIStyleLibrary.Instance.equipmentIconEmpty.width + marginTypeWeapon)/2;
 						horizMarginEquipmentMelee += marginTypeWeapon;
 					}
 					
@@ -2941,9 +2941,9 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 				
 				if(lastSelectedFollowerPlayer2.EquipmentArmour == MaxEquipmentArmour(lastSelectedFollowerPlayer2) || HostGUI.instance.maxEquipment - acumulatedEquipCostP2 == 0)
 				{
-					GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, heightAddArmour + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height - 2, (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowPlusGreyedStyle);
+					GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, heightAddArmour + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height - 2, GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowPlusGreyedStyle);
 				}
-				else if(GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, heightAddArmour + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height - 2, (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowPlusStyle))
+				else if(GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, heightAddArmour + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height - 2, GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowPlusStyle))
 				{
 					if(lastSelectedFollowerPlayer2.EquipmentArmour < MaxEquipmentArmour(lastSelectedFollowerPlayer2) && HostGUI.instance.maxEquipment > 0)
 					{
@@ -2962,9 +2962,9 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 				
 				if(lastSelectedFollowerPlayer2.EquipmentArmour == 0)
 				{
-					GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, heightAddArmour + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + 2, (int)GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle.normal.background.width, (int)GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle);
+					GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, heightAddArmour + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + 2, GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle.normal.background.width, GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowMinusGreyedStyle);
 				}
-				else if(GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - (int)GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, heightAddArmour + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + 2, (int)GUIStyleLibrary.Instance.buttonArrowMinusStyle.normal.background.width, (int)GUIStyleLibrary.Instance.buttonArrowMinusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowMinusStyle))
+				else if(GUI.Button(new Rect(pageWidth - marginleft5 - rightPageLeftOffset - GUIStyleLibrary.Instance.buttonArrowPlusStyle.normal.background.width, heightAddArmour + rankIconRealHeigh/2 - GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + GUIStyleLibrary.Instance.equipmentIconEmpty.height/2 + 2, GUIStyleLibrary.Instance.buttonArrowMinusStyle.normal.background.width, GUIStyleLibrary.Instance.buttonArrowMinusStyle.normal.background.height), string.Empty, GUIStyleLibrary.Instance.buttonArrowMinusStyle))
 				{
 					if(lastSelectedFollowerPlayer2.EquipmentArmour > 0)
 					{
@@ -3010,23 +3010,23 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 				if(lastSelectedFollowerPlayer2.EquipmentArmour > maxMeleeRangedSlots && lastSelectedFollowerPlayer2.EquipmentArmour <= 15)
 				{
 					GUI.color = GUIStyleLibrary.Instance.TextColorYellow;
-					GUI.Label(new Rect(lastMargin2, currentHeightRanged + margintop5 + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.height, labelsEquipmentStyle.CalcSize(new GUIContent(meleeAmmountHeavy)).x, labelsEquipmentStyle.CalcSize(new GUIContent(meleeAmmountHeavy)).y), meleeAmmountHeavy, labelsEquipmentStyle);
+					GUI.Label(new Rect(lastMargin2, currentHeightRanged + margintop5 + GUIStyleLibrary.Instance.equipmentIconEmpty.height, labelsEquipmentStyle.CalcSize(new GUIContent(meleeAmmountHeavy)).x, labelsEquipmentStyle.CalcSize(new GUIContent(meleeAmmountHeavy)).y), meleeAmmountHeavy, labelsEquipmentStyle);
 					GUI.color = oldoldcolor;
 				}
 				else
 				{
-					GUI.Label(new Rect(lastMargin2, currentHeightRanged + margintop5 + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.height, labelsEquipmentStyle.CalcSize(new GUIContent(meleeAmmountHeavy)).x, labelsEquipmentStyle.CalcSize(new GUIContent(meleeAmmountHeavy)).y), meleeAmmountHeavy, labelsEquipmentStyle);
+					GUI.Label(new Rect(lastMargin2, currentHeightRanged + margintop5 + GUIStyleLibrary.Instance.equipmentIconEmpty.height, labelsEquipmentStyle.CalcSize(new GUIContent(meleeAmmountHeavy)).x, labelsEquipmentStyle.CalcSize(new GUIContent(meleeAmmountHeavy)).y), meleeAmmountHeavy, labelsEquipmentStyle);
 				}
 				
 				if(lastSelectedFollowerPlayer2.EquipmentArmour > 15)
 				{
 					GUI.color = GUIStyleLibrary.Instance.TextColorYellow;
-					GUI.Label(new Rect(lastMargin + verticalBarDividerSmallTop.width, currentHeightRanged + margintop5 + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.height, labelsEquipmentStyle.CalcSize(new GUIContent(addedValueText)).x, labelsEquipmentStyle.CalcSize(new GUIContent(addedValueText)).y), addedValueText, labelsEquipmentStyle);
+					GUI.Label(new Rect(lastMargin + verticalBarDividerSmallTop.width, currentHeightRanged + margintop5 + GUIStyleLibrary.Instance.equipmentIconEmpty.height, labelsEquipmentStyle.CalcSize(new GUIContent(addedValueText)).x, labelsEquipmentStyle.CalcSize(new GUIContent(addedValueText)).y), addedValueText, labelsEquipmentStyle);
 					GUI.color = oldoldcolor;
 				}
 				else
 				{
-					GUI.Label(new Rect(lastMargin + verticalBarDividerSmallTop.width, currentHeightRanged + margintop5 + (int)GUIStyleLibrary.Instance.equipmentIconEmpty.height, labelsEquipmentStyle.CalcSize(new GUIContent(addedValueText)).x, labelsEquipmentStyle.CalcSize(new GUIContent(addedValueText)).y), addedValueText, labelsEquipmentStyle);
+					GUI.Label(new Rect(lastMargin + verticalBarDividerSmallTop.width, currentHeightRanged + margintop5 + GUIStyleLibrary.Instance.equipmentIconEmpty.height, labelsEquipmentStyle.CalcSize(new GUIContent(addedValueText)).x, labelsEquipmentStyle.CalcSize(new GUIContent(addedValueText)).y), addedValueText, labelsEquipmentStyle);
 				}
 				break;
 			}
@@ -3035,7 +3035,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 		
 		
 		GUI.BeginGroup(new Rect(pageWidth + rightPageLeftOffset, pageHeight, pageWidth - rightPageLeftOffset, bottomInfoBar)); //bottom info bar
-		bottomHeight = bottomInfoBar - ((int)DoctorIcon.height + (int)topmargin5);
+		bottomHeight = bottomInfoBar - (DoctorIcon.height + topmargin5);
 		cH = 2 * marginleft5;
 		horizMarginEquipment = cH;
 		height50 = bottomHeight - (3*margintop5);

@@ -289,9 +289,9 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
             FollowerInfo fInfo = new FollowerInfo();
             fInfo.rank = FollowerRank.Recruit;
             fInfo.type = FollowerType.None;
-            fInfo.EquipmentArmour = (int) 0;
-            fInfo.EquipmentRanged = (int) 0;
-            fInfo.EquipmentMelee = (int) 0;
+            fInfo.EquipmentArmour = 0;
+            fInfo.EquipmentRanged = 0;
+            fInfo.EquipmentMelee = 0;
             followersPlayer1.Add(fInfo);
         }
 		
@@ -300,9 +300,9 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
             FollowerInfo fInfo = new FollowerInfo();
             fInfo.rank = FollowerRank.Recruit;
             fInfo.type = FollowerType.None;
-            fInfo.EquipmentArmour = (int) 0;
-            fInfo.EquipmentRanged = (int) 0;
-            fInfo.EquipmentMelee = (int) 0;
+            fInfo.EquipmentArmour = 0;
+            fInfo.EquipmentRanged = 0;
+            fInfo.EquipmentMelee = 0;
             followersPlayer2.Add(fInfo);
         }
 	}
