@@ -274,13 +274,11 @@ public partial class OptionsMenu : DialogGUI
 				QualitySettings.masterTextureLimit = textureQuality;
 			
 			}
-			WaterBase w;
 			// Every WaterBase in the scene is moved to the requested level, where 0 is Low, 1 is
 			// Medium and 2 is High. This happens whatever its current level is, as long as the two
 			// differ.
-			foreach(WaterBase foo in FindObjectsOfType(typeof(WaterBase)))
+			foreach(WaterBase w in FindObjectsOfType(typeof(WaterBase)))
 			{
-				w = foo;
 				switch(w.waterQuality){
 				case WaterQuality.High:
 				{
