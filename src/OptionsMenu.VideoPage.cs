@@ -147,11 +147,11 @@ public partial class OptionsMenu : DialogGUI
 		
 		//Buttons for Texture Quality
 		
-		string strSSAO = _languageHandler.ShowTranslation("Texture Quality", LanguagesSupported.en);
+		string strTextureQuality = _languageHandler.ShowTranslation("Texture Quality", LanguagesSupported.en);
 
         
-        Rect rectTextureDetail = new Rect(leftOffset + marginleft5, pixely, GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(strSSAO)).x, GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(strSSAO)).y);
-        GUI.Label(rectTextureDetail, strSSAO, GUIStyleLibrary.Instance.headline18Style);
+        Rect rectTextureDetail = new Rect(leftOffset + marginleft5, pixely, GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(strTextureQuality)).x, GUIStyleLibrary.Instance.headline18Style.CalcSize(new GUIContent(strTextureQuality)).y);
+        GUI.Label(rectTextureDetail, strTextureQuality, GUIStyleLibrary.Instance.headline18Style);
         // The tooltip area runs the full width of the row, not just the label, so hovering over
         // the control also shows the hint. tooltiptext keeps the last matching write in the pass.
         Rect rectTextureDetailToolTip = new Rect(rectTextureDetail.xMin, rectTextureDetail.yMin, pagewidth - rightPageLeftOffset, rectTextureDetail.height);
