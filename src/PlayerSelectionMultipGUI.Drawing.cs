@@ -191,7 +191,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 		// Six follower slots in a 2 x 3 grid. For i = 3 the cursor drops one row (2*margintop5 +
 		// slot size), and i % 3 picks the left, centre or right column, e.g. i = 4 gives the
 		// centre column of the second row.
-		for(int i = 0; i <6; i++)
+		for(int i = 0; i < maxSlots; i++)
 		{
 			// Not run for i = 0, so the first row stays at the height computed above.
 			if(i!=0 && i%3 == 0)
@@ -1762,7 +1762,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
 		
 		portraitHorizMargin = 0;
 		
-		for(int i = 0; i <6; i++)
+		for(int i = 0; i < maxSlots; i++)
 		{
 			if(i!=0 && i%3 == 0)
 			{
