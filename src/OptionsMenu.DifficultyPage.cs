@@ -28,7 +28,6 @@ public partial class OptionsMenu :DialogGUI {
 		int mrgntopsmall = margintop5*5;
 		int mrgntop = margintop5*6;
 
-        int dropdownWidth = this.dropdownWidth;
         int dropdownButtonWidth = 22;
 
         float sliderMinValue = 0f;
