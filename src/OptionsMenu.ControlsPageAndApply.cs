@@ -174,7 +174,7 @@ public partial class OptionsMenu : DialogGUI
 			vOffset+= buttonStyle.normal.background.height;
 		}
 		GUI.EndScrollView();
-		DrawTrimLine(pagewidth, (int)pageheight-bottomInfoBar, TrimBarDirection.Down,5);
+		DrawTrimLine(pagewidth, pageheight-bottomInfoBar, TrimBarDirection.Down,5);
 		
 		// While a key is being captured, the bottom bar shows the two prompts instead of the reset
 		// button, so the bindings cannot be reset during a capture.
@@ -274,13 +274,11 @@ public partial class OptionsMenu : DialogGUI
 				QualitySettings.masterTextureLimit = textureQuality;
 			
 			}
-			WaterBase w;
 			// Every WaterBase in the scene is moved to the requested level, where 0 is Low, 1 is
 			// Medium and 2 is High. This happens whatever its current level is, as long as the two
 			// differ.
-			foreach(WaterBase foo in FindObjectsOfType(typeof(WaterBase)))
+			foreach(WaterBase w in FindObjectsOfType(typeof(WaterBase)))
 			{
-				w = (WaterBase)foo;
 				switch(w.waterQuality){
 				case WaterQuality.High:
 				{
