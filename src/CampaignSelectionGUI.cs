@@ -517,7 +517,7 @@ public class CampaignSelectionGUI : DialogGUI
                 {
                     // Input.mousePosition has its origin at the bottom-left, so y is flipped
                     // against Screen.height to get GUI coordinates.
-                    GUI.Label(new Rect(Input.mousePosition.x+10.0f , Screen.height- Input.mousePosition.y+10.0f,(float)30000.0f,(float)100.0f) ,new GUIContent(GUI.tooltip)) ;
+                    GUI.Label(new Rect(Input.mousePosition.x+10.0f , Screen.height- Input.mousePosition.y+10.0f,30000.0f,100.0f) ,new GUIContent(GUI.tooltip)) ;
                 }
                 tooltipsaved = GUI.tooltip ;
             } else

@@ -62,15 +62,15 @@ public class EvaluationGUI : MonoBehaviour {
 	}
 
 	void Start () {
-		camera = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<CameraBattle>() as CameraBattle;
+		camera = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<CameraBattle>();
 		
 		soundButtonClick = GUIStyleLibrary.Instance.soundButtonClick;
 		
 		tooltipsbase = new Tooltips();
-		tooltipsystem = GameObject.Find("TooltipSystem").GetComponent<TooltipSystem>() as TooltipSystem;
+		tooltipsystem = GameObject.Find("TooltipSystem").GetComponent<TooltipSystem>();
 			
 		if (GameObject.Find("SceneTransitionManager") != null) {
-			sceneTransitionManager = GameObject.Find("SceneTransitionManager").GetComponent<SceneTransitionManager>() as SceneTransitionManager;
+			sceneTransitionManager = GameObject.Find("SceneTransitionManager").GetComponent<SceneTransitionManager>();
 		}
 	}
 	

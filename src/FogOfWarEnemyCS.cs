@@ -59,7 +59,7 @@ public class FogOfWarEnemyCS : MonoBehaviour {
 	  // The script reference is fetched on one frame and used from the next, so the first check
 	  // happens one frame late.
 	  if (fogOfWarScript == null) {
-	    this.fogOfWarScript = (FogOfWarCS)fogOfWar.GetComponent<FogOfWarCS>();
+	    this.fogOfWarScript = fogOfWar.GetComponent<FogOfWarCS>();
 	    return;
 	  }
 	  

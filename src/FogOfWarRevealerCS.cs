@@ -20,7 +20,7 @@ public class FogOfWarRevealerCS : MonoBehaviour {
   // Use this for initialization
   void Start () {
     
-    this.fogOfWarScript = (FogOfWarCS)fogOfWar.GetComponent<FogOfWarCS>();
+    this.fogOfWarScript = fogOfWar.GetComponent<FogOfWarCS>();
     fogOfWarScript.AddRevealer(this);
     this.fogOfWarMesh = fogOfWar.GetComponent<MeshFilter>().mesh;
     InitialReveal();

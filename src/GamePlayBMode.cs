@@ -215,7 +215,7 @@ public class GamePlayBMode : MonoBehaviour {
 			if (_instance == null) {
 				GameObject gm = GameObject.Find("_GameManager");
 				
-				_instance = gm.GetComponent<GamePlayBMode>() as GamePlayBMode;
+				_instance = gm.GetComponent<GamePlayBMode>();
 			}
 			return _instance;
 		}
