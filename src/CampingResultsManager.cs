@@ -75,9 +75,8 @@ public class CampingResultsManager {
 		{
 			foreach(Follower follower in campingsystemGUI.listofFollowers)
 				{
-					int zero = 0;
-					follower.RationsAssigned = zero;
-					follower.MeatAssigned = zero;
+					follower.RationsAssigned = 0;
+					follower.MeatAssigned = 0;
 				}
 				
 				foreach(Follower follower in campingsystemGUI.listofFollowers)
@@ -89,9 +88,8 @@ public class CampingResultsManager {
 						follower.RationsAssigned = 1;
 					}
 					else{
-						int zero = 0;
-						follower.RationsAssigned = zero;
-						follower.MeatAssigned = zero;
+						follower.RationsAssigned = 0;
+						follower.MeatAssigned = 0;
 					}
 				}
 				
