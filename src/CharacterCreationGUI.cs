@@ -232,7 +232,7 @@ public class CharacterCreationGUI : DialogGUI
 		// A gender value of 0 shows the male portrait and anything else shows the female one. The
 		// frame texture is then drawn over the same rect.
 		GUI.DrawTexture(rect2,(int)_playerInfo.gender==0 ? maleportrait : femaleportrait);
-		GUI.DrawTexture(rect2,(Texture)portraitbuttonsmallstyle.normal.background);
+		GUI.DrawTexture(rect2,portraitbuttonsmallstyle.normal.background);
 		
 		
 		int x=maleportrait.width+_playerInfoRightOffset;
