@@ -689,7 +689,7 @@ public class CampingSystemGUI : DialogGUI
 				PlayerInfo.instance.playerNameGiven,
 				PlayerInfo.instance.playerNameFamily,
 				"maleportraittiny",
-				(((int)PlayerInfo.instance.gender == 0) ? FollowerGender.Male : FollowerGender.Female), // switch male and female since portraits are reversed
+				((PlayerInfo.instance.gender == PlayerInfo.playerGender.Male) ? FollowerGender.Male : FollowerGender.Female), // switch male and female since portraits are reversed
 				FollowerType.Player, // type
 				Ethnicity.Spanish, // ethnicity
 				traits, // traits

@@ -229,9 +229,9 @@ public class CharacterCreationGUI : DialogGUI
 		Rect rect2=new Rect(marginleft5,headlinestyle.CalcSize(cont).y+2*margintop5+trimBottomLeft.height,maleportrait.width,maleportrait.height);
 		
 		
-		// A gender value of 0 shows the male portrait and anything else shows the female one. The
+		// A male leader shows the male portrait and anything else shows the female one. The
 		// frame texture is then drawn over the same rect.
-		GUI.DrawTexture(rect2,(int)_playerInfo.gender==0 ? maleportrait : femaleportrait);
+		GUI.DrawTexture(rect2,_playerInfo.gender==PlayerInfo.playerGender.Male ? maleportrait : femaleportrait);
 		GUI.DrawTexture(rect2,portraitbuttonsmallstyle.normal.background);
 		
 		
