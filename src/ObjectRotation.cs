@@ -19,7 +19,7 @@ public class ObjectRotation : MonoBehaviour
 		transform.position = new Vector3(transform.position.x, 
 		                                 transform.position.y + 1f, 
 		                                 transform.position.z);
-		item = 	(SelectingItem)GetComponent<SelectingItem>();
+		item = 	GetComponent<SelectingItem>();
 	
 
 	}

@@ -40,7 +40,7 @@ public class Rations {
             _languageHandler = GameObject.Find("OptionsMenu").GetComponent<LanguageHandler>();
         }
         titleRations = new GUIContent(_languageHandler.ShowTranslation("Rations", LanguagesSupported.en));
-        int headerLeftOffsetM = (int)(pagewidth - campingSystemGUI.rightPageLeftOffset) / 2;
+        int headerLeftOffsetM = (pagewidth - campingSystemGUI.rightPageLeftOffset) / 2;
 
         float _anchorHeader = headerLeftOffsetM - campingSystemGUI.headerStyle.CalcSize(titleRations).x / 2;
         float _anchorHeaderTop = 4 * campingSystemGUI.margintop5 + campingSystemGUI.buttonGUIstyle.fixedHeight;
@@ -360,7 +360,7 @@ public class Rations {
         anchorTop += (int)campingSystemGUI.nameStyle.CalcSize(content2m).y + (2 * campingSystemGUI.margintop5);
 
         // To set Default Ration based on Meat first, then Rations, and none if not sufficient for all
-        if (GUI.Button(new Rect((int)campingSystemGUI.marginleft5, pageheight - campingSystemGUI.bottomInfoBar - campingSystemGUI.margintop5 - campingSystemGUI.buttonGUIstyle.fixedHeight, campingSystemGUI.buttonGUIstyle.fixedWidth, campingSystemGUI.buttonGUIstyle.fixedHeight), _languageHandler.ShowTranslation("Auto Assign", LanguagesSupported.en), campingSystemGUI.buttonGUIstyle))
+        if (GUI.Button(new Rect(campingSystemGUI.marginleft5, pageheight - campingSystemGUI.bottomInfoBar - campingSystemGUI.margintop5 - campingSystemGUI.buttonGUIstyle.fixedHeight, campingSystemGUI.buttonGUIstyle.fixedWidth, campingSystemGUI.buttonGUIstyle.fixedHeight), _languageHandler.ShowTranslation("Auto Assign", LanguagesSupported.en), campingSystemGUI.buttonGUIstyle))
         {
             if (GameObject.FindGameObjectWithTag("HUD").audio != null) { GameObject.FindGameObjectWithTag("HUD").audio.PlayOneShot(GUIStyleLibrary.Instance.soundButtonClick); }
             SetDefaultMeatRations();

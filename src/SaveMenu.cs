@@ -201,7 +201,7 @@ public class SaveMenu : MonoBehaviour
                                 ConfirmDelegate deleg = new ConfirmDelegate(Save);
 
 
-                                confirmGUIInstance.GetComponent<ConfirmGUI>().AssignVariables(_languageHandler.ShowTranslation("Overwrite existing save?", LanguagesSupported.en), _languageHandler.ShowTranslation("Overwrite", LanguagesSupported.en), _languageHandler.ShowTranslation("Cancel", LanguagesSupported.en), (ConfirmDelegate)deleg);
+                                confirmGUIInstance.GetComponent<ConfirmGUI>().AssignVariables(_languageHandler.ShowTranslation("Overwrite existing save?", LanguagesSupported.en), _languageHandler.ShowTranslation("Overwrite", LanguagesSupported.en), _languageHandler.ShowTranslation("Cancel", LanguagesSupported.en), deleg);
 
                             }
                         }
@@ -234,7 +234,7 @@ public class SaveMenu : MonoBehaviour
                         ConfirmDelegate deleg = new ConfirmDelegate(Save);
 
 
-                        confirmGUIInstance.GetComponent<ConfirmGUI>().AssignVariables(_languageHandler.ShowTranslation("Overwrite existing save?", LanguagesSupported.en), _languageHandler.ShowTranslation("Overwrite", LanguagesSupported.en), _languageHandler.ShowTranslation("Cancel", LanguagesSupported.en), (ConfirmDelegate)deleg);
+                        confirmGUIInstance.GetComponent<ConfirmGUI>().AssignVariables(_languageHandler.ShowTranslation("Overwrite existing save?", LanguagesSupported.en), _languageHandler.ShowTranslation("Overwrite", LanguagesSupported.en), _languageHandler.ShowTranslation("Cancel", LanguagesSupported.en), deleg);
 
                     }
                 }
@@ -315,7 +315,7 @@ public class SaveMenu : MonoBehaviour
                     ConfirmDelegate deleg = new ConfirmDelegate(Save);
 
 
-                    confirmGUIInstance.GetComponent<ConfirmGUI>().AssignVariables(LanguageHandler.Instance.ShowTranslation("Overwrite existing save?", LanguagesSupported.en), LanguageHandler.Instance.ShowTranslation("Overwrite", LanguagesSupported.en), LanguageHandler.Instance.ShowTranslation("Cancel", LanguagesSupported.en), (ConfirmDelegate)deleg);
+                    confirmGUIInstance.GetComponent<ConfirmGUI>().AssignVariables(LanguageHandler.Instance.ShowTranslation("Overwrite existing save?", LanguagesSupported.en), LanguageHandler.Instance.ShowTranslation("Overwrite", LanguagesSupported.en), LanguageHandler.Instance.ShowTranslation("Cancel", LanguagesSupported.en), deleg);
 
                 }
                 else
@@ -374,7 +374,7 @@ public class SaveMenu : MonoBehaviour
                             ConfirmDelegate deleg = new ConfirmDelegate(Save);
 
 
-                            confirmGUIInstance.GetComponent<ConfirmGUI>().AssignVariables(_languageHandler.ShowTranslation("Overwrite existing save?", LanguagesSupported.en), _languageHandler.ShowTranslation("Overwrite", LanguagesSupported.en), _languageHandler.ShowTranslation("Cancel", LanguagesSupported.en), (ConfirmDelegate)deleg);
+                            confirmGUIInstance.GetComponent<ConfirmGUI>().AssignVariables(_languageHandler.ShowTranslation("Overwrite existing save?", LanguagesSupported.en), _languageHandler.ShowTranslation("Overwrite", LanguagesSupported.en), _languageHandler.ShowTranslation("Cancel", LanguagesSupported.en), deleg);
 
 
                             // Leaves OnGUI early once the dialog is opened, so nothing else is
@@ -398,7 +398,7 @@ public class SaveMenu : MonoBehaviour
                     ConfirmDelegate deleg = new ConfirmDelegate(Save);
 
 
-                    confirmGUIInstance.GetComponent<ConfirmGUI>().AssignVariables(_languageHandler.ShowTranslation("Overwrite existing save?", LanguagesSupported.en), _languageHandler.ShowTranslation("Overwrite", LanguagesSupported.en), _languageHandler.ShowTranslation("Cancel", LanguagesSupported.en), (ConfirmDelegate)deleg);
+                    confirmGUIInstance.GetComponent<ConfirmGUI>().AssignVariables(_languageHandler.ShowTranslation("Overwrite existing save?", LanguagesSupported.en), _languageHandler.ShowTranslation("Overwrite", LanguagesSupported.en), _languageHandler.ShowTranslation("Cancel", LanguagesSupported.en), deleg);
 
                 }
             }
@@ -427,7 +427,7 @@ public class SaveMenu : MonoBehaviour
                 ConfirmDelegate deleg = new ConfirmDelegate(Delete);
 
 
-                confirmGUIInstance.GetComponent<ConfirmGUI>().AssignVariables(_languageHandler.ShowTranslation("QuestionMarkLeft",LanguagesSupported.en) + _languageHandler.ShowTranslation("Delete save ",LanguagesSupported.en) + " " + selectedSave.filename + "?", _languageHandler.ShowTranslation("Delete",LanguagesSupported.en), _languageHandler.ShowTranslation("Cancel",LanguagesSupported.en), (ConfirmDelegate)deleg);
+                confirmGUIInstance.GetComponent<ConfirmGUI>().AssignVariables(_languageHandler.ShowTranslation("QuestionMarkLeft",LanguagesSupported.en) + _languageHandler.ShowTranslation("Delete save ",LanguagesSupported.en) + " " + selectedSave.filename + "?", _languageHandler.ShowTranslation("Delete",LanguagesSupported.en), _languageHandler.ShowTranslation("Cancel",LanguagesSupported.en), deleg);
 
             }
         }

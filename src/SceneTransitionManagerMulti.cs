@@ -229,7 +229,7 @@ public class SceneTransitionManagerMulti : MonoBehaviour
                 // Deactivate all objects
                 if (objects[i].GetComponent<AstarPath>() != null)
                 {
-                    (GameObject.FindGameObjectWithTag("Astar").GetComponent<AstarPath>() as AstarPath).enabled = false;
+                    GameObject.FindGameObjectWithTag("Astar").GetComponent<AstarPath>().enabled = false;
                 }
                 else
                 {
@@ -252,7 +252,7 @@ public class SceneTransitionManagerMulti : MonoBehaviour
 
         if (astar != null)
         {
-            ((AstarPath)astar.GetComponent<AstarPath>()).enabled = true;
+            astar.GetComponent<AstarPath>().enabled = true;
         }
 
 

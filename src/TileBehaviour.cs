@@ -456,7 +456,7 @@ public class TileBehaviour : MonoBehaviour {
 				}
 										
                 eventIcon.renderer.material = GM.eventHighlightedIcon;//Default Hexicon Texture
-			} else if (tile.Iswalkable && (TileBehaviour)this != GM.originTileTB &&  !ContainsEvent && (TileBehaviour)this != GM.originTileTB) {
+			} else if (tile.Iswalkable && this != GM.originTileTB &&  !ContainsEvent && this != GM.originTileTB) {
                 renderer.material = OnMouseOverMaterial;
             }
 		}
@@ -496,7 +496,7 @@ public class TileBehaviour : MonoBehaviour {
                 renderer.material = defaultMaterial;
                 this.renderer.material.mainTexture = freeMoveHex;
             }
-            if (!tile.ContainsFreeMove && tile.Iswalkable && (TileBehaviour)this != GM.originTileTB &&  !ContainsEvent) {
+            if (!tile.ContainsFreeMove && tile.Iswalkable && this != GM.originTileTB &&  !ContainsEvent) {
                 renderer.material = defaultMaterial; // default color for hexPrefabs
 			}
 		}
@@ -534,7 +534,7 @@ public class TileBehaviour : MonoBehaviour {
     		if (!ContainsEvent && EventInfoParser.instance.options != EventInfoParser.Options.Play && Input.GetMouseButtonUp(1)) {
         		
 		    	// ignore origin tile and destination tile
-		    	if ((TileBehaviour)this == GM.destTileTB || (TileBehaviour)this == GM.originTileTB)
+		    	if (this == GM.destTileTB || this == GM.originTileTB)
 		    		return;
         	
             	tile.Iswalkable = true;
@@ -570,7 +570,7 @@ public class TileBehaviour : MonoBehaviour {
 			if (!ContainsEvent && EventInfoParser.instance.options != EventInfoParser.Options.Play && Input.GetMouseButtonUp(1)) {
 				
 		    	// ignore origin tile and destination tile
-		    	if ((TileBehaviour)this == GM.destTileTB || (TileBehaviour)this == GM.originTileTB)
+		    	if (this == GM.destTileTB || this == GM.originTileTB)
 		    		return;
 				
             	tile.Iswalkable = true;
@@ -600,7 +600,7 @@ public class TileBehaviour : MonoBehaviour {
     		if (!ContainsEvent && EventInfoParser.instance.options != EventInfoParser.Options.Play && Input.GetMouseButtonUp(1)) {
 		    	
 		    	// ignore origin tile and destination tile
-		    	if ((TileBehaviour)this == GM.destTileTB || (TileBehaviour)this == GM.originTileTB)
+		    	if (this == GM.destTileTB || this == GM.originTileTB)
 		    		return;
 		    	
             	tile.Iswalkable = true;
@@ -632,7 +632,7 @@ public class TileBehaviour : MonoBehaviour {
         case EventInfoParser.Options.SetFreeMove:
            	if (!ContainsEvent && EventInfoParser.instance.options != EventInfoParser.Options.Play && Input.GetMouseButtonUp(1)) {
 		    	// ignore origin tile and destination tile
-		    	if ((TileBehaviour)this == GM.destTileTB || (TileBehaviour)this == GM.originTileTB)
+		    	if (this == GM.destTileTB || this == GM.originTileTB)
 		    		return;
 		    	
             	tile.Iswalkable = true;
@@ -661,7 +661,7 @@ public class TileBehaviour : MonoBehaviour {
 			if (!ContainsEvent && EventInfoParser.instance.options != EventInfoParser.Options.Play) { 
                 if (Input.GetMouseButton(1)) {
                     // ignore origin tile and destination tile
-                    if ((TileBehaviour)this == GM.destTileTB || (TileBehaviour)this == GM.originTileTB)
+                    if (this == GM.destTileTB || this == GM.originTileTB)
                         return;
                     
                     if (tile != null) {
@@ -676,7 +676,7 @@ public class TileBehaviour : MonoBehaviour {
                     changeColor(Color.blue);
                 } else if (Input.GetMouseButton(0)) {
 					// ignore origin tile and destination tile
-					if ((TileBehaviour)this == GM.destTileTB || (TileBehaviour)this == GM.originTileTB)
+					if (this == GM.destTileTB || this == GM.originTileTB)
 						return;
 					
                     if (tile != null) {
@@ -700,10 +700,10 @@ public class TileBehaviour : MonoBehaviour {
                         case GridOperation.Goto:
                             
                           TileBehaviour t0 = GM.originTileTB;
-                          if ((TileBehaviour)this != GM.originTileTB) {
+                          if (this != GM.originTileTB) {
 								// Start moving the player from the current tile to the clicked destination
 						    if (playerInfo == null) playerInfo = PlayerInfo.instance;
-                            if ((TileBehaviour)this != t0)
+                            if (this != t0)
 							{
 							   destTileChanged();
 							}                         			         		

@@ -732,7 +732,7 @@ public class Tinkering
 				}
 				GUI.Label (new Rect(tempDevInvenPosX +campingSystemGUI.tinkeringTextureCart[0].width+5, tempPosY, guiStyleLib.buttonStyle.normal.background.width, guiStyleLib.buttonStyle.normal.background.height),new GUIContent(levelText),guiStyleLib.headline14Style);
 				//Remaining days
-				int remainingDays = maxInventiondays - (int)_playerInfo.CampingInventionsInfo[inventionType].UnlockLevel;
+				int remainingDays = maxInventiondays - _playerInfo.CampingInventionsInfo[inventionType].UnlockLevel;
 				string remainingDaysShow = string.Empty;
 				if(remainingDays == 0){
 					remainingDaysShow = LanguageHandler.Instance.ShowTranslation("Completed", LanguagesSupported.en);

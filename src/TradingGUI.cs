@@ -460,7 +460,7 @@ public class TradingGUI : DialogGUI
 		guidrawer = GameObject.Find("GUIDrawer").GetComponent<GUIDrawer>();
 
 		// grab attributes from dialoggui gameObject
-		DialogGUI dialogGUI = GameObject.Find("DialogGUI").GetComponent<DialogGUI>() as DialogGUI;
+		DialogGUI dialogGUI = GameObject.Find("DialogGUI").GetComponent<DialogGUI>();
 		buttonGUIstyle = dialogGUI.buttonGUIstyle;
 		trimBottomMiddle = dialogGUI.trimBottomMiddle;
 		trimBottomLeft = dialogGUI.trimBottomLeft;
@@ -539,8 +539,8 @@ public class TradingGUI : DialogGUI
 			}
 		}
 
-		headlineStyle = GUIStyleLibrary.Instance.headline28Style as GUIStyle;
-		textStyle = GUIStyleLibrary.Instance.headline16Style as GUIStyle;
+		headlineStyle = GUIStyleLibrary.Instance.headline28Style;
+		textStyle = GUIStyleLibrary.Instance.headline16Style;
 		numberStyle = GUIStyleLibrary.Instance.headline28SerifStyle;
 		numberLargeStyle = GUIStyleLibrary.Instance.headline60SerifStyle;
 	}

@@ -49,7 +49,7 @@ public class soTorch : GameProp {
 			}
 			
 			if(destroyStart + destroyTime < Time.time) {
-				GameObject flame = ((GameObject)transform.FindChild("Flame").gameObject);
+				GameObject flame = transform.FindChild("Flame").gameObject;
 				flame.transform.parent = null;
 				Destroy(flame);
 			
