@@ -150,9 +150,9 @@ public class soBarricade : soStrategyCharacter {
 						part.Play();
 					}
 				}
-				Transform bicycleModel = transform.FindChild("BarricadeModel");
-				if(bicycleModel != null) {
-					Destroy(bicycleModel.gameObject);
+				Transform barricadeModel = transform.FindChild("BarricadeModel");
+				if(barricadeModel != null) {
+					Destroy(barricadeModel.gameObject);
 				}	
 				else {
 					Debug.LogError("Couldn't find barricade model to destroy");
