@@ -2476,24 +2476,24 @@ public class NodeCondition {
 		else if (parsed[0]=="TileFood")
 		{
 			// The bands are above 15, then 10 to 15, then below 10.
-			TileBehaviour food = GamePlay.instance.GetTileAt();
+			TileBehaviour selectedTile = GamePlay.instance.GetTileAt();
 			if(parsed[1]=="High")
 			{
-				if(food.Food>15)
+				if(selectedTile.Food>15)
 					return true;
 				else
 					return false;
 			}
 			else if (parsed[1]=="Medium")
 			{
-				if(food.Food>9&&food.Food<16)
+				if(selectedTile.Food>9&&selectedTile.Food<16)
 					return true;
 				else
 					return false;
 			}
 			else if (parsed[1]=="Low")
 			{
-				if(food.Food<10)
+				if(selectedTile.Food<10)
 					return true;
 				else
 					return false;
