@@ -256,8 +256,7 @@ public class soCannon :  soStrategyCharacter {
 
 				target.HittingTarget = true;
 
-				int temp = target.CalculateRangedDamage(rangedDamage, rangedAccuracy, this, false, "Cannon Blast", 0);
-				amounttoinflict = temp;
+				amounttoinflict = target.CalculateRangedDamage(rangedDamage, rangedAccuracy, this, false, "Cannon Blast", 0);
 				//check for crit
 				if(CriticalRoll(target))
 				{
