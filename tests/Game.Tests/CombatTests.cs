@@ -20,7 +20,7 @@ public class CombatTests
 		using var walk = new Walk();
 		walk.ToMap();
 		TwoSoldiers(walk);
-		// J26: the party walks onto the highwaymen ten steps north of its landing place; their event opens, and fighting
+		// The party walks onto the highwaymen ten steps north of its landing place; their event opens, and fighting
 		// them loads the battle level with the party and the event's enemies.
 		walk.Do("world 1000 0 1010;wait 5;world 1000 0 1010;wait 150");
 		Walk.Find(walk.Screen(), "Two highwaymen step onto the path with drawn swords and demand everything the party carries.", "Label");
@@ -37,7 +37,7 @@ public class CombatTests
 		Walk.Find(walk.Screen(), "Quit to main menu?", "Label");
 		walk.Click("Cancel");
 		walk.Click("Resume Game");
-		// J28: end the deployment (a click on End Preparation's centre); the last unit's portrait on the party dock selects that unit.
+		// End the deployment (a click on End Preparation's centre); the last unit's portrait on the party dock selects that unit.
 		walk.Do("click 1869 1029;wait 10");
 		Walk.Control portrait = walk.Screen().Last(c => c.Text.StartsWith("portraitButtonTiny"));
 		walk.Do("click " + portrait.Index + ";wait 30");
@@ -102,7 +102,7 @@ public class CombatTests
 		return walk;
 	}
 
-	// J28: the battle's items, in two battles (three item slots: keys 6, 7 and 8 in the order equipped). First a barricade
+	// The battle's items, in two battles (three item slots: keys 6, 7 and 8 in the order equipped). First a barricade
 	// and the cannon placed in the preparation next to the party's start; the cannonball can be picked again only once the
 	// battle has begun, to fire the cannon at an enemy four hexes ahead; then the unit, selected again, throws a lantern at
 	// that enemy, whose message tells the damage it deals (5 to 10).
@@ -152,7 +152,7 @@ public class CombatTests
 		Assert.Empty(torch.MissingKeys());
 	}
 
-	// J28: the soldier promoted to Sergeant (its passives picked from the list, scrolled to its end for the later two)
+	// The soldier promoted to Sergeant (its passives picked from the list, scrolled to its end for the later two)
 	// throws a smoke bomb in the first turn; the highwaymen close in to melee, and the next turn he stuns the one that
 	// struck nearest to him (the AI's moves are not seeded: the run's own log tells where they ended).
 	[Fact]

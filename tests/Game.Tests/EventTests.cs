@@ -88,7 +88,7 @@ public class EventTests
 		Assert.Empty(walk.MissingKeys());
 	}
 
-	// J21 and J22's start: the demo's end, the voyage home and a lost party each play their movies in the EndGame
+	// The demo's end, the voyage home and a lost party each play their movies in the EndGame
 	// level and come back to the title screen; the ambush starts the battle, whose log opens with L. The party is lost
 	// to the fever at a camp when no follower is healthy and the medicine (none) treats nobody.
 	[Fact]
@@ -121,7 +121,7 @@ public class EventTests
 		Assert.Empty(walk.MissingKeys());
 	}
 
-	// J13: the storehouse stands fifteen steps west of the landing; its trade window is the storage: rations go from the
+	// The storehouse stands fifteen steps west of the landing; its trade window is the storage: rations go from the
 	// caravan into it, a step of 10 moving at most what the giving side holds, and all come back.
 	[Fact]
 	public void EventTestsStorageTakesGoodsAndGivesThemBack()
