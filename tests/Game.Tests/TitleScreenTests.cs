@@ -36,7 +36,7 @@ public class TitleScreenTests
 	}
 
 	[Fact]
-	public void TitleScreen_J1_BootsFromLogoToTitle()
+	public void TitleScreen_BootsFromLogoToTitle()
 	{
 		using var p = new PlayerRun();
 		string[] levels = p.Run("level;wait 300;level").Split('\n').Select(l => l.Trim())
@@ -45,7 +45,7 @@ public class TitleScreenTests
 	}
 
 	[Fact]
-	public void TitleScreen_J2_FirstRunLanguagePick()
+	public void TitleScreen_FirstRunLanguagePick()
 	{
 		using var p = new PlayerRun();
 		var steps = new Steps(p);
@@ -61,7 +61,7 @@ public class TitleScreenTests
 	}
 
 	[Fact]
-	public void TitleScreen_J3_EachButtonReachesItsScreen()
+	public void TitleScreen_EachButtonReachesItsScreen()
 	{
 		using var p = English();
 		string title = p.Run("wait 300;screen");
@@ -76,7 +76,7 @@ public class TitleScreenTests
 	}
 
 	[Fact]
-	public void TitleScreen_J3_CreditsRollAndEnd()
+	public void TitleScreen_CreditsRollAndEnd()
 	{
 		using var p = English();
 		string credits = "wait 300;click " + Index(p.Run("wait 300;screen"), "Credits") + ";wait 100;screen";
@@ -88,7 +88,7 @@ public class TitleScreenTests
 	}
 
 	[Fact]
-	public void TitleScreen_J36_VersionLabelBottomRight()
+	public void TitleScreen_VersionLabelBottomRight()
 	{
 		using var p = English();
 		Walk.Control label = Controls(p.Run("wait 300;screen")).Single(c => c.Text.StartsWith("version "));
@@ -97,7 +97,7 @@ public class TitleScreenTests
 	}
 
 	[Fact]
-	public void TitleScreen_J4_CampaignSelection()
+	public void TitleScreen_CampaignSelection()
 	{
 		using var p = English();
 		var steps = new Steps(p).Click("New Game");
@@ -119,7 +119,7 @@ public class TitleScreenTests
 	}
 
 	[Fact]
-	public void TitleScreen_J23_OptionsPagesAndSavedValues()
+	public void TitleScreen_OptionsPagesAndSavedValues()
 	{
 		using var p = English();
 		string options = new Steps(p).Click("Options").Screen();
@@ -144,7 +144,7 @@ public class TitleScreenTests
 	}
 
 	[Fact]
-	public void TitleScreen_J23_LanguageSavedAndReadBack()
+	public void TitleScreen_LanguageSavedAndReadBack()
 	{
 		using var p = English();
 		var steps = new Steps(p).Click("Options").Click("Gameplay").Click("English").Click("Spanish");
@@ -157,7 +157,7 @@ public class TitleScreenTests
 	}
 
 	[Fact]
-	public void TitleScreen_J24_CodexEntryOpensAndIsMarkedRead()
+	public void TitleScreen_CodexEntryOpensAndIsMarkedRead()
 	{
 		using var p = English();
 		File.AppendAllText(Path.Combine(PlayerRun.GameFolder(p.Home), "Codices.ini"), "Codex=Hispaniola\n");
