@@ -499,7 +499,7 @@ public class CampingResultsManager {
 		void ProcessConstruction()
 		{
 			// Costs are summed as negative deltas and applied once after the loop. Each item is
-			// checked against the stock as it stood before this loop's deductions.
+			// checked against the stock less what the items before it in this loop take.
 			Dictionary<CraftableItemType, int> toCraft = new Dictionary<CraftableItemType, int>();
 
 			int woodUsed = 0;
@@ -508,16 +508,16 @@ public class CampingResultsManager {
 			int oilUsed = 0;
 			foreach( Follower f in _playerInfo.followerList )
 			{
-				if( f.CurrentAction == Actions.Craft )
+				if( f.CurrentAction == Actions.Craft && f.followerState == FollowerState.Normal )
 				{
 					CraftableItem item = campingsystemGUI.GetFollowerCraftableitem(f);
 					bool resourcesAvailable = true;
 
 					// If we have less of a needed resource than what's needed to craft the item.
-					if( item.materialMetal > _playerInfo.materialMetal || 
-					    item.materialOil > _playerInfo.materialOil || 
-					    item.materialRope > _playerInfo.materialRope ||
-					    item.materialWood > _playerInfo.materialWood )
+					if( item.materialMetal > _playerInfo.materialMetal + metalUsed || 
+					    item.materialOil > _playerInfo.materialOil + oilUsed || 
+					    item.materialRope > _playerInfo.materialRope + ropeUsed ||
+					    item.materialWood > _playerInfo.materialWood + woodUsed )
 					{
 						resourcesAvailable = false;
 					}

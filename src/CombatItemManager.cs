@@ -514,14 +514,13 @@ public class CombatItemManager : MonoBehaviour {
         CombatAudioManager.Instance.PlaySoundOneShot("PlaceCannon", cannongameobject.transform);
     }
     /// <summary>
-    /// The enemy trap on the tile is removed before the range check, so it is gone even if the
-    /// placement then returns early.
+    /// The enemy trap on the tile is removed after the range check, so a hex out of range keeps it.
     /// </summary>
     public void PlaceTrap(CombatTileBehaviour ctb) {
-        DestroyAnyEnemyTrap(ctb);
         if(!CombatPreparationManager.Instance.inRangeTiles.Contains(ctb)){
             return;
         }
+        DestroyAnyEnemyTrap(ctb);
         Debug.Log("Trap was placed");
 
         if(GameObject.Find("SceneTransitionManager") != null){

@@ -784,7 +784,7 @@ public class CombatManagerMulti : CombatManager {
 		Debug.LogError("OnDisconnectedFromServer() CombatManagerMulti ");
 		if(Network.isServer) {
 			MasterServer.UnregisterHost();
-		} else if(Network.isClient) {
+		} else {
 			DisconnectMessage();
 		}
 	}

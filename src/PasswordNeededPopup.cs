@@ -25,7 +25,7 @@ public class PasswordNeededPopup : MonoBehaviour {
     /// <summary>
     /// Public so the caller can read the typed password in its callback.
     /// </summary>
-    public string password;
+    public string password = string.Empty;
 
     // Use this for initialization
     void Start() {

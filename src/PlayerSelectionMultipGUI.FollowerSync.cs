@@ -93,6 +93,8 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
         }
         lastSelectedFollowerPlayer1 = null;
         lastSelectedFollowerPlayer2 = null;
+        acumulatedXPCostP1 = acumulatedXPCostP2 = 0;
+        acumulatedEquipCostP1 = acumulatedEquipCostP2 = 0;
     }
 
     //-----Metodos de control de la pantalla (Events)
@@ -531,8 +533,8 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
         if (!IsValidIndex(followersPlayer2, positionlist)) { return; }
         FollowerInfo follower = followersPlayer2[positionlist];
 
-        weaponlistMelee.Clear();
-        weaponlistRanged.Clear();
+        List<Weapon> weaponListM = new List<Weapon>();
+        List<Weapon> weaponListR = new List<Weapon>();
 
         foreach (Weapon weapon in weaponsManager.GetWeaponList())
         {
@@ -545,10 +547,10 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
                     case FollowerType.Scholar:
                     case FollowerType.Scout:
                     case FollowerType.Soldier:
-                        if (weapon.ethnicity == Ethnicity.Spanish) { this.weaponlistMelee.Add(weapon); }
+                        if (weapon.ethnicity == Ethnicity.Spanish) { weaponListM.Add(weapon); }
                         break;
                     default:
-                        if (weapon.ethnicity != Ethnicity.Spanish) { this.weaponlistMelee.Add(weapon); }
+                        if (weapon.ethnicity != Ethnicity.Spanish) { weaponListM.Add(weapon); }
                         break;
                 }
             }
@@ -561,17 +563,17 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
                     case FollowerType.Scholar:
                     case FollowerType.Scout:
                     case FollowerType.Soldier:
-                        if (weapon.ethnicity == Ethnicity.Spanish) { this.weaponlistRanged.Add(weapon); }
+                        if (weapon.ethnicity == Ethnicity.Spanish) { weaponListR.Add(weapon); }
                         break;
                     default:
-                        if (weapon.ethnicity != Ethnicity.Spanish) { this.weaponlistRanged.Add(weapon); }
+                        if (weapon.ethnicity != Ethnicity.Spanish) { weaponListR.Add(weapon); }
                         break;
                 }
             }
         }
-        if (!IsValidIndex(weaponlistMelee, meleeweapon) || !IsValidIndex(weaponlistRanged, rangedweapon)) { return; }
-        follower.CurrentMeleeWeapon = weaponlistMelee[meleeweapon];
-        follower.CurrentRangedWeapon = weaponlistRanged[rangedweapon];
+        if (!IsValidIndex(weaponListM, meleeweapon) || !IsValidIndex(weaponListR, rangedweapon)) { return; }
+        follower.CurrentMeleeWeapon = weaponListM[meleeweapon];
+        follower.CurrentRangedWeapon = weaponListR[rangedweapon];
     }
 
     [RPC]
@@ -580,8 +582,8 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
         if (!IsValidIndex(followersPlayer1, positionlist)) { return; }
         FollowerInfo follower = followersPlayer1[positionlist];
 
-        weaponlistMelee.Clear();
-        weaponlistRanged.Clear();
+        List<Weapon> weaponListM = new List<Weapon>();
+        List<Weapon> weaponListR = new List<Weapon>();
 
         foreach (Weapon weapon in weaponsManager.GetWeaponList())
         {
@@ -594,10 +596,10 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
                     case FollowerType.Scholar:
                     case FollowerType.Scout:
                     case FollowerType.Soldier:
-                        if (weapon.ethnicity == Ethnicity.Spanish) { this.weaponlistMelee.Add(weapon); }
+                        if (weapon.ethnicity == Ethnicity.Spanish) { weaponListM.Add(weapon); }
                         break;
                     default:
-                        if (weapon.ethnicity != Ethnicity.Spanish) { this.weaponlistMelee.Add(weapon); }
+                        if (weapon.ethnicity != Ethnicity.Spanish) { weaponListM.Add(weapon); }
                         break;
                 }
             }
@@ -610,17 +612,17 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
                     case FollowerType.Scholar:
                     case FollowerType.Scout:
                     case FollowerType.Soldier:
-                        if (weapon.ethnicity == Ethnicity.Spanish) { this.weaponlistRanged.Add(weapon); }
+                        if (weapon.ethnicity == Ethnicity.Spanish) { weaponListR.Add(weapon); }
                         break;
                     default:
-                        if (weapon.ethnicity != Ethnicity.Spanish) { this.weaponlistRanged.Add(weapon); }
+                        if (weapon.ethnicity != Ethnicity.Spanish) { weaponListR.Add(weapon); }
                         break;
                 }
             }
         }
-        if (!IsValidIndex(weaponlistMelee, meleeweapon) || !IsValidIndex(weaponlistRanged, rangedweapon)) { return; }
-        follower.CurrentMeleeWeapon = weaponlistMelee[meleeweapon];
-        follower.CurrentRangedWeapon = weaponlistRanged[rangedweapon];
+        if (!IsValidIndex(weaponListM, meleeweapon) || !IsValidIndex(weaponListR, rangedweapon)) { return; }
+        follower.CurrentMeleeWeapon = weaponListM[meleeweapon];
+        follower.CurrentRangedWeapon = weaponListR[rangedweapon];
     }
 
     [RPC]
@@ -629,8 +631,8 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
         if (!IsValidIndex(followersPlayer2, positionlist)) { return; }
         FollowerInfo follower = followersPlayer2[positionlist];
 
-        weaponlistMelee.Clear();
-        weaponlistRanged.Clear();
+        List<Weapon> weaponListM = new List<Weapon>();
+        List<Weapon> weaponListR = new List<Weapon>();
 
         foreach (Weapon weapon in weaponsManager.GetWeaponList())
         {
@@ -643,10 +645,10 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
                     case FollowerType.Scholar:
                     case FollowerType.Scout:
                     case FollowerType.Soldier:
-                        if (weapon.ethnicity == Ethnicity.Spanish) { this.weaponlistMelee.Add(weapon); }
+                        if (weapon.ethnicity == Ethnicity.Spanish) { weaponListM.Add(weapon); }
                         break;
                     default:
-                        if (weapon.ethnicity != Ethnicity.Spanish) { this.weaponlistMelee.Add(weapon); }
+                        if (weapon.ethnicity != Ethnicity.Spanish) { weaponListM.Add(weapon); }
                         break;
                 }
             }
@@ -659,16 +661,16 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
                     case FollowerType.Scholar:
                     case FollowerType.Scout:
                     case FollowerType.Soldier:
-                        if (weapon.ethnicity == Ethnicity.Spanish) { this.weaponlistRanged.Add(weapon); }
+                        if (weapon.ethnicity == Ethnicity.Spanish) { weaponListR.Add(weapon); }
                         break;
                     default:
-                        if (weapon.ethnicity != Ethnicity.Spanish) { this.weaponlistRanged.Add(weapon); }
+                        if (weapon.ethnicity != Ethnicity.Spanish) { weaponListR.Add(weapon); }
                         break;
                 }
             }
         }
-        if (!IsValidIndex(weaponlistMelee, meleeweapon)) { return; }
-        follower.CurrentMeleeWeapon = weaponlistMelee[meleeweapon];
+        if (!IsValidIndex(weaponListM, meleeweapon)) { return; }
+        follower.CurrentMeleeWeapon = weaponListM[meleeweapon];
     }
 
     [RPC]
@@ -677,8 +679,8 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
         if (!IsValidIndex(followersPlayer2, positionlist)) { return; }
         FollowerInfo follower = followersPlayer2[positionlist];
 
-        weaponlistMelee.Clear();
-        weaponlistRanged.Clear();
+        List<Weapon> weaponListM = new List<Weapon>();
+        List<Weapon> weaponListR = new List<Weapon>();
 
         foreach (Weapon weapon in weaponsManager.GetWeaponList())
         {
@@ -691,10 +693,10 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
                     case FollowerType.Scholar:
                     case FollowerType.Scout:
                     case FollowerType.Soldier:
-                        if (weapon.ethnicity == Ethnicity.Spanish) { this.weaponlistMelee.Add(weapon); }
+                        if (weapon.ethnicity == Ethnicity.Spanish) { weaponListM.Add(weapon); }
                         break;
                     default:
-                        if (weapon.ethnicity != Ethnicity.Spanish) { this.weaponlistMelee.Add(weapon); }
+                        if (weapon.ethnicity != Ethnicity.Spanish) { weaponListM.Add(weapon); }
                         break;
                 }
             }
@@ -707,16 +709,16 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
                     case FollowerType.Scholar:
                     case FollowerType.Scout:
                     case FollowerType.Soldier:
-                        if (weapon.ethnicity == Ethnicity.Spanish) { this.weaponlistRanged.Add(weapon); }
+                        if (weapon.ethnicity == Ethnicity.Spanish) { weaponListR.Add(weapon); }
                         break;
                     default:
-                        if (weapon.ethnicity != Ethnicity.Spanish) { this.weaponlistRanged.Add(weapon); }
+                        if (weapon.ethnicity != Ethnicity.Spanish) { weaponListR.Add(weapon); }
                         break;
                 }
             }
         }
-        if (!IsValidIndex(weaponlistRanged, rangedweapon)) { return; }
-        follower.CurrentRangedWeapon = weaponlistRanged[rangedweapon];
+        if (!IsValidIndex(weaponListR, rangedweapon)) { return; }
+        follower.CurrentRangedWeapon = weaponListR[rangedweapon];
     }
 
     [RPC]
@@ -753,6 +755,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
                 if (follower.type != typeenum)
                 {
                     follower.type = typeenum;
+                    if (typeenum == FollowerType.None) { follower.rank = FollowerRank.Recruit; }
                     this.InitilizeWeaponsFollower(follower);
                 }
                 else
@@ -781,8 +784,8 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
         if (!IsValidIndex(followersPlayer1, positionlist)) { return; }
         FollowerInfo follower = followersPlayer1[positionlist];
 
-        weaponlistMelee.Clear();
-        weaponlistRanged.Clear();
+        List<Weapon> weaponListM = new List<Weapon>();
+        List<Weapon> weaponListR = new List<Weapon>();
 
         foreach (Weapon weapon in weaponsManager.GetWeaponList())
         {
@@ -795,10 +798,10 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
                     case FollowerType.Scholar:
                     case FollowerType.Scout:
                     case FollowerType.Soldier:
-                        if (weapon.ethnicity == Ethnicity.Spanish) { this.weaponlistMelee.Add(weapon); }
+                        if (weapon.ethnicity == Ethnicity.Spanish) { weaponListM.Add(weapon); }
                         break;
                     default:
-                        if (weapon.ethnicity != Ethnicity.Spanish) { this.weaponlistMelee.Add(weapon); }
+                        if (weapon.ethnicity != Ethnicity.Spanish) { weaponListM.Add(weapon); }
                         break;
                 }
             }
@@ -811,16 +814,16 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
                     case FollowerType.Scholar:
                     case FollowerType.Scout:
                     case FollowerType.Soldier:
-                        if (weapon.ethnicity == Ethnicity.Spanish) { this.weaponlistRanged.Add(weapon); }
+                        if (weapon.ethnicity == Ethnicity.Spanish) { weaponListR.Add(weapon); }
                         break;
                     default:
-                        if (weapon.ethnicity != Ethnicity.Spanish) { this.weaponlistRanged.Add(weapon); }
+                        if (weapon.ethnicity != Ethnicity.Spanish) { weaponListR.Add(weapon); }
                         break;
                 }
             }
         }
-        if (!IsValidIndex(weaponlistMelee, meleeweapon)) { return; }
-        follower.CurrentMeleeWeapon = weaponlistMelee[meleeweapon];
+        if (!IsValidIndex(weaponListM, meleeweapon)) { return; }
+        follower.CurrentMeleeWeapon = weaponListM[meleeweapon];
     }
 
     [RPC]
@@ -829,8 +832,8 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
         if (!IsValidIndex(followersPlayer1, positionlist)) { return; }
         FollowerInfo follower = followersPlayer1[positionlist];
 
-        weaponlistMelee.Clear();
-        weaponlistRanged.Clear();
+        List<Weapon> weaponListM = new List<Weapon>();
+        List<Weapon> weaponListR = new List<Weapon>();
 
         foreach (Weapon weapon in weaponsManager.GetWeaponList())
         {
@@ -843,10 +846,10 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
                     case FollowerType.Scholar:
                     case FollowerType.Scout:
                     case FollowerType.Soldier:
-                        if (weapon.ethnicity == Ethnicity.Spanish) { this.weaponlistMelee.Add(weapon); }
+                        if (weapon.ethnicity == Ethnicity.Spanish) { weaponListM.Add(weapon); }
                         break;
                     default:
-                        if (weapon.ethnicity != Ethnicity.Spanish) { this.weaponlistMelee.Add(weapon); }
+                        if (weapon.ethnicity != Ethnicity.Spanish) { weaponListM.Add(weapon); }
                         break;
                 }
             }
@@ -859,16 +862,16 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
                     case FollowerType.Scholar:
                     case FollowerType.Scout:
                     case FollowerType.Soldier:
-                        if (weapon.ethnicity == Ethnicity.Spanish) { this.weaponlistRanged.Add(weapon); }
+                        if (weapon.ethnicity == Ethnicity.Spanish) { weaponListR.Add(weapon); }
                         break;
                     default:
-                        if (weapon.ethnicity != Ethnicity.Spanish) { this.weaponlistRanged.Add(weapon); }
+                        if (weapon.ethnicity != Ethnicity.Spanish) { weaponListR.Add(weapon); }
                         break;
                 }
             }
         }
-        if (!IsValidIndex(weaponlistRanged, rangedweapon)) { return; }
-        follower.CurrentRangedWeapon = weaponlistRanged[rangedweapon];
+        if (!IsValidIndex(weaponListR, rangedweapon)) { return; }
+        follower.CurrentRangedWeapon = weaponListR[rangedweapon];
     }
 
     [RPC]
@@ -905,6 +908,7 @@ public partial class PlayerSelectionMultipGUI : DialogGUI
                 if (follower.type != typeenum)
                 {
                     follower.type = typeenum;
+                    if (typeenum == FollowerType.None) { follower.rank = FollowerRank.Recruit; }
                     InitilizeWeaponsFollower(follower);
                 }
                 else

@@ -278,6 +278,15 @@ public class CombatTests
 		GameObject torch = (GameObject)UnityEngine.Object.Instantiate(GameObject.Find("CombatManager").GetComponent<CombatItemManager>().torch);
 		torch.GetComponent<soTorch>().Torch(enemy.currentTile, enemy.transform.position);
 		Assert.Equal(farChance, far.GetChanceToHit(enemy, ""));
+		// A spike trap aimed at an enemy trap's hex outside the placement range places nothing, and the enemy trap stays.
+		CombatTileBehaviour outside = CombatGridManager.instance.alltiles.First(t => t.tile.Iswalkable && !t.tile.IsOccupied
+			&& t.currentVisitorCharacter == null && !CombatPreparationManager.Instance.inRangeTiles.Contains(t));
+		CombatItemManager items = CombatItemManager.Instance;
+		items.PlaceXMLTrapForEnemy(outside, "SpikeTrap");
+		soTrap enemyTrap = outside.currentVisitorTrap.GetComponent<soTrap>();
+		items.CurrentItem = new CombatItem(new InventoryItemStack(new InventoryItem(InventoryItemType.SpikeTrap), 1));
+		items.TrySelectHex(outside);
+		Assert.Same(enemyTrap, outside.currentVisitorTrap.GetComponent<soTrap>());
 	}
 
 	[Fact]

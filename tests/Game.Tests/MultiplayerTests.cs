@@ -43,8 +43,9 @@ public class MultiplayerTests
 	}
 
 	// Two players on this machine: the host hosts a game with a password, the client finds it in the lobby, is refused
-	// with a wrong password and joins with the right one; both build a squad of one soldier (the client's pick shows on the
-	// host's page) and load the battle. Messages are handled in frames, so both sides wait in turn.
+	// with a wrong password and joins with the right one; both build a squad of one soldier (the client's picks show on the
+	// host's page, and its weapon changes leave the host's picker alone) and load the battle. Messages are handled in
+	// frames, so both sides wait in turn.
 	static (LivePlayer host, LivePlayer client) ToNetworkBattle()
 	{
 		int port = LivePlayer.FreePort();
@@ -81,8 +82,34 @@ public class MultiplayerTests
 		host.Click("Start");
 		host.Run("wait 5");
 		client.Run("wait 5");
+		// The host's Veteran (400 XP) is cleared by Back; on Start again the host has the whole 500 XP.
+		host.Run("click " + OnPage(host.Screen(), 1, "SoldierIconType") + ";wait 2");
+		host.Run("click " + OnPage(host.Screen(), 1, "RankLargeVeteranButton") + ";wait 2");
+		host.Click("Back");
+		client.Run("wait 5");
+		host.Run("wait 3");
+		host.Click("Start");
+		host.Run("wait 5");
+		client.Run("wait 5");
+		Assert.Contains(host.Screen(), c => c.Text == " XP Left500" && c.X < 960);
+		// The client's Veteran set back to None, then a soldier again, is a Recruit on the host's page too.
+		foreach (string pick in new[] { "SoldierIconType", "RankLargeVeteranButton", "NoneIconType", "SoldierIconType" })
+		{
+			client.Run("click " + OnPage(client.Screen(), 2, pick) + ";wait 2");
+		}
+		host.Run("wait 3");
+		Assert.Contains(host.Screen(), c => c.Text == "MultRankRecruitSmall" && c.X > 960);
+		// The host's warrior keeps the native weapons while the client's soldier changes its own (there and back).
+		host.Run("click " + OnPage(host.Screen(), 1, "WarriorIconType") + ";wait 2");
+		host.Run("click " + OnPage(host.Screen(), 1, "Equipment") + ";wait 2");
 		client.Run("click " + OnPage(client.Screen(), 2, "SoldierIconType") + ";wait 2");
+		client.Run("click " + OnPage(client.Screen(), 2, "Equipment") + ";wait 2");
+		client.Run("click " + OnPage(client.Screen(), 2, "weaponSelectorRightStyle") + ";wait 2");
+		client.Run("click " + OnPage(client.Screen(), 2, "weaponSelectorLeftStyle") + ";wait 2");
 		host.Run("wait 2");
+		host.Run("click " + OnPage(host.Screen(), 1, "weaponSelectorRightStyle") + ";wait 2");
+		Assert.Contains(host.Screen(), c => c.Text == "WeaponSpear" && c.X < 960);
+		host.Run("click " + OnPage(host.Screen(), 1, "Selection") + ";wait 2");
 		host.Run("click " + OnPage(host.Screen(), 1, "SoldierIconType") + ";wait 2");
 		Assert.Contains(host.Screen(), c => c.Text == "MultTypeSoldierSmall" && c.X > 960);
 		host.Run("click " + OnPage(host.Screen(), 1, "toggleOffStyle") + ";wait 2");
@@ -146,6 +173,18 @@ public class MultiplayerTests
 			client.Dispose();
 			host.Run("wait 5");
 			Walk.Find(host.Screen(), "The other player has disconnected", "Label");
+		}
+	}
+
+	[Fact]
+	public void MultiplayerTests_HostQuittingMidBattleShowsTheClientTheDisconnectMessage()
+	{
+		(LivePlayer host, LivePlayer client) = ToNetworkBattle();
+		using (client)
+		{
+			host.Dispose();
+			client.Run("wait 5");
+			Walk.Find(client.Screen(), "The other player has disconnected", "Label");
 		}
 	}
 

@@ -286,4 +286,36 @@ public class PartyTests
 		Assert.InRange(player.materialMeat, party - 2, party + 1);
 		Assert.Equal(day + 1, player.DaysPassed);
 	}
+
+	// Two followers keep their barricade picks (5 wood each) into a camp that holds 5 wood, as after a camp that made two
+	// from 15: the camp crafts one, spends the 5 wood and drops the other follower's craft. A follower killed in battle
+	// with the same pick crafts nothing.
+	[Fact]
+	public void PartyTestsCraftingKeepsToTheStock()
+	{
+		Map();
+		PlayerInfo player = PlayerInfo.instance;
+		player.GiveRecipe(CraftableItemType.Barricade);
+		int barricade = GameObject.Find("GUICampingSystem").GetComponent<CampingSystemGUI>().Tinkering.CraftableItemList.FindIndex(i => i.type == CraftableItemType.Barricade);
+		for (int i = 0; i < 3; i++)
+		{
+			player.AddFollower("Diego", "Alvarez", "", FollowerGender.Male, FollowerType.Soldier, Ethnicity.Spanish, new List<FollowerTraits>(),
+				new List<string>(), 0, "", 30, 0, "", "");
+		}
+		player.followerList.ForEach(f => { f.SelectedContructionItem = barricade; f.CurrentAction = Actions.Craft; });
+		player.KillFollower(player.followerList[0]);
+		player.materialWood = 5;
+		player.materialRope = 12;
+		GamePlay.instance.SwitchGUIState(GamePlay.MenuState.CampingManager);
+		Frames(2);
+		Press(Control("CLOSE"));
+		GamePlay.instance.SwitchGUIState(GamePlay.MenuState.CampingManager);
+		Frames(2);
+		Press(Control("Camp"));
+		Frames(300);
+		Assert.Equal(1, player.itemsInventoryList.Single(s => s.Item.type == InventoryItemType.Barricade).stackSize);
+		Assert.Equal(0, player.materialWood);
+		Assert.Equal(11, player.materialRope);
+		Assert.Single(player.followerList, f => f.CurrentAction == Actions.Craft && f.followerState == FollowerState.Normal);
+	}
 }
