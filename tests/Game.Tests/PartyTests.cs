@@ -246,6 +246,18 @@ public class PartyTests
 		Frames(2);
 	}
 
+	// The first camp shows its tutorial first; closing it goes back to the map. Then the camp opens again and is made.
+	static void Camp()
+	{
+		GamePlay.instance.SwitchGUIState(GamePlay.MenuState.CampingManager);
+		Frames(2);
+		Press(Control("CLOSE"));
+		GamePlay.instance.SwitchGUIState(GamePlay.MenuState.CampingManager);
+		Frames(2);
+		Press(Control("Camp"));
+		Frames(300);
+	}
+
 	// One camp of a hunter, a soldier on guard and a doctor at herbalism, each fed a ration, from seeds on which the
 	// guard holds and the hunt succeeds: the rations eaten leave the store, the doctor's Herbalism in herbs becomes
 	// medicine, the catch is the party's size -2..+1 in meat; the day passes.
@@ -268,14 +280,7 @@ public class PartyTests
 		int day = player.DaysPassed, party = player.GetFollowersNonDeadOrAbsent().Count;
 		UnityEngine.Random.seed = 7;
 		GamePlay.instance.SkillCheckRNGSeed = 7;
-		GamePlay.instance.SwitchGUIState(GamePlay.MenuState.CampingManager);
-		Frames(2);
-		// The first camp shows its tutorial first; closing it goes back to the map.
-		Press(Control("CLOSE"));
-		GamePlay.instance.SwitchGUIState(GamePlay.MenuState.CampingManager);
-		Frames(2);
-		Press(Control("Camp"));
-		Frames(300);
+		Camp();
 		List<string> log = GameLogGUI.instance.ListPlayerMessages.Select(m => m.Text).ToList();
 		Assert.Contains("Your camp defences hold up", log);
 		Assert.Contains("Your hunting party returns in good spirits with the evenings game", log);
@@ -306,13 +311,7 @@ public class PartyTests
 		player.KillFollower(player.followerList[0]);
 		player.materialWood = 5;
 		player.materialRope = 12;
-		GamePlay.instance.SwitchGUIState(GamePlay.MenuState.CampingManager);
-		Frames(2);
-		Press(Control("CLOSE"));
-		GamePlay.instance.SwitchGUIState(GamePlay.MenuState.CampingManager);
-		Frames(2);
-		Press(Control("Camp"));
-		Frames(300);
+		Camp();
 		Assert.Equal(1, player.itemsInventoryList.Single(s => s.Item.type == InventoryItemType.Barricade).stackSize);
 		Assert.Equal(0, player.materialWood);
 		Assert.Equal(11, player.materialRope);
